@@ -1,0 +1,8 @@
+public class GetFriendMsgDown
+{
+	public string name;
+
+	public string userId;
+
+	public string iconUrl;
+}

@@ -1,0 +1,6 @@
+public class FirstRechargeNotes
+{
+    public const string SHOW_FIRSTRECHARGE_PANEL = "SHOW_FIRSTRECHARGE_PANEL";
+    public const string HIDE_FIRSTRECHARGE_PANEL = "HIDE_FIRSTRECHARGE_PANEL";
+    public const string UPDATE_FIRSTRECHARGE_PANEL = "UPDATE_FIRSTRECHARGE_PANEL";
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+public class FirstRechargeproxy: MonoBehaviour {
+    public FirstRechargeproxy () {}
+    void Start () {}
+    void Update () {
+    }
+}

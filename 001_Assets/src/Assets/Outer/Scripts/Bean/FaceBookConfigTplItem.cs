@@ -1,0 +1,12 @@
+using System;
+
+[Serializable]
+public class FaceBookConfigTplItem
+{
+    public int type;
+    public string webLink;
+    public string andriodLink;
+    public string iosLink;
+    public string picUrl;
+    public string des;
+}

@@ -1,0 +1,15 @@
+using System;
+
+[Serializable]
+public class FlashCardTplItem {
+    public int id;
+    public int idAfterBuy;
+    public string desc;
+    public string name;
+    public string func;
+    public string bgId;
+    public string fxName;
+    public string iconId;
+    public GoodsReward[] reward;
+    public int price;
+}

@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class GoodsReward {
+    public int goodsId;
+    public int num;
+}

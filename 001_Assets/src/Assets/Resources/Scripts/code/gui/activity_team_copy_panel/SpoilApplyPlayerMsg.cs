@@ -1,0 +1,5 @@
+using UnityEngine;
+public class SpoilApplyPlayerMsg {
+    public int ranking;
+    public NetProtocol.SpoilApplyPlayerMsgDown down;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class AppStoreHelper : MonoBehaviour
+{
+	public AppStoreHelper() : base()
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class RUSSIA_AppStore_IOSSDKHelper : IOSSDKParent {
+
+	public RUSSIA_AppStore_IOSSDKHelper(){
+		
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+[System.Serializable]
+public class HeroPropertyData
+{
+    public EffectPos fxPos;
+    public GameObject fx;
+
+    public HeroProperty property;
+    public int baseValue;
+    public int deltaByLv;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using System.Collections;
+
+public abstract class OnPreDieEffect : HeroEffect
+{
+    public abstract IEnumerator OnPreDieAction();
+}

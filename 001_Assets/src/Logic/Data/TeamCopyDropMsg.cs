@@ -1,0 +1,7 @@
+public class TeamCopyDropMsg
+{
+    public int chapterId;
+    public string chapterName;
+    public int maxLevelId;
+    public int[] goodIds;
+}

@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+
+public class TurnEnemyDropItem
+{
+    public int dropHp;
+    public List<DropItem> dropItems = new List<DropItem>();
+}

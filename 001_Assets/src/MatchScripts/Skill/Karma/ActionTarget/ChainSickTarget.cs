@@ -1,0 +1,53 @@
+using System.Collections.Generic;
+
+public class ChainSickTarget : ActionTarget 
+{
+	public int chainedNumber
+	{
+		get { return layout.GetInt("chainedNumber"); }
+	}
+
+	public bool canBack
+	{
+		get { return layout.GetBool("canBack"); }
+	}
+	
+	
+	protected override List<Hero> _GetCollaterals(Hero target)
+	{
+		List<Hero> collaterals = new List<Hero>();
+		collaterals.Add(target);
+		Hero useTarget = target;
+		Hero nextLink = null;
+		int minHealth = int.MaxValue;
+        List<Hero> clone = Hero.allHeros.FindAll(h => IsConfirmTarget(target, h) && h != target);
+		for (int i = 1; i < chainedNumber; ++i)
+		{
+			foreach (Hero hero in clone)
+			{
+				if (hero.health < minHealth)
+				{
+					nextLink = hero;
+					minHealth = hero.health;
+				}
+			}
+			if (nextLink != null)
+			{
+				clone.Remove(nextLink);
+				if (canBack)
+				{
+					clone.Add(useTarget);
+				}
+				collaterals.Add(nextLink);
+				useTarget = nextLink;
+				nextLink = null;
+				minHealth = int.MaxValue;
+			}
+			else
+			{
+				break;
+			}
+		}
+		return collaterals;
+	}
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class Dorvevia_Qzone_WebSDKHelper : SDKParent {
+
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Dorvevia_Dorvevia_IOSSDKHelper : IOSSDKParent {
+	
+	
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Jaltelin_HaiMa_IOSSDKHelper : IOSSDKParent {
+	
+	
+}

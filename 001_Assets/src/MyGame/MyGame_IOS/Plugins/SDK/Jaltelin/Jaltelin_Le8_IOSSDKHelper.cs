@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Jaltelin_Le8_IOSSDKHelper : IOSSDKParent {
+	
+	
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Jaltelin_OneSDK_IOSSDKHelper : IOSSDKParent {
+	
+	
+}

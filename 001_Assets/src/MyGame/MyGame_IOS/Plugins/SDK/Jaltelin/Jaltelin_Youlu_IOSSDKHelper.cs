@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class Jaltelin_Youlu_IOSSDKHelper : IOSSDKParent {
+	
+}

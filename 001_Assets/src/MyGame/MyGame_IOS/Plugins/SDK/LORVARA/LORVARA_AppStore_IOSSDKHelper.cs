@@ -1,0 +1,4 @@
+using UnityEngine;
+
+public class LORVARA_AppStore_IOSSDKHelper : IOSSDKParent {
+}

@@ -1,0 +1,12 @@
+using PureMVC.Interfaces;
+using NetProtocol;
+using Utils;
+
+
+public class GuildFightRewardCmd : PureMVC.Patterns.SimpleCommand
+{ 
+
+    public GuildFightRewardCmd()
+    { 
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class SpecialPhalanx : Phalanx {
+
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}

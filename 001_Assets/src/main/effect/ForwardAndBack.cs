@@ -1,0 +1,2 @@
+public class ForwardAndBack : MoveEffect {
+}

@@ -1,0 +1,2 @@
+public class Laser : MoveEffect {
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class Layout_ActivityBattleItem : MonoBehaviour {
+    public UIButton btnItem;
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class Layout_AnnouncementIcon : MonoBehaviour {
+    public UISprite icon;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Layout_EquipmentItemSlot : MonoBehaviour {
+	public UISprite imgIcon;
+    public UISprite foreGround;
+}

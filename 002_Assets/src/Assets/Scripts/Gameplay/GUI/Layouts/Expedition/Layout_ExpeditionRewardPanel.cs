@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class Layout_ExpeditionRewardPanel : Layout_Panel {
+    public UILabel txtRewardMoney;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Layout_ChapterTurnTeam : Layout_ChapterTurn 
+{
+    public ProgressAnimationPlayer progress;
+}

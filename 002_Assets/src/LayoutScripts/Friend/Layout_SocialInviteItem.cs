@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Layout_SocialInviteItem : MonoBehaviour
+{
+    public UITexture Icon;
+    public UILabel name;
+}

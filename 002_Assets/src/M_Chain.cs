@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class M_Chain : M_MoveEffect {
+
+    public LineRenderer lineRenderer;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class M_Ejection : M_MoveEffect
+{
+    public bool isLook = false;
+}

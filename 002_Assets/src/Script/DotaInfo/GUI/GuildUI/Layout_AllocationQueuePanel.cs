@@ -1,0 +1,9 @@
+using UnityEngine;
+using ClientServerCommon;
+
+public class Layout_AllocationQueuePanel : Layout_Panel
+{
+	public AsynPhalanx phalanx;
+	public UIButton CancelBtn;
+	public UIScrollView scrollView;
+}

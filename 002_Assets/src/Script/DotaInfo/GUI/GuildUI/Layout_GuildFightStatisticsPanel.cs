@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Layout_GuildFightStatisticsPanel : Layout_Panel
+{
+	public UIButton closeBtn;
+	
+	public AsynPhalanx content;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Layout_GuildScene : MonoBehaviour 
+{
+	public Transform birthPos;
+}

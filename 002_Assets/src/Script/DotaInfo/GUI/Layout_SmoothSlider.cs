@@ -1,0 +1,7 @@
+using UnityEngine;
+/// <summary>
+/// Layout_SmoothSlider
+/// </summary>
+public class Layout_SmoothSlider : MonoBehaviour {
+	
+}

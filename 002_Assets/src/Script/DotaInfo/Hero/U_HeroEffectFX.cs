@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class U_HeroEffectFX : MonoBehaviour
+{
+	public ParticleSystem bigFlame;
+}

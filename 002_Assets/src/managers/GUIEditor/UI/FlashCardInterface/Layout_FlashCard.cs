@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class Layout_FlashCard : MonoBehaviour {
+    public GameObject flashCardFx;
+}

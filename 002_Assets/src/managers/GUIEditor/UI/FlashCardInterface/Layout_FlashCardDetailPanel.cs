@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class Layout_FlashCardDetailPanel : Layout_Panel {
+    public UIButton btnCard;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Layout_LotteryHero : MonoBehaviour {
+    public UISprite spriteHead;
+    public UISprite spriteBorder;
+}

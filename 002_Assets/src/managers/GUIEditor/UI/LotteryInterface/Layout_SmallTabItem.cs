@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class Layout_SmallTabItem : MonoBehaviour {
+    public UISprite m_SpIcon;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Layout_LitegralRankingPanel : Layout_Panel {
+    public UIScrollView scrollView;
+    public AsynPhalanx phalanx;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Layout_LitegralRewardPanel : Layout_Panel {
+    public AsynPhalanx phalanx;
+    public GameObject spClose;
+}

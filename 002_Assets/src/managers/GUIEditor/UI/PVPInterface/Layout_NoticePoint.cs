@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Layout_NoticePoint : MonoBehaviour {
+
+    public GameObject img;
+                                           
+}

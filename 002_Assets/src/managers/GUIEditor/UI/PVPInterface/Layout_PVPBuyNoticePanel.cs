@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Layout_PVPBuyNoticePanel : Layout_Panel {
+
+    public UILabel txtNotice;
+}
