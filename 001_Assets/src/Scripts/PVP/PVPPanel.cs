@@ -130,7 +130,7 @@ public class PVPPanel : Panel
 
 		_calculateTime = false;
 		_timeCountFunRunTimes = 0;
-		Facade.Instance.SendNotification(Anotation.CHECK_BACK_TO_TOWN);
+		Facade.Instance.SendNotification(TownNotes.CHECK_BACK_TO_TOWN);
 	}
 	
 	void _OnHeroClick (GameObject go)
@@ -148,34 +148,34 @@ public class PVPPanel : Panel
 	{
 		Log.Debug("------------------------------------------PVP _Inited ---");
 		base._Inited ();
-		Facade.Instance.SendNotification(Anotation.UPDATE_PVP_PANEL);
+		Facade.Instance.SendNotification(PVPNote.UPDATE_PVP_PANEL);
     }
 	
 	void _OnClickBtnClose(GameObject go)
 	{
 		Audio.PlayClickClose();
-		Facade.Instance.SendNotification(Anotation.HIDE_PVP_PANEL);
-		Facade.Instance.SendNotification(Anotation.TASK_HIDE_TARGET_PANEL, GotoCmd.Type.Sports);
-		Facade.Instance.SendNotification(Anotation.SEVEN_HIDE_TARGET_PANEL, SevenGotoCmd.Type.Sports);
+		Facade.Instance.SendNotification(PVPNote.HIDE_PVP_PANEL);
+		Facade.Instance.SendNotification(TaskNotes.TASK_HIDE_TARGET_PANEL, GotoCmd.Type.Sports);
+		Facade.Instance.SendNotification(SevenDayActivityNotes.SEVEN_HIDE_TARGET_PANEL, SevenGotoCmd.Type.Sports);
 	}
 
 	void _OnClickBtnRank (GameObject go)
 	{
 		Audio.PlayClickOk();
 		proxy.GetPVPRankInfo();
-		Facade.Instance.SendNotification(Anotation.SHOW_PVP_RANK_PANEL);
+		Facade.Instance.SendNotification(PVPNote.SHOW_PVP_RANK_PANEL);
 	}
 
 	void _OnClickBtnReward (GameObject go)
 	{
 		Audio.PlayClickOk();
-		Facade.Instance.SendNotification(Anotation.SHOW_PVP_REWARD_PANEL);
+		Facade.Instance.SendNotification(PVPNote.SHOW_PVP_REWARD_PANEL);
 	}
 
 	void _OnClickBtnChange (GameObject go)
 	{
 		Audio.PlayClickOk();
-		Facade.Instance.SendNotification(Anotation.UPDATE_PVP_PANEL);
+		Facade.Instance.SendNotification(PVPNote.UPDATE_PVP_PANEL);
 	}
 
 	void _OnClickBtnFightRecord (GameObject go)
@@ -183,14 +183,14 @@ public class PVPPanel : Panel
 		Audio.PlayClickOk();
 		PVPManager.instance.isOperate = false;;
 		btnShow.gameObject.SetActive(false);
-		Facade.Instance.SendNotification(Anotation.SHOW_PVP_FIGHT_RECORD_PANEL);
+		Facade.Instance.SendNotification(PVPNote.SHOW_PVP_FIGHT_RECORD_PANEL);
 	}
 
 	void _OnClickBtnRecharge(GameObject go)
 	{
 		Audio.PlayClickOk();
 		if(PlayerManager.instance.showShopLevel <= PlayerManager.me.playerLevel)
-			Facade.Instance.SendNotification(Anotation.SHOW_SHOP,ShopCommodity.ShopType.Diamond);
+			Facade.Instance.SendNotification(ShopNotes.SHOW_SHOP,ShopCommodity.ShopType.Diamond);
 		else
 			Hint.Show(OTManager.Get("town_open_limit",PlayerManager.instance.showShopLevel.ToString()));
 
@@ -218,7 +218,7 @@ public class PVPPanel : Panel
 	void _OnPVPReset(GameObject go)
 	{
 		Audio.PlayClickOk();
-		Facade.Instance.SendNotification(Anotation.RESET_PVP_DATA);
+		Facade.Instance.SendNotification(PVPNote.RESET_PVP_DATA);
 	}
 
 	void _OnClickBuyPVPCount(GameObject go)

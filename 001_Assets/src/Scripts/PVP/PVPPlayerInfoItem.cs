@@ -53,7 +53,7 @@ public class PVPPlayerInfoItem : MonoBehaviour
 	{
 		Audio.PlayClickOk();
 		proxy.GetPlayerInfo(_playerListInfo.player_id);
-		Facade.Instance.SendNotification(Anotation.SHOW_PVP_PLAYERINFO_PANEL,new Player_list(){nickname = _playerListInfo.nickname,player_id = _playerListInfo.player_id,player_level = _playerListInfo.player_level,playerIcon = _playerListInfo.playerIcon,power = _playerListInfo.power,rank = _playerListInfo.rank,win_count = _playerListInfo.win_count});
+		Facade.Instance.SendNotification(PVPNote.SHOW_PVP_PLAYERINFO_PANEL,new Player_list(){nickname = _playerListInfo.nickname,player_id = _playerListInfo.player_id,player_level = _playerListInfo.player_level,playerIcon = _playerListInfo.playerIcon,power = _playerListInfo.power,rank = _playerListInfo.rank,win_count = _playerListInfo.win_count});
 	}
 
 	private void _OnBtnChallengeClick(GameObject go)
@@ -65,7 +65,7 @@ public class PVPPlayerInfoItem : MonoBehaviour
 			return;
 		}
 		proxy.currentChallengePlayerId = _player_Id;
-		Facade.Instance.SendNotification(Anotation.CHECK_CHALLENGE_TIME);
+		Facade.Instance.SendNotification(PVPNote.CHECK_CHALLENGE_TIME);
 
 	}
 

@@ -45,12 +45,12 @@ public class PVPPlayerInfoPanel : Panel
 
 	private void _OnMaskClick(GameObject go)
 	{
-		Facade.Instance.SendNotification(Anotation.HIDE_PVP_PLAYERINFO_PANEL);
+		Facade.Instance.SendNotification(PVPNote.HIDE_PVP_PLAYERINFO_PANEL);
 	}
 
 	private void _OnClickBtnClose(GameObject go)
 	{
-		Facade.Instance.SendNotification(Anotation.HIDE_PVP_PLAYERINFO_PANEL);
+		Facade.Instance.SendNotification(PVPNote.HIDE_PVP_PLAYERINFO_PANEL);
 	}
 
 	public void UpdatePlayerInfoPanel(Player_list rank_player_list)

@@ -75,7 +75,7 @@ public class PVPPlayerRankInfoItem : MonoBehaviour,IAsynPhalanxItem<Player_list>
 	{
 		Audio.PlayClickOk();
 		proxy.GetPlayerInfo(_playerRankInfo.player_id);
-		Facade.Instance.SendNotification(Anotation.SHOW_PVP_PLAYERINFO_PANEL,_playerRankInfo);
+		Facade.Instance.SendNotification(PVPNote.SHOW_PVP_PLAYERINFO_PANEL,_playerRankInfo);
 	}
 
 	public void UpdatePlayerRankInfo(Player_list playerRankInfo)

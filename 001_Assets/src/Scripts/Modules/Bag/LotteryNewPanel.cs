@@ -70,7 +70,7 @@ public class LotteryNewPanel : Panel
     protected override void _Init()
     {
         // 这个面板不能显示右侧的适应挂机的功能开关
-        Facade.Instance.SendNotification(Notice.HIDE_TOWNUI_RIGHT_BAR);
+        Facade.Instance.SendNotification(TownNotes.HIDE_TOWNUI_RIGHT_BAR);
         if(null == _btnClose)
         {
             _btnClose = UIUtil.GetChildByName<UIButton>(this.gameObject , "btnClose");
@@ -86,18 +86,18 @@ public class LotteryNewPanel : Panel
 
         Pool.GetComponent<UIEventListener>(_btnClose).onClick += _OnClickClose;
 
-        Facade.Instance.SendNotification(Notice.GET_LOTTERY_DATA);
-        Facade.Instance.SendNotification(Notice.PUSH_TOWNUI_STATE,TownUIBase.State.Bar_Menu_DisableTask);
+        Facade.Instance.SendNotification(LotteryNotes.GET_LOTTERY_DATA);
+        Facade.Instance.SendNotification(TownNotes.PUSH_TOWNUI_STATE,TownUIBase.State.Bar_Menu_DisableTask);
     }
     void _OnClickClose(GameObject go)
     {
         Audio.PlayClip("Close");
-        Facade.Instance.SendNotification(Notice.HIDE_LOTTERY);
-        Facade.Instance.SendNotification(Notice.SEVEN_HIDE_TARGET_PANEL,SevenGotoCmd.Type.Box);
+        Facade.Instance.SendNotification(LotteryNotes.HIDE_LOTTERY);
+        Facade.Instance.SendNotification(SevenDayActivityNotes.SEVEN_HIDE_TARGET_PANEL,SevenGotoCmd.Type.Box);
     }
     protected override void _Dispose()
     {
-        Facade.Instance.SendNotification(Notice.POP_TOWNUI_STATE,TownUIBase.State.Bar_Menu_DisableTask);
+        Facade.Instance.SendNotification(TownNotes.POP_TOWNUI_STATE,TownUIBase.State.Bar_Menu_DisableTask);
         Pool.GetComponent<UIEventListener>(_btnClose).onClick -= _OnClickClose;
     }
 }

@@ -12,12 +12,12 @@ public class CmdReadMail : SimpleCommand
     public override void Execute(INotification notification)
     {
         var proxy = Facade.RetrieveProxy(MailProxy.NAME) as MailProxy;
-        if(notification.Name == Notice.READ_MAIL)
+        if(notification.Name == MailNotes.READ_MAIL)
         {
             proxy.ReadMail(new long[] {(long)notification.Body});
             return;
         }
-        if(notification.Name == Notice.READ_ALL_MAIL)
+        if(notification.Name == MailNotes.READ_ALL_MAIL)
         {
             proxy.ReadMail(
                 MailManager.instance.mails.ConvertAll<long>(m=>m.mail_id).ToArray()); 

@@ -110,12 +110,12 @@ public class SoulBoxPanel : Panel
     void _OnClickAgain(GameObject go)
     {
         Audio.PlayClip("Close");
-        Facade.Instance.SendNotification(Notice.HIDE_SOULBOX);
+        Facade.Instance.SendNotification(LotteryNotes.HIDE_SOULBOX);
     }
     void _OnClickEnter(GameObject go)
     {
         Audio.PlayClip("Close");
-        Facade.Instance.SendNotification(Notice.HIDE_SOULBOX);
+        Facade.Instance.SendNotification(LotteryNotes.HIDE_SOULBOX);
     }
     /// <summary>
     /// 初始化物体的位置 

@@ -30,11 +30,11 @@ public class MailMediator : Mediator
     public override IList<string> ListNotificationInterests()
     {
         List<string> list = new List<string>();
-        list.Add(Notice.SHOW_MAIL_PANEL);
-        list.Add(Notice.HIDE_MAIL_PANEL);
-        list.Add(Notice.READ_MAIL_COMPLETE);
-        list.Add(Notice.UPDATE_MAILS);
-        list.Add(Notice.SHOW_MAIL_DETAILS_PANEL);
+        list.Add(MailNotes.SHOW_MAIL_PANEL);
+        list.Add(MailNotes.HIDE_MAIL_PANEL);
+        list.Add(MailNotes.READ_MAIL_COMPLETE);
+        list.Add(MailNotes.UPDATE_MAILS);
+        list.Add(MailNotes.SHOW_MAIL_DETAILS_PANEL);
         return list;
     }
 
@@ -42,25 +42,25 @@ public class MailMediator : Mediator
     {
         switch (notification.Name)
         {
-            case Notice.SHOW_MAIL_PANEL:
+            case MailNotes.SHOW_MAIL_PANEL:
                 GameObject mail = Pool.GetUI("GUI_MailBox");
                 _mailPanel = mail.GetComponent<MailPanel>();
                 return;
-            case Notice.HIDE_MAIL_PANEL: 
+            case MailNotes.HIDE_MAIL_PANEL: 
                 if (_mailPanel != null)
                 {
                     _mailPanel.ToClosePanel();
                     _mailPanel = null;
                 }
                 return;
-            case Notice.UPDATE_MAILS:
+            case MailNotes.UPDATE_MAILS:
                 if (_mailPanel != null)
                     _mailPanel.UpdateMails();
                 return;
-            case Notice.READ_MAIL_COMPLETE:
+            case MailNotes.READ_MAIL_COMPLETE:
                 _ShowConfirmPanel();
                 return;
-            case Notice.SHOW_MAIL_DETAILS_PANEL:
+            case MailNotes.SHOW_MAIL_DETAILS_PANEL:
                 _ShowMailDetailsPanel();
                 return;
         }

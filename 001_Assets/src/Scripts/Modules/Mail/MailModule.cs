@@ -15,15 +15,15 @@ public class MailModule : BaseModule {
     {
         facade.RegisterMediator(new MailMediator());
         facade.RegisterProxy(new MailProxy());
-        facade.RegisterCommand(Notice.READ_MAIL,typeof(CmdReadMail));
-        facade.RegisterCommand(Notice.READ_ALL_MAIL,typeof(CmdReadMail));
+        facade.RegisterCommand(MailNotes.READ_MAIL,typeof(CmdReadMail));
+        facade.RegisterCommand(MailNotes.READ_ALL_MAIL,typeof(CmdReadMail));
     }
 
     protected override void _Dispose()
     {
         facade.RemoveProxy(MailProxy.NAME);
         facade.RemoveMediator(MailMediator.NAME);
-        facade.RemoveCommand(Notice.READ_MAIL);
-        facade.RemoveCommand(Notice.READ_ALL_MAIL);
+        facade.RemoveCommand(MailNotes.READ_MAIL);
+        facade.RemoveCommand(MailNotes.READ_ALL_MAIL);
     }
 }

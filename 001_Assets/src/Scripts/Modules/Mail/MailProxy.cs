@@ -22,20 +22,20 @@ public class MailProxy : Proxy
     
     void _OnMailUpdates()
     {
-        SendNotification(Notice.UPDATE_MAILS);
+        SendNotification(MailNotes.UPDATE_MAILS);
     }
     void _OnReadMailComplete(int errCode)
     {
         if(errCode == 0)
         {
-            SendNotification(Notice.READ_MAIL_COMPLETE);
+            SendNotification(MailNotes.READ_MAIL_COMPLETE);
         }
     }
 
     void _OnMailContentsUpdates()
     {
         if(MailManager.instance.showingMailId != 0L)
-            SendNotification(Notice.SHOW_MAIL_DETAILS_PANEL);
+            SendNotification(MailNotes.SHOW_MAIL_DETAILS_PANEL);
     }
 
     public void ReadMail(long[] mails)

@@ -79,14 +79,14 @@ public class PrivateChatPlayerInfoPanel : Panel
 	{
 		_proxy.privateChatTarget = _data;
 		Log.Debug("------------------ _data.name " + _data.playerName);
-		Facade.Instance.SendNotification(ChatNote.START_PRIVATE_CHAT);
-		Facade.Instance.SendNotification(ChatNote.HIDE_CHAT_PLAYER_INFO);
+		Facade.Instance.SendNotification(ChatNotes.START_PRIVATE_CHAT);
+		Facade.Instance.SendNotification(ChatNotes.HIDE_CHAT_PLAYER_INFO);
 	}
 
 	private void _OnClickClose(GameObject go)
 	{
 		Audio.PlayClickOk();
-		Facade.Instance.SendNotification(ChatNote.HIDE_CHAT_PLAYER_INFO);
+		Facade.Instance.SendNotification(ChatNotes.HIDE_CHAT_PLAYER_INFO);
 	}
 
 	protected override void _Dispose()

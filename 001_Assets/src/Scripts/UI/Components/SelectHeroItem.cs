@@ -77,8 +77,8 @@ public class SelectHeroItem : MonoBehaviour, IAsynPhalanxItem<HeroData>
 
     void _OnHeroIcon(GameObject go)
     {
-        Facade.Instance.SendNotification(PANEL.UPDATE_ENCHANTING_PANEL, new object[] { EnchantingPanel.EnchantState.Select_Hero, _heroTplId });
-        Facade.Instance.SendNotification(PANEL.HIDE_ENCHATING_SELECT_HERO_PANEL);
+        Facade.Instance.SendNotification(EnchantingNote.UPDATE_ENCHANTING_PANEL, new object[] { EnchantingPanel.EnchantState.Select_Hero, _heroTplId });
+        Facade.Instance.SendNotification(EnchantingNote.HIDE_ENCHATING_SELECT_HERO_PANEL);
     }
 
     #endregion

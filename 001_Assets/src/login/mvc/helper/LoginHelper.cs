@@ -25,7 +25,7 @@ public class LoginHelper
         if (ModuleManager.instance.currentModule.GetType() == typeof(DotaModule) ||
             ModuleManager.instance.ExistAdditionalModule(typeof(DotaModule)))
         {
-            Facade.Instance.SendNotification(NotiName.DOTA_CLEAR_UI);
+            Facade.Instance.SendNotification(DotaNotes.DOTA_CLEAR_UI);
         }
 
         ModuleManager.instance.RemoveAllAdditionalModules();

@@ -1,7 +1,6 @@
 using PureMVC.Patterns;
 using PureMVC.Interfaces;
 using System.Collections.Generic;
-using Cmd;
 using Basic.Managers;
 using Basic;
 using Config;

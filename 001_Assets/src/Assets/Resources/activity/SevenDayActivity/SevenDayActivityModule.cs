@@ -1,7 +1,6 @@
 using UnityEngine;
 using Basic.Managers.Helper;
 using PureMVC.Patterns;
-using Cmd;
 
 
 public class SevenDayActivityModule : BaseModule {

@@ -76,7 +76,7 @@ public class InterstellarLotteryItem : MonoBehaviour, IAsynPhalanxItem<LotteryGo
             }
             else
             {
-                Facade.Instance.SendNotification(MsgName.BUY_LOTTERY_GOODS, _data.id); //---点击抽奖
+                Facade.Instance.SendNotification(LotteryNotes.BUY_LOTTERY_GOODS, _data.id); //---点击抽奖
             }
         }
 	}

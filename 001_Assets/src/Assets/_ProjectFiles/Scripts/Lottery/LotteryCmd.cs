@@ -11,18 +11,18 @@ public class LotteryCmd : SimpleCommand
 
         switch (notification.Name)
         {
-            case MsgName.GET_LOTTERY_DATA:
+            case LotteryNotes.GET_LOTTERY_DATA:
                 {
                     proxy.GetLotteryData();//---抽奖界面数据keyPoint
                 }
                 break;
-            case MsgName.BUY_LOTTERY_GOODS:
+            case LotteryNotes.BUY_LOTTERY_GOODS:
                 {
                     int GoodsId = (int)notification.Body;
                     proxy.BuyLotteryGoods(GoodsId); //---点击item
                 }
                 break;
-            case MsgName.GET_INTERSTELLAR_LOTTERY_DATE:
+            case LotteryNotes.GET_INTERSTELLAR_LOTTERY_DATE:
                 {
                     proxy.GetInterstellarLotteryDate();
                 }

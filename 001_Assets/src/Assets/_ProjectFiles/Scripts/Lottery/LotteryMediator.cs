@@ -26,23 +26,23 @@ public class LotteryMediator : Mediator
     public override IList<string> ListNotificationInterests()
     {
         List<string> list = new List<string>();
-        list.Add(MsgName.SHOW_LOTTERY);
-        list.Add(MsgName.HIDE_LOTTERY);
-        list.Add(MsgName.UPDATE_LOTTERY);
-        list.Add(MsgName.SHOW_GOLD_LOTTERY);
-        list.Add(MsgName.SHOW_LOTTERYGOODS);
-        list.Add(MsgName.HIDE_LOTTERYGOODS);
-        list.Add(MsgName.SHOW_SOULBOX);
-        list.Add(MsgName.HIDE_SOULBOX);
-        list.Add(MsgName.BUY_LOTTERY_GOODS_AGAIN);
-        list.Add(MsgName.CENTER_ON_CLICK_LOTTERY);
-        list.Add(MsgName.SHOW_INTERSTELLAR_LOTTERY);
-        list.Add(MsgName.HIDE_INTERSTELLAR_LOTTERY);
-        list.Add(MsgName.UPDATE_INTERSTELLAR_LOTTERY);
-        list.Add(MsgName.SHOW_LOTTERY_HERO_TIPS);
-        list.Add(MsgName.HIDE_LOTTERY_HERO_TIPS);
-        list.Add(MsgName.SHOW_LOTTERY_HOT_HERO);
-        list.Add(MsgName.HIDE_LOTTERY_HOT_HERO);
+        list.Add(LotteryNotes.SHOW_LOTTERY);
+        list.Add(LotteryNotes.HIDE_LOTTERY);
+        list.Add(LotteryNotes.UPDATE_LOTTERY);
+        list.Add(LotteryNotes.SHOW_GOLD_LOTTERY);
+        list.Add(LotteryNotes.SHOW_LOTTERYGOODS);
+        list.Add(LotteryNotes.HIDE_LOTTERYGOODS);
+        list.Add(LotteryNotes.SHOW_SOULBOX);
+        list.Add(LotteryNotes.HIDE_SOULBOX);
+        list.Add(LotteryNotes.BUY_LOTTERY_GOODS_AGAIN);
+        list.Add(LotteryNotes.CENTER_ON_CLICK_LOTTERY);
+        list.Add(LotteryNotes.SHOW_INTERSTELLAR_LOTTERY);
+        list.Add(LotteryNotes.HIDE_INTERSTELLAR_LOTTERY);
+        list.Add(LotteryNotes.UPDATE_INTERSTELLAR_LOTTERY);
+        list.Add(LotteryNotes.SHOW_LOTTERY_HERO_TIPS);
+        list.Add(LotteryNotes.HIDE_LOTTERY_HERO_TIPS);
+        list.Add(LotteryNotes.SHOW_LOTTERY_HOT_HERO);
+        list.Add(LotteryNotes.HIDE_LOTTERY_HOT_HERO);
         return list;
     }
 
@@ -50,7 +50,7 @@ public class LotteryMediator : Mediator
     {
         switch(notification.Name)
         {
-            case MsgName.SHOW_LOTTERY:
+            case LotteryNotes.SHOW_LOTTERY:
                 if (GetDataOnce.hadGetData_lottery)
                 {
                     if (null == _UI && PlayerManager.instance.lotteryTag)
@@ -65,31 +65,31 @@ public class LotteryMediator : Mediator
                     ProtocolManager.instance.SendMessage(23001, null);
                 }
                 break;
-            case MsgName.HIDE_LOTTERY:
+            case LotteryNotes.HIDE_LOTTERY:
                 if (null != _UI)
                 {
                     Pool.Recycle(_UI.gameObject);
                     _UI = null;
-                    SendNotification(MsgName.TASK_HIDE_TARGET_PANEL, GotoCmd.Type.Box);
+                    SendNotification(TaskNotes.TASK_HIDE_TARGET_PANEL, GotoCmd.Type.Box);
                 }
                 break;
-            case MsgName.UPDATE_LOTTERY:
+            case LotteryNotes.UPDATE_LOTTERY:
                 if (null != _UI)
                 {
                     _UI.UpdateLottery();
                 }
                 break;
-            case MsgName.SHOW_GOLD_LOTTERY:
+            case LotteryNotes.SHOW_GOLD_LOTTERY:
                 if (null != _UI)
                 {
                 }
                 break;
-            case MsgName.CENTER_ON_CLICK_LOTTERY:
+            case LotteryNotes.CENTER_ON_CLICK_LOTTERY:
                 if (_UI != null)
                 {
                 }
                 break;
-            case MsgName.SHOW_LOTTERYGOODS:
+            case LotteryNotes.SHOW_LOTTERYGOODS:
                 {
                     if (null == _UILotteryGoods)
                     {
@@ -98,7 +98,7 @@ public class LotteryMediator : Mediator
                     }
                 }
                 break;
-            case MsgName.HIDE_LOTTERYGOODS:
+            case LotteryNotes.HIDE_LOTTERYGOODS:
                 {
                     if (null != _UILotteryGoods)
                     {
@@ -107,7 +107,7 @@ public class LotteryMediator : Mediator
                     _UILotteryGoods = null;
                 }
                 break;
-            case MsgName.SHOW_SOULBOX:
+            case LotteryNotes.SHOW_SOULBOX:
                 {
                     if (null == _UISoulBox)
                     {
@@ -116,7 +116,7 @@ public class LotteryMediator : Mediator
                     }
                 }
                 break;
-            case MsgName.HIDE_SOULBOX:
+            case LotteryNotes.HIDE_SOULBOX:
                 {
                     if (null != _UISoulBox)
                     {
@@ -125,7 +125,7 @@ public class LotteryMediator : Mediator
                     _UISoulBox = null;
                 }
                 break;
-            case MsgName.BUY_LOTTERY_GOODS_AGAIN:
+            case LotteryNotes.BUY_LOTTERY_GOODS_AGAIN:
                 {
                     if (null != _UILotteryGoods)
                     {
@@ -133,10 +133,10 @@ public class LotteryMediator : Mediator
                     }
                     _UILotteryGoods = null;
                     int _goodsId = (int)notification.Body;
-                    SendNotification(MsgName.BUY_LOTTERY_GOODS, _goodsId);
+                    SendNotification(LotteryNotes.BUY_LOTTERY_GOODS, _goodsId);
                 }
                 break;
-            case MsgName.SHOW_INTERSTELLAR_LOTTERY:
+            case LotteryNotes.SHOW_INTERSTELLAR_LOTTERY:
                 {
                     if (null == _UIInterstellarLottery)
                     {
@@ -144,7 +144,7 @@ public class LotteryMediator : Mediator
                     }
                 }
                 break;
-            case MsgName.HIDE_INTERSTELLAR_LOTTERY:
+            case LotteryNotes.HIDE_INTERSTELLAR_LOTTERY:
                 {
                     if (null != _UIInterstellarLottery)
                     {
@@ -153,7 +153,7 @@ public class LotteryMediator : Mediator
                     }
                 }
                 break;
-            case MsgName.UPDATE_INTERSTELLAR_LOTTERY:
+            case LotteryNotes.UPDATE_INTERSTELLAR_LOTTERY:
                 {
                     if (null != _UIInterstellarLottery)
                     {
@@ -161,7 +161,7 @@ public class LotteryMediator : Mediator
                     }
                 }
                 break;
-            case MsgName.SHOW_LOTTERY_HERO_TIPS:
+            case LotteryNotes.SHOW_LOTTERY_HERO_TIPS:
                 if (_lotteryHeroTips == null)
                 {
                     NetProtocol.LotteryShowHeroTipInfo _data = notification.Body as NetProtocol.LotteryShowHeroTipInfo;
@@ -171,21 +171,21 @@ public class LotteryMediator : Mediator
                     _lotteryHeroTips.lotteryHeroShowId = _data.heroId;
                 }
                 break;
-            case MsgName.HIDE_LOTTERY_HERO_TIPS:
+            case LotteryNotes.HIDE_LOTTERY_HERO_TIPS:
                 if (_lotteryHeroTips != null)
                 {
                     Pool.Recycle(_lotteryHeroTips.gameObject);
                     _lotteryHeroTips = null;
                 }
                 break;
-            case MsgName.SHOW_LOTTERY_HOT_HERO:
+            case LotteryNotes.SHOW_LOTTERY_HOT_HERO:
                 if (_lotteryHotHeroPanel == null)
                 {
                     GameObject _UIGo = Pool.GetUI("GUI_LotteryHeroPanel");
                     _lotteryHotHeroPanel = _UIGo.GetComponent<LotteryHotHeroPanel>();
                 }
                 break;
-            case MsgName.HIDE_LOTTERY_HOT_HERO:
+            case LotteryNotes.HIDE_LOTTERY_HOT_HERO:
                 if (_lotteryHotHeroPanel != null)
                 {
                     Pool.Recycle(_lotteryHotHeroPanel.gameObject);

@@ -17,9 +17,9 @@ public class LotteryModule : BaseModule
     {
         facade.RegisterMediator(new LotteryMediator());
         facade.RegisterProxy(new LotteryProxy());
-        facade.RegisterCommand(NN.GET_LOTTERY_DATA, typeof(LotteryCmd));
-        facade.RegisterCommand(NN.BUY_LOTTERY_GOODS, typeof(LotteryCmd));
-        facade.RegisterCommand(NN.GET_INTERSTELLAR_LOTTERY_DATE, typeof(LotteryCmd));
+        facade.RegisterCommand(LotteryNotes.GET_LOTTERY_DATA, typeof(LotteryCmd));
+        facade.RegisterCommand(LotteryNotes.BUY_LOTTERY_GOODS, typeof(LotteryCmd));
+        facade.RegisterCommand(LotteryNotes.GET_INTERSTELLAR_LOTTERY_DATE, typeof(LotteryCmd));
     }
 
  
@@ -27,8 +27,8 @@ public class LotteryModule : BaseModule
     {
         facade.RemoveMediator(LotteryMediator.Name);
         facade.RemoveProxy(LotteryProxy.NAME);
-        facade.RemoveCommand(NN.GET_LOTTERY_DATA);
-        facade.RemoveCommand(NN.BUY_LOTTERY_GOODS);
-        facade.RemoveCommand(NN.GET_INTERSTELLAR_LOTTERY_DATE);
+        facade.RemoveCommand(LotteryNotes.GET_LOTTERY_DATA);
+        facade.RemoveCommand(LotteryNotes.BUY_LOTTERY_GOODS);
+        facade.RemoveCommand(LotteryNotes.GET_INTERSTELLAR_LOTTERY_DATE);
     }
 }

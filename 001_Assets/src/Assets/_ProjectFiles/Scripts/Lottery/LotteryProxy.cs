@@ -30,8 +30,8 @@ public class LotteryProxy : Proxy
             Audio.PlayClip("OpenReward");
             int count = down.Item.Length;
             LotteryGoodsDownManager.Instance.UpdateData(down);
-            SendNotification(MsgName.SHOW_LOTTERYGOODS);
-            SendNotification(MsgName.UPDATE_LIMITED_TIME_HERO_PANEL);
+            SendNotification(LotteryNotes.SHOW_LOTTERYGOODS);
+            SendNotification(LimitedTimeNotes.UPDATE_LIMITED_TIME_HERO_PANEL);
         }
     }
     public void GetLotteryData()

@@ -236,7 +236,7 @@ public class LostQtePanel : MonoBehaviour
 
     private void _OnClickBtnHelp(GameObject go)
     {
-        Facade.Instance.SendNotification(MsgName.SHOW_HELP_PANEL, false);
+        Facade.Instance.SendNotification(LostQteNotes.SHOW_HELP_PANEL, false);
     }
 
     private void _OnMoveFinished()

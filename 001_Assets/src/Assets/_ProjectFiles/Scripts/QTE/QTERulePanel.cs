@@ -24,8 +24,8 @@ public class QTERulePanel : Panel
 
     protected override void _Init()
     {
-        Facade.Instance.SendNotification(MsgName.HIDE_QTE_FX);
-        Facade.Instance.SendNotification(MsgName.HIDE_FLASH_CARD_FX);
+        Facade.Instance.SendNotification(LostQteNotes.HIDE_QTE_FX);
+        Facade.Instance.SendNotification(LostQteNotes.HIDE_FLASH_CARD_FX);
         Pool.GetComponent<UIEventListener>(btnClose).onClick += this._OnClickClose;
         if (Mask != null)
             Pool.GetComponent<UIEventListener>(Mask).onClick += this._OnClickClose;
@@ -33,7 +33,7 @@ public class QTERulePanel : Panel
 
     protected override void _Dispose()
     {
-        Facade.Instance.SendNotification(MsgName.UPDATE_LOST_QTE_PANEL);
+        Facade.Instance.SendNotification(LostQteNotes.UPDATE_LOST_QTE_PANEL);
         Pool.GetComponent<UIEventListener>(btnClose).onClick -= this._OnClickClose;
         if (Mask != null)
             Pool.GetComponent<UIEventListener>(Mask).onClick -= this._OnClickClose;
@@ -43,7 +43,7 @@ public class QTERulePanel : Panel
 
     private void _OnClickClose(GameObject go)
     {
-        if (_isFlashCard && (UIUtil.GetPanel<HollySkillPanel>() != null)) Facade.Instance.SendNotification(MsgName.SHOW_FLASH_CARD_FX);
+        if (_isFlashCard && (UIUtil.GetPanel<HollySkillPanel>() != null)) Facade.Instance.SendNotification(LostQteNotes.SHOW_FLASH_CARD_FX);
         ToClosePanel();
     }
 

@@ -10,10 +10,10 @@ public class EquipmentStrengthenCmd : SimpleCommand
         EquipmentStrengthenProxy _proxy = (Facade.RetrieveProxy(EquipmentStrengthenProxy.NAME) as EquipmentStrengthenProxy);
         switch (notification.Name)
         {
-            case PANEL.STRENGTHEN_FORGE:
+            case EquipmentStrengthenNotes.STRENGTHEN_FORGE:
                 _proxy.RequestToForge((int)notification.Body);
                 break;
-            case PANEL.STRENGTHEN_EQUIP:
+            case EquipmentStrengthenNotes.STRENGTHEN_EQUIP:
                 _proxy.RequestToEquip(notification.Body as object[]);
                 break;
         }

@@ -10,8 +10,8 @@ public class EquipmentStrengthenModule : BaseModule
     protected override void _Start()
     {
         facade.RegisterMediator(new EquipmentStrengthenMediator(_data as ItemGoods));
-        facade.RegisterCommand(PANEL.STRENGTHEN_FORGE, typeof(EquipmentStrengthenCmd));
-        facade.RegisterCommand(PANEL.STRENGTHEN_EQUIP, typeof(EquipmentStrengthenCmd));
+        facade.RegisterCommand(EquipmentStrengthenNotes.STRENGTHEN_FORGE, typeof(EquipmentStrengthenCmd));
+        facade.RegisterCommand(EquipmentStrengthenNotes.STRENGTHEN_EQUIP, typeof(EquipmentStrengthenCmd));
         facade.RegisterProxy(new EquipmentStrengthenProxy());
     }
 
@@ -19,7 +19,7 @@ public class EquipmentStrengthenModule : BaseModule
     {
         facade.RemoveMediator(EquipmentStrengthenMediator.NAME);
         facade.RemoveProxy(EquipmentStrengthenProxy.NAME);
-        facade.RemoveCommand(PANEL.STRENGTHEN_FORGE);
-        facade.RemoveCommand(PANEL.STRENGTHEN_EQUIP);
+        facade.RemoveCommand(EquipmentStrengthenNotes.STRENGTHEN_FORGE);
+        facade.RemoveCommand(EquipmentStrengthenNotes.STRENGTHEN_EQUIP);
     }
 }

@@ -22,7 +22,7 @@ public class EquipmentStrengthenProxy : Proxy
 
     private void _OnHeroUpdated()
     {
-        SendNotification(PANEL.STRENGTHEN_HERO_UPDATED);
+        SendNotification(EquipmentStrengthenNotes.STRENGTHEN_HERO_UPDATED);
     }
 
     public override void OnRemove()
@@ -58,8 +58,8 @@ public class EquipmentStrengthenProxy : Proxy
         int errorNo = (int)args[0];
         if (errorNo == 0)
         {
-            SendNotification(PANEL.STRENGTHEN_HIDE_FORGING_PANEL_REAL);
-            SendNotification(PANEL.STRENGTHEN_HIDE_FORGING_PANEL);
+            SendNotification(EquipmentStrengthenNotes.STRENGTHEN_HIDE_FORGING_PANEL_REAL);
+            SendNotification(EquipmentStrengthenNotes.STRENGTHEN_HIDE_FORGING_PANEL);
         }
     }
 

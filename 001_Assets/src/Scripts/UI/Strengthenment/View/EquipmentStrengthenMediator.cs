@@ -27,14 +27,14 @@ public class EquipmentStrengthenMediator : Mediator
     public override IList<string> ListNotificationInterests()
     {
         List<string> _interests = new List<string>();
-        _interests.Add(PANEL.STRENGTHEN_SHOW_FORGING_PANEL);
-        _interests.Add(PANEL.STRENGTHEN_HIDE_FORGING_PANEL);
-        _interests.Add(PANEL.STRENGTHEN_SHOW_FORGING_PANEL_REAL);
-        _interests.Add(PANEL.STRENGTHEN_HIDE_FORGING_PANEL_REAL);
-        _interests.Add(PANEL.STRENGTHEN_HERO_UPDATED);
-        _interests.Add(PANEL.BACKPACK_UPDATE);
-        _interests.Add(PANEL.STRENGTHEN_POP_FORGING_ITEM);
-        _interests.Add(PANEL.STRENGTHEN_PUSH_FORGING_ITEM);
+        _interests.Add(EquipmentStrengthenNotes.STRENGTHEN_SHOW_FORGING_PANEL);
+        _interests.Add(EquipmentStrengthenNotes.STRENGTHEN_HIDE_FORGING_PANEL);
+        _interests.Add(EquipmentStrengthenNotes.STRENGTHEN_SHOW_FORGING_PANEL_REAL);
+        _interests.Add(EquipmentStrengthenNotes.STRENGTHEN_HIDE_FORGING_PANEL_REAL);
+        _interests.Add(EquipmentStrengthenNotes.STRENGTHEN_HERO_UPDATED);
+        _interests.Add(BackPackNotes.BACKPACK_UPDATE);
+        _interests.Add(EquipmentStrengthenNotes.STRENGTHEN_POP_FORGING_ITEM);
+        _interests.Add(EquipmentStrengthenNotes.STRENGTHEN_PUSH_FORGING_ITEM);
 
         return _interests;
     }
@@ -43,32 +43,32 @@ public class EquipmentStrengthenMediator : Mediator
     {
         switch (notification.Name)
         {
-            case PANEL.STRENGTHEN_SHOW_FORGING_PANEL:
+            case EquipmentStrengthenNotes.STRENGTHEN_SHOW_FORGING_PANEL:
                 _ShowForgingPanel(notification.Body as object[]);
                 break;
-            case PANEL.STRENGTHEN_HIDE_FORGING_PANEL:
+            case EquipmentStrengthenNotes.STRENGTHEN_HIDE_FORGING_PANEL:
                 _HideForgingPanelReal();
                 _HideForgingPanel();
                 break;
-            case PANEL.STRENGTHEN_SHOW_FORGING_PANEL_REAL:
+            case EquipmentStrengthenNotes.STRENGTHEN_SHOW_FORGING_PANEL_REAL:
                 _ShowForgingPanelReal(notification.Body as object[]);
                 break;
-            case PANEL.STRENGTHEN_HIDE_FORGING_PANEL_REAL:
+            case EquipmentStrengthenNotes.STRENGTHEN_HIDE_FORGING_PANEL_REAL:
                 _HideForgingPanelReal();
                 _HideForgingPanel();
                 break;
-            case PANEL.BACKPACK_UPDATE:
+            case BackPackNotes.BACKPACK_UPDATE:
                 _UpdateForgingPanel();
                 _UpdateForgingPanelReal();
                 break;
-            case PANEL.STRENGTHEN_HERO_UPDATED:
+            case EquipmentStrengthenNotes.STRENGTHEN_HERO_UPDATED:
                 _UpdateForgingPanel();
                 _UpdateForgingPanelReal();
                 break;
-            case PANEL.STRENGTHEN_PUSH_FORGING_ITEM:
+            case EquipmentStrengthenNotes.STRENGTHEN_PUSH_FORGING_ITEM:
                 _PushForgingItem((int)notification.Body);
                 break;
-            case PANEL.STRENGTHEN_POP_FORGING_ITEM:
+            case EquipmentStrengthenNotes.STRENGTHEN_POP_FORGING_ITEM:
                 _PopForgingItem((int)notification.Body);
                 break;
         }

@@ -19,6 +19,7 @@ public class ShopCommodityTpl : ScriptableObject
 		Mystery,//神秘商店
 		Black,//黑市商店
         Interstellar,//星际商店
+        SHOP_NONE = NotShop, TYPE_QH_FD = Mystery, TYPE_WL_GD = Black, TYPE_XC_YM = Interstellar,
     }
 #region 商品标志栏优先级 1优惠 2新品 3热卖
     /// <summary>

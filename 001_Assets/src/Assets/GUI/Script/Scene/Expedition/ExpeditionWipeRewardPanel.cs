@@ -112,7 +112,7 @@ public class ExpeditionWipeRewardPanel : Panel
 
     private void _OnClickBtnClose(GameObject go)
     {
-        Facade.Instance.SendNotification(ExpeditionCommand.HIDE_WIPE_EXPEDITION_REWARD_PANEL);
+        Facade.Instance.SendNotification(ExpeditionNote.HIDE_WIPE_EXPEDITION_REWARD_PANEL);
     }
     public void UpdateContent()
     {

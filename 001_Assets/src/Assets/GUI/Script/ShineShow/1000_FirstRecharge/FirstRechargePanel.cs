@@ -65,7 +65,7 @@ public class FirstRechargePanel : Panel {
 
     public void OnClickCloseBtn(GameObject go)
     {
-        Facade.Instance.SendNotification(TownUINotes.POP_TOWNUI_STATE, TownUIBase.State.Bar_DisableMenu);
+        Facade.Instance.SendNotification(TownNotes.POP_TOWNUI_STATE, TownUIBase.State.Bar_DisableMenu);
 
         Facade.Instance.SendNotification(FirstRechargeNotes.HIDE_FIRSTRECHARGE_PANEL);
     }
@@ -76,7 +76,7 @@ public class FirstRechargePanel : Panel {
     {
         Audio.PlayClickOk();
         Facade.Instance.SendNotification(FirstRechargeNotes.HIDE_FIRSTRECHARGE_PANEL);
-        Facade.Instance.SendNotification(ShopCommand.SHOW_DIAMONDSHOP);//显示钻石界面
+        Facade.Instance.SendNotification(ShopNotes.SHOW_DIAMONDSHOP);//显示钻石界面
     }
 
     public void HideBody()

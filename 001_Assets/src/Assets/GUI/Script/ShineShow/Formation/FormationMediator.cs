@@ -37,13 +37,13 @@ public class FormationMediator : Mediator {
     public override IList<string> ListNotificationInterests()
     {
         List<string> returnList = new List<string>();
-        returnList.Add(FormationCommand.TEAM_FULL);
-        returnList.Add(FormationCommand.TEAM_UPDATE);
-        returnList.Add(FormationCommand.SHOW_TEAMER);
-        returnList.Add(FormationCommand.TEAM_CHANGE);
-        returnList.Add(FormationCommand.TEAM_RESET);
-        returnList.Add(FormationCommand.UPDATE_MERCENARIES);
-        returnList.Add(FormationCommand.TEAM_UPDATE_MERCENARIES);
+        returnList.Add(FormationNotes.TEAM_FULL);
+        returnList.Add(FormationNotes.TEAM_UPDATE);
+        returnList.Add(FormationNotes.SHOW_TEAMER);
+        returnList.Add(FormationNotes.TEAM_CHANGE);
+        returnList.Add(FormationNotes.TEAM_RESET);
+        returnList.Add(FormationNotes.UPDATE_MERCENARIES);
+        returnList.Add(FormationNotes.TEAM_UPDATE_MERCENARIES);
         return returnList;
     }
 
@@ -51,31 +51,31 @@ public class FormationMediator : Mediator {
     {
         switch (notification.Name)
         {
-            case FormationCommand.TEAM_FULL:
+            case FormationNotes.TEAM_FULL:
                 _panel.TeamFull();
                 break;
-            case FormationCommand.TEAM_UPDATE:
+            case FormationNotes.TEAM_UPDATE:
                 if (!_panel.isMercenaryPhalanx)
                 {
                     _panel.UpdateContent();
                 }
                 _UpdateTeamers();
                 break;
-            case FormationCommand.SHOW_TEAMER:
+            case FormationNotes.SHOW_TEAMER:
                 _ShowTeamers();
                 break;
-            case FormationCommand.TEAM_CHANGE:
+            case FormationNotes.TEAM_CHANGE:
                 _ChangeTeamers();
                 _panel.UpdateContent();
                 break;
-            case FormationCommand.TEAM_RESET:
+            case FormationNotes.TEAM_RESET:
                 _ResetTeamers();
                 _panel.UpdateContent();
                 break;
-            case FormationCommand.UPDATE_MERCENARIES:
+            case FormationNotes.UPDATE_MERCENARIES:
                 _panel.UpdateMercenaries();
                 break;
-            case FormationCommand.TEAM_UPDATE_MERCENARIES:
+            case FormationNotes.TEAM_UPDATE_MERCENARIES:
                 if (_panel.isMercenaryPhalanx)
                 {
                     _panel.UpdateMercenaries();

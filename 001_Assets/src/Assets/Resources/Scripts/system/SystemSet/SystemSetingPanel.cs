@@ -3,7 +3,6 @@ using PureMVC.Patterns;
 using Config;
 using Basic.Managers;
 using NetProtocol;
-using Cmd;
 
 public class SystemSetingPanel : Panel {
     private Layout_SystemSetingPanel _mLayout;

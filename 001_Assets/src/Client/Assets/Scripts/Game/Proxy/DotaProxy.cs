@@ -288,7 +288,7 @@ public class DotaProxy : Proxy
         set
         {
             _pickupedCoin = value;
-            SendNotification(NotifyConst.DOTA_UPDATE_PICKUP, PickUpType.Gold);
+            SendNotification(DotaNotes.DOTA_UPDATE_PICKUP, PickUpType.Gold);
         }
     }
 
@@ -302,7 +302,7 @@ public class DotaProxy : Proxy
         set
         {
             _pickupedItem = value;
-            SendNotification(NotifyConst.DOTA_UPDATE_PICKUP, PickUpType.Goods);
+            SendNotification(DotaNotes.DOTA_UPDATE_PICKUP, PickUpType.Goods);
         }
     }
 
@@ -695,7 +695,7 @@ public class DotaProxy : Proxy
         {
             return;
         }
-        SendNotification(NotifyConst.HIDE_TOTURIAL);
+        SendNotification(GuideNotes.HIDE_TOTURIAL);
 
         if (isReplay || isAuto)
         {
@@ -704,13 +704,13 @@ public class DotaProxy : Proxy
 
             Engine.Instance.DoAfter(stayAfterPickUp, () =>
             {
-                SendNotification(NotifyConst.DOTA_HIDE_NO_NEED_COMPONENT, false);
+                SendNotification(DotaNotes.DOTA_HIDE_NO_NEED_COMPONENT, false);
                 MatchManager.instance.ExitOut();
             });
         }
         else
         {
-            SendNotification(NotifyConst.DOTA_GOON_TIP);
+            SendNotification(DotaNotes.DOTA_GOON_TIP);
         }
     }
 
@@ -755,7 +755,7 @@ public class DotaProxy : Proxy
             });
             _order++;            
             MatchManager.instance.NextRound();
-            SendNotification(NotifyConst.DOTA_NEXT_OPP);
+            SendNotification(DotaNotes.DOTA_NEXT_OPP);
             _isCurrentOrderOver = false;
         }
         else
@@ -823,7 +823,7 @@ public class DotaProxy : Proxy
                 currentOppHeroes[i].dynamicData.other.mp = hero.energy;
             }
         }
-        SendNotification(NotifyConst.SHOW_DOTA_TOTURIAL, new object[] { AppearTime.DOTA_GAMEOVER, 1 });
+        SendNotification(DotaNotes.SHOW_DOTA_TOTURIAL, new object[] { AppearTime.DOTA_GAMEOVER, 1 });
         if (_isWin)
         {
             Audio.StopMusic();
@@ -835,12 +835,12 @@ public class DotaProxy : Proxy
             Audio.Play("Fail", false);
         }
         if(data.replayData != null && data.replayData.type == 99)
-            SendNotification(NotifyConst.SHOW_TOTURIAL,ToturialType.ELITEBATTLE);
+            SendNotification(GuideNotes.SHOW_TOTURIAL,ToturialType.ELITEBATTLE);
         if (type != DotaType.Toturial)
         {
             Engine.Instance.DoAfter(0.2f, () =>
             {
-                SendNotification(NotifyConst.DOTA_PICK_ALL);
+                SendNotification(DotaNotes.DOTA_PICK_ALL);
             });
             Engine.Instance.DoAfter(2, _ProcessGameOver);
         }
@@ -850,7 +850,7 @@ public class DotaProxy : Proxy
     {
         if (isReplay)
         {
-            SendNotification(NotifyConst.DOTA_REPLAY_OVER);
+            SendNotification(DotaNotes.DOTA_REPLAY_OVER);
         }
         else
         {
@@ -858,35 +858,35 @@ public class DotaProxy : Proxy
             {
                 case DotaType.Normal:
                 case DotaType.Elite:
-                    SendNotification(NotifyConst.COPY_DOTA_OVER);
+                    SendNotification(DotaNotes.COPY_DOTA_OVER);
                     break;
                 
                 case DotaType.TeamCopy:
-                    SendNotification(NotifyConst.TEAM_COPY_DOTA_OVER);
+                    SendNotification(DotaNotes.TEAM_COPY_DOTA_OVER);
                     break;
                     
                 case DotaType.Expedition:
-                    SendNotification(NotifyConst.EXPEDITION_DOTA_OVER);
+                    SendNotification(DotaNotes.EXPEDITION_DOTA_OVER);
                     break;
                 case DotaType.PVP:
-                    SendNotification(NotifyConst.PVP_DOTA_OVER);
+                    SendNotification(DotaNotes.PVP_DOTA_OVER);
                     break;
                 case DotaType.GuildDota:
                     if (ExistUnProcessFight())
                     {
-                        SendNotification(NotifyConst.FIGHT_QUICK_MATCH_REPLAY_OVER);
+                        SendNotification(DotaNotes.FIGHT_QUICK_MATCH_REPLAY_OVER);
                     }
                     else
                     {
-                        SendNotification(NotifyConst.GUILD_DOTA_OVER);
+                        SendNotification(DotaNotes.GUILD_DOTA_OVER);
                     }
                     break;
                 case DotaType.Prediction:
                 case DotaType.Activity:
-                    SendNotification(NotifyConst.ACTIVITY_DOTA_OVER);
+                    SendNotification(DotaNotes.ACTIVITY_DOTA_OVER);
                     break;
                 case DotaType.Snatch:
-                    SendNotification(NotifyConst.TREASURE_FIGHT_OVER);
+                    SendNotification(DotaNotes.TREASURE_FIGHT_OVER);
                     break;
                 default:
                     break;

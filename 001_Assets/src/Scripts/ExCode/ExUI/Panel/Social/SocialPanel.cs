@@ -113,7 +113,7 @@ public class SocialPanel : Panel
 
         _proxy.socialType = SocialType.Reward;
 
-        Facade.Instance.SendNotification(Notifications.PUSH_TOWNUI_STATE, TownUIBase.State.Bar_DisableMenu);
+        Facade.Instance.SendNotification(TownNotes.PUSH_TOWNUI_STATE, TownUIBase.State.Bar_DisableMenu);
         Facade.Instance.SendNotification("HIDE_TOP_CENTER");
         
         _UpdateContent();
@@ -128,7 +128,7 @@ public class SocialPanel : Panel
         // Facebook绑定
         Pool.GetComponent<UIEventListener>(btnFacebookBind).onClick -= _OnClickBtnFacebookBind;
 
-        Facade.Instance.SendNotification(Notifications.POP_TOWNUI_STATE, TownUIBase.State.Bar_DisableMenu);
+        Facade.Instance.SendNotification(TownNotes.POP_TOWNUI_STATE, TownUIBase.State.Bar_DisableMenu);
     }
 
     void _OnClickBtnInviteReward(GameObject go)

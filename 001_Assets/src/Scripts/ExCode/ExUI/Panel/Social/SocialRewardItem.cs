@@ -66,7 +66,7 @@ public class SocialRewardItem : MonoBehaviour, IAsynPhalanxItem<Tasklist>
                 task.awardList.Clear();
             }
             
-            Facade.Instance.SendNotification(Notifications.GET_TASK, _data.task_id);
+            Facade.Instance.SendNotification(TaskNotes.GET_TASK, _data.task_id);
         }
         else
         {

@@ -77,7 +77,7 @@ public class PlayerMediator : Mediator
             case PlayerNote.SHOW_PLAYER_PANEL:
                 if (_playerPanel == null)
                 {
-                    this.SendNotification(TownUIRightBarNote.HIDE_TOWNUI_RIGHT_BAR);
+                    this.SendNotification(TownNotes.HIDE_TOWNUI_RIGHT_BAR);
                     _playerPanel = Pool.GetUI("GUI_PlayerPanel").GetComponent<PlayerPanel>();
                     _playerPanel.UpdatePlayerPanel();
                 }

@@ -69,7 +69,7 @@ public class BookMediator : Mediator
         l.Add (BookNotes.BOOK_PAGING);
         l.Add (BookNotes.BOOK_UPDATE);
         l.Add (BookNotes.BOOK_QUIT);
-        l.Add (ExternalMsg.EXTERNAL_ENTER_DOTA_SUCCESS);
+        l.Add (DotaNotes.EXTERNAL_ENTER_DOTA_SUCCESS);
         l.Add(BookNotes.SHOW_BOOK_AGAIN);
         l.Add(BookNotes.SHOW_BATTLE_PANEL);
         l.Add (BookNotes.HIDE_BATTLE_PANEL);
@@ -142,7 +142,7 @@ public class BookMediator : Mediator
                 if (!_isBeShownAgain && _openAtTheFirstTime)
                 {
                     _openAtTheFirstTime = false;
-                    SendNotification(TownMsg.PUSH_TOWNUI_STATE, TownUIBase.State.Bar_Menu_DisableTask);
+                    SendNotification(TownNotes.PUSH_TOWNUI_STATE, TownUIBase.State.Bar_Menu_DisableTask);
                 }
 
                 break;
@@ -151,7 +151,7 @@ public class BookMediator : Mediator
                 if(!_isBeShownAgain && !_openAtTheFirstTime)
                 {
                     _openAtTheFirstTime = true;
-                    SendNotification(TownMsg.POP_TOWNUI_STATE, TownUIBase.State.Bar_Menu_DisableTask);
+                    SendNotification(TownNotes.POP_TOWNUI_STATE, TownUIBase.State.Bar_Menu_DisableTask);
                 }
             
                 _HideBattlePanel();
@@ -429,7 +429,7 @@ public class BookMediator : Mediator
     private void _ShowBookAgain()
     {
         _isBeShownAgain = true;
-        SendNotification(TownMsg.PUSH_TOWNUI_STATE, TownUIBase.State.Bar_DisableMenu);
+        SendNotification(TownNotes.PUSH_TOWNUI_STATE, TownUIBase.State.Bar_DisableMenu);
 
 
         _shownPanelBeforeShownAgain = Panel.allPanels.FindAll(p => p.gameObject.activeSelf && p != _battlePanel);
@@ -439,7 +439,7 @@ public class BookMediator : Mediator
 
     private void _HideBookAgain()
     {
-        SendNotification(TownMsg.POP_TOWNUI_STATE, TownUIBase.State.Bar_DisableMenu);
+        SendNotification(TownNotes.POP_TOWNUI_STATE, TownUIBase.State.Bar_DisableMenu);
 
 
         _shownPanelBeforeShownAgain.ForEach(item =>

@@ -24,13 +24,13 @@ public class BookModule  : BaseModule
         facade.RegisterCommand(BookNotes.GET_PRE_CHAPTER, typeof(CmdPageBook));
         facade.RegisterCommand(BookNotes.BOOK_GOTO_CONTENT, typeof(CmdGotoContent));
         facade.RegisterCommand(BookNotes.BOOK_ENTER_COPY_FIGHT, typeof(EnterCopyFightCmd));
-        facade.RegisterCommand(ExternalMsg.EXTERNAL_EXIT_DOTA, typeof(ExitCopyFightCmd));
+        facade.RegisterCommand(DotaNotes.EXTERNAL_EXIT_DOTA, typeof(ExitCopyFightCmd));
         facade.RegisterCommand(BookNotes.BOOK_WIPE_COPY, typeof(WipeCopyCmd));
-        facade.RegisterCommand(GuideMsg.TASK_GOTO_PVE, typeof(GotoTurn));
+        facade.RegisterCommand(TaskNotes.TASK_GOTO_PVE, typeof(GotoTurn));
         facade.RegisterCommand(BookNotes.GOTO_TURN_CONTENT, typeof(GotoTurn));
 
         facade.RegisterCommand(BookNotes.BOOK_ENTER_TEAM_COPY_FIGHT, typeof(EnterTeamCopyFightCmd));
-        facade.RegisterCommand(ExternalMsg.EXIT_TEAM_COPY_FIGHT, typeof(ExitTeamCopyFightCmd));
+        facade.RegisterCommand(DotaNotes.EXIT_TEAM_COPY_FIGHT, typeof(ExitTeamCopyFightCmd));
     }
 
     protected override void _Dispose()
@@ -42,12 +42,12 @@ public class BookModule  : BaseModule
         facade.RemoveCommand(BookNotes.GET_PRE_CHAPTER);
         facade.RemoveCommand(BookNotes.BOOK_GOTO_CONTENT);
         facade.RemoveCommand(BookNotes.BOOK_ENTER_COPY_FIGHT);
-        facade.RemoveCommand(ExternalMsg.EXTERNAL_EXIT_DOTA);
+        facade.RemoveCommand(DotaNotes.EXTERNAL_EXIT_DOTA);
         facade.RemoveCommand(BookNotes.BOOK_WIPE_COPY);
-        facade.RemoveCommand(GuideMsg.TASK_GOTO_PVE);
+        facade.RemoveCommand(TaskNotes.TASK_GOTO_PVE);
         facade.RemoveCommand(BookNotes.GOTO_TURN_CONTENT);
         facade.RemoveCommand(BookNotes.BOOK_ENTER_TEAM_COPY_FIGHT);
-        facade.RemoveCommand(ExternalMsg.EXIT_TEAM_COPY_FIGHT);
+        facade.RemoveCommand(DotaNotes.EXIT_TEAM_COPY_FIGHT);
         Resources.UnloadUnusedAssets();
 
     }

@@ -78,7 +78,7 @@ public class EnterPVPRePlayCmd : SimpleCommand {
         Log.Debug("EnterPVPRePlayCmd");
         var bs = notification.Body as byte[];
         var data = DotaProxy.BuildReplayMutualDotaData(bs, true);
-        SendNotification(NotificationNoteName.SHOW_FIGHT_REPLAY_PANEL, data);
+        SendNotification(ChatNotes.SHOW_FIGHT_REPLAY_PANEL, data);
     }
 }
 public class ExitPVPFightCmd : SimpleCommand {
@@ -98,16 +98,16 @@ public class PVPCmd : SimpleCommand {
         PVPProxy pvpProxy = Facade.RetrieveProxy(PVPProxy.NAME) as PVPProxy;
         switch (notification.Name) {
             //场景加载成功，显示pvp及信息
-            case NotificationNoteName.UPDATE_PVP_PANEL: {
+            case PVPNote.UPDATE_PVP_PANEL: {
                     pvpProxy.GetPVPInfo();
                     break;
                 }
             //发送pvp玩家匹配请求，获取对手信息
-            case NotificationNoteName.CHALLENGE_PLAYER: {
+            case PVPNote.CHALLENGE_PLAYER: {
                     pvpProxy.ChallengePlayer();
                     break;
                 }
-            case NotificationNoteName.CHECK_CHALLENGE_TIME: {
+            case PVPNote.CHECK_CHALLENGE_TIME: {
                     pvpProxy.CheckPVPChallengeTime();
                     break;
                 }
@@ -116,19 +116,19 @@ public class PVPCmd : SimpleCommand {
                     pvpProxy.SendEnsureRecharge();
                     break;
                 }
-            case NotificationNoteName.GET_PVP_RECORD_PANEL_INFO: {
+            case PVPNote.GET_PVP_RECORD_PANEL_INFO: {
                     pvpProxy.GetPVPRecordInfo();
                     break;
                 }
-            case NotificationNoteName.REQUEST_PVP_RECORD: {
+            case PVPNote.REQUEST_PVP_RECORD: {
                     pvpProxy.RequestPVPRecord((long)notification.Body);
                     break;
                 }
-            case NotificationNoteName.RESET_PVP_DATA: {
+            case PVPNote.RESET_PVP_DATA: {
                     pvpProxy.ResetPVP();
                     break;
                 }
-            case NotificationNoteName.SHARE_PVP_RECORD: {
+            case PVPNote.SHARE_PVP_RECORD: {
                     if (int.Parse(notification.Type) == 2) {
                         pvpProxy.ShareWorldPVPRecord((long)notification.Body);
                     } else {

@@ -65,6 +65,6 @@ public class EnchantingRulePanel : Panel
     void _OnClickClose(GameObject go)
     {
         Audio.PlayClickOk();
-        Facade.Instance.SendNotification(PANEL.HIDE_ENCHANTING_RULE_PANEL);
+        Facade.Instance.SendNotification(EnchantingNote.HIDE_ENCHANTING_RULE_PANEL);
     }
 }

@@ -38,7 +38,7 @@ public class SelectHeroPanel : Panel
     private void _OnMaskClick(GameObject go)
     {
         Audio.PlayClickOk();
-        Facade.Instance.SendNotification(PANEL.HIDE_ENCHATING_SELECT_HERO_PANEL);
+        Facade.Instance.SendNotification(EnchantingNote.HIDE_ENCHATING_SELECT_HERO_PANEL);
     }
 
     public void UpdateSelectHeroPanel()

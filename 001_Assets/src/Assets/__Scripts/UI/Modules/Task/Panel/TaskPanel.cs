@@ -39,12 +39,12 @@ public class TaskPanel : Panel
 
 		Pool.GetComponent<UIEventListener>(CancelBtn.gameObject).onClick += _OnClickClosebtn;
         scrollView.ResetPosition();
-        facade.SendNotification(PanelNotes.PUSH_TOWNUI_STATE,TownUIBase.State.Bar_Menu_DisableTask);
+        facade.SendNotification(TownNotes.PUSH_TOWNUI_STATE,TownUIBase.State.Bar_Menu_DisableTask);
 	}
 
     public void OnClickAllGet(GameObject go){
         for(int i = 0;i<phalanx.items.Count;i++){
-            facade.SendNotification(PanelNotes.GET_ALL_TASK,TaskManager.instance.updateTask[i].id);
+            facade.SendNotification(TaskNotes.GET_ALL_TASK,TaskManager.instance.updateTask[i].id);
         }
     }
 
@@ -81,12 +81,12 @@ public class TaskPanel : Panel
     void _OnClickClosebtn(GameObject go)
     {
         _isBtnCloseAction = true;
-        facade.SendNotification(PanelNotes.HIDE_TASK_PANEL);
+        facade.SendNotification(TaskNotes.HIDE_TASK_PANEL);
 		Audio.PlayClickClose();
 
         if (Panel.allPanels.Count <= 0)
         {
-            facade.SendNotification(PanelNotes.SHOW_TOWNUI_RIGHT_BAR);
+            facade.SendNotification(TownNotes.SHOW_TOWNUI_RIGHT_BAR);
         }
 
 	}
@@ -99,7 +99,7 @@ public class TaskPanel : Panel
 
             for (int i = 0; i <= _closedNotByBtnClose; i++)
             {
-                facade.SendNotification(PanelNotes.POP_TOWNUI_STATE,TownUIBase.State.Bar_Menu_DisableTask);
+                facade.SendNotification(TownNotes.POP_TOWNUI_STATE,TownUIBase.State.Bar_Menu_DisableTask);
             }
 
             _closedNotByBtnClose = 0;
@@ -120,7 +120,7 @@ public class TaskPanel : Panel
             HeroProxy.FilterType type = HeroProxy.FilterType.All;
             if (hp.GetFilterCanCallHeroes(type).Count > 0)
             {
-                facade.SendNotification(PanelNotes.SHOW_TOTURIAL, new object[] { ToturialType.Part2_11_TaskFinish, 1 });
+                facade.SendNotification(GuideNotes.SHOW_TOTURIAL, new object[] { ToturialType.Part2_11_TaskFinish, 1 });
             }
         }
 

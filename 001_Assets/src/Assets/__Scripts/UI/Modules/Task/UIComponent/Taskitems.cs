@@ -123,7 +123,7 @@ public class Taskitems : MonoBehaviour, IAsynPhalanxItem<Update_achievementDown>
                 }
 				_proxyr.name = achName.text;
                 _proxyr.awardList = awardList;
-                Facade.Instance.SendNotification(PanelNotes.GET_TASK, _achi.id);
+                Facade.Instance.SendNotification(TaskNotes.GET_TASK, _achi.id);
 				FaceBookAppEvent.Instance.CallAppEventUnlockedAchievement(_achi.id,task.name,task.desc);
             }
         }
@@ -141,7 +141,7 @@ public class Taskitems : MonoBehaviour, IAsynPhalanxItem<Update_achievementDown>
                 {
                     message = new object[] { task.goto_type, task.event_params };
                 }
-				Facade.Instance.SendNotification(PanelNotes.TASK_GOTO, message);
+				Facade.Instance.SendNotification(TaskNotes.TASK_GOTO, message);
 				_proxyr.isStart = task.type;
 			}
         }

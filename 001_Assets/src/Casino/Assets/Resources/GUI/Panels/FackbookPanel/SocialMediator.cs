@@ -35,29 +35,29 @@ public class SocialMediator : Mediator
     {
         List<string>list=new List<string>();
 		
-		list.Add(EventManager.SHOW_SOCIAL_PANEL);
-		list.Add(EventManager.HIDE_SOCIAL_PANEL);
+		list.Add(SocialNotes.SHOW_SOCIAL_PANEL);
+		list.Add(SocialNotes.HIDE_SOCIAL_PANEL);
 		
-		list.Add(EventManager.UPDATE_SOCIAL_FRIENDS_PANEL);
-		list.Add(EventManager.UPDATE_SOCIAL_MESSAGE_PANEL);
+		list.Add(SocialNotes.UPDATE_SOCIAL_FRIENDS_PANEL);
+		list.Add(SocialNotes.UPDATE_SOCIAL_MESSAGE_PANEL);
 		
-		list.Add(EventManager.SHOW_INVITE_PANEL); 
-		list.Add(EventManager.UPDATE_INVITE_PANEL);
-        list.Add(EventManager.HIDE_INVITE_ITEM);
-		list.Add(EventManager.UPDATE_SOCIAL_GUILD_PANEL);
+		list.Add(SocialNotes.SHOW_INVITE_PANEL); 
+		list.Add(SocialNotes.UPDATE_INVITE_PANEL);
+        list.Add(SocialNotes.HIDE_INVITE_ITEM);
+		list.Add(SocialNotes.UPDATE_SOCIAL_GUILD_PANEL);
 
-		list.Add(EventManager.UPDATA_INVITE_REWARD_PANEL);
-		list.Add(EventManager.UPDATE_FACEBOOK_INVITE_FRIEND_COUNT);
+		list.Add(SocialNotes.UPDATA_INVITE_REWARD_PANEL);
+		list.Add(SocialNotes.UPDATE_FACEBOOK_INVITE_FRIEND_COUNT);
 
-        list.Add(EventManager.SHOW_QZONE_SOCIAL_PANEL);
-        list.Add(EventManager.HIDE_QZONE_SOCIAL_PANEL);
+        list.Add(SocialNotes.SHOW_QZONE_SOCIAL_PANEL);
+        list.Add(SocialNotes.HIDE_QZONE_SOCIAL_PANEL);
         return list;
     }
 	public override void HandleNotification(INotification notification)
     {
         switch (notification.Name)
         {
-            case EventManager.SHOW_SOCIAL_PANEL:
+            case SocialNotes.SHOW_SOCIAL_PANEL:
                 #if (UNITY_IPHONE || UNITY_ANDROID ) 
                 if (_panel == null)
                 {
@@ -67,7 +67,7 @@ public class SocialMediator : Mediator
                 #endif
                 break;
 
-            case EventManager.HIDE_SOCIAL_PANEL:
+            case SocialNotes.HIDE_SOCIAL_PANEL:
                 if (_panel != null)
                 {
                     Pool.Recycle(_panel.gameObject);
@@ -78,7 +78,7 @@ public class SocialMediator : Mediator
                 }
                 break;
 
-            case EventManager.UPDATE_SOCIAL_FRIENDS_PANEL:
+            case SocialNotes.UPDATE_SOCIAL_FRIENDS_PANEL:
                 if (_panel != null)
                 {
                     _friendsPanel = Pool.GetComponent<SocialFriendsPanel>(_panel.friendsPanel);
@@ -86,7 +86,7 @@ public class SocialMediator : Mediator
                 }
                 break;
 
-            case EventManager.UPDATE_SOCIAL_MESSAGE_PANEL:
+            case SocialNotes.UPDATE_SOCIAL_MESSAGE_PANEL:
                 if (_panel != null)
                 {
                     _friendsPanel = Pool.GetComponent<SocialFriendsPanel>(_panel.friendsPanel);
@@ -94,7 +94,7 @@ public class SocialMediator : Mediator
                 }
                 break;
 
-            case EventManager.UPDATE_INVITE_PANEL:
+            case SocialNotes.UPDATE_INVITE_PANEL:
                 if (_panel != null)
                 {
                     if (_invitePanel == null)
@@ -105,7 +105,7 @@ public class SocialMediator : Mediator
                 }
                 break;
 
-            case EventManager.HIDE_INVITE_ITEM:
+            case SocialNotes.HIDE_INVITE_ITEM:
                 if (_invitePanel == null)
                 {
                     _invitePanel = Pool.GetComponent<SocialInvitePanel>(_panel.invitePanel);
@@ -113,7 +113,7 @@ public class SocialMediator : Mediator
                 _invitePanel.HideInviteItems((int)notification.Body);
                break;
 
-            case EventManager.UPDATA_INVITE_REWARD_PANEL:
+            case SocialNotes.UPDATA_INVITE_REWARD_PANEL:
                 if (_panel != null)
                 {
                     if (_rewardPanel == null)
@@ -124,14 +124,14 @@ public class SocialMediator : Mediator
                 }
                 break;
 
-            case EventManager.SHOW_INVITE_PANEL:
+            case SocialNotes.SHOW_INVITE_PANEL:
                 if (_panel != null)
                 {
                     _panel.OnClickInvite();
                 }
                 break;
 
-            case EventManager.UPDATE_SOCIAL_GUILD_PANEL:
+            case SocialNotes.UPDATE_SOCIAL_GUILD_PANEL:
                 if (_panel != null)
                 {
                     if (_friendsPanel != null)
@@ -146,7 +146,7 @@ public class SocialMediator : Mediator
 
                 }
                 break;
-            case EventManager.UPDATE_FACEBOOK_INVITE_FRIEND_COUNT:
+            case SocialNotes.UPDATE_FACEBOOK_INVITE_FRIEND_COUNT:
                 if (_panel != null)
                 {
                     _panel.UpdateInviteCount();

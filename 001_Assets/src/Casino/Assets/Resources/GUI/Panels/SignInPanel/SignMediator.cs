@@ -32,15 +32,15 @@ public class SignMediator : Mediator
     {
         List<string>list=new List<string>();
 
-		list.Add(EventManager.SHOW_SIGNIN_PANEL);
-		list.Add(EventManager.HIDE_SIGNIN_PANEL);
-        list.Add(EventManager.UPDATE_SIGNIN_PANEL);
-		list.Add(EventManager.SHOW_SIGNINREWARD_PANEL);
-		list.Add(EventManager.HIDE_SIGNINREWARD_PANEL);
-        list.Add(EventManager.SHOW_SIGNIN_ITEM_INFO);
-        list.Add(EventManager.HIDE_SIGNIN_ITEM_INFO);
-		list.Add(EventManager.SHOW_GET_SIGNIN_REWARD_PANEL);
-        list.Add(EventManager.HIDE_GET_SIGNIN_REWARD_PANEL);
+		list.Add(SignInNote.SHOW_SIGNIN_PANEL);
+		list.Add(SignInNote.HIDE_SIGNIN_PANEL);
+        list.Add(SignInNote.UPDATE_SIGNIN_PANEL);
+		list.Add(SignInNote.SHOW_SIGNINREWARD_PANEL);
+		list.Add(SignInNote.HIDE_SIGNINREWARD_PANEL);
+        list.Add(SignInNote.SHOW_SIGNIN_ITEM_INFO);
+        list.Add(SignInNote.HIDE_SIGNIN_ITEM_INFO);
+		list.Add(SignInNote.SHOW_GET_SIGNIN_REWARD_PANEL);
+        list.Add(SignInNote.HIDE_GET_SIGNIN_REWARD_PANEL);
 
         return list;
     }
@@ -83,16 +83,16 @@ public class SignMediator : Mediator
     {
         switch (notification.Name)
         {
-            case EventManager.SHOW_SIGNIN_PANEL: 
+            case SignInNote.SHOW_SIGNIN_PANEL: 
                 _HideAllPanel();
                 if (_signInPanel == null)
                 {
                     _signInPanel = Pool.GetUI("GUI_SignInPanel").GetComponent<SignInPanel>();
-                    this.SendNotification(EventManager.UPDATE_SIGNINMONTH);
+                    this.SendNotification(TownNotes.UPDATE_SIGNINMONTH);
                 }
                 break;
 
-            case EventManager.HIDE_SIGNIN_PANEL: 
+            case SignInNote.HIDE_SIGNIN_PANEL: 
                 if (_signInPanel != null)
                 {
                     _signInPanel.ToClosePanel();
@@ -101,7 +101,7 @@ public class SignMediator : Mediator
                 _ShowAllPanel();
                 break;
 
-            case EventManager.UPDATE_SIGNIN_PANEL:
+            case SignInNote.UPDATE_SIGNIN_PANEL:
                 if (_signInPanel != null)
                 {
                     _signInPanel.UpdateSignInPanel();
@@ -109,14 +109,14 @@ public class SignMediator : Mediator
                 }
                 break;
 
-            case EventManager.SHOW_SIGNINREWARD_PANEL:
+            case SignInNote.SHOW_SIGNINREWARD_PANEL:
                 if(_signInRewardPanel == null)
                 {
                     _signInRewardPanel = Pool.GetUI("GUI_SignInRewardPanel").GetComponent<SignInRewardPanel>();
                 }
                 break;
 
-            case EventManager.HIDE_SIGNINREWARD_PANEL:
+            case SignInNote.HIDE_SIGNINREWARD_PANEL:
                 if(_signInRewardPanel != null)
                 {
                     _signInRewardPanel.ToClosePanel();
@@ -124,7 +124,7 @@ public class SignMediator : Mediator
                 }
                 break;
 
-            case EventManager.SHOW_SIGNIN_ITEM_INFO:
+            case SignInNote.SHOW_SIGNIN_ITEM_INFO:
                 if (_signInRewardItemInfoPanel == null)
                 {
                     _signInRewardItemInfoPanel = Pool.GetUI("GUI_SignInRewardItemInfoPanel").GetComponent<SignInRewardItemInfoPanel>();
@@ -132,7 +132,7 @@ public class SignMediator : Mediator
                 }
                 break;
 
-            case EventManager.HIDE_SIGNIN_ITEM_INFO:
+            case SignInNote.HIDE_SIGNIN_ITEM_INFO:
                 if (_signInRewardItemInfoPanel != null)
                 {
                     _signInRewardItemInfoPanel.ToClosePanel();
@@ -141,7 +141,7 @@ public class SignMediator : Mediator
                 break;
 
 
-            case EventManager.SHOW_GET_SIGNIN_REWARD_PANEL:
+            case SignInNote.SHOW_GET_SIGNIN_REWARD_PANEL:
                 if (_getSignInRewardPanel == null)
                 {
                     _getSignInRewardPanel = Pool.GetUI("GUI_GetSignInRewardPanel").GetComponent<GetSignInRewardPanel>();
@@ -149,7 +149,7 @@ public class SignMediator : Mediator
                 }
                 break;
 
-            case EventManager.HIDE_GET_SIGNIN_REWARD_PANEL:
+            case SignInNote.HIDE_GET_SIGNIN_REWARD_PANEL:
                 if (_getSignInRewardPanel != null)
                 {
                     _getSignInRewardPanel.ToClosePanel();

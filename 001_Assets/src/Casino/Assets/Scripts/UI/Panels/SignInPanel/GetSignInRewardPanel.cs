@@ -88,7 +88,7 @@ public class GetSignInRewardPanel : Panel
 
     void _OnClickMask(GameObject go)
     {
-        Facade.Instance.SendNotification(EventManager.HIDE_GET_SIGNIN_REWARD_PANEL);
+        Facade.Instance.SendNotification(SignInNote.HIDE_GET_SIGNIN_REWARD_PANEL);
     }
     public void UpdateGetSignInRewardPanel()
     {

@@ -116,13 +116,13 @@ public class SignInPanel : Panel
     void _OnClickCloseBtn(GameObject go)
     {
         Audio.PlayClickClose();
-        Facade.Instance.SendNotification(EventManager.HIDE_SIGNIN_PANEL);
+        Facade.Instance.SendNotification(SignInNote.HIDE_SIGNIN_PANEL);
     }
 
     void _OnClickSignRewardInfo(GameObject go)
     {
         Audio.PlayClickOk();
-        Facade.Instance.SendNotification(EventManager.SHOW_SIGNINREWARD_PANEL);
+        Facade.Instance.SendNotification(SignInNote.SHOW_SIGNINREWARD_PANEL);
     }
 
     public void UpdateSignInPanel() 

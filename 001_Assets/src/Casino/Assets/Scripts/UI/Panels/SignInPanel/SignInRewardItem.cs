@@ -304,7 +304,7 @@ public class SignInRewardItem : MonoBehaviour, IAsynPhalanxItem<Daily_sign_tpl_l
         if ((proxy.dailySignData.today_get_reward_count == 0 && _day - proxy.dailySignData.get_times == 1)
             || (proxy.dailySignData.today_get_reward_count == 1 && PlayerManager.me.playerVipLevel >= _daily_sign_tpl_list.least_vip && _daily_sign_tpl_list.least_vip > 0 && _day - proxy.dailySignData.get_times == 0))
         {
-            Facade.Instance.SendNotification(EventManager.GET_SIGNIN_REWARD);
+            Facade.Instance.SendNotification(SignInNote.GET_SIGNIN_REWARD);
         }
         else if (proxy.dailySignData.today_get_reward_count == 1 
             && PlayerManager.me.playerVipLevel < _daily_sign_tpl_list.least_vip 
@@ -317,12 +317,12 @@ public class SignInRewardItem : MonoBehaviour, IAsynPhalanxItem<Daily_sign_tpl_l
         //2、显示领取奖品信息
         else
         {
-            Facade.Instance.SendNotification(EventManager.SHOW_SIGNIN_ITEM_INFO, _day);
+            Facade.Instance.SendNotification(SignInNote.SHOW_SIGNIN_ITEM_INFO, _day);
         }
     }
     
     private void _OnShowChargeDiamond()
     {
-        Facade.Instance.SendNotification(EventManager.SHOW_DIAMONDSHOP);
+        Facade.Instance.SendNotification(ShopNotes.SHOW_DIAMONDSHOP);
     }
 }

@@ -101,7 +101,7 @@ public class SignInRewardItemInfoPanel : Panel
 
     void _OnClickMask(GameObject go)
     {
-        Facade.Instance.SendNotification(EventManager.HIDE_SIGNIN_ITEM_INFO);
+        Facade.Instance.SendNotification(SignInNote.HIDE_SIGNIN_ITEM_INFO);
     }
 
     /// <summary>

@@ -60,6 +60,6 @@ public class SignInRewardPanel : Panel
 
     private void OnClickMask(GameObject go)
     {
-        Facade.Instance.SendNotification(EventManager.HIDE_SIGNINREWARD_PANEL);
+        Facade.Instance.SendNotification(SignInNote.HIDE_SIGNINREWARD_PANEL);
     }
 }

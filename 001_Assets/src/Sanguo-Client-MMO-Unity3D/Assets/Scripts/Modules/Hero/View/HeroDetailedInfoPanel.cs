@@ -68,9 +68,9 @@ public class HeroDetailedInfoPanel : Panel
         Pool.GetComponent<UIEventListener>(goRightPointer).onClick += _OnBtnRightClick;
         Pool.GetComponent<UIEventListener>(goLeftPointer).onClick += _OnBtnLeftClick;
 
-        EventManager.instance.AddEventListener(EventManager.instance, ModEvent.FX_ADVANCE.ToString(), _ShowAdvanceFx);
+        EventManager.instance.AddEventListener(EventManager.instance, HeroNotes.FX_ADVANCE.ToString(), _ShowAdvanceFx);
 
-        EventManager.instance.AddEventListener(EventManager.instance, ModEvent.FX_EVOLUTION.ToString(), _ShowEvolution);
+        EventManager.instance.AddEventListener(EventManager.instance, HeroNotes.FX_EVOLUTION.ToString(), _ShowEvolution);
         
     }
 
@@ -94,8 +94,8 @@ public class HeroDetailedInfoPanel : Panel
         Pool.GetComponent<UIEventListener>(goRightPointer).onClick -= _OnBtnRightClick;
         Pool.GetComponent<UIEventListener>(goLeftPointer).onClick -= _OnBtnLeftClick;
 
-        EventManager.instance.RemoveEventListener(EventManager.instance, ModEvent.FX_ADVANCE.ToString(), _ShowAdvanceFx);
-        EventManager.instance.RemoveEventListener(EventManager.instance, ModEvent.FX_EVOLUTION.ToString(), _ShowEvolution); 
+        EventManager.instance.RemoveEventListener(EventManager.instance, HeroNotes.FX_ADVANCE.ToString(), _ShowAdvanceFx);
+        EventManager.instance.RemoveEventListener(EventManager.instance, HeroNotes.FX_EVOLUTION.ToString(), _ShowEvolution); 
     }
 
     protected override void _Opened()

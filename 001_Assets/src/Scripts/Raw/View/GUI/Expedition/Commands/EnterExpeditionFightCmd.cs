@@ -5,7 +5,6 @@ using NetProtocol;
 using System.Collections.Generic;
 using Basic;
 using Basic.Net.Protocol;
-using Hero.DynamicData;
 
 using System.Linq;
 

@@ -58,7 +58,7 @@ public class NoticeItem : MonoBehaviour {
                 btnClaim.enabled = false;
                 TaskManager.instance.FinishTaskById(5016);
             } else if (task.status == 1) {
-                PureMVC.Patterns.Facade.Instance.SendNotification(NotificationNoteName.SHOW_ALERT, Basic.Managers.OTManager.Get("task_not_finish"));
+                PureMVC.Patterns.Facade.Instance.SendNotification(UINotes.SHOW_ALERT, Basic.Managers.OTManager.Get("task_not_finish"));
             }
         }
        

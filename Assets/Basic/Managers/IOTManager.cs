@@ -1,0 +1,8 @@
+namespace Basic.Managers
+{
+    // What JZLocalize needs of the text table.
+    public interface IOTManager
+    {
+        string GetOT(string key);
+    }
+}

@@ -1,0 +1,5 @@
+public class SingleProperty
+{
+    public string singlePropertyName;
+    public int singleEquipProperty;
+}

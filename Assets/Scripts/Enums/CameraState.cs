@@ -1,0 +1,5 @@
+public enum CameraState
+{
+    LookAtHero = 0,
+    MissQte = 1,
+}

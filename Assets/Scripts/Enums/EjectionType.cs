@@ -1,0 +1,5 @@
+public enum EjectionType
+{
+    Buff = 0,
+    Debuff = 1,
+}

@@ -1,0 +1,5 @@
+public enum GrowthFundType
+{
+    fund_1 = 1,
+    fund_2 = 2,
+}

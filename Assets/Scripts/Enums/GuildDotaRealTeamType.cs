@@ -1,0 +1,4 @@
+public static class GuildDotaRealTeamType
+{
+    public const byte Expedition = FormationType.Expedition;
+}

@@ -1,0 +1,7 @@
+public enum HitTargetType
+{
+    Defender = 0,
+    Self = 1,
+
+    MySelf = Self,
+}

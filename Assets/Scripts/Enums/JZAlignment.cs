@@ -1,0 +1,6 @@
+public enum JZAlignment
+{
+    Left = 0,
+    center = 1,
+    right = 2,
+}

@@ -1,0 +1,4 @@
+public enum LimitType
+{
+    Level = 1,
+}

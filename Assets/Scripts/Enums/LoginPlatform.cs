@@ -1,0 +1,4 @@
+public static class LoginPlatform
+{
+    public const SDKPlatform Faccebook = SDKPlatform.Facebook;
+}

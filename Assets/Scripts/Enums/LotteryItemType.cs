@@ -1,0 +1,4 @@
+public enum LotteryItemType
+{
+    Lottery = 1,
+}

@@ -1,0 +1,5 @@
+public enum OfficeType
+{
+    President = 1,
+    ELite = 2,
+}

@@ -1,0 +1,5 @@
+public enum PickUpType
+{
+    Gold = 1,
+    Goods = 2,
+}

@@ -1,0 +1,5 @@
+public enum RewardType
+{
+    EQUIP = 3,
+    Energy = 4,
+}

@@ -1,0 +1,4 @@
+public enum SERVER_MODE
+{
+    TEST = 1,
+}

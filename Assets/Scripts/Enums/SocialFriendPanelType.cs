@@ -1,0 +1,6 @@
+public enum SocialFriendPanelType
+{
+    FaceBookFriend = 0,
+    Guild = 1,
+    News = 2,
+}

@@ -1,0 +1,5 @@
+public enum SocialFriendType
+{
+    FaceBook = 1,
+    Guild = 2,
+}

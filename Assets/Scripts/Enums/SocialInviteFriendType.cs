@@ -1,0 +1,4 @@
+public enum SocialInviteFriendType
+{
+    InviteFaceBook = 1,
+}

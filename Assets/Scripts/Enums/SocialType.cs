@@ -1,0 +1,6 @@
+public enum SocialType
+{
+    Friend = 0,
+    Invite = 1,
+    Reward = 2,
+}

@@ -1,0 +1,6 @@
+public enum StarSpriteState
+{
+    Active = 0,
+    ToDeath = 1,
+    Death = 2,
+}

@@ -1,0 +1,5 @@
+public enum StarSpriteType
+{
+    Star = 0,
+    Bomb = 1,
+}

@@ -1,0 +1,4 @@
+public enum TaskType
+{
+    Social = 5,
+}

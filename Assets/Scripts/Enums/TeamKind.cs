@@ -1,0 +1,4 @@
+public static class TeamKind
+{
+    public const byte PVP = FormationType.kPVP;
+}

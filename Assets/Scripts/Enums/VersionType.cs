@@ -1,0 +1,4 @@
+public enum VersionType
+{
+    release = 0,
+}

@@ -1,0 +1,116 @@
+// Stand-in for the Unity player: creates the boot object with the game's Engine component, runs frames,
+// and reads one command a line (show, click PATH, type PATH TEXT, wait SECONDS, quit) from stdin or --script FILE.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+
+public class Player
+{
+    public static GameObject Boot()
+    {
+        Assembly game = Assembly.Load("Assembly-CSharp");
+        GameObject boot = new GameObject("Engine");
+        Type engine = game.GetType("Engine");
+        if (engine != null) boot.AddComponent(engine);
+        return boot;
+    }
+
+    public static void Wait(float seconds, bool realTime)
+    {
+        for (float t = 0; t < seconds; t += EngineHost.frameTime)
+        {
+            EngineHost.Step();
+            if (realTime) Thread.Sleep((int)(EngineHost.frameTime * 1000));
+        }
+    }
+
+    public static IEnumerable<GameObject> Active()
+    {
+        var stack = new Stack<Transform>(EngineHost.roots.Where(g => g != null && g.activeSelf).Select(g => g.transform).Reverse());
+        while (stack.Count > 0)
+        {
+            Transform t = stack.Pop();
+            yield return t.gameObject;
+            for (int i = t.childCount - 1; i >= 0; i--)
+                if (t.GetChild(i).gameObject.activeSelf) stack.Push(t.GetChild(i));
+        }
+    }
+
+    public static GameObject Find(string path)
+    {
+        string[] parts = path.Split('/');
+        List<GameObject> found = Active().Where(g => g.name == parts[0]).ToList();
+        if (found.Count != 1) throw new Exception(found.Count == 0 ? "no active object " + parts[0] : "more than one active object " + parts[0]);
+        Transform t = found[0].transform;
+        for (int i = 1; i < parts.Length && t != null; i++) t = t.Find(parts[i]);
+        if (t == null || !t.gameObject.activeInHierarchy) throw new Exception("no active object " + path);
+        return t.gameObject;
+    }
+
+    public static string Show()
+    {
+        StringBuilder sb = new StringBuilder();
+        foreach (GameObject go in Active())
+        {
+            int depth = 0;
+            for (Transform p = go.transform.parent; p != null; p = p.parent) depth++;
+            sb.Append(' ', depth * 2).Append(go.name);
+            UILabel label = go.GetComponent<UILabel>();
+            if (label != null) sb.Append(" \"").Append(label.text).Append('"');
+            UISprite sprite = go.GetComponent<UISprite>();
+            if (sprite != null) sb.Append(" sprite=").Append(sprite.spriteName);
+            UIInput input = go.GetComponent<UIInput>();
+            if (input != null) sb.Append(" input=\"").Append(input.value).Append('"');
+            UISlider slider = go.GetComponent<UISlider>();
+            if (slider != null) sb.Append(" slider=").Append(slider.value);
+            UIToggle toggle = go.GetComponent<UIToggle>();
+            if (toggle != null) sb.Append(" toggle=").Append(toggle.value);
+            UIButton button = go.GetComponent<UIButton>();
+            if (button != null) sb.Append(button.isEnabled ? " [button]" : " [button off]");
+            sb.Append('\n');
+        }
+        return sb.ToString();
+    }
+
+    public static bool Command(string line, TextWriter output, bool realTime)
+    {
+        string[] words = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0 || words[0].StartsWith("#")) return true;
+        try
+        {
+            switch (words[0])
+            {
+                case "show": output.Write(Show()); break;
+                case "click": UICamera.Click(Find(words[1])); Wait(0.2f, realTime); break;
+                case "type": UICamera.Submit(Find(words[1]), words.Length > 2 ? words[2] : ""); Wait(0.2f, realTime); break;
+                case "wait": Wait(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture), realTime); break;
+                case "quit": return false;
+                default: output.WriteLine("unknown command: " + words[0]); break;
+            }
+        }
+        catch (Exception e) when (!(e is OutOfMemoryException))
+        {
+            output.WriteLine("error: " + e.Message);
+        }
+        return true;
+    }
+
+    public static int Main(string[] args)
+    {
+        TextReader input = Console.In;
+        int i = Array.IndexOf(args, "--script");
+        if (i >= 0) input = new StreamReader(args[i + 1]);
+        Boot();
+        Wait(0.5f, true);
+        string line;
+        while ((line = input.ReadLine()) != null)
+            if (!Command(line, Console.Out, true)) break;
+        EngineHost.Reset();
+        return 0;
+    }
+}

@@ -1,0 +1,38 @@
+// Stand-in for UnityEngine.Debug: log messages to the console (standard error, so stdout stays for the player's output).
+using System;
+
+namespace UnityEngine
+{
+    public static class Debug
+    {
+        static readonly object _lock = new object();
+
+        public static bool isDebugBuild { get { return true; } }
+
+        static void Write(string level, object message)
+        {
+            string text = message == null ? "Null" : message.ToString();
+            lock (_lock) Console.Error.WriteLine(level == null ? text : level + ": " + text);
+        }
+
+        public static void Log(object message) { Write(null, message); }
+        public static void Log(object message, Object context) { Write(null, message); }
+        public static void LogFormat(string format, params object[] args) { Write(null, string.Format(format, args)); }
+        public static void LogWarning(object message) { Write("Warning", message); }
+        public static void LogWarning(object message, Object context) { Write("Warning", message); }
+        public static void LogWarningFormat(string format, params object[] args) { Write("Warning", string.Format(format, args)); }
+        public static void LogError(object message) { Write("Error", message); }
+        public static void LogError(object message, Object context) { Write("Error", message); }
+        public static void LogErrorFormat(string format, params object[] args) { Write("Error", string.Format(format, args)); }
+        public static void LogException(Exception exception) { Write("Exception", exception); }
+        public static void LogException(Exception exception, Object context) { Write("Exception", exception); }
+        public static void Assert(bool condition) { if (!condition) Write("Assertion failed", ""); }
+        public static void Assert(bool condition, object message) { if (!condition) Write("Assertion failed", message); }
+        public static void DrawLine(Vector3 start, Vector3 end) { }
+        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
+        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
+        public static void DrawRay(Vector3 start, Vector3 dir) { }
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
+        public static void Break() { }
+    }
+}

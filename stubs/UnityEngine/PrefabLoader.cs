@@ -1,0 +1,198 @@
+// Stand-in for Unity's prefab assets: builds a template GameObject tree from the project's text prefab format.
+// Line format: two spaces of indent per depth, `Name Component Component ... Component.field=value ...`;
+// double quotes group text with spaces (`UILabel.text="Hello world"`); `GameObject.active=false` hides an object;
+// lines starting with # are comments. Null serialized reference fields are wired to the descendant named like the field.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using System.Text;
+
+namespace UnityEngine
+{
+    internal static class PrefabLoader
+    {
+        internal static GameObject Load(string file, string assetName)
+        {
+            GameObject root = null;
+            List<GameObject> stack = new List<GameObject>();
+            List<KeyValuePair<GameObject, string>> assigns = new List<KeyValuePair<GameObject, string>>();
+            List<GameObject> all = new List<GameObject>();
+            int lineNo = 0;
+            foreach (string raw in File.ReadAllLines(file))
+            {
+                lineNo++;
+                string trimmed = raw.Trim();
+                if (trimmed.Length == 0 || trimmed[0] == '#') continue;
+                int indent = 0;
+                while (indent < raw.Length && raw[indent] == ' ') indent++;
+                int depth = indent / 2;
+                List<string> tokens = Tokenize(trimmed);
+                if (depth == 0 && root != null || depth > 0 && depth > stack.Count)
+                {
+                    Debug.LogError(file + ":" + lineNo + ": bad indent");
+                    continue;
+                }
+                GameObject go = new GameObject(tokens[0], depth == 0);
+                if (depth == 0) root = go;
+                else EngineLoop.Reparent(go._transform, stack[depth - 1]._transform);
+                if (stack.Count > depth) stack.RemoveRange(depth, stack.Count - depth);
+                stack.Add(go);
+                all.Add(go);
+                for (int i = 1; i < tokens.Count; i++)
+                {
+                    string tok = tokens[i];
+                    if (tok.IndexOf('=') > 0) { assigns.Add(new KeyValuePair<GameObject, string>(go, tok)); continue; }
+                    Type type = EngineLoop.FindType(tok);
+                    if (type == null || !typeof(Component).IsAssignableFrom(type)) { Debug.LogError(file + ":" + lineNo + ": unknown component " + tok); continue; }
+                    if (type != typeof(Transform) && !go._components.Exists(c => c.GetType() == type)) EngineLoop.CreateComponent(go, type);
+                }
+            }
+            if (root == null) return null;
+            foreach (KeyValuePair<GameObject, string> a in assigns) Assign(a.Key, a.Value, file);
+            foreach (GameObject go in all)
+                foreach (Component c in go._components)
+                    if (c.GetType().Assembly != typeof(GameObject).Assembly) Wire(go, c);
+            return root;
+        }
+
+        static List<string> Tokenize(string line)
+        {
+            List<string> tokens = new List<string>();
+            StringBuilder sb = new StringBuilder();
+            bool quoted = false, any = false;
+            for (int i = 0; i < line.Length; i++)
+            {
+                char ch = line[i];
+                if (quoted && ch == '\\' && i + 1 < line.Length)
+                {
+                    char n = line[++i];
+                    sb.Append(n == 'n' ? '\n' : n);
+                }
+                else if (ch == '"') { quoted = !quoted; any = true; }
+                else if (!quoted && char.IsWhiteSpace(ch))
+                {
+                    if (sb.Length > 0 || any) tokens.Add(sb.ToString());
+                    sb.Clear();
+                    any = false;
+                }
+                else sb.Append(ch);
+            }
+            if (sb.Length > 0 || any) tokens.Add(sb.ToString());
+            return tokens;
+        }
+
+        static void Assign(GameObject go, string token, string file)
+        {
+            int eq = token.IndexOf('=');
+            string lhs = token.Substring(0, eq), value = token.Substring(eq + 1);
+            int dot = lhs.LastIndexOf('.');
+            if (dot <= 0) { Debug.LogError(file + ": bad assignment " + token); return; }
+            string compName = lhs.Substring(0, dot), member = lhs.Substring(dot + 1);
+            object target = null;
+            if (compName == "GameObject")
+            {
+                if (member == "active" || member == "activeSelf") { go._activeSelf = (bool)Parse(value, typeof(bool)); return; }
+                target = go;
+            }
+            else
+                foreach (Component c in go._components)
+                    if (c.GetType().Name == compName || c.GetType().FullName == compName) { target = c; break; }
+            if (target == null) { Debug.LogError(file + ": " + go.name + " has no component " + compName); return; }
+            try
+            {
+                if (!SetMember(target, member, value)) Debug.LogError(file + ": " + compName + " has no field " + member);
+            }
+            catch (Exception e) { Debug.LogError(file + ": " + token + ": " + e.Message); }
+        }
+
+        static bool SetMember(object target, string member, string value)
+        {
+            for (Type t = target.GetType(); t != null; t = t.BaseType)
+            {
+                const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+                FieldInfo f = t.GetField(member, flags);
+                if (f != null) { f.SetValue(target, Parse(value, f.FieldType)); return true; }
+                PropertyInfo p = t.GetProperty(member, flags);
+                if (p != null && p.CanWrite) { p.SetValue(target, Parse(value, p.PropertyType)); return true; }
+            }
+            return false;
+        }
+
+        internal static object Parse(string s, Type t)
+        {
+            CultureInfo inv = CultureInfo.InvariantCulture;
+            if (t == typeof(string)) return s;
+            if (t == typeof(bool)) return s == "1" || s.Equals("true", StringComparison.OrdinalIgnoreCase);
+            if (t.IsEnum) return Enum.Parse(t, s, true);
+            if (t.IsPrimitive || t == typeof(decimal)) return Convert.ChangeType(s, t, inv);
+            string[] parts = s.Split(',');
+            float F(int i) { return i < parts.Length ? float.Parse(parts[i].Trim(), inv) : 0f; }
+            if (t == typeof(Color)) return new Color(F(0), F(1), F(2), parts.Length > 3 ? F(3) : 1f);
+            if (t == typeof(Color32)) return (Color32)new Color(F(0), F(1), F(2), parts.Length > 3 ? F(3) : 1f);
+            if (t == typeof(Vector3)) return new Vector3(F(0), F(1), F(2));
+            if (t == typeof(Vector2)) return new Vector2(F(0), F(1));
+            if (t == typeof(Vector4)) return new Vector4(F(0), F(1), F(2), F(3));
+            if (t == typeof(Quaternion)) return Quaternion.Euler(F(0), F(1), F(2));
+            if (typeof(Object).IsAssignableFrom(t)) return Resources.Load(s, t);
+            throw new FormatException("cannot parse a " + t.Name);
+        }
+
+        static bool IsRef(Type t) { return t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t); }
+
+        static Object RefOf(GameObject go, Type t)
+        {
+            if (t == typeof(GameObject)) return go;
+            if (t == typeof(Transform)) return go._transform;
+            return go.GetComponent(t);
+        }
+
+        static void Wire(GameObject owner, Component c)
+        {
+            foreach (FieldInfo f in Cloner.SerializedFields(c.GetType()))
+            {
+                Type ft = f.FieldType;
+                object cur = f.GetValue(c);
+                if (IsRef(ft))
+                {
+                    if (cur != null) continue;
+                    GameObject hit = FindDescendant(owner, f.Name);
+                    if (hit != null) f.SetValue(c, RefOf(hit, ft));
+                    continue;
+                }
+                Type et = ft.IsArray ? ft.GetElementType()
+                    : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
+                if (et == null || !IsRef(et) || cur != null && ((ICollection)cur).Count > 0) continue;
+                GameObject holder = FindDescendant(owner, f.Name);
+                if (holder == null) continue;
+                List<Transform> kids = holder._transform._children;
+                if (ft.IsArray)
+                {
+                    Array arr = Array.CreateInstance(et, kids.Count);
+                    for (int i = 0; i < kids.Count; i++) arr.SetValue(RefOf(kids[i]._gameObject, et), i);
+                    f.SetValue(c, arr);
+                }
+                else
+                {
+                    IList list = (IList)Activator.CreateInstance(ft);
+                    foreach (Transform k in kids) list.Add(RefOf(k._gameObject, et));
+                    f.SetValue(c, list);
+                }
+            }
+        }
+
+        static GameObject FindDescendant(GameObject owner, string name)
+        {
+            Queue<Transform> queue = new Queue<Transform>(owner._transform._children);
+            while (queue.Count > 0)
+            {
+                Transform t = queue.Dequeue();
+                if (t._gameObject.name == name) return t._gameObject;
+                foreach (Transform k in t._children) queue.Enqueue(k);
+            }
+            return null;
+        }
+    }
+}
