@@ -23,6 +23,7 @@ public class M_BallisticProjectile : M_MoveEffect {
     public enum MotionType
     {
         lookForward,
-        Rotate
+        Rotate,
+        MOVING = lookForward,
     }
 }

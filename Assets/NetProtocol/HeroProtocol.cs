@@ -55,6 +55,7 @@ namespace NetProtocol
     public class Advance_Good_Info
     {
         public int id;
+        public GoodsSpec[] good_info = new GoodsSpec[0];
     }
 
     public class UpdatePhysicalStrength

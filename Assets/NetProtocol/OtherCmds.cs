@@ -52,10 +52,10 @@ namespace NetProtocol
     [Cmd(41002, null, "growth fund reward", true)]
     public class GetGrowthFundRewardCmd : Command { public GetGrowthFundRewardCmd() { } }
 
-    [Cmd(41003, null, "growth fund invest info", true)]
+    [Cmd(41003, typeof(GetGrowthFundInvestInfoCmdDown[]), "growth fund invest info", true)]
     public class GetGrowthFundInvestInfoCmd : Command { public GetGrowthFundInvestInfoCmd() { } }
 
-    [Cmd(41004, null, "growth fund data", true)]
+    [Cmd(41004, typeof(GetGrowthFundDataCmdDown), "growth fund data", true)]
     public class GetGrowthFundDataCmd : Command { public GetGrowthFundDataCmd() { } }
 
     [Cmd(64004, null, "update team", true)]

@@ -160,6 +160,7 @@ namespace NetProtocol
         S_getGuildApplyMemberList = 30025,
         S_refusal_guild_member = 30026,
         S_getPlayerGuildInfo = 30027,
+        S_getGuildPlayerInfo = S_getPlayerGuildInfo,
         S_getGuildFightInfo = 30030,
         S_attackOpponent = 30031,
         S_guild_fight_cancel_locking = 30033,

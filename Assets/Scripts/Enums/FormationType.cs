@@ -1,17 +1,18 @@
-// team kinds, MutualFormation.type / FormationProxy.type (byte); 1 = copy team, 14 = team copy
+// team kinds, MutualFormation.type / FormationProxy.type (byte), as the callers pass them:
+// 1 copy team, 2 PVP, 3 expedition, 6 guild fight (EnemyPlayerInfo), 12 treasure mine, 13 treasure defence, 14 team copy, 100 activity (id = activity type)
 public static class FormationType
 {
     public const byte kPVP = 2;
-    public const byte Guild = 3;
+    public const byte Expedition = 3;
     public const byte MineGuild = 4;
-    public const byte Activity = 5;
-    public const byte Treasure = 6;
+    public const byte Guild = 6;
     public const byte Interact = 7;
-    public const byte Expedition = 8;
     public const byte InteractStage = 9;
     public const byte Online = 10;
     public const byte Activity3v3 = 11;
-    public const byte TowerDefenceAvail = 12;
-    public const byte GuildAttack = 13;
-    public const byte TreasureFight = 15;
+    public const byte Treasure = 12;
+    public const byte TreasureFight = 13;
+    public const byte GuildAttack = 15;
+    public const byte TowerDefenceAvail = 16;
+    public const byte Activity = 100;
 }

@@ -1,5 +1,6 @@
-public enum GrowthFundType
+// fund ids of the growth-fund table; callers pass them both as ids and cast (int)
+public static class GrowthFundType
 {
-    fund_1 = 1,
-    fund_2 = 2,
+    public const int fund_1 = 1;
+    public const int fund_2 = 2;
 }

@@ -20,6 +20,7 @@ public enum HeroState
     SPREE = 16,
     Pausing = 17,
     ALIVE = 18,
+    Boss = 19,
 
     IDLE = Idle, std = Idle, Standing = Idle, Prepare = Idle, Ready = Idle, READY = Idle,
     WALKING = Run, NATURALWALK = Run, Moving = Run, rush = Run,

@@ -34,7 +34,7 @@ namespace NetProtocol
         public int baseSuperActionDistance;
         public int experienceForShow;
         public List<int> experienceLevel = new List<int>();
-        public int[] needSoulStone = new int[0];
+        public List<int> needSoulStone = new List<int>();
         public List<SkillData> skills = new List<SkillData>();
         public EquipData[] equips = new EquipData[0];
         public HeroDynamicData dynamicData;

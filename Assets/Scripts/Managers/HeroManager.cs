@@ -277,16 +277,16 @@ public class HeroManager : IManager
         return heroes;
     }
 
-    public void SetHeroSkin(GameObject go, HeroData hero)
+    // the skin of a fight hero's display object (a summoned copy, the super stage): its hero data's skin
+    public void SetHeroSkin(GameObject go, Hero hero)
+    {
+        if (hero != null) ChangeHeroSkin(go, hero.baseData);
+    }
+
+    public void ChangeHeroSkin(GameObject go, HeroData hero)
     {
         if (go == null || hero == null || hero.dynamicData == null) return;
         _ApplySkin(go, hero.dynamicData.UseSkin != 0 ? hero.dynamicData.UseSkin.ToString() : hero.tplID + "0");
-    }
-
-    public void ChangeHeroSkin(GameObject go, HeroDynamicData data)
-    {
-        if (go == null || data == null) return;
-        _ApplySkin(go, data.UseSkin != 0 ? data.UseSkin.ToString() : data.tplID + "0");
     }
 
     private void _ApplySkin(GameObject go, string skin)

@@ -173,6 +173,27 @@ public class ItemManager : IManager
         return _FindMissing(goodsId, GetGoodsIdAndNumDict(), 1, 0);
     }
 
+    // the forge screen passes the goods entities of its forging chain
+    public bool IsForgingMaterialsEnough(GoodsEntity entity, Dictionary<int, int> stock, int count)
+    {
+        return entity != null && IsForgingMaterialsEnough(entity.id, stock, count);
+    }
+
+    public int GetOneNotEnoughMaterials(GoodsEntity entity)
+    {
+        return entity == null ? 0 : GetOneNotEnoughMaterials(entity.id);
+    }
+
+    public int GetForgingCost(GoodsEntity entity)
+    {
+        return entity == null ? 0 : entity.forgingCost;
+    }
+
+    public bool IsForgingCostEnough(GoodsEntity entity)
+    {
+        return PlayerManager.me.playerCoin >= GetForgingCost(entity);
+    }
+
     public bool IsForgingAble(GoodsEntity entity)
     {
         return entity != null && entity.forgingMaterials != null && entity.forgingMaterials.Length > 0;

@@ -55,11 +55,11 @@ public class MysteryShopTimeManager
 
     private static int _Kind(ShopCommodity.ShopType type)
     {
-        switch (type.ToString())
+        switch (type)
         {
-            case "TYPE_QH_FD": case "Mystery": return 1;
-            case "TYPE_WL_GD": case "Black": return 2;
-            case "TYPE_XC_YM": case "Interstellar": return 3;
+            case ShopCommodity.ShopType.Mystery: return 1;
+            case ShopCommodity.ShopType.Black: return 2;
+            case ShopCommodity.ShopType.Interstellar: return 3;
             default: return 0;
         }
     }

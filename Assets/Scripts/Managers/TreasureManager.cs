@@ -67,8 +67,8 @@ public class TreasureManager
                 foreach (var h in team.heroIds)
                 {
                     if (h == null) continue;
-                    AllMineHero[h.heroId] = mine.id;
-                    mineHerosList.Add(h.heroId);
+                    AllMineHero[h.heroTplId] = mine.id;
+                    mineHerosList.Add(h.heroTplId);
                 }
             }
         }

@@ -26,6 +26,7 @@ namespace NetProtocol
         public int hasBuyTimes;
         public long startRecoverTime;
         public MineData[] mineDatas;
+        public int researchCost;
     }
 
     public class PlunderTreasureData
@@ -33,6 +34,7 @@ namespace NetProtocol
         public int cfgId;
         public int canPlunderNum;
         public MineTeamData[] teamDatas;
+        public int lastTime;
     }
 
     public class RecordItem

@@ -12,10 +12,12 @@ public class UIEventListener : MonoBehaviour
     public VoidDelegate onClick;
     public BoolDelegate onPress;
     public VectorDelegate onDrag;
+    public BoolDelegate onHover;
 
     public void OnSubmit() { if (onSubmit != null) onSubmit(gameObject); }
     public void OnClick() { if (onClick != null) onClick(gameObject); }
     public void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
+    public void OnHover(bool isOver) { if (onHover != null) onHover(gameObject, isOver); }
     public void OnDrag(Vector2 delta) { if (onDrag != null) onDrag(gameObject, delta); }
 
     public static UIEventListener Get(GameObject go)

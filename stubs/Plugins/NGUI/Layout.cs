@@ -109,7 +109,7 @@ public class UIScrollView : MonoBehaviour
 
     public UIPanel panel { get { if (mPanel == null) mPanel = GetComponent<UIPanel>(); return mPanel; } }
     public bool isDragging { get { return mPressed && mDragStarted; } }
-    public bool isDrag { get { return isDragging; } }
+    public bool isDrag { get { return isDragging; } set { mDragStarted = value; } }
 
     public bool canMoveHorizontally
     {

@@ -4,7 +4,7 @@ using UnityEngine;
 public static class NGUITools
 {
     // Instantiates prefab under parent with identity local transform and the parent's layer.
-    public static GameObject AddChild(GameObject parent, GameObject prefab)
+    public static GameObject AddChild(this GameObject parent, GameObject prefab)
     {
         GameObject go = Object.Instantiate(prefab) as GameObject;
         if (go != null && parent != null) Attach(go, parent);

@@ -138,6 +138,7 @@ public class UILabel : UIWidget
     public enum Overflow { ShrinkContent, ClampContent, ResizeHeight, ResizeFreely }
 
     [SerializeField] string mText = "";
+    public bool supportEncoding = true;
     [SerializeField] int mFontSize = 16;
     [SerializeField] Overflow mOverflow = Overflow.ShrinkContent;
     [SerializeField] NGUIText.Alignment mAlignment = NGUIText.Alignment.Automatic;

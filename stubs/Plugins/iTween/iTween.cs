@@ -91,10 +91,41 @@ public static class iTweenExtensions
         iTween.Launch(target, true, false, scale, time, delay, easeType);
     }
 
+    // shakes the position by up to amount, fading out over time, then puts it back
+    public static void ShakePosition(this GameObject target, Vector3 amount, float time)
+    {
+        iTweenShake shake = target.AddComponent<iTweenShake>();
+        shake.amount = amount;
+        shake.time = time;
+    }
+
     public static void ScaleFrom(this GameObject target, Vector3 scale, float time, float delay, EaseType easeType)
     {
         Vector3 current = target.transform.localScale;
         target.transform.localScale = scale;
         iTween.Launch(target, true, false, current, time, delay, easeType);
+    }
+}
+
+public class iTweenShake : MonoBehaviour
+{
+    public Vector3 amount;
+    public float time;
+    float _elapsed;
+    Vector3 _origin;
+
+    void Start() { _origin = transform.localPosition; }
+
+    void Update()
+    {
+        _elapsed += Time.deltaTime;
+        if (_elapsed >= time)
+        {
+            transform.localPosition = _origin;
+            Destroy(this);
+            return;
+        }
+        float fade = 1f - _elapsed / time;
+        transform.localPosition = _origin + new Vector3(Random.Range(-amount.x, amount.x), Random.Range(-amount.y, amount.y), Random.Range(-amount.z, amount.z)) * fade;
     }
 }

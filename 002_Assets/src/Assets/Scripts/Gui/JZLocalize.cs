@@ -43,7 +43,7 @@ public class JZLocalize : MonoBehaviour
 		}
 	}
 	
-	public LocalizeData normal;
+	public LocalizeData normal = new LocalizeData();
 	public LocalizeData[] special;
 
     private bool _isInited;

@@ -9,6 +9,7 @@ public class LegalTargetType
 		Team,
 		Opp,
 		All,
+		FRIEND = Team, ENEMY = Opp, BOTH = All,
 	}
 	
 	public Side side = Side.Opp;

@@ -8,6 +8,7 @@ public class U_FXFliper : MonoBehaviour
 		rotateY,
 		rotateZ,
 		attackerRotateY,
+		HorizontalScale = flipX, VerticalRotate = rotateZ, Flip_Depend_On_FacingRight_And_Target_From_Owner = attackerRotateY,
 	}
 	
 	public Transform flipper;

@@ -103,7 +103,7 @@ public class WipeCopyDotaReward : Panel
 
     void _OnClickBtnClose(GameObject go)
     {
-        SendNotification(DotaEvent.BOOK_UPDATE);
+        SendNotification(BookNotes.BOOK_UPDATE);
         for (int i = 0; i < phalanxWipe.items.Count; i++)
         {
             Pool.GetComponent<WipeItem>(phalanxWipe.items[i]).goNoRewardNotice.SetActive(false);
@@ -210,20 +210,20 @@ public class WipeCopyDotaReward : Panel
         {
             MysteryShopTimeManager.Instance.FindMysteryShop = false;
             Pool.GetUI<Alert>("GUI_Alert", true).SetAlertInfo(OTManager.Get("copy_whether_go_to_mysteryshop"),
-                () => { SendNotification(DotaEvent.SHOW_SHOP_BY_JUMP, ShopCommodity.ShopType.range); }, null);
+                () => { SendNotification(ShopNotes.SHOW_SHOP_BY_JUMP, ShopCommodity.ShopType.range); }, null);
         }
         if (MysteryShopTimeManager.Instance.FindBlackShop)
         {
             MysteryShopTimeManager.Instance.FindBlackShop = false;
             Pool.GetUI<Alert>("GUI_Alert", true).SetAlertInfo(OTManager.Get("activity_whether_go_to_blackshop"),
-                () => { SendNotification(DotaEvent.SHOW_SHOP_BY_JUMP, ShopCommodity.ShopType.dota); }, null);
+                () => { SendNotification(ShopNotes.SHOW_SHOP_BY_JUMP, ShopCommodity.ShopType.dota); }, null);
         }
 
         if (MysteryShopTimeManager.Instance.FindInterstellarLottery)
         {
             MysteryShopTimeManager.Instance.FindInterstellarLottery = false;
             Pool.GetUI<Alert>("GUI_Alert", true).SetAlertInfo(OTManager.Get("activity_whether_go_to_interstellar"),
-                () => { SendNotification(DotaEvent.SHOW_INTERSTELLAR_LOTTERY); }, null);
+                () => { SendNotification(LotteryNotes.SHOW_INTERSTELLAR_LOTTERY); }, null);
         }
     }
 }

@@ -1,3 +1,4 @@
+using PureMVC.Patterns;
 using UnityEngine;
 
 public class NobleRightsPanel : Panel

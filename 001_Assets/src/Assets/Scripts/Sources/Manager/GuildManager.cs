@@ -97,6 +97,10 @@ using UnityEngine;
 		public const string GUILD_APPLIER_NUM_UPDATED 	   	= "GUILD_APPLIER_NUM_UPDATED";
 		public const string GUILD_GET_APPLY_MODE_DOWN 	   	= "GUILD_GET_APPLY_MODE_DOWN";
 		public const string UPDATE_GUILD_MERCENARY 		   	= "UPDATE_GUILD_MERCENARY";
+		public const string EVENT_QUIT_GUILD_SUCCESS = QUIT_GUILD_SUCCESS;
+		public const string EVENT_GUILD_BE_REMOVED = GUILD_BE_REMOVED;
+		public const string EVENT_GUILD_DATA = GUILD_DATA;
+		public enum GuildBattleEntryStatus : byte { Opened = 1 }
 
 
 		public int SnatchResCount 		= 0;

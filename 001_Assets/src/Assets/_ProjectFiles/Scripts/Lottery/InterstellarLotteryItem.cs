@@ -1,3 +1,4 @@
+using PureMVC.Patterns;
 using UnityEngine;
 using Basic.Utils;
 using Basic.Managers;

@@ -128,7 +128,7 @@ public class GetSoulStonePanel : Panel
         else
         {
             //无关卡 从商店获得
-            NetProtocol.ShopCommodity.ShopType shopType = ShopGoodsManager.instance.GetShopTypeOfGoods(ges);
+            global::ShopCommodity.ShopType shopType = ShopGoodsManager.instance.GetShopTypeOfGoods(ges);
             if (shopType != ShopCommodity.ShopType.SHOP_NONE)
             {
                 show.text = OTManager.Get("soul_stone_drop_from_shop", ShopGoodsManager.instance.GetShopNameByShopType(shopType));

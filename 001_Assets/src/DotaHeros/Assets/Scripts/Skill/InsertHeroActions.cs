@@ -34,7 +34,7 @@ public class InsertHeroActions : HeroEffect
     IEnumerator _Wake()
     {
         yield return WaitForSuperAction.Do(this, this.lifeTime);
-        base.Destroy(this);
+        Destroy(this);
     }
 
     public void Apply(List<HeroAction> oldActionList, ref int insertIndex, ref int currentIndex)

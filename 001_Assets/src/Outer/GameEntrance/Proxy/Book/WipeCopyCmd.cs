@@ -1,4 +1,5 @@
 using Basic.Managers;
+using Basic.Net.Protocol;
 using DG.Tweening;
 using NetProtocol;
 using UnityEngine;

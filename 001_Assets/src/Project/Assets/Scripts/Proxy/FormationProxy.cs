@@ -22,6 +22,8 @@ public class FormationProxy : Proxy
 		Middle = 2,
 		Back = 3,
 	}
+	public enum Type : byte { Normal = 1, Outlands = FormationType.Expedition, GuildTeamCopy = FormationType.Guild, StrengthenTeam = FormationType.MineGuild,
+		TeamCopy = 14, Gold = FormationType.Activity, BastionLeader = 20, BastionChange = 21, ChangeBastionLeader = 22 }
 	public const int EXPEDITION_HERO_LEVEL_LIMIT = 20;
 	public const int TREASURE_HERO_LEVEL_LIMIT = 0;
 	public const int MAX_TEAMER = 5;
@@ -422,7 +424,7 @@ public class FormationProxy : Proxy
 			}
 			teamData.heroIds = heroLists;
 		}
-		SendNotification (NotiConst.HIDE_TREASURE_MINETEAMPANEL);
+		SendNotification (TreasureNotes.HIDE_TREASURE_MINETEAMPANEL);
 	}
 
 	public void Quit() {

@@ -102,5 +102,16 @@ public class GuideActionRecord
 		ACTION98,
 		ACTION3001 = 3001,
 		ACTION3002,
+		// auto-fight choices of the first five tutorial fights (fight id _ step)
+		Do_Not_Auto_1 = 3003, Do_Do_You_Believe_Set_Auto_1 = 3004, SetAuto_1 = 3005,
+		FIGHT_100001001_0 = Do_Not_Auto_1, FIGHT_100001001_1 = Do_Do_You_Believe_Set_Auto_1, FIGHT_100001001_2 = SetAuto_1,
+		Do_Not_Auto_2 = 3006, Do_Do_You_Believe_Set_Auto_2 = 3007, SetAuto_2 = 3008,
+		FIGHT_100001002_0 = Do_Not_Auto_2, FIGHT_100001002_1 = Do_Do_You_Believe_Set_Auto_2, FIGHT_100001002_2 = SetAuto_2,
+		Do_Not_Auto_3 = 3009, Do_Do_You_Believe_Set_Auto_3 = 3010, SetAuto_3 = 3011,
+		FIGHT_100001003_0 = Do_Not_Auto_3, FIGHT_100001003_1 = Do_Do_You_Believe_Set_Auto_3, FIGHT_100001003_2 = SetAuto_3,
+		Do_Not_Auto_4 = 3012, Do_Do_You_Believe_Set_Auto_4 = 3013, SetAuto_4 = 3014,
+		FIGHT_100001004_0 = Do_Not_Auto_4, FIGHT_100001004_1 = Do_Do_You_Believe_Set_Auto_4, FIGHT_100001004_2 = SetAuto_4,
+		Do_Not_Auto_5 = 3015, Do_Do_You_Believe_Set_Auto_5 = 3016, SetAuto_5 = 3017,
+		FIGHT_100001005_0 = Do_Not_Auto_5, FIGHT_100001005_1 = Do_Do_You_Believe_Set_Auto_5, FIGHT_100001005_2 = SetAuto_5,
 	}
 }

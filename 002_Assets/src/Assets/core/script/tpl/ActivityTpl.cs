@@ -8,6 +8,10 @@ public class ActivityTpl : ScriptableObject
 [System.Serializable]
 public class Activity
 {
+    public enum ActivityType { NEW_ACTIVITY = 1, SEVEN = 2 } // NewActivityPanel lists type 1, SevenDayPanel type 2
+    public const int SECONDS_IN_1_MIN = 60;
+    public const int SECONDS_IN_1_HOUR = 3600;
+    public const int SECONDS_IN_1_DAY = 86400;
     public int activityId;
     public string activityName;
     public string activityIcon;

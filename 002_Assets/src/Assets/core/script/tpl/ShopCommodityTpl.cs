@@ -20,6 +20,10 @@ public class ShopCommodityTpl : ScriptableObject
 		Black,//黑市商店
         Interstellar,//星际商店
         SHOP_NONE = NotShop, TYPE_QH_FD = Mystery, TYPE_WL_GD = Black, TYPE_XC_YM = Interstellar,
+        SHOPTYPE_NONE = NotShop, Normal = None, NORMAL = None, TYPE_NORMAL = None, GUILD = Guild, ARENA = PVP, Diamond = Recharge,
+        MysteryShop = Mystery, MYSTERYSHOP = Mystery, SuperShop = Mystery, SHOPTYPE_MYSTERY = Mystery, range = Mystery,
+        BLACK = Black, BlackShop = Black, BLACKMARKET = Black, SHOPTYPE_HELL = Black, dota = Black,
+        INTERSTELLAR_LOTTERY = Interstellar, SHOPTYPE_UFO = Interstellar,
     }
 #region 商品标志栏优先级 1优惠 2新品 3热卖
     /// <summary>

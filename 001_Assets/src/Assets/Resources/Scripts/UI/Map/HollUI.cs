@@ -200,96 +200,96 @@ public class HollUI : MonoBehaviour
 
         if(!GuideModule.IsToturialPassed(ToturialType.GUIDE_POINT1010)&& PlayerManager.me.playerLevel >= 7)            
         {
-            Facade.Instance.SendNotification(GuideModule.SHOW_TOTURIAL, new object[] { ToturialType.GUIDE_POINT1010, 1 });
+            Facade.Instance.SendNotification(GuideNotes.SHOW_TOTURIAL, new object[] { ToturialType.GUIDE_POINT1010, 1 });
             return;
         }
         else if (!GuideModule.IsToturialPassed(ToturialType.GUIDE_POINT1008)&& PlayerManager.me.playerLevel >= PlayerManager.instance.showPvPLevel 
-            && Basic.Views.Panel.allPanels.Count == 0 && HeroManager.instance.GetTeamHeroIDs(HeroProxy.CampType.PVP).Count == 0)
+            && Basic.Views.Panel.allPanels.Count == 0 && HeroManager.instance.GetTeamHeroIDs(TeamKind.PVP).Count == 0)
         {
             CameraControl.instance.dragger.AutoDrag(DragAlign.Left);
-            Facade.Instance.SendNotification(GuideModule.SHOW_TOTURIAL, new object[] { ToturialType.GUIDE_POINT1008, 1 });
+            Facade.Instance.SendNotification(GuideNotes.SHOW_TOTURIAL, new object[] { ToturialType.GUIDE_POINT1008, 1 });
             return;
         }
         else if (!GuideModule.IsToturialPassed(ToturialType.GUIDE_COMMON_FIGHT)&&PlayerManager.me.playerLevel >= 12)
         {
-            Facade.Instance.SendNotification(GuideModule.SHOW_TOTURIAL, ToturialType.GUIDE_COMMON_FIGHT);
+            Facade.Instance.SendNotification(GuideNotes.SHOW_TOTURIAL, ToturialType.GUIDE_COMMON_FIGHT);
             return;
         }
         else if (!GuideModule.IsToturialPassed(ToturialType.GUIDE_Common_SHOP) && PlayerManager.me.playerLevel >= PlayerManager.instance.showShopLevel)
         {
             CameraControl.instance.dragger.AutoDrag(DragAlign.Left);
-            Facade.Instance.SendNotification(GuideModule.SHOW_TOTURIAL, ToturialType.GUIDE_Common_SHOP);
+            Facade.Instance.SendNotification(GuideNotes.SHOW_TOTURIAL, ToturialType.GUIDE_Common_SHOP);
             return;
         }
         else if (!GuideModule.IsToturialPassed(ToturialType.GUIDE_Common_ENCHANTING) && PlayerManager.me.playerLevel >= PlayerManager.instance.showEnchantingLevel)
         {
             CameraControl.instance.dragger.AutoDrag(DragAlign.Right);
-            Facade.Instance.SendNotification(GuideModule.SHOW_TOTURIAL, ToturialType.GUIDE_Common_ENCHANTING);
+            Facade.Instance.SendNotification(GuideNotes.SHOW_TOTURIAL, ToturialType.GUIDE_Common_ENCHANTING);
             return;
         }
         else if (!GuideModule.IsToturialPassed(ToturialType.GUIDE_Common_ACTIVITY) && PlayerManager.me.playerLevel >= PlayerManager.instance.showActivityBattleLevel)
         {
             CameraControl.instance.dragger.AutoDrag(DragAlign.Center);
-            Facade.Instance.SendNotification(GuideModule.SHOW_TOTURIAL, ToturialType.GUIDE_Common_ACTIVITY);
+            Facade.Instance.SendNotification(GuideNotes.SHOW_TOTURIAL, ToturialType.GUIDE_Common_ACTIVITY);
             return;
         }
         else if (!GuideModule.IsToturialPassed(ToturialType.GUIDE_Common_EXPEDITION) && PlayerManager.me.playerLevel >= PlayerManager.instance.showExpeditionLevel)
         {
             CameraControl.instance.dragger.AutoDrag(DragAlign.Right);
-            Facade.Instance.SendNotification(GuideModule.SHOW_TOTURIAL, ToturialType.GUIDE_Common_EXPEDITION);
+            Facade.Instance.SendNotification(GuideNotes.SHOW_TOTURIAL, ToturialType.GUIDE_Common_EXPEDITION);
             return;
         }
         else if (!GuideModule.IsToturialPassed(ToturialType.GUIDE_Common_GUILD) && PlayerManager.me.playerLevel >= PlayerManager.instance.showGuildLevel)
         {
             CameraControl.instance.dragger.AutoDrag(DragAlign.Center);
-            Facade.Instance.SendNotification(GuideModule.SHOW_TOTURIAL, ToturialType.GUIDE_Common_GUILD);
+            Facade.Instance.SendNotification(GuideNotes.SHOW_TOTURIAL, ToturialType.GUIDE_Common_GUILD);
             return;
         }
         else if (!GuideModule.IsToturialPassed(ToturialType.GUIDE_Common_GUILD_EXPEDITION) && PlayerManager.me.playerLevel >= PlayerManager.instance.showGuildExpeditionLevel)
         {
-            Facade.Instance.SendNotification(GuideModule.SHOW_TOTURIAL, ToturialType.GUIDE_Common_GUILD_EXPEDITION);
+            Facade.Instance.SendNotification(GuideNotes.SHOW_TOTURIAL, ToturialType.GUIDE_Common_GUILD_EXPEDITION);
             CameraControl.instance.dragger.AutoDrag(DragAlign.Center);
             return;
         }
         else if (!GuideModule.IsToturialPassed(ToturialType.GUIDE_FIRST) && TaskManager.instance.IsFinishedTaskById(7000))
         {
-            Facade.Instance.SendNotification(GuideModule.SHOW_TOTURIAL, ToturialType.GUIDE_FIRST);
+            Facade.Instance.SendNotification(GuideNotes.SHOW_TOTURIAL, ToturialType.GUIDE_FIRST);
             return;
         }
         else if (!GuideModule.IsToturialPassed(ToturialType.GUIDE_NEWREWARD) && TaskManager.instance.IsFinishedTaskById(7002))
         {
-            Facade.Instance.SendNotification(GuideModule.SHOW_TOTURIAL, ToturialType.GUIDE_NEWREWARD);
+            Facade.Instance.SendNotification(GuideNotes.SHOW_TOTURIAL, ToturialType.GUIDE_NEWREWARD);
             return;
         }
         else if (!GuideModule.IsToturialPassed(ToturialType.GUIDE_UPGRADETIP) && TaskManager.instance.IsFinishedTaskById(7001))
         {
-            Facade.Instance.SendNotification(GuideModule.SHOW_TOTURIAL, ToturialType.GUIDE_UPGRADETIP);
+            Facade.Instance.SendNotification(GuideNotes.SHOW_TOTURIAL, ToturialType.GUIDE_UPGRADETIP);
             return;
         }
         else if (!GuideModule.IsToturialPassed(ToturialType.GUIDE_UPGRADETIP2) && TaskManager.instance.IsFinishedTaskById(7003))
         {
-            Facade.Instance.SendNotification(GuideModule.SHOW_TOTURIAL, ToturialType.GUIDE_UPGRADETIP2);
+            Facade.Instance.SendNotification(GuideNotes.SHOW_TOTURIAL, ToturialType.GUIDE_UPGRADETIP2);
             return;
         }
         else if (!GuideModule.IsToturialPassed(ToturialType.GUIDE_NEWBIE) && TaskManager.instance.IsFinishedTaskById(1305))
         {
-            Facade.Instance.SendNotification(GuideModule.SHOW_TOTURIAL, ToturialType.GUIDE_NEWBIE);
+            Facade.Instance.SendNotification(GuideNotes.SHOW_TOTURIAL, ToturialType.GUIDE_NEWBIE);
             return;
         }
         else if (!GuideModule.IsToturialPassed(ToturialType.GUIDE_PROPHESY) && TaskManager.instance.IsFinishedTaskById(1500) && BookManager.instance.IsTurnPassed(BookManager.instance.turns[12]))
         {
-            Facade.Instance.SendNotification(GuideModule.SHOW_TOTURIAL, ToturialType.GUIDE_PROPHESY);
+            Facade.Instance.SendNotification(GuideNotes.SHOW_TOTURIAL, ToturialType.GUIDE_PROPHESY);
             return;
         }
         else if (!GuideModule.IsToturialPassed(ToturialType.GUIDE_TREASURE) && PlayerManager.me.playerLevel >= PlayerManager.instance.showTreasureLevel)
         {
             CameraControl.instance.dragger.AutoDrag(DragAlign.Right);
-            Facade.Instance.SendNotification(GuideModule.SHOW_TOTURIAL, ToturialType.GUIDE_TREASURE);
+            Facade.Instance.SendNotification(GuideNotes.SHOW_TOTURIAL, ToturialType.GUIDE_TREASURE);
             return;
         }
         else if (!GuideModule.IsToturialPassed(ToturialType.GUIDE_RECOMMANDHERO) && PlayerManager.me.playerLevel >= PlayerManager.instance.showRecommandHero)
         {
-            Facade.Instance.SendNotification(GuideModule.SHOW_TOTURIAL, ToturialType.GUIDE_RECOMMANDHERO);
+            Facade.Instance.SendNotification(GuideNotes.SHOW_TOTURIAL, ToturialType.GUIDE_RECOMMANDHERO);
             return;
         }
         else if (!GuideModule.IsToturialPassed(ToturialType.GUIDE_NEWBIEHERE))
@@ -299,7 +299,7 @@ public class HollUI : MonoBehaviour
             var canCallHeros = heroProxy.GetFilterCanCallHeroes(filtertype);
             if (canCallHeros.Count > 0)
             {
-                Facade.Instance.SendNotification(GuideModule.SHOW_TOTURIAL, new object[] { ToturialType.GUIDE_NEWBIEHERE, 1 });
+                Facade.Instance.SendNotification(GuideNotes.SHOW_TOTURIAL, new object[] { ToturialType.GUIDE_NEWBIEHERE, 1 });
                 return;
             }
         }
@@ -684,8 +684,8 @@ public class HollUI : MonoBehaviour
                 PlayerManager.instance.activityTag = true;
                 if (GetDataOnce.hadGetData_high_copy_active)
                 {
-                    Facade.Instance.SendNotification(GuildExpeditionModule.SHOW_GUILD_EXPEDITION);
-                    Facade.Instance.SendNotification(TownUI.HIDE_TOWNUI_RIGHT_BAR);
+                    Facade.Instance.SendNotification(ActivityNotes.SHOW_GUILD_EXPEDITION);
+                    Facade.Instance.SendNotification(TownNotes.HIDE_TOWNUI_RIGHT_BAR);
                 }
                 else
                 {
@@ -710,7 +710,7 @@ public class HollUI : MonoBehaviour
             {
                 if (PlayerManager.me.playerLevel >= TPLManager.instance.mineCommonTplItem[0].openLevel)
                 {
-                    Facade.Instance.SendNotification(TreasurePanel.SHOW_TREASUREPANEL);
+                    Facade.Instance.SendNotification(TreasureNotes.SHOW_TREASUREPANEL);
                 }
                 else
                 {
@@ -724,16 +724,16 @@ public class HollUI : MonoBehaviour
     void _OnClickSuperShop()
     {
         Audio.PlayClickOk();
-        Facade.Instance.SendNotification(TownUI.HIDE_TOWNUI_RIGHT_BAR);
-        Facade.Instance.SendNotification(GuildModule.SHOW_SUPER_SHOP_ENTRY_PANEL);
+        Facade.Instance.SendNotification(TownNotes.HIDE_TOWNUI_RIGHT_BAR);
+        Facade.Instance.SendNotification(ShopNotes.SHOW_SUPER_SHOP_ENTRY_PANEL);
 
     }
 
     void _OnClickEnchant()
     {
         Audio.PlayClickOk();
-        Facade.Instance.SendNotification(TownUI.HIDE_TOWNUI_RIGHT_BAR);
-        Facade.Instance.SendNotification(EnchantingModule.SHOW_ENCHANTING_PANEL);
+        Facade.Instance.SendNotification(TownNotes.HIDE_TOWNUI_RIGHT_BAR);
+        Facade.Instance.SendNotification(EnchantingNote.SHOW_ENCHANTING_PANEL);
     }
 
     void _OnClickActivityBattle()
@@ -741,8 +741,8 @@ public class HollUI : MonoBehaviour
         Audio.PlayClickOk();
         if (GetDataOnce.hadGetData_copy_active)
         {
-            Facade.Instance.SendNotification(TownUI.HIDE_TOWNUI_RIGHT_BAR);
-            Facade.Instance.SendNotification(BookModule.SHOW_ACTIVITY_BATTLE_PANEL);
+            Facade.Instance.SendNotification(TownNotes.HIDE_TOWNUI_RIGHT_BAR);
+            Facade.Instance.SendNotification(ActivityNotes.SHOW_ACTIVITY_BATTLE_PANEL);
         }
         else
         {
@@ -754,27 +754,27 @@ public class HollUI : MonoBehaviour
     void _OnClickPVP()
     {
         Audio.PlayClickOk();
-        Facade.Instance.SendNotification(TownUI.HIDE_TOWNUI_RIGHT_BAR);
-        Facade.Instance.SendNotification(CampModule.SHOW_PVP_PANEL);
+        Facade.Instance.SendNotification(TownNotes.HIDE_TOWNUI_RIGHT_BAR);
+        Facade.Instance.SendNotification(PVPNote.SHOW_PVP_PANEL);
 
     }
     void _OnClickNoticeWar()
     {
         Audio.PlayClickOk();
-        Facade.Instance.SendNotification(TownUI.HIDE_TOWNUI_RIGHT_BAR);
-        Facade.Instance.SendNotification(AnnouncementModule.SHOW_ANNOUNCEMENT_PANEL);
+        Facade.Instance.SendNotification(TownNotes.HIDE_TOWNUI_RIGHT_BAR);
+        Facade.Instance.SendNotification(AnnouncementNotes.SHOW_ANNOUNCEMENT_PANEL);
     }
 
     void _OnClickShop()
     {
         Audio.PlayClickOk();
-        Facade.Instance.SendNotification(TownUI.HIDE_TOWNUI_RIGHT_BAR);
-        Facade.Instance.SendNotification(GuildModule.SHOW_SHOP, ShopCommodity.ShopType.TYPE_NORMAL);
+        Facade.Instance.SendNotification(TownNotes.HIDE_TOWNUI_RIGHT_BAR);
+        Facade.Instance.SendNotification(ShopNotes.SHOW_SHOP, ShopCommodity.ShopType.TYPE_NORMAL);
     }
     void _OnClickGuild()
     {
         Audio.PlayClickOk();
-        Facade.Instance.SendNotification(TownUI.HIDE_TOWNUI_RIGHT_BAR);
+        Facade.Instance.SendNotification(TownNotes.HIDE_TOWNUI_RIGHT_BAR);
         ModuleManager.instance.AddAdditionalModule(typeof(GuildModule), null);     
 
     }
@@ -782,8 +782,8 @@ public class HollUI : MonoBehaviour
     {
         Audio.PlayClickOk();
         BookModule.EnterIn();
-        Facade.Instance.SendNotification(TownUI.HIDE_TOWNUI_RIGHT_BAR);
-        Facade.Instance.SendNotification(BookModule.SHOW_BATTLE_PANEL, DotaType.Normal);
+        Facade.Instance.SendNotification(TownNotes.HIDE_TOWNUI_RIGHT_BAR);
+        Facade.Instance.SendNotification(BookNotes.SHOW_BATTLE_PANEL, DotaType.Normal);
     }
     void _OnClickLottery()
     {
@@ -791,22 +791,22 @@ public class HollUI : MonoBehaviour
         Audio.PlayClickOk();
         if (GetDataOnce.hadGetData_lottery)
         {
-            Facade.Instance.SendNotification(TownUI.HIDE_TOWNUI_RIGHT_BAR);
-            Facade.Instance.SendNotification(LotteryModule.SHOW_LOTTERY);
+            Facade.Instance.SendNotification(TownNotes.HIDE_TOWNUI_RIGHT_BAR);
+            Facade.Instance.SendNotification(LotteryNotes.SHOW_LOTTERY);
         }
         else
         {
             //发送消息获取抽奖数据
             ProtocolManager.instance.SendMessage(23001, null);
-            Facade.Instance.SendNotification(TownUI.HIDE_TOWNUI_RIGHT_BAR);
-            Facade.Instance.SendNotification(LotteryModule.SHOW_LOTTERY);
+            Facade.Instance.SendNotification(TownNotes.HIDE_TOWNUI_RIGHT_BAR);
+            Facade.Instance.SendNotification(LotteryNotes.SHOW_LOTTERY);
         }
     }
     void _OnClickExpedition()
     {
         Audio.PlayClickOk();
-        Facade.Instance.SendNotification(TownUI.HIDE_TOWNUI_RIGHT_BAR);
-        Facade.Instance.SendNotification(CampModule.SHOW_EXPEDITION_PANEL);
+        Facade.Instance.SendNotification(TownNotes.HIDE_TOWNUI_RIGHT_BAR);
+        Facade.Instance.SendNotification(ExpeditionNote.SHOW_EXPEDITION_PANEL);
     }
     #endregion
 }

@@ -24,7 +24,7 @@ public class LotteryPanel : Panel {
 
         Facade.Instance.SendNotification("GET_LOTTERY_DATA");
 
-        Facade.Instance.SendNotification("PUSH_TOWNUI_STATE", TownBaseUI.State.Bar_Menu_DisableTask);
+        Facade.Instance.SendNotification("PUSH_TOWNUI_STATE", TownUIBase.State.Bar_Menu_DisableTask);
 
         if ((bool)btnWebClose) {
             btnWebClose.gameObject.SetActive(false);
@@ -64,7 +64,7 @@ public class LotteryPanel : Panel {
 
     protected override void _Dispose()
     {
-        Facade.Instance.SendNotification("POP_TOWNUI_STATE", TownBaseUI.State.Bar_Menu_DisableTask);
+        Facade.Instance.SendNotification("POP_TOWNUI_STATE", TownUIBase.State.Bar_Menu_DisableTask);
 
         Pool.GetComponent<UIEventListener>(btnClose).onClick -= _OnClickClose;
         Pool.GetComponent<UIEventListener>(m_objBg).onDrag -= _OnDrag;

@@ -7,6 +7,8 @@ using PureMVC.Patterns;
 
 public class BookManager : IManager
 {
+    // GetTeamCopyTurnDataDown.state: 1 free to fight (BattlePanel), 2 ready, 3 fighting
+    public enum TeamCopyTurnState : byte { UNLOCK = 1 }
     public const string UPDATE_CHAPTER = "UPDATE_CHAPTER";
     public const string RAGNAROK_ICON = "gods dusk";
     public const string CURSE_ICON = "cursed town";

@@ -25,7 +25,7 @@ public class PlayerMediator : Mediator
 
     public override void OnRegister()
     {
-        EventManager.instance.AddEventListener(GuildManager.instance, GuildNote.GUILD_UPDATE_ONESELF_INFO, OnUpdatePlayerPanel);
+        EventManager.instance.AddEventListener(GuildManager.instance, GuildManager.GUILD_UPDATE_ONESELF_INFO, OnUpdatePlayerPanel);
     }
     void OnUpdatePlayerPanel(params object[] args)
     {

@@ -36,7 +36,7 @@ public class BookMediator : Mediator
 
 	public void	_BookHideAllPanel()
 	{
-		SendNotification (TownMsg. PUSH_TOWNUI_STATE, TownUIBase.State.Bar_Menu_DisableTask);
+		SendNotification (TownNotes.PUSH_TOWNUI_STATE, TownUIBase.State.Bar_Menu_DisableTask);
 
 		Panel.allPanels.ForEach (p => { if (p != null) p.justHide = true; });
 		Panel.allPanels.ForEach (p => { if (p != null) p.gameObject.SetActive(false); });
@@ -44,7 +44,7 @@ public class BookMediator : Mediator
 
 	public void	_BookShowAllPanel()
 	{
-		SendNotification (TownMsg. POP_TOWNUI_STATE, TownUIBase.State.Bar_Menu_DisableTask);
+		SendNotification (TownNotes.POP_TOWNUI_STATE, TownUIBase.State.Bar_Menu_DisableTask);
 
 		Panel.allPanels.ForEach (p => { if (p != null) p.gameObject.SetActive(true); });
 		Panel.allPanels.ForEach (p => { if (p != null) p.justHide = false; });

@@ -53,7 +53,7 @@ public class BookModule  : BaseModule
     }
 
 
-    public static void EnterIn(bool isAgainModel)
+    public static void EnterIn(bool isAgainModel = false)
     {
         bool isAdditionalModule = ModuleManager.instance.ExistAdditionalModule(typeof(BookModule));
 

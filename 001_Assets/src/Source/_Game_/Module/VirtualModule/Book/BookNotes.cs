@@ -43,6 +43,7 @@ public class BookNotes
     public const string SHOW_PRE_CHAPTER = "SHOW_PRE_CHAPTER";
     public const string GOTO_APPOINT_CHAPTER= "GOTO_APPOINT_CHAPTER";
     public const string GOTO_TURN = "GOTO_TURN";
+    public const string GOTO_TURN_CONTENT = "GOTO_TURN_CONTENT";
     public const string UPDATE_CHAPTER = "UPDATE_CHAPTER";
     
     public const string STORE_BATTLE_PANEL_INFO = "STORE_BATTLE_PANEL_INFO";

@@ -407,7 +407,7 @@ public class Match : MatchBehavior
         {
             frame = _CalcActionFrame(),
             atkerID = mHero.dynamicData.id,
-            actionIndex = (byte)(mHero.actions.FindIndex(item => item.skillPos == -1)),
+            actionIndex = (byte)(mHero.actions.FindIndex(item => (int)item.skillPos == -1)),
             targets = targets.ConvertAll<short>(h => h.dynamicData.id).ToArray(),
             randomIndex = (byte)randomIndex,
             delayTime = delayTime,

@@ -20,6 +20,8 @@ public class CameraData
         None = 1,
         Dota = 2,
         Login = 3,
+        City = Town, MAP = Town, Normal = Town, TownNormal = Town, Townui = Town, DontKnow = Town, NoHero = Town, main = Town,
+        interpedition = Town, UI = Town, DEFALUT = Town, BattleView = None, DOTA = Dota, STATIC = Login,
     }
 
     public Type type;

@@ -114,7 +114,7 @@ public class TownUIBase : Panel
         EventManager.AddListener<System.Action>(HornManager.instance, HornManager.SYSTEM_NOTICE, _OnHornGetData);
         EventManager.AddListener<System.Action>(SignInManager.instance, SignInManager.UPDATESIGNINSHOW, _UpdateSignShow);
         EventManager.AddListener<System.Action>(MailManager.instance, MailManager.UPDATE_MAILS, _OnMailUpdate);
-        ProtocolManager.AddListener<Net.Protocol.PtAction<UpdatePhysicalStrength>>(64016, _OnGetPhysicalStrength);
+        ProtocolManager.AddListener<Basic.Net.Protocol.PtAction<UpdatePhysicalStrength>>(64016, _OnGetPhysicalStrength);
 
         Audio.PlayBGM();
 
@@ -441,7 +441,7 @@ public class TownUIBase : Panel
         EventManager.RemoveListener<System.Action>(HornManager.instance, HornManager.SYSTEM_NOTICE, _OnHornGetData);
         EventManager.RemoveListener<System.Action>(SignInManager.instance, SignInManager.UPDATESIGNINSHOW, _UpdateSignShow);
         EventManager.RemoveListener<System.Action>(MailManager.instance, MailManager.UPDATE_MAILS, _OnMailUpdate);
-        ProtocolManager.RemoveListener<Net.Protocol.PtAction<UpdatePhysicalStrength>>(64016, _OnGetPhysicalStrength);
+        ProtocolManager.RemoveListener<Basic.Net.Protocol.PtAction<UpdatePhysicalStrength>>(64016, _OnGetPhysicalStrength);
     }
     protected virtual void _afterUpdateUserInfo()
     {

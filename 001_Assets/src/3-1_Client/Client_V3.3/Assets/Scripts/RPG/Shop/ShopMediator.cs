@@ -1,7 +1,7 @@
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
-using ShopCommodity = NetProtocol.ShopCommodity;
-using ShopType = NetProtocol.ShopCommodity.ShopType;
+using ShopCommodity = global::ShopCommodity;
+using ShopType = global::ShopCommodity.ShopType;
 using System;
 using System.Collections.Generic;
 using UnityEngine; 
@@ -129,8 +129,8 @@ public class ShopMediator : Mediator
                 if (null == _UI)
                 {
                     var type = (ShopType)notification.Body;
-                    _ShopHideAllPanel(type == NetProtocol.ShopCommodity.ShopType.SuperShop 
-						|| type == NetProtocol.ShopCommodity.ShopType.BlackShop);
+                    _ShopHideAllPanel(type == global::ShopCommodity.ShopType.SuperShop 
+						|| type == global::ShopCommodity.ShopType.BlackShop);
 					
                     _UI = Pool.GetUI<ShopPanel>("GUI_Shop");
                     _UI.ShopTYPE = type;
@@ -140,8 +140,8 @@ public class ShopMediator : Mediator
                 if (null == _UI)
                 {
                     var type = (ShopType)notification.Body;
-                    _ShopHideAllPanel(type == NetProtocol.ShopCommodity.ShopType.SuperShop
-						|| type == NetProtocol.ShopCommodity.ShopType.BlackShop);
+                    _ShopHideAllPanel(type == global::ShopCommodity.ShopType.SuperShop
+						|| type == global::ShopCommodity.ShopType.BlackShop);
                     _UI = Pool.GetUI<ShopPanel>("GUI_Shop");
                     _UI.ShowShopByJump(type);
                     _showByJump = true;
@@ -157,8 +157,8 @@ public class ShopMediator : Mediator
                         _showByJump = false;
                         SendNotification("POP_TOWNUI_STATE", TownUIBase.State.Bar_DisableMenu);
                     }
-                    _ShopShowAllPanel(_UI.ShopTYPE == NetProtocol.ShopCommodity.ShopType.SuperShop 
-						|| _UI.ShopTYPE == NetProtocol.ShopCommodity.ShopType.BlackShop);
+                    _ShopShowAllPanel(_UI.ShopTYPE == global::ShopCommodity.ShopType.SuperShop 
+						|| _UI.ShopTYPE == global::ShopCommodity.ShopType.BlackShop);
                     Pool.Recycle(_UI.gameObject);
                     _UI = null;
                 }
@@ -216,7 +216,7 @@ public class ShopMediator : Mediator
                 }
                 break;
             case "HIDE_MYSTERY_SHOP":
-                if (_UI != null && _UI.ShopTYPE == NetProtocol.ShopCommodity.ShopType.SuperShop)
+                if (_UI != null && _UI.ShopTYPE == global::ShopCommodity.ShopType.SuperShop)
                 {
                     if (_shopCommodityTipPanel != null)
                     {
@@ -239,7 +239,7 @@ public class ShopMediator : Mediator
                 }
                 break;
 			case "HIDE_BLACK_SHOP":
-				if (_UI != null && _UI.ShopTYPE == NetProtocol.ShopCommodity.ShopType.BlackShop)
+				if (_UI != null && _UI.ShopTYPE == global::ShopCommodity.ShopType.BlackShop)
 				{
 					if (_shopCommodityTipPanel != null)
 					{

@@ -1,3 +1,4 @@
+using PureMVC.Patterns;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;

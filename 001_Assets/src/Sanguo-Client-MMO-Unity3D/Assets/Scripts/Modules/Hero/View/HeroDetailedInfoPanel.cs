@@ -132,12 +132,12 @@ public class HeroDetailedInfoPanel : Panel
     private void _OnBtnCloseClick(GameObject go)
     {
         Audio.PlayClickClose();
-        Facade.Instance.SendNotification(COMMAND.HIDE_ALLHERO_DETAIL_PANEL);
-        Facade.Instance.SendNotification(COMMAND.HIDE_HERO_SKILL_PANEL);
-        Facade.Instance.SendNotification(COMMAND.HIDE_ONE_HERO_DETAIL_PANEL);
-        Facade.Instance.SendNotification(COMMAND.HIDE_HERO_ALTAS_PANEL);
-		Facade.Instance.SendNotification(COMMAND.HIDE_SKIN_CHANGE_PANEL);
-        Facade.Instance.SendNotification(COMMAND.UPDATE_HERO_CONTENT);
+        Facade.Instance.SendNotification(HeroNotes.HIDE_ALLHERO_DETAIL_PANEL);
+        Facade.Instance.SendNotification(HeroNotes.HIDE_HERO_SKILL_PANEL);
+        Facade.Instance.SendNotification(HeroNotes.HIDE_ONE_HERO_DETAIL_PANEL);
+        Facade.Instance.SendNotification(HeroNotes.HIDE_HERO_ALTAS_PANEL);
+		Facade.Instance.SendNotification(HeroNotes.HIDE_SKIN_CHANGE_PANEL);
+        Facade.Instance.SendNotification(HeroNotes.UPDATE_HERO_CONTENT);
         heroDetailedInfoItem.Close();
 
     }
@@ -167,11 +167,11 @@ public class HeroDetailedInfoPanel : Panel
 
     private void UpdateAllInfo(int tplID)
     {
-        Facade.Instance.SendNotification(COMMAND.UPDATE_HERO_ALTAS_PANEL, tplID);
-        Facade.Instance.SendNotification(COMMAND.UPDATE_ONE_HERO_DETAIL_PANEL, tplID);
-        Facade.Instance.SendNotification(COMMAND.MOVE_SKILL_CONTENT, tplID);
-        Facade.Instance.SendNotification(COMMAND.UPDATE_ALLHERO_DETAIL_PANEL, tplID);
-		Facade.Instance.SendNotification(COMMAND.UPDATE_SKIN_CHANGE_PANEL, tplID);
+        Facade.Instance.SendNotification(HeroNotes.UPDATE_HERO_ALTAS_PANEL, tplID);
+        Facade.Instance.SendNotification(HeroNotes.UPDATE_ONE_HERO_DETAIL_PANEL, tplID);
+        Facade.Instance.SendNotification(HeroNotes.MOVE_SKILL_CONTENT, tplID);
+        Facade.Instance.SendNotification(HeroNotes.UPDATE_ALLHERO_DETAIL_PANEL, tplID);
+		Facade.Instance.SendNotification(HeroNotes.UPDATE_SKIN_CHANGE_PANEL, tplID);
 		
     }
 

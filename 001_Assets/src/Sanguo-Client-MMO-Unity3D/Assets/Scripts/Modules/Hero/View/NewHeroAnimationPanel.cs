@@ -59,12 +59,12 @@ public class NewHeroAnimationPanel : Panel
     {
         if(_isNewHero && _isSummond && HeroManager.instance.mercenaries.Count == GUILD_HERO_THE_FOURTH)
         {
-        	Facade.Instance.SendNotification(COMMAND.SHOW_TOTURIAL,new object[]{ToturialType.TOTURIAL_TYPE_BATTLE_GUILD,2});
+        	Facade.Instance.SendNotification(GuideNotes.SHOW_TOTURIAL,new object[]{ToturialType.TOTURIAL_TYPE_BATTLE_GUILD,2});
         }
         
         if (_isNewHero && _isSummond && HeroManager.instance.mercenaries.Count == GUILD_HERO_THE_FIVE)
         {
-        	Facade.Instance.SendNotification(COMMAND.SHOW_TOTURIAL, new object[] { ToturialType.TOTURIAL_BATTLE_CLIMB, 2 });
+        	Facade.Instance.SendNotification(GuideNotes.SHOW_TOTURIAL, new object[] { ToturialType.TOTURIAL_BATTLE_CLIMB, 2 });
         }
         
         Pool.Recycle(gameObject);

@@ -681,6 +681,7 @@ namespace NetProtocol
     }
     public class Quit_guildCmd_Up
     {
+        public enum Purpose : byte { QUIT_GUILD = 0 }
         public byte type;
         public Quit_guildCmd_Up(byte type)
         {

@@ -4,6 +4,7 @@ namespace NetProtocol
 {
     public class Motify_Player_Info_Up
     {
+        public enum Purpose : byte { NOT_FREE = 2 }
         public byte type;
         public int icon;
         public string name;

@@ -1,0 +1,8 @@
+namespace NetProtocol
+{
+    // reply error codes of the server; 0 is success
+    public enum ErrorCodes
+    {
+        OK = 0,
+    }
+}

@@ -1,0 +1,128 @@
+using System.Collections.Generic;
+using NetProtocol;
+using PureMVC.Interfaces;
+using PureMVC.Patterns;
+using UnityEngine;
+
+// Opens and closes the treasure (mine plunder) panels.
+public class TreasureMediator : Mediator
+{
+    public static new string NAME = "TreasureMediator";
+
+    public TreasurePanel _treasurePanel;
+    private TreasureRulePanel _rulePanel;
+    private TreasureRecordPanel _recordPanel;
+    private TreasureSelectPanel _selectPanel;
+    private TreasureMineTeamPanel _mineTeamPanel;
+    private TreasureDefTeamPanel _defTeamPanel;
+    private TreasureDefRewardAlert _defRewardAlert;
+    private ExchangeEnergyBread _exchangeEnergyBread;
+    private TreasureInviteAlert _inviteAlert;
+    private TreasureInvitePanel _invitePanel;
+
+    public TreasureMediator() : base(NAME)
+    {
+    }
+
+    public override IList<string> ListNotificationInterests()
+    {
+        return new List<string>
+        {
+            TreasureNotes.SHOW_TREASUREPANEL, TreasureNotes.HIDE_TREASUREPANEL,
+            TreasureNotes.SHOW_TREASURERULEPANEL, TreasureNotes.HIDE_TREASURERULEPANEL,
+            TreasureNotes.SHOW_TREASURERECORDPANEL, TreasureNotes.HIDE_TREASURERECORDPANEL,
+            TreasureNotes.SHOW_TREASURESELECTPANEL, TreasureNotes.HIDE_TREASURESELECTPANEL,
+            TreasureNotes.SHOW_TREASURE_MINETEAMPANEL, TreasureNotes.HIDE_TREASURE_MINETEAMPANEL,
+            TreasureNotes.SHOW_TREASUREDEFTEAMPANEL, TreasureNotes.HIDE_TREASUREDEFTEAMPANEL,
+            TreasureNotes.SHOW_TREASUREDEFREWARD, TreasureNotes.HIDE_TREASUREDEFREWARD,
+            TreasureNotes.SHOW_EXCHANGEENERGYBREAD, TreasureNotes.HIDE_EXCHANGEENERGYBREAD,
+            TreasureNotes.SHOW_TREASURE_INVITEALERT, TreasureNotes.HIDE_TREASURE_INVITEALERT,
+            TreasureNotes.SHOW_TREASURE_INVITEPANEL, TreasureNotes.HIDE_TREASURE_INVITEPANEL,
+        };
+    }
+
+    public override void HandleNotification(INotification notification)
+    {
+        switch (notification.Name)
+        {
+            case TreasureNotes.SHOW_TREASUREPANEL:
+                _treasurePanel = Pool.GetUI<TreasurePanel>("GUI_TreasurePanel");
+                break;
+            case TreasureNotes.HIDE_TREASUREPANEL:
+                _Close(ref _treasurePanel);
+                break;
+            case TreasureNotes.SHOW_TREASURERULEPANEL:
+                _rulePanel = Pool.GetUI<TreasureRulePanel>("GUI_TreasureRulePanel");
+                break;
+            case TreasureNotes.HIDE_TREASURERULEPANEL:
+                _Close(ref _rulePanel);
+                break;
+            case TreasureNotes.SHOW_TREASURERECORDPANEL:
+                _recordPanel = Pool.GetUI<TreasureRecordPanel>("GUI_TreasureRecordPanel");
+                break;
+            case TreasureNotes.HIDE_TREASURERECORDPANEL:
+                _Close(ref _recordPanel);
+                break;
+            case TreasureNotes.SHOW_TREASURESELECTPANEL:
+                _selectPanel = Pool.GetUI<TreasureSelectPanel>("GUI_TreasureSelectPanel");
+                break;
+            case TreasureNotes.HIDE_TREASURESELECTPANEL:
+                _Close(ref _selectPanel);
+                break;
+            case TreasureNotes.SHOW_TREASURE_MINETEAMPANEL:
+                TreasureItem.TeamData team = notification.Body as TreasureItem.TeamData;
+                _mineTeamPanel = Pool.GetUI<TreasureMineTeamPanel>("GUI_TreasureMineTeamPanel");
+                if (team != null && _mineTeamPanel != null)
+                    _mineTeamPanel.UpdateMineTeam(team.mineData, team.teamData, team.justCheck);
+                break;
+            case TreasureNotes.HIDE_TREASURE_MINETEAMPANEL:
+                _Close(ref _mineTeamPanel);
+                break;
+            case TreasureNotes.SHOW_TREASUREDEFTEAMPANEL:
+                _defTeamPanel = Pool.GetUI<TreasureDefTeamPanel>("GUI_TreasureDefTeamPanel");
+                PlunderTreasureData plunder = TreasureManager.Instance.nowPlunderTreasure;
+                int index = notification.Body is int ? (int)notification.Body : 0;
+                if (_defTeamPanel != null && plunder != null && plunder.teamDatas != null && index < plunder.teamDatas.Length)
+                    _defTeamPanel.UpdateDefTeam(plunder.teamDatas[index]);
+                break;
+            case TreasureNotes.HIDE_TREASUREDEFTEAMPANEL:
+                _Close(ref _defTeamPanel);
+                break;
+            case TreasureNotes.SHOW_TREASUREDEFREWARD:
+                _defRewardAlert = Pool.GetUI<TreasureDefRewardAlert>("GUI_TreasureDefRewardAlert");
+                if (_defRewardAlert != null && notification.Body is long)
+                    _defRewardAlert.recordId = (long)notification.Body;
+                break;
+            case TreasureNotes.HIDE_TREASUREDEFREWARD:
+                _Close(ref _defRewardAlert);
+                break;
+            case TreasureNotes.SHOW_EXCHANGEENERGYBREAD:
+                _exchangeEnergyBread = Pool.GetUI<ExchangeEnergyBread>("GUI_ExchangeEnergyBread");
+                if (_exchangeEnergyBread != null) _exchangeEnergyBread.UpdatePanel();
+                break;
+            case TreasureNotes.HIDE_EXCHANGEENERGYBREAD:
+                _Close(ref _exchangeEnergyBread);
+                break;
+            case TreasureNotes.SHOW_TREASURE_INVITEALERT:
+                _inviteAlert = Pool.GetUI<TreasureInviteAlert>("GUI_TreasureInviteAlert");
+                if (_inviteAlert != null && notification.Body is MineData)
+                    _inviteAlert.UpdatePanel((MineData)notification.Body);
+                break;
+            case TreasureNotes.HIDE_TREASURE_INVITEALERT:
+                _Close(ref _inviteAlert);
+                break;
+            case TreasureNotes.SHOW_TREASURE_INVITEPANEL:
+                _invitePanel = Pool.GetUI<TreasureInvitePanel>("GUI_TreasureInvitePanel");
+                break;
+            case TreasureNotes.HIDE_TREASURE_INVITEPANEL:
+                _Close(ref _invitePanel);
+                break;
+        }
+    }
+
+    private static void _Close<T>(ref T panel) where T : Component
+    {
+        if (panel != null) Pool.Recycle(panel.gameObject);
+        panel = null;
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Layout_WebLoginPanel : Layout_Panel
+{
+    public UIButton btnLogin;
+}
