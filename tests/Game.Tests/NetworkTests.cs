@@ -1,52 +1,48 @@
-using System.Reflection;
 using Basic.Managers;
 using Basic.Net.Protocol;
 using NetProtocol;
 using Xunit;
 
-// The game's protocol code (ProtocolManager, the socket, PackageConverter) against the game server stand-in.
+// The game's protocol code (ProtocolManager, the socket, PackageConverter) on the game's own connection to the
+// game server stand-in, with requests that no screen listens to at that time.
+[Collection("game")]
 public class NetworkTests
 {
-    private static void Connect(string world)
+    public NetworkTests(GameFixture game)
     {
-        int port = Harness.StartServer(world);
-        ProtocolManager.instance.Init(typeof(RoleListCmd).Assembly);
-        SocketWacher.instance.Connect("127.0.0.1", port);
         Assert.True(Harness.RunUntil(() => SocketManager.instance.socket.Connected));
     }
 
     [Fact]
-    public void RoleListRequestGetsTheDecodedReply()
+    public void RequestGetsTheDecodedReply()
     {
-        Connect(@"{ ""replies"": { ""10002"": { ""reply"": { ""roleInfo"": [
-            { ""id"": 1001, ""level"": 12, ""sn"": 3, ""name"": ""Arthas"" }, { ""id"": 1002, ""level"": 1, ""name"": ""Jaina"" } ] } } } }");
-        RoleList got = null;
-        PtAction<RoleList> handler = (err, down) => got = down;
-        ProtocolManager.AddListener(10002, handler);
+        Search_guildDown[] got = null;
+        PtAction<Search_guildDown[]> handler = (err, down) => got = down;
+        ProtocolManager.AddListener(30004, handler);
 
-        ProtocolManager.instance.SendMessage(10002);
+        ProtocolManager.instance.SendMessage(30004);
 
         Assert.True(Harness.RunUntil(() => got != null));
-        ProtocolManager.RemoveListener(10002, handler);
-        Assert.Equal(2, got.roleInfo.Length);
-        Assert.Equal("Arthas", got.roleInfo[0].name);
-        Assert.Equal(12, got.roleInfo[0].level);
-        Assert.Equal(3, got.roleInfo[0].sn);
-        Assert.Equal(1002, got.roleInfo[1].id);
+        ProtocolManager.RemoveListener(30004, handler);
+        Assert.Equal(2, got.Length);
+        Assert.Equal(71, got[0].guild_id);
+        Assert.Equal("Knights", got[0].guild_name);
+        Assert.Equal(9000, got[0].power);
+        Assert.Equal("Welcome", got[0].notice);
+        Assert.Equal("Mages", got[1].guild_name);
     }
 
     [Fact]
     public void ErrorCodeReachesThePtActionHandler()
     {
-        Connect(@"{ ""replies"": { ""10003"": { ""error"": 7 } } }");
         int? error = null;
-        PtAction<CreatRoleResult> handler = (err, down) => error = err;
-        ProtocolManager.AddListener(10003, handler);
+        PtAction<Guild_createDown> handler = (err, down) => error = err;
+        ProtocolManager.AddListener(30001, handler);
 
-        ProtocolManager.instance.SendMessage(10003);
+        ProtocolManager.instance.SendMessage(30001, new Guild_createUp { guild_name = "Knights" });
 
         Assert.True(Harness.RunUntil(() => error != null));
-        ProtocolManager.RemoveListener(10003, handler);
+        ProtocolManager.RemoveListener(30001, handler);
         Assert.Equal(7, error);
     }
 }

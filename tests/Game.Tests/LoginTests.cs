@@ -1,0 +1,27 @@
+using Basic.Managers;
+using Xunit;
+
+// J1 log in (pick a server, create a role, enter) and J2 the town, from the program's start.
+[Collection("game")]
+public class LoginTests
+{
+    private readonly GameFixture _game;
+
+    public LoginTests(GameFixture game)
+    {
+        _game = game;
+    }
+
+    [Fact]
+    public void StartLogsInThroughMaintenanceAndRoleCreationToTheTown()
+    {
+        _game.EnterTown();
+
+        Assert.Equal(OTManager.Get("hint_server_is_in_maintaining"), _game.hints[0]);
+        Assert.Equal(2, _game.requests.FindAll(code => code == 65000).Count);
+        Assert.True(_game.requests.IndexOf(10003) > _game.requests.IndexOf(10002));
+        Assert.True(_game.requests.IndexOf(10004) > _game.requests.IndexOf(10003));
+        Assert.Equal("Hero", GameFixture.Text("GUI_TownUIBar/txtPlayerName"));
+        Assert.Contains("15", GameFixture.Text("GUI_TownUIBar/txtPlayerLevel"));
+    }
+}
