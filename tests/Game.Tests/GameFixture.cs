@@ -12,6 +12,7 @@ public class GameFixture
 {
     public readonly List<string> hints = new List<string>();
     public readonly List<int> requests = new List<int>();
+    public string shownServer;
     private bool _inTown;
 
     public GameFixture()
@@ -53,7 +54,7 @@ public class GameFixture
         UICamera.Click(Player.Find(path));
     }
 
-    // start screen → enter (server in maintenance: hint, list reloaded) → enter → role created → prepare → town
+    // start screen → enter the last server (in maintenance: hint) → pick the other server → enter → role created → town
     public void EnterTown()
     {
         if (_inTown) return;
@@ -62,7 +63,10 @@ public class GameFixture
         Click("btnEnter");
         Assert.True(Harness.RunUntil(() => Active("GUI_Hint") != null));
         hints.Add(Text("GUI_Hint/txtContent"));
-        Harness.RunUntil(() => false, 1f);
+        Click("select");
+        Click("GUI_SelectServer/uiScrollView/ph/template1");
+        Assert.True(Harness.RunUntil(() => Active("GUI_SelectServer") == null));
+        shownServer = Text("GUI_Entry/server");
         Click("btnEnter");
         Assert.True(Harness.RunUntil(() => Active("GUI_TownUIBar") != null, 30f), "the town is not shown");
     }

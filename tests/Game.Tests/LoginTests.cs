@@ -13,12 +13,13 @@ public class LoginTests
     }
 
     [Fact]
-    public void StartLogsInThroughMaintenanceAndRoleCreationToTheTown()
+    public void StartLogsInThroughMaintenanceServerPickAndRoleCreationToTheTown()
     {
         _game.EnterTown();
 
         Assert.Equal(OTManager.Get("hint_server_is_in_maintaining"), _game.hints[0]);
         Assert.Equal(2, _game.requests.FindAll(code => code == 65000).Count);
+        Assert.Contains("New Dawn", _game.shownServer);
         Assert.True(_game.requests.IndexOf(10003) > _game.requests.IndexOf(10002));
         Assert.True(_game.requests.IndexOf(10004) > _game.requests.IndexOf(10003));
         Assert.Equal("Hero", GameFixture.Text("GUI_TownUIBar/txtPlayerName"));
