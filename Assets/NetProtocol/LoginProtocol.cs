@@ -74,17 +74,9 @@ namespace NetProtocol
         public int loginWay;
     }
 
-    // the role list of 10002 read as an array (same layout as RoleList/RoleInfo)
-    public class PlayerBaseData
+    // the role list of 10002 read as an array of its roles
+    public class PlayerBaseData : RoleInfo
     {
-        public long id;
-        public byte state;
-        public byte college;
-        public short professional;
-        public byte sex;
-        public byte level;
-        public short sn;
-        public string name;
     }
 
     public class ReconnectUp
