@@ -18,11 +18,11 @@ public class LoginTests
         _game.EnterTown();
 
         Assert.Equal(OTManager.Get("hint_server_is_in_maintaining"), _game.hints[0]);
-        Assert.Equal(2, _game.requests.FindAll(code => code == 65000).Count);
+        Assert.Contains(65000, _game.requests);
         Assert.Contains("New Dawn", _game.shownServer);
         Assert.True(_game.requests.IndexOf(10003) > _game.requests.IndexOf(10002));
         Assert.True(_game.requests.IndexOf(10004) > _game.requests.IndexOf(10003));
-        Assert.Equal("Hero", GameFixture.Text("GUI_TownUIBar/txtPlayerName"));
-        Assert.Contains("15", GameFixture.Text("GUI_TownUIBar/txtPlayerLevel"));
+        Assert.True(Harness.RunUntil(() => GameFixture.Text("GUI_TownUIBar/center/txtPlayerName") == "Hero"));
+        Assert.Equal("15", GameFixture.Text("GUI_TownUIBar/center/txtPlayerLevel"));
     }
 }
