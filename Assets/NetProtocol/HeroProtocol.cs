@@ -13,9 +13,15 @@ namespace NetProtocol
         public long[] id;
     }
 
+    // a hero of the player; the fields after pet_id go to HeroDynamicData by name
     public class Update_heroDown
     {
         public long pet_id;
+        public int grade;
+        public int star;
+        public int level;
+        public int exp;
+        public int[] skillLvs;
     }
 
     public class Update_BuyDown

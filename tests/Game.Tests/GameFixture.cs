@@ -45,30 +45,43 @@ public class GameFixture
     public static string Text(string path)
     {
         GameObject go = Active(path);
-        return go == null ? null : go.GetComponent<UILabel>().text;
+        UILabel label = go == null ? null : go.GetComponent<UILabel>();
+        return label == null ? null : label.text;
     }
 
+    // runs frames until the condition holds; a failure shows the screen
+    public static void Expect(Func<bool> condition, string what, float seconds = 10f)
+    {
+        Assert.True(Harness.RunUntil(condition, seconds), what + " (screen:\n" + Player.Show() + ")");
+    }
+
+    // clicks when the object is shown and, like a player, a moment later (a panel binds its buttons on its first
+    // frame, and a popup takes no touches while it opens)
     public void Click(string path)
     {
-        Assert.True(Harness.RunUntil(() => Active(path) != null), path + " is not shown");
-        UICamera.Click(Player.Find(path));
+        Expect(() => Active(path) != null, path + " is not shown");
+        Harness.RunUntil(() => false, 0.3f);
+        Expect(() => UICamera.Click(Player.Find(path)), path + " takes no click");
     }
 
     // start screen → enter the last server (in maintenance: hint) → pick the other server → enter → role created → town
     public void EnterTown()
     {
         if (_inTown) return;
-        _inTown = true;
         ProtocolManager.instance.RegistSendHandler(code => requests.Add(code));
+        Assert.True(Harness.RunUntil(() => !string.IsNullOrEmpty(Text("GUI_Entry/server"))), "no server list");
         Click("btnEnter");
         Assert.True(Harness.RunUntil(() => Active("GUI_Hint") != null));
         hints.Add(Text("GUI_Hint/txtContent"));
+        Assert.True(Harness.RunUntil(() => requests.Contains(65000)));
+        Harness.RunUntil(() => false, 2f);
         Click("select");
         Click("GUI_SelectServer/uiScrollView/ph/template1");
         Assert.True(Harness.RunUntil(() => Active("GUI_SelectServer") == null));
         shownServer = Text("GUI_Entry/server");
         Click("btnEnter");
         Assert.True(Harness.RunUntil(() => Active("GUI_TownUIBar") != null, 30f), "the town is not shown");
+        _inTown = true;
     }
 }
 

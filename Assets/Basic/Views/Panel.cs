@@ -48,7 +48,11 @@ namespace Basic.Views
 
         public GameObject Mask
         {
-            get { return _mask; }
+            get
+            {
+                if (_mask == null && hasMask) _CreateMask();
+                return _mask;
+            }
         }
 
         protected Facade facade

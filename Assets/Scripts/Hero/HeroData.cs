@@ -37,6 +37,8 @@ namespace NetProtocol
         public List<int> needSoulStone = new List<int>();
         public List<SkillData> skills = new List<SkillData>();
         public EquipData[] equips = new EquipData[0];
+        // equipment template ids, six (one per position) for each grade, grade after grade
+        public List<int> equipIDs = new List<int>();
         public HeroDynamicData dynamicData;
 
         // by grade index

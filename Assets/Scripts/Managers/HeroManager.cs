@@ -103,6 +103,7 @@ public class HeroManager : IManager
         hero.experienceLevel = new List<int>(template.experienceLevel ?? new List<int>());
         if (hero.dynamicData == null)
             hero.dynamicData = new HeroDynamicData { tplID = (int)tplID, star = Math.Max(1, template.baseStar) };
+        _BuildEquips(hero);
         hero.ResetBaseData();
         return hero;
     }
@@ -123,7 +124,11 @@ public class HeroManager : IManager
         dyn.tplID = (int)down.pet_id;
         var hero = GetHeroDataClone(dyn.tplID) ?? new HeroData { tplID = dyn.tplID };
         hero.dynamicData = dyn;
+        _BuildEquips(hero);
         hero.ResetBaseData();
+        // the exp gained within the current level (experienceLevel holds the exp each level ends at)
+        int levelStart = dyn.level > 1 && hero.experienceLevel != null && hero.experienceLevel.Count >= dyn.level - 1 ? hero.experienceLevel[dyn.level - 2] : 0;
+        hero.experienceForShow = Math.Max(0, dyn.exp - levelStart);
         return hero;
     }
 
@@ -300,6 +305,19 @@ public class HeroManager : IManager
         if (guide == null || guide.Length == 0 || guide[0] == null) return 0;
         var entity = ItemManager.instance.GetGoodsEntity(guide[0].id);
         return entity != null ? entity.subtype : 0;
+    }
+
+    // the six equipments of a hero: their ids per grade from the template, their state from the dynamic data
+    private void _BuildEquips(HeroData hero)
+    {
+        hero.equips = new EquipData[HeroDynamicData.EQUIP_COUNT];
+        for (int i = 0; i < hero.equips.Length; i++)
+        {
+            hero.equips[i] = new EquipData(hero.type);
+            if (hero.equipIDs != null)
+                for (int j = i; j < hero.equipIDs.Count; j += HeroDynamicData.EQUIP_COUNT) hero.equips[i].baseEquipID.Add(hero.equipIDs[j]);
+        }
+        hero.dynamicData.BuildEquipDynamicData(hero).ForEach(de => hero.equips[de.positionIndex].dynamicData = de);
     }
 
     private string _TeamKey(int type, int sub)

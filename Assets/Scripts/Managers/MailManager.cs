@@ -3,14 +3,17 @@ using System.Collections.Generic;
 using Basic.Managers;
 using Basic.Net.Protocol;
 using NetProtocol;
+using PureMVC.Patterns;
 
 // The mails: list (19004), state changes (19005) and contents (19006) from the server.
+// Status 1 = unread (its attachments not taken yet; MailItem, MailDetails), 0 = read, any other = removed.
+// The first list asked by the town's mail button (isClickUpdate) opens the mail box.
 public class MailManager : IManager
 {
     public const string UPDATE_MAILS = "UPDATE_MAILS";
     public const string UPDATE_MAIL_CONTENTS = "UPDATE_MAIL_CONTENTS";
-    public const byte STATUS_UNREAD = 0;
-    public const byte STATUS_READ = 1;
+    public const byte STATUS_READ = 0;
+    public const byte STATUS_UNREAD = 1;
 
     private static MailManager _instance = new MailManager();
     public static MailManager instance { get { return _instance; } }
@@ -49,14 +52,21 @@ public class MailManager : IManager
 
     private void _OnMails(int errCode, Update_mailsDown[] down = null)
     {
-        if (errCode != 0 || down == null) return;
-        foreach (var m in down)
+        if (errCode != 0) return;
+        foreach (var m in down ?? new Update_mailsDown[0])
         {
+            if (m.mail_attach_items == null) m.mail_attach_items = new Mail_attach_items[0];
             mails.RemoveAll(old => old.mail_id == m.mail_id);
             mails.Add(m);
         }
         mails.Sort((a, b) => b.stamp.CompareTo(a.stamp));
         EventManager.instance.DispatchEvent(this, UPDATE_MAILS);
+        if (isClickUpdate && !GetDataOnce.hadGetData_mail)
+        {
+            GetDataOnce.hadGetData_mail = true;
+            isClickUpdate = false;
+            Facade.Instance.SendNotification(MailNotes.SHOW_MAIL_PANEL);
+        }
     }
 
     // a state the client does not know (removed) drops the mail
@@ -67,7 +77,7 @@ public class MailManager : IManager
         {
             var mail = mails.Find(m => m.mail_id == s.mail_id);
             if (mail == null) continue;
-            if (s.status > STATUS_READ) mails.Remove(mail);
+            if (s.status != STATUS_READ && s.status != STATUS_UNREAD) mails.Remove(mail);
             else mail.status = s.status;
         }
         EventManager.instance.DispatchEvent(this, UPDATE_MAILS);

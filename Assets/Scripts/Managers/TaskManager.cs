@@ -93,11 +93,12 @@ public class TaskManager : IManager
         EventManager.instance.DispatchEvent(this, UPDATE_TASK);
     }
 
-    // a task not done yet whose table row names where to go
+    // a task the list shows: its table row names where to go and the player reached its level
     public bool CanGoto(Update_achievementDown task)
     {
         var entity = GetTaskEntity(task.id);
-        return task.status == STATUS_DOING && entity != null && entity.goto_type != null && entity.goto_type.Length > 0;
+        return entity != null && entity.goto_type != null && entity.goto_type.Length > 0
+            && (PlayerManager.me == null || PlayerManager.me.playerLevel >= entity.min_level);
     }
 
     public bool CanTaskOperate()

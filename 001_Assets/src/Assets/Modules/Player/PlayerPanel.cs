@@ -224,6 +224,7 @@ public class PlayerPanel : Panel
     public void UpdatePlayerPanel()
     {
         UIUtil.SetPlayerIconSprite(playerIcon, PlayerManager.me.playerIcon.ToString());
+        if (_playerIconFrame == null) _playerIconFrame = UIUtil.GetChildByName<UISprite>(gameObject, "PlayerIcon_Frame", true);
         GoodsEntity entity = ItemManager.instance.GetGoodsEntity(PlayerManager.me.playerIconFrame);
         if (entity != null)
             _playerIconFrame.spriteName = entity.icon;

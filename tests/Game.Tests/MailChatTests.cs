@@ -1,0 +1,45 @@
+using Xunit;
+
+// J30 mail and J31 chat, from the town.
+[Collection("game")]
+public class MailChatTests
+{
+    private readonly GameFixture _game;
+
+    public MailChatTests(GameFixture game)
+    {
+        _game = game;
+        _game.EnterTown();
+    }
+
+    [Fact]
+    public void TakingAMailsAttachmentsPutsTheGoodsInTheBackpackAndRemovesTheMail()
+    {
+        _game.Click("btnMail");
+        Assert.True(Harness.RunUntil(() => GameFixture.Text("GUI_MailBox/DragablePanel/phalanx/template0/labelTitle") == "Welcome gift"));
+        _game.Click("GUI_MailBox/DragablePanel/phalanx/template0");
+        GameFixture.Expect(() => GameFixture.Text("labelContent") == "Welcome, hero! Take these potions for your journey.", "the mail opens");
+        _game.Click("buttonRead");
+
+        GameFixture.Expect(() => ItemManager.instance.GetGoodsNum(502) == 3, "the goods are taken");
+        Assert.True(Harness.RunUntil(() => GameFixture.Text("GUI_MailBox/DragablePanel/phalanx/template0/labelTitle") == "Server maintenance"));
+        Assert.Null(GameFixture.Active("GUI_MailBox/DragablePanel/phalanx/template1"));
+        _game.Click("btnCancel");
+        Assert.True(Harness.RunUntil(() => GameFixture.Active("GUI_MailBox") == null));
+    }
+
+    [Fact]
+    public void ASentChatMessageShowsAtTheTopOfTheWorldChannel()
+    {
+        _game.Click("btnChat");
+        Assert.True(Harness.RunUntil(() => GameFixture.Active("uiInput") != null));
+        UICamera.Submit(Player.Find("uiInput"), "Hello everyone");
+        _game.Click("send");
+
+        GameFixture.Expect(() => _game.requests.Contains(28001), "the message is sent");
+        GameFixture.Expect(() => System.Array.Exists(Player.Find("GUI_ChatPanel").GetComponentsInChildren<UILabel>(),
+            l => l.text == "Hello everyone" && l.name == "content"), "the message shows");
+        _game.Click("close");
+        Assert.True(Harness.RunUntil(() => GameFixture.Active("GUI_ChatPanel") == null));
+    }
+}
