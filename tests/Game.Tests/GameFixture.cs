@@ -13,6 +13,8 @@ public class GameFixture
     public readonly List<string> hints = new List<string>();
     public readonly List<int> requests = new List<int>();
     public string shownServer;
+    public string townName;
+    public string townLevel;
     private bool _inTown;
 
     public GameFixture()
@@ -81,6 +83,9 @@ public class GameFixture
         shownServer = Text("GUI_Entry/server");
         Click("btnEnter");
         Assert.True(Harness.RunUntil(() => Active("GUI_TownUIBar") != null, 30f), "the town is not shown");
+        Harness.RunUntil(() => !string.IsNullOrEmpty(Text("GUI_TownUIBar/center/txtPlayerName")));
+        townName = Text("GUI_TownUIBar/center/txtPlayerName");
+        townLevel = Text("GUI_TownUIBar/center/txtPlayerLevel");
         _inTown = true;
     }
 }

@@ -22,7 +22,7 @@ public class LoginTests
         Assert.Contains("New Dawn", _game.shownServer);
         Assert.True(_game.requests.IndexOf(10003) > _game.requests.IndexOf(10002));
         Assert.True(_game.requests.IndexOf(10004) > _game.requests.IndexOf(10003));
-        Assert.True(Harness.RunUntil(() => GameFixture.Text("GUI_TownUIBar/center/txtPlayerName") == "Hero"));
-        Assert.Equal("15", GameFixture.Text("GUI_TownUIBar/center/txtPlayerLevel"));
+        Assert.Equal("Hero", _game.townName);
+        Assert.Equal("15", _game.townLevel);
     }
 }
