@@ -15,6 +15,7 @@ public class GameFixture
     public string shownServer;
     public string townName;
     public string townLevel;
+    public int arrivedWith501, arrivedWith502, arrivedWith999;
     private bool _inTown;
 
     public GameFixture()
@@ -86,6 +87,9 @@ public class GameFixture
         Harness.RunUntil(() => !string.IsNullOrEmpty(Text("GUI_TownUIBar/center/txtPlayerName")));
         townName = Text("GUI_TownUIBar/center/txtPlayerName");
         townLevel = Text("GUI_TownUIBar/center/txtPlayerLevel");
+        arrivedWith501 = ItemManager.instance.GetGoodsNum(501);
+        arrivedWith502 = ItemManager.instance.GetGoodsNum(502);
+        arrivedWith999 = ItemManager.instance.GetGoodsNum(999);
         _inTown = true;
     }
 }

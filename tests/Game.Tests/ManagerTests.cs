@@ -16,9 +16,9 @@ public class ManagerTests
     {
         _game.EnterTown();
 
-        Assert.Equal(5, ItemManager.instance.GetGoodsNum(501));
-        Assert.Equal(1, ItemManager.instance.GetGoodsNum(502));
-        Assert.Equal(0, ItemManager.instance.GetGoodsNum(999));
+        Assert.Equal(5, _game.arrivedWith501);
+        Assert.Equal(1, _game.arrivedWith502);
+        Assert.Equal(0, _game.arrivedWith999);
         Assert.Equal("scroll_exp", ItemManager.instance.GetIconFromId(502));
     }
 }

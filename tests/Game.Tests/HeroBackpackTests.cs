@@ -1,0 +1,47 @@
+using Xunit;
+
+// J12 heroes and J16 backpack, from the town's right bar.
+[Collection("game")]
+public class HeroBackpackTests
+{
+    private readonly GameFixture _game;
+
+    public HeroBackpackTests(GameFixture game)
+    {
+        _game = game;
+        _game.EnterTown();
+        if (GameFixture.Active("GUI_TopRightBar/btnHero") == null) _game.Click("btnShowRightTownBar");
+    }
+
+    [Fact]
+    public void FeedingAnExpPotionRaisesTheHerosExperience()
+    {
+        _game.Click("btnHero");
+        _game.Click("getPhalanx/template0");
+        GameFixture.Expect(() => GameFixture.Text("txtExperience") == "400/1200", "the hero's experience shows");
+        _game.Click("btnExperienceUp");
+        _game.Click("potion1");
+        _game.Click("GUI_ExperiencePanel/close");
+
+        GameFixture.Expect(() => _game.requests.Contains(15550), "the potions fed are sent");
+        GameFixture.Expect(() => GameFixture.Text("txtExperience") == "500/1200", "the new experience shows");
+        _game.Click("GUI_HeroDetailedInfoPanel/btnClose");
+        _game.Click("GUI_HeroPanel/btnClose");
+        GameFixture.Expect(() => GameFixture.Active("GUI_HeroPanel") == null, "the heroes close");
+    }
+
+    [Fact]
+    public void SellingAGoodsPaysItsPriceAndLowersItsCount()
+    {
+        _game.Click("btnBackPack");
+        _game.Click("GUI_BackPack/mainScrollView/phalanx/template0");
+        _game.Click("btnSell");
+        _game.Click("btnConfirm");
+
+        GameFixture.Expect(() => _game.requests.Contains(15522), "the sale is sent");
+        GameFixture.Expect(() => GameFixture.Text("txtPlayerCoin") == "52010", "the coins show the price");
+        Assert.Equal(4, ItemManager.instance.GetGoodsNum(501));
+        _game.Click("GUI_BackPack/btnClose");
+        GameFixture.Expect(() => GameFixture.Active("GUI_BackPack") == null, "the backpack closes");
+    }
+}
