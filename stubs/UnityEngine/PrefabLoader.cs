@@ -2,6 +2,8 @@
 // Line format: two spaces of indent per depth, `Name Component Component ... Component.field=value ...`;
 // double quotes group text with spaces (`UILabel.text="Hello world"`); `GameObject.active=false` hides an object;
 // lines starting with # are comments. Null serialized reference fields are wired to the descendant named like the field.
+// A component named twice on a line is added twice; an assignment sets the latest such component named before it on the line.
+// A plain serializable value (class, array, list) is JSON with single quotes: `Dynamic_MonoBehaviour.ints=[{'key':'CD','value':100}]`.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -19,6 +21,7 @@ namespace UnityEngine
             GameObject root = null;
             List<GameObject> stack = new List<GameObject>();
             List<KeyValuePair<GameObject, string>> assigns = new List<KeyValuePair<GameObject, string>>();
+            List<Component> assignTargets = new List<Component>();
             List<GameObject> all = new List<GameObject>();
             int lineNo = 0;
             foreach (string raw in File.ReadAllLines(file))
@@ -41,17 +44,26 @@ namespace UnityEngine
                 if (stack.Count > depth) stack.RemoveRange(depth, stack.Count - depth);
                 stack.Add(go);
                 all.Add(go);
+                Dictionary<string, Component> named = new Dictionary<string, Component>();
                 for (int i = 1; i < tokens.Count; i++)
                 {
                     string tok = tokens[i];
-                    if (tok.IndexOf('=') > 0) { assigns.Add(new KeyValuePair<GameObject, string>(go, tok)); continue; }
+                    if (tok.IndexOf('=') > 0)
+                    {
+                        int dot = tok.LastIndexOf('.', tok.IndexOf('='));
+                        assigns.Add(new KeyValuePair<GameObject, string>(go, tok));
+                        assignTargets.Add(dot > 0 && named.TryGetValue(tok.Substring(0, dot), out Component bound) ? bound : null);
+                        continue;
+                    }
                     Type type = EngineLoop.FindType(tok);
                     if (type == null || !typeof(Component).IsAssignableFrom(type)) { Debug.LogError(file + ":" + lineNo + ": unknown component " + tok); continue; }
-                    if (type != typeof(Transform) && !go._components.Exists(c => c.GetType() == type)) EngineLoop.CreateComponent(go, type);
+                    if (type == typeof(Transform)) continue;
+                    if (named.ContainsKey(tok) || !go._components.Exists(c => c.GetType() == type)) named[tok] = EngineLoop.CreateComponent(go, type);
+                    else named[tok] = go._components.Find(c => c.GetType() == type);
                 }
             }
             if (root == null) return null;
-            foreach (KeyValuePair<GameObject, string> a in assigns) Assign(a.Key, a.Value, file);
+            for (int i = 0; i < assigns.Count; i++) Assign(assigns[i].Key, assigns[i].Value, file, assignTargets[i]);
             foreach (GameObject go in all)
                 foreach (Component c in go._components)
                     if (c.GetType().Assembly != typeof(GameObject).Assembly) Wire(go, c);
@@ -84,7 +96,7 @@ namespace UnityEngine
             return tokens;
         }
 
-        static void Assign(GameObject go, string token, string file)
+        static void Assign(GameObject go, string token, string file, Component bound = null)
         {
             int eq = token.IndexOf('=');
             string lhs = token.Substring(0, eq), value = token.Substring(eq + 1);
@@ -97,6 +109,7 @@ namespace UnityEngine
                 if (member == "active" || member == "activeSelf") { go._activeSelf = (bool)Parse(value, typeof(bool)); return; }
                 target = go;
             }
+            else if (bound != null) target = bound;
             else
                 foreach (Component c in go._components)
                     if (c.GetType().Name == compName || c.GetType().FullName == compName) { target = c; break; }
@@ -137,6 +150,8 @@ namespace UnityEngine
             if (t == typeof(Vector4)) return new Vector4(F(0), F(1), F(2), F(3));
             if (t == typeof(Quaternion)) return Quaternion.Euler(F(0), F(1), F(2));
             if (typeof(Object).IsAssignableFrom(t)) return Resources.Load(s, t);
+            if (s.StartsWith("[") || s.StartsWith("{"))
+                return System.Text.Json.JsonSerializer.Deserialize(s.Replace('\'', '"'), t, new System.Text.Json.JsonSerializerOptions { IncludeFields = true });
             throw new FormatException("cannot parse a " + t.Name);
         }
 

@@ -27,22 +27,23 @@ public class NetworkTests
         Assert.Equal(2, got.Length);
         Assert.Equal(71, got[0].guild_id);
         Assert.Equal("Knights", got[0].guild_name);
-        Assert.Equal(9000, got[0].power);
-        Assert.Equal("Welcome", got[0].notice);
+        Assert.Equal(48000, got[0].power);
+        Assert.Equal("Brave knights welcome.", got[0].notice);
         Assert.Equal("Mages", got[1].guild_name);
+        Assert.Equal(602, got[1].frameId);
     }
 
     [Fact]
     public void ErrorCodeReachesThePtActionHandler()
     {
         int? error = null;
-        PtAction<Guild_createDown> handler = (err, down) => error = err;
-        ProtocolManager.AddListener(30001, handler);
+        PtAction handler = err => error = err;
+        ProtocolManager.AddListener(30003, handler);
 
-        ProtocolManager.instance.SendMessage(30001, new Guild_createUp { guild_name = "Knights" });
+        ProtocolManager.instance.SendMessage(30003, new Guild_cancel_joinUp { guild_id = 71 });
 
         Assert.True(Harness.RunUntil(() => error != null));
-        ProtocolManager.RemoveListener(30001, handler);
+        ProtocolManager.RemoveListener(30003, handler);
         Assert.Equal(7, error);
     }
 }

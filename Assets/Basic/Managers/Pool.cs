@@ -18,7 +18,18 @@ namespace Basic.Managers
         private static readonly Dictionary<GameObject, string> _keys = new Dictionary<GameObject, string>();
         private static Transform _poolRoot;
 
-        public static GameObject GetPrefab(string name, string bundle = null)
+        // GetPrefab(name) or GetPrefab(bundle, name), as the game calls it: Pool.GetPrefab("HERO", "10011") is HERO/10011
+        public static GameObject GetPrefab(string name)
+        {
+            return _LoadPrefab(name, null);
+        }
+
+        public static GameObject GetPrefab(string bundle, string name)
+        {
+            return _LoadPrefab(name, bundle);
+        }
+
+        private static GameObject _LoadPrefab(string name, string bundle)
         {
             GameObject prefab = UnityEngine.Resources.Load<GameObject>(Resourcer.PathOf(bundle ?? GUI_BUNDLE, name));
             if (prefab == null) Log.Warning("Pool: no view " + Resourcer.PathOf(bundle ?? GUI_BUNDLE, name));
@@ -37,7 +48,7 @@ namespace Basic.Managers
             bool reused = go != null;
             if (go == null)
             {
-                GameObject prefab = GetPrefab(name, bundle);
+                GameObject prefab = _LoadPrefab(name, bundle);
                 if (prefab == null) return null;
                 go = (GameObject)Object.Instantiate(prefab);
                 go.name = name;

@@ -26,6 +26,7 @@ public static class HeroUtil
     private static Hero _Build(MatchObject mo, HeroData data, bool isPartner)
     {
         GameObject go = mo.gameObject;
+        if (go != null) { System.Array.ForEach(go.GetComponentsInChildren<Dynamic_MonoBehaviour>(true), _Complete); }
         if (go != null)
         {
             for (int i = 0; i < go.transform.childCount; i++)
@@ -99,22 +100,16 @@ public static class HeroUtil
     {
         Dynamic_MonoBehaviour layout = (go ?? new GameObject("HERO")).AddComponent<Dynamic_MonoBehaviour>();
         layout.family = HERO_FAMILY;
-        layout.enums = new Dynamic_Enum[0];
-        layout.bools = new Dynamic_Boolean[0];
-        layout.ints = new Dynamic_Int[0];
-        layout.floats = new Dynamic_Float[0];
-        layout.vector2s = new Dynamic_Vector2[0];
-        layout.vector3s = new Dynamic_Vector3[0];
-        layout.colors = new Dynamic_Color[0];
-        layout.strings = new Dynamic_String[0];
-        layout.legalTargetType = new Dynamic_LegalTargetType[0];
-        layout.enumss = new Dynamic_Enums[0];
-        layout.intss = new Dynamic_Ints[0];
-        layout.floatss = new Dynamic_Floats[0];
-        layout.heroPropertyDatas = new Dynamic_HeroPropertyDatas[0];
-        layout.healthDamages = new Dynamic_HealthDamages[0];
-        layout.typeDamageExts = new Dynamic_TypeDamageExts[0];
-        layout.distanceDamages = new Dynamic_DistanceDamages[0];
+        _Complete(layout);
         return layout;
+    }
+
+    // a serialized array is never null in a layout (as Unity loads it): a layout that names no values gets empty ones
+    private static void _Complete(Dynamic_MonoBehaviour layout)
+    {
+        foreach (System.Reflection.FieldInfo f in typeof(Dynamic_MonoBehaviour).GetFields())
+        {
+            if (f.FieldType.IsArray && f.GetValue(layout) == null) { f.SetValue(layout, System.Array.CreateInstance(f.FieldType.GetElementType(), 0)); }
+        }
     }
 }

@@ -4,8 +4,8 @@ using UnityEngine;
 
 // A component of a MatchObject. MatchObject.AddComponent runs Init, which attaches it and runs _Awake; while HeroUtil
 // builds a hero (BeginBuild/EndBuild) the _Awake calls wait until all its behaviours are attached, as they look each
-// other up there. MatchManager calls Update once a match frame: _Start before the first _OnUpdate, _OnUpdate while
-// enabled, then the behaviour's coroutines, on match time.
+// other up there. MatchManager calls Update once a match frame: as in Unity, every awoken behaviour that has not started
+// runs _Start before any _OnUpdate of that frame; then _OnUpdate while enabled, then the behaviour's coroutines, on match time.
 // Destroy(x) only marks x dead; MatchObject.Clean removes it at the end of the frame and runs _Destroy.
 public class MatchBehavior
 {
@@ -20,6 +20,7 @@ public class MatchBehavior
 
     private static int _building;
     private static List<MatchBehavior> _toAwake = new List<MatchBehavior>();
+    private static List<MatchBehavior> _toStart = new List<MatchBehavior>();
 
     public static void BeginBuild()
     {
@@ -96,7 +97,24 @@ public class MatchBehavior
     {
         if (_isAwoken) { return; }
         _isAwoken = true;
+        _toStart.Add(this);
         _Awake();
+    }
+
+    private static void _StartAll()
+    {
+        for (int i = 0; i < _toStart.Count; i++)
+        {
+            _toStart[i]._StartOnce();
+        }
+        _toStart.Clear();
+    }
+
+    private void _StartOnce()
+    {
+        if (_isStarted || !isAlive) { return; }
+        _isStarted = true;
+        _Start();
     }
 
     public void Update()
@@ -106,8 +124,8 @@ public class MatchBehavior
         if (!isAlive) { return; }
         if (!_isStarted)
         {
-            _isStarted = true;
-            _Start();
+            _StartAll();
+            _StartOnce();
             if (!isAlive) { return; }
         }
         if (enabled) { _OnUpdate(); }

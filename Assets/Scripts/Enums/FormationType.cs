@@ -6,8 +6,10 @@ public static class FormationType
     public const byte Expedition = 3;
     public const byte MineGuild = 4;
     public const byte Guild = 6;
-    public const byte Interact = 7;
-    public const byte InteractStage = 9;
+    // the PVP team: FormationProxy lists every hero for it and sends it to the server (64004, which PVPProxy listens to)
+    public const byte Interact = kPVP;
+    // the copy team: FormationProxy lists every hero for it and keeps its mercenary (HeroManager.mercenaryData[1], read by EnterCopyFightCmd)
+    public const byte InteractStage = 1;
     public const byte Online = 10;
     public const byte Activity3v3 = 11;
     public const byte Treasure = 12;

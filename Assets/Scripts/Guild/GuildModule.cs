@@ -1,7 +1,7 @@
 using Basic.Managers.Helper;
 
 // The guild, added from the town: its main view for a member, the guild list (join/create) otherwise.
-// The guild's mediator and proxy are not part of the build yet (J36).
+// GuildProxy holds the guild's lists between visits: registered once, kept.
 public class GuildModule : BaseModule
 {
     public GuildModule() : base(null)
@@ -10,6 +10,13 @@ public class GuildModule : BaseModule
 
     protected override void _Start()
     {
+        if (facade.RetrieveProxy(GuildProxy.NAME) == null) facade.RegisterProxy(new GuildProxy());
+        facade.RegisterMediator(new GuildMediator());
         Pool.GetUI(GuildManager.instance.IsHaveGuild ? "GUI_GuildMainView" : "GUI_GuildEnterPanel");
+    }
+
+    protected override void _Dispose()
+    {
+        facade.RemoveMediator(GuildMediator.NAME);
     }
 }

@@ -3,9 +3,10 @@ using System.Collections.Generic;
 using Basic.Managers;
 using Basic.Net.Protocol;
 using NetProtocol;
+using PureMVC.Patterns;
 using UnityEngine;
 
-// The lotteries: free counts and cool-downs (23001), the interstellar merchant (23003), the lottery goods table.
+// The lotteries: free counts and cool-downs (23001; its reply opens the lottery a caller asked for, lotteryTag), the interstellar merchant (23003), the lottery goods table.
 public class LotteryGoodsManager
 {
     public const string UPDATE_INTERSTELLAR_LOTTERY = "UPDATE_INTERSTELLAR_LOTTERY";
@@ -22,8 +23,8 @@ public class LotteryGoodsManager
     public class LotteryGoodsOther
     {
         public int lottery_FreeCount;
-        public int lottery_Timestamp;      // server time the next free draw comes
-        public float lottery_LocalTime;    // local time the data came
+        public int lottery_Timestamp;      // seconds to the next free draw, counted from lottery_LocalTime
+        public double lottery_LocalTime;   // server time the data came
     }
 
     private static LotteryGoodsManager _instance = new LotteryGoodsManager();
@@ -76,7 +77,7 @@ public class LotteryGoodsManager
     public LotteryGoodsOther GetLotteryGoodsOtherById(LotteryId id)
     {
         LotteryGoodsOther other;
-        if (!_others.TryGetValue(id, out other)) _others[id] = other = new LotteryGoodsOther { lottery_LocalTime = Time.realtimeSinceStartup };
+        if (!_others.TryGetValue(id, out other)) _others[id] = other = new LotteryGoodsOther { lottery_LocalTime = TimeManager.instance.systemTime };
         return other;
     }
 
@@ -88,7 +89,7 @@ public class LotteryGoodsManager
     public bool IsFree(LotteryId id)
     {
         var other = GetLotteryGoodsOtherById(id);
-        if (other.lottery_Timestamp > TimeManager.instance.systemTime) return false;
+        if (other.lottery_Timestamp - TimeManager.instance.GetTimeInterval(other.lottery_LocalTime) > 0) return false;
         return id != LotteryId.GOLD || other.lottery_FreeCount > 0;
     }
 
@@ -119,7 +120,7 @@ public class LotteryGoodsManager
     private void _OnLotteryData(int errCode, RequestLotteryData down = null)
     {
         if (errCode != 0 || down == null) return;
-        float now = Time.realtimeSinceStartup;
+        double now = TimeManager.instance.systemTime;
         _others[LotteryId.GOLD] = new LotteryGoodsOther { lottery_FreeCount = down.freeCount, lottery_Timestamp = down.goldTimestamp, lottery_LocalTime = now };
         _others[LotteryId.MYSTERY] = new LotteryGoodsOther { lottery_FreeCount = 1, lottery_Timestamp = down.diamondTimestamp, lottery_LocalTime = now };
         _others[LotteryId.LimitedHero] = new LotteryGoodsOther { lottery_FreeCount = 1, lottery_Timestamp = down.limitedHeroTimestamp, lottery_LocalTime = now };
@@ -127,6 +128,9 @@ public class LotteryGoodsManager
         diamondLotteryTimes = down.diamondLotteryTimes;
         dailyHeroIds = down.dailyHeroIds ?? new int[0];
         firstLotteryHeroIds = down.firstLotteryHeroIds ?? new int[0];
+        GetDataOnce.hadGetData_lottery = true;
+        Facade.Instance.SendNotification(LotteryNotes.UPDATE_LOTTERY);
+        Facade.Instance.SendNotification(LotteryNotes.SHOW_LOTTERY);
     }
 
     private void _OnInterstellar(int errCode, InterstellarLotteryDownList down = null)

@@ -16,9 +16,14 @@ public class CameraControl : MonoBehaviour
             if (_instance == null)
             {
                 GameObject go = new GameObject("CameraControl");
+                go.tag = "MainCamera";
                 Object.DontDestroyOnLoad(go);
                 go.AddComponent<Camera>();
-                go.AddComponent<Layout_CameraControl>();
+                // the fight's view: the battle line (x -8..8 at z 0) seen from the front
+                go.AddComponent<Layout_CameraControl>().cameraData = new List<CameraData>
+                {
+                    new CameraData { type = CameraData.Type.Dota, fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, position = new Vector3(0f, 1f, -10f) },
+                };
                 _instance = go.AddComponent<CameraControl>();
             }
             return _instance;

@@ -1,0 +1,97 @@
+using System.Collections.Generic;
+using Basic.Managers;
+using PureMVC.Interfaces;
+using PureMVC.Patterns;
+
+// The guild's mediator: passes the panels' requests to GuildProxy and its replies to the open guild panel; when the
+// player's own guild info says he has a guild, the guild list gives way to the guild's main view (which hides the
+// town; the town is shown again when the main view closes).
+public class GuildMediator : Mediator
+{
+    public static string NAME = "GuildMediator";
+
+    private TownUI _town;
+
+    public GuildMediator() : base(NAME)
+    {
+    }
+
+    private GuildProxy _proxy
+    {
+        get { return Facade.Instance.RetrieveProxy(GuildProxy.NAME) as GuildProxy; }
+    }
+
+    private GuildEnterPanel _enterPanel
+    {
+        get { return UIUtil.GetPanel<GuildEnterPanel>(); }
+    }
+
+    private GuildMainView _mainView
+    {
+        get { return UIUtil.GetPanel<GuildMainView>(); }
+    }
+
+    public override void OnRegister()
+    {
+        base.OnRegister();
+        _town = UIUtil.GetPanel<TownUI>();
+        EventManager.instance.AddEventListener(GuildManager.instance, GuildManager.GUILD_UPDATE_ONESELF_INFO, _OnOneselfInfo);
+    }
+
+    public override void OnRemove()
+    {
+        EventManager.instance.RemoveEventListener(GuildManager.instance, GuildManager.GUILD_UPDATE_ONESELF_INFO, _OnOneselfInfo);
+        base.OnRemove();
+    }
+
+    public override IList<string> ListNotificationInterests()
+    {
+        return new List<string>
+        {
+            GuildNotes.GET_ALL_GUILD_LIST, GuildNotes.SHOW_ALL_GUILD_LIST, GuildNotes.APPLIED_GUILDS_DATA,
+            GuildNotes.SEARCH_GUILD_BY_NAME, GuildNotes.CREAT_GUILD, GuildNotes.SET_GUILD_APPLY_MODE,
+            GuildNotes.JOIN_GUILD, GuildNotes.JOIN_GUILD_SUCCESS, GuildNotes.JOIN_GUILD_FAILED,
+            GuildNotes.CANEL_JOIN_GUILD, GuildNotes.CANEL_JOIN_GUILD_SUCCESS,
+            GuildNotes.GET_GUILD_INFO, GuildNotes.GUILD_MEMEBERS, GuildNotes.GET_GUILD_FIGHT_TIME, GuildNotes.PUBLIC_NOTICE,
+            GuildNotes.QUIT_GUILD, GuildNotes.QUIT_GUILD_SUCCESS, GuildNotes.HIDE_GUILD_MAIN_VIEW,
+        };
+    }
+
+    public override void HandleNotification(INotification notification)
+    {
+        GuildEnterPanel enter = _enterPanel;
+        switch (notification.Name)
+        {
+            case GuildNotes.GET_ALL_GUILD_LIST: _proxy.GetAllGuildList(); break;
+            case GuildNotes.SHOW_ALL_GUILD_LIST: if (enter != null) enter.InitGuildList(); break;
+            case GuildNotes.APPLIED_GUILDS_DATA: if (enter != null) enter.ApplayingGuild(notification.Body as List<long>); break;
+            case GuildNotes.SEARCH_GUILD_BY_NAME: _proxy.SearchGuildByName((string)notification.Body); break;
+            case GuildNotes.CREAT_GUILD: _proxy.CreatGuild((string)notification.Body); break;
+            case GuildNotes.SET_GUILD_APPLY_MODE: _proxy.SetGuildApplyMode((byte)notification.Body); break;
+            case GuildNotes.JOIN_GUILD: _proxy.JoinGuild((long)notification.Body); break;
+            case GuildNotes.JOIN_GUILD_SUCCESS: if (enter != null) enter.JoinComplete(); break;
+            case GuildNotes.JOIN_GUILD_FAILED: if (enter != null) enter.JoinFailed(); break;
+            case GuildNotes.CANEL_JOIN_GUILD: _proxy.CancelJoinGuild((long)notification.Body); break;
+            case GuildNotes.CANEL_JOIN_GUILD_SUCCESS: if (enter != null) enter.CancelJoinComplete(); break;
+            case GuildNotes.GET_GUILD_INFO: _proxy.GetGuildInfo((long)notification.Body); break;
+            case GuildNotes.GUILD_MEMEBERS: _proxy.GuildMembers((long)notification.Body); break;
+            case GuildNotes.GET_GUILD_FIGHT_TIME: _proxy.GetGuildFightTime(); break;
+            case GuildNotes.PUBLIC_NOTICE: _proxy.PulibshNotice((string)notification.Body); break;
+            case GuildNotes.QUIT_GUILD: _proxy.QuitGuild(); break;
+            case GuildNotes.QUIT_GUILD_SUCCESS:
+            case GuildNotes.HIDE_GUILD_MAIN_VIEW:
+                if (_town != null) _town.gameObject.SetActive(true);
+                if (_mainView != null) Pool.Recycle(_mainView.gameObject);
+                ModuleManager.instance.RemoveAdditionalModule(typeof(GuildModule));
+                break;
+        }
+    }
+
+    private void _OnOneselfInfo()
+    {
+        GuildEnterPanel enter = _enterPanel;
+        if (!GuildManager.instance.IsHaveGuild || enter == null) return;
+        Pool.Recycle(enter.gameObject);
+        if (_mainView == null) Pool.GetUI("GUI_GuildMainView");
+    }
+}
