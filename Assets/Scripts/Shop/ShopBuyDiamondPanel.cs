@@ -34,7 +34,7 @@ public class ShopBuyDiamondPanel : Panel
         Pool.GetComponent<UIEventListener>(_layout.m_btnChange).onClick += _OnClickChange;
         ProtocolManager.AddListener<PtAction<ShopCommodityList>>(CODE_COMMODITY_LIST, _OnCommodityList);
         _layout.m_labChangeBtn.text = OTManager.Get("shop_check_vip_privilege");
-        _ShowView(false);
+        _ShowView(_showInformation);
         SendNotification("REGET_SHOP_COMMODITY_DATA", _shopType);
         UpdatePanel();
     }
@@ -45,6 +45,7 @@ public class ShopBuyDiamondPanel : Panel
         Pool.GetComponent<UIEventListener>(_layout.m_btnChange).onClick -= _OnClickChange;
         ProtocolManager.RemoveListener<PtAction<ShopCommodityList>>(CODE_COMMODITY_LIST, _OnCommodityList);
         _list = null;
+        _showInformation = false;
     }
 
     public void UpdatePanel()

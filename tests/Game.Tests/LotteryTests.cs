@@ -1,0 +1,42 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+// J19 lottery, reached as the town offers it: the task "Lucky chest" goes there.
+[Collection("game")]
+public class LotteryTests
+{
+    private readonly GameFixture _game;
+
+    public LotteryTests(GameFixture game)
+    {
+        _game = game;
+        _game.EnterTown();
+    }
+
+    [Fact]
+    public void ACoinDrawShowsWhatWasDrawnAndCountsDownToTheNextFreeOne()
+    {
+        if (GameFixture.Active("GUI_TopRightBar/btnTask") == null) _game.Click("btnShowRightTownBar");
+        _game.Click("btnTask");
+        GameFixture.Expect(() => Task("Lucky chest") != null, "the chest task shows");
+        _game.Click("GUI_TaskPanel/scrollView/phalanx/" + Task("Lucky chest").name + "/btnRead");
+        _game.Click("item0/objContent/objUpper/btnDetails");
+        _game.Click("item0/objContent/objLower/btnBuy01");
+
+        GameFixture.Expect(() => GameFixture.Text("m_labName") == "goods_502_name", "the drawn goods show");
+        GameFixture.Expect(() => GameFixture.Text("item0/objContent/objLower/txtLotteryInfo01").StartsWith("Free in"), "the next free draw counts down");
+        _game.Click("m_btnEnter");
+        _game.Click("GUI_LotteryNewPanel/btnClose");
+        _game.Click("CancelBtn");
+        GameFixture.Expect(() => GameFixture.Active("GUI_TaskPanel") == null, "the tasks close");
+    }
+
+    private static GameObject Task(string name)
+    {
+        GameObject list = GameFixture.Active("GUI_TaskPanel/scrollView/phalanx");
+        if (list == null) return null;
+        UILabel label = Array.Find(list.GetComponentsInChildren<UILabel>(), l => l.name == "achName" && l.text == name);
+        return label == null ? null : label.transform.parent.gameObject;
+    }
+}
