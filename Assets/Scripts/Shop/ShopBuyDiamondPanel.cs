@@ -51,7 +51,8 @@ public class ShopBuyDiamondPanel : Panel
     public void UpdatePanel()
     {
         _UpdateVip();
-        if (_list == null) return;
+        // the items' Awake runs only once the list is shown
+        if (_list == null || !_layout.m_UIBuy.activeInHierarchy) return;
         List<ShopCommodityItem> items = new List<ShopCommodityItem>(_list.Item ?? new ShopCommodityItem[0]);
         _layout.m_PhalanxBox.Reset(Mathf.CeilToInt(items.Count / (float)COLUMNS), COLUMNS, items.Count);
         for (int i = 0; i < items.Count; i++)
@@ -70,7 +71,11 @@ public class ShopBuyDiamondPanel : Panel
         _layout.m_UIBuy.SetActive(!information);
         _layout.m_UIInformation.SetActive(information);
         if (_layout.m_objScrollBar != null) _layout.m_objScrollBar.SetActive(!information);
-        if (!information) return;
+        if (!information)
+        {
+            if (_list != null) UpdatePanel();
+            return;
+        }
         VIPInformationControl control = _layout.m_UIInformation.GetComponentInChildren<VIPInformationControl>(true);
         int count = VipIntroductionManager.Instance.VipIntroductionList.Count;
         if (control != null && count > 0) control.Init(Mathf.Clamp(PlayerManager.me.playerVipLevel, 0, count - 1));
