@@ -64,7 +64,7 @@ public class GameFixture
     {
         Expect(() => Active(path) != null, path + " is not shown");
         Harness.RunUntil(() => false, 0.3f);
-        Expect(() => UICamera.Click(Player.Find(path)), path + " takes no click");
+        Expect(() => Active(path) != null && UICamera.Click(Active(path)), path + " takes no click");
     }
 
     // start screen → enter the last server (in maintenance: hint) → pick the other server → enter → role created → town

@@ -32,7 +32,7 @@ public class LotteryTests
         GameFixture.Expect(() => GameFixture.Active("GUI_TaskPanel") == null, "the tasks close");
     }
 
-    private static GameObject Task(string name)
+    public static GameObject Task(string name)
     {
         GameObject list = GameFixture.Active("GUI_TaskPanel/scrollView/phalanx");
         if (list == null) return null;

@@ -1,0 +1,45 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+// J4 campaign, J11 formation and J5 battle: the task "First campaign" goes to the campaign; a turn's fight takes a team
+// from the formation, the fight runs to its end and the result goes back to the town.
+[Collection("game")]
+public class CampaignTests
+{
+    private readonly GameFixture _game;
+
+    public CampaignTests(GameFixture game)
+    {
+        _game = game;
+        _game.EnterTown();
+    }
+
+    [Fact]
+    public void ATurnIsFoughtWithTheChosenTeamAndItsRewardShows()
+    {
+        if (GameFixture.Active("GUI_TopRightBar/btnTask") == null) _game.Click("btnShowRightTownBar");
+        _game.Click("btnTask");
+        GameFixture.Expect(() => LotteryTests.Task("First campaign") != null, "the campaign task shows");
+        _game.Click("GUI_TaskPanel/scrollView/phalanx/" + LotteryTests.Task("First campaign").name + "/btnRead");
+        _game.Click("turn2");
+        _game.Click("btnFight");
+        _game.Click("firstPhalanx/template0");
+        _game.Click("thirdPhalanx/template0");
+        GameFixture.Expect(() => GameFixture.Text("txtPower") == "2300", "the team's power shows");
+        _game.Click("GUI_FormationPanel/btnFight");
+
+        GameFixture.Expect(() => _game.requests.Contains(12902), "the fight is asked");
+        GameFixture.Expect(() => GameFixture.Active("GUI_DotaUI") != null, "the fight shows");
+        // between the waves the player taps the "go on" tip
+        GameFixture.Expect(() =>
+        {
+            GameObject tip = GameFixture.Active("goNextTip");
+            if (tip != null) UICamera.Click(tip);
+            return GameFixture.Active("GUI_CopyReward") != null;
+        }, "the fight is won", 120f);
+        Assert.Contains(12903, _game.requests);
+        _game.Click("btnNext");
+        GameFixture.Expect(() => GameFixture.Active("GUI_TownUIBar") != null, "the town is back", 20f);
+    }
+}
