@@ -22,6 +22,8 @@ namespace NetProtocol
         public int level;
         public int exp;
         public int[] skillLvs;
+        public int[] equipGrades;
+        public int[] equipEnchs;
     }
 
     public class Update_BuyDown

@@ -118,7 +118,8 @@ public class HeroManager : IManager
             var to = typeof(HeroDynamicData).GetField(f.Name, BindingFlags.Public | BindingFlags.Instance);
             if (to == null) continue;
             var value = f.GetValue(down);
-            if (value == null || to.FieldType.IsAssignableFrom(f.FieldType)) to.SetValue(dyn, value);
+            if (value == null) continue;
+            if (to.FieldType.IsAssignableFrom(f.FieldType)) to.SetValue(dyn, value);
             else if (to.FieldType.IsPrimitive && f.FieldType.IsPrimitive) to.SetValue(dyn, Convert.ChangeType(value, to.FieldType));
         }
         dyn.tplID = (int)down.pet_id;

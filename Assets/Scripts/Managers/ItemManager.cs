@@ -35,12 +35,14 @@ public class ItemManager : IManager
         _inited = true;
         ProtocolManager.AddListener<PtAction<ItemData>>(15510, _OnItemData);
         ProtocolManager.AddListener<PtAction<BackPackChange>>(15140, _OnBackPackChange);
+        ProtocolManager.AddListener<PtAction<EquipmentForgingRsult>>(15534, _OnForgingResult);
     }
 
     public void Clear()
     {
         ProtocolManager.RemoveListener<PtAction<ItemData>>(15510, _OnItemData);
         ProtocolManager.RemoveListener<PtAction<BackPackChange>>(15140, _OnBackPackChange);
+        ProtocolManager.RemoveListener<PtAction<EquipmentForgingRsult>>(15534, _OnForgingResult);
         _inited = false;
         goods = new List<ItemGoods>();
         curEquipPos = 0;
@@ -129,8 +131,12 @@ public class ItemManager : IManager
 
     public int GetEquipmentGoodsId(int heroId, int pos)
     {
+        // the goods of the equipment the hero wears next (the worn one's next grade)
         var equip = HeroManager.instance.GetEquipData(heroId, pos);
-        return equip != null && equip.dynamicData != null ? equip.dynamicData.tplID : 0;
+        if (equip == null || equip.dynamicData == null) return 0;
+        if (equip.dynamicData.tplID != 0) return equip.dynamicData.tplID;
+        var next = equip.nextTpl;
+        return next != null ? next.id : 0;
     }
 
     public bool IfHasEquipment(int heroId, int pos)
@@ -281,6 +287,11 @@ public class ItemManager : IManager
         if (down.goodsArrayExpire != null)
             foreach (var g in down.goodsArrayExpire) _Add(g.goodsId, g.goodsNum, g.time);
         EventManager.instance.DispatchEvent(this, UPDATE_BACKPACK);
+    }
+
+    private void _OnForgingResult(int errCode, EquipmentForgingRsult down = null)
+    {
+        EventManager.instance.DispatchEvent(this, errCode == 0 ? STRENGTHEN_EQUIPMENT_FORGING_SUCCESS : STRENGTHEN_EQUIPMENT_FORGING_FAILED);
     }
 
     // each entry is the new count of that goods (0 removes it)
