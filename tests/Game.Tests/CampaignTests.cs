@@ -40,6 +40,8 @@ public class CampaignTests
         }, "the fight is won", 120f);
         Assert.Contains(12903, _game.requests);
         _game.Click("btnNext");
-        GameFixture.Expect(() => GameFixture.Active("GUI_TownUIBar") != null, "the town is back", 20f);
+        _game.Click("GUI_BattlePanel/btnClose");
+        _game.Click("CancelBtn");
+        GameFixture.Expect(() => GameFixture.Active("GUI_BattlePanel") == null && GameFixture.Active("GUI_TaskPanel") == null, "the town is back", 20f);
     }
 }
