@@ -11,6 +11,7 @@ public class GuildMediator : Mediator
     public static string NAME = "GuildMediator";
 
     private TownUI _town;
+    private long _infoPlayerId;
 
     public GuildMediator() : base(NAME)
     {
@@ -54,6 +55,11 @@ public class GuildMediator : Mediator
             GuildNotes.CANEL_JOIN_GUILD, GuildNotes.CANEL_JOIN_GUILD_SUCCESS,
             GuildNotes.GET_GUILD_INFO, GuildNotes.GUILD_MEMEBERS, GuildNotes.GET_GUILD_FIGHT_TIME, GuildNotes.PUBLIC_NOTICE,
             GuildNotes.QUIT_GUILD, GuildNotes.QUIT_GUILD_SUCCESS, GuildNotes.HIDE_GUILD_MAIN_VIEW,
+            GuildNotes.GUILD_PLAYER_INFO, GuildNotes.GEI_GUILD_PLAYER_INFO, GuildNotes.SET_GUILD_MANAGER,
+            GuildNotes.CANCEL_GUILD_MANAGER, GuildNotes.DELETE_GUILD_MEMBERS, GuildNotes.ADD_GUILD_MEMBERS,
+            GuildNotes.REFUSAL_GUILD_MEMBER, GuildNotes.TRANSFER_GUILD, GuildNotes.SHOW_GUILD_MANAGER_LIST,
+            GuildNotes.SHOW_GUILD_SETTINGS, GuildNotes.UPDATE_GUILD_SETTINGS, GuildNotes.HIDE_GUILD_SETTINGS,
+            GuildNotes.SHOW_GUILDMOTIFYNAME_PANEL, GuildNotes.HIDE_GUILDMOTIFYNAME_PANEL,
         };
     }
 
@@ -78,6 +84,27 @@ public class GuildMediator : Mediator
             case GuildNotes.GET_GUILD_FIGHT_TIME: _proxy.GetGuildFightTime(); break;
             case GuildNotes.PUBLIC_NOTICE: _proxy.PulibshNotice((string)notification.Body); break;
             case GuildNotes.QUIT_GUILD: _proxy.QuitGuild(); break;
+            case GuildNotes.GUILD_PLAYER_INFO:
+                long[] ids = (long[])notification.Body;
+                _infoPlayerId = ids[0];
+                _proxy.GuildPlayerInfo(ids[0], (byte)ids[1]);
+                break;
+            case GuildNotes.GEI_GUILD_PLAYER_INFO: _ShowMemberInfo((NetProtocol.Guild_player_infoDown)notification.Body); break;
+            case GuildNotes.SET_GUILD_MANAGER: _proxy.SetGuildManager((long)notification.Body); break;
+            case GuildNotes.CANCEL_GUILD_MANAGER: _proxy.CancelGuildManager((long)notification.Body); break;
+            case GuildNotes.DELETE_GUILD_MEMBERS: _proxy.DeleteGuildMember((long)notification.Body); break;
+            case GuildNotes.ADD_GUILD_MEMBERS: _proxy.AddGuildMember((long)notification.Body); break;
+            case GuildNotes.REFUSAL_GUILD_MEMBER: _proxy.RefusalGuildMember((long)notification.Body); break;
+            case GuildNotes.TRANSFER_GUILD: _proxy.TransferOwer((long)notification.Body); break;
+            case GuildNotes.SHOW_GUILD_MANAGER_LIST: Pool.GetUI(ResConfig.GUI_GuildManagerPanel); break;
+            case GuildNotes.SHOW_GUILD_SETTINGS: Pool.GetUI(ResConfig.GUI_GuildSettingPanel); break;
+            case GuildNotes.UPDATE_GUILD_SETTINGS:
+                GuildSettingPanel setting = UIUtil.GetPanel<GuildSettingPanel>();
+                if (setting != null) setting.UpdateContent();
+                break;
+            case GuildNotes.HIDE_GUILD_SETTINGS: _Recycle(UIUtil.GetPanel<GuildSettingPanel>()); break;
+            case GuildNotes.SHOW_GUILDMOTIFYNAME_PANEL: Pool.GetUI(ResConfig.GUI_GuildMotifyNamePanel); break;
+            case GuildNotes.HIDE_GUILDMOTIFYNAME_PANEL: _Recycle(UIUtil.GetPanel<GuildMotifyNamePanel>()); break;
             case GuildNotes.QUIT_GUILD_SUCCESS:
             case GuildNotes.HIDE_GUILD_MAIN_VIEW:
                 if (_town != null) _town.gameObject.SetActive(true);
@@ -85,6 +112,24 @@ public class GuildMediator : Mediator
                 ModuleManager.instance.RemoveAdditionalModule(typeof(GuildModule));
                 break;
         }
+    }
+
+    // the reply holds no id, name or level (Guild_player_infoDown): they come from the member asked for
+    private void _ShowMemberInfo(NetProtocol.Guild_player_infoDown down)
+    {
+        NetProtocol.Get_guild_memberDown member = GuildManager.instance.MemberData.Find(m => m.player_id == _infoPlayerId);
+        if (member != null)
+        {
+            down.id = member.player_id;
+            down.nickname = member.player_name;
+            down.level = member.player_lv;
+        }
+        Pool.GetUI<GuildMemberInfoPanel>(ResConfig.GUI_GUILD_MEMBER_INFO).UpdateContent(down);
+    }
+
+    private void _Recycle(Panel panel)
+    {
+        if (panel != null) Pool.Recycle(panel.gameObject);
     }
 
     private void _OnOneselfInfo()
