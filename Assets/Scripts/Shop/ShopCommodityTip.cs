@@ -7,6 +7,7 @@ public class ShopCommodityTip : Panel
 {
     private Layout_ShopCommodityTip _mLayout;
     private ShopCommodityItem _item;
+    private int _cost;
 
     private Layout_ShopCommodityTip _layout
     {
@@ -40,6 +41,7 @@ public class ShopCommodityTip : Panel
         _layout.commodityName.text = item.count > 1 ? tpl.commodity_name + " x" + item.count : tpl.commodity_name;
         UIUtil.SetItemSprite(_layout.commodityIcon, _layout.commodityBorder, _layout.commodityPart, goods);
         int cost = tpl.commidity_flag == (byte)global::ShopCommodity.CommidityFlag.Discount ? (int)(item.cost * (tpl.discount / 100f)) : item.cost;
+        _cost = cost;
         _layout.moneyNum.text = cost.ToString();
         _layout.moneyIcon.spriteName = _CurrencySprite(tpl.currency_type);
         _layout.OwnNum.text = goods != null ? ItemManager.instance.GetGoodsNum(goods.id).ToString() : "0";
@@ -62,13 +64,36 @@ public class ShopCommodityTip : Panel
         }
     }
 
+    // the money of the commodity's currency is checked before buying, as the list marks a price the player can't pay
     private void _OnClickBuy(GameObject go)
     {
         if (_item == null) return;
+        global::ShopCommodity tpl = ShopGoodsManager.instance.GetCommodityById(_item.commodityId);
+        if (tpl != null && _Money(tpl.currency_type) < _cost)
+        {
+            if (tpl.currency_type == (byte)global::ShopCommodity.CurrencyType.Diamond) Pool.GetUI<Alert>("GUI_Alert", true).ShowDiamondNotEnough("");
+            else if (tpl.currency_type == (byte)global::ShopCommodity.CurrencyType.Gold) Pool.GetUI<Alert>("GUI_Alert", true).ShowMoneyNotEnough("");
+            else Hint.Show(OTManager.Get("shop_point_not_enough"));
+            return;
+        }
         IDictionary<string, int> args = new Dictionary<string, int>();
         args["commodityId"] = _item.commodityId;
         args["commodityNum"] = _item.count;
         SendNotification("BUY_COMMODITY", args);
+    }
+
+    private static int _Money(int currencyType)
+    {
+        PlayerData me = PlayerManager.me;
+        switch (currencyType)
+        {
+            case 1: return me.playerCoin;
+            case 2: return me.playerDiamond;
+            case 3: return me.playerContribute;
+            case 4: return me.playerExpeditionPoints;
+            case 5: return me.playerPVPPoints;
+            default: return int.MaxValue;
+        }
     }
 
     private void _OnClickClose(GameObject go)
