@@ -9,6 +9,15 @@
 //   ENTRY = { "reply": X }             one reply, X = the public fields of the code's Down class (or its array/value)
 //         | { "replies": [X1, X2 ...] } successive replies, the last one repeats
 //         | { "error": N }             an error code, no body
+//         | { "up": "TYPE", "by": "FIELD", "cases": { "VALUE": ENTRY, ... }, ...fallback }
+//                                      a reply chosen by a field of the request: "up" names the request's Up type (a class
+//                                      of Assembly-CSharp, plain or full name, or int/short/long/byte/bool/string), "by"
+//                                      a field of it (a dotted path; "" = the whole value); the case named by its value
+//                                      answers, else the entry's own reply/replies/error (none: an empty success).
+//                                      A case may hold its own "push" list, sent instead of the request's.
+//   In a reply or a push, a string "$up.FIELD" (a dotted path; "$up" = the whole value) is replaced by that field of the
+//   request, as the entry's "up" decodes it, so what the player sent comes back where the real server echoes it;
+//   "$CODE.FIELD" by that field of the latest request CODE (one whose entry has an "up"; none yet: null).
 //   A code the world lacks gets an empty success. "push" lists messages sent after the reply to the named request.
 //   The Down type of a code comes from its [Cmd] class in Assembly-CSharp. The server keeps no game rules.
 using System;
@@ -27,7 +36,8 @@ public static class GameServerProgram
 {
     private static readonly JsonSerializerOptions _json = new JsonSerializerOptions { IncludeFields = true, PropertyNameCaseInsensitive = true };
     private static readonly Dictionary<int, Type> _downTypes = new Dictionary<int, Type>();
-    private static readonly Dictionary<int, int> _replyCount = new Dictionary<int, int>();
+    private static readonly Dictionary<string, int> _replyCount = new Dictionary<string, int>();
+    private static readonly Dictionary<string, JsonNode> _lastUp = new Dictionary<string, JsonNode>();
     private static readonly object _lock = new object();
     private static JsonObject _replies = new JsonObject();
     private static JsonObject _push = new JsonObject();
@@ -90,13 +100,16 @@ public static class GameServerProgram
                     if (frame == null) break;
                     var request = PackageOut.Unpack(frame);
                     Console.WriteLine("GameServer: <- " + request.code + " #" + request.pkgIndex + " (" + request.length + " bytes)");
-                    _Write(stream, _Reply(request.code, request.pkgIndex, _NextEntry(request.code)));
-                    var pushes = _push[request.code.ToString()] as JsonArray;
+                    JsonNode up;
+                    string key;
+                    var entry = _Choose(request, out up, out key);
+                    _Write(stream, _Reply(request.code, request.pkgIndex, _Fill(_NextEntry(key, entry), up)));
+                    var pushes = (entry != null && entry["push"] is JsonArray ? entry["push"] : _push[request.code.ToString()]) as JsonArray;
                     if (pushes == null) continue;
                     foreach (var p in pushes)
                     {
                         int code = (int)p["code"];
-                        _Write(stream, _Reply(code, 0, p.AsObject()));
+                        _Write(stream, _Reply(code, 0, _Fill(p.AsObject(), up)));
                     }
                 }
             }
@@ -115,18 +128,105 @@ public static class GameServerProgram
         stream.Write(bytes, 0, bytes.Length);
     }
 
-    // { "reply": X } | { "error": N } out of a world entry; successive replies advance per request
-    private static JsonObject _NextEntry(int code)
+    // the world entry of a request, its case chosen by the "by" field of the request's Up body (decoded as "up" names)
+    private static JsonObject _Choose(PackageOut request, out JsonNode up, out string key)
     {
-        var entry = _replies[code.ToString()] as JsonObject;
+        up = null;
+        key = request.code.ToString();
+        var entry = _replies[key] as JsonObject;
+        if (entry == null || entry["up"] == null) return entry;
+        var type = _UpType((string)entry["up"]);
+        up = JsonSerializer.SerializeToNode(PackageConverter.PackageToObject(type, request), type, _json);
+        lock (_lock) _lastUp[key] = up;
+        var cases = entry["cases"] as JsonObject;
+        if (cases == null || entry["by"] == null) return entry;
+        var value = _Field(up, (string)entry["by"]);
+        string name = value == null ? "" : value.GetValueKind() == JsonValueKind.String ? (string)value : value.ToJsonString();
+        var chosen = cases[name] as JsonObject;
+        if (chosen == null) return entry;
+        key += "/" + name;
+        return chosen;
+    }
+
+    private static Type _UpType(string name)
+    {
+        switch (name)
+        {
+            case "int": return typeof(int);
+            case "short": return typeof(short);
+            case "long": return typeof(long);
+            case "byte": return typeof(byte);
+            case "bool": return typeof(bool);
+            case "string": return typeof(string);
+        }
+        foreach (var type in typeof(Command).Assembly.GetTypes())
+            if (type.FullName == name || type.Name == name) return type;
+        throw new Exception("world: no Up type " + name);
+    }
+
+    // a dotted path into a decoded request ("" = the whole value)
+    private static JsonNode _Field(JsonNode node, string path)
+    {
+        if (path.Length == 0) return node;
+        foreach (var part in path.Split('.'))
+        {
+            var obj = node as JsonObject;
+            if (obj == null) return null;
+            node = null;
+            foreach (var kv in obj) if (string.Equals(kv.Key, part, StringComparison.OrdinalIgnoreCase)) node = kv.Value;
+        }
+        return node;
+    }
+
+    // a copy of a reply or push with each "$up.FIELD" / "$CODE.FIELD" string replaced by that field of the request
+    private static JsonObject _Fill(JsonObject entry, JsonNode up)
+    {
+        return entry == null ? null : (JsonObject)_FillNode(entry, up);
+    }
+
+    private static JsonNode _FillNode(JsonNode node, JsonNode up)
+    {
+        if (node is JsonObject obj)
+        {
+            var r = new JsonObject();
+            foreach (var kv in obj) r[kv.Key] = _FillNode(kv.Value, up);
+            return r;
+        }
+        if (node is JsonArray arr)
+        {
+            var r = new JsonArray();
+            foreach (var x in arr) r.Add(_FillNode(x, up));
+            return r;
+        }
+        if (node is JsonValue v && v.GetValueKind() == JsonValueKind.String)
+        {
+            var s = (string)v;
+            if (s.StartsWith("$"))
+            {
+                int dot = s.IndexOf('.');
+                string name = dot < 0 ? s.Substring(1) : s.Substring(1, dot - 1);
+                JsonNode from = null;
+                if (name == "up") from = up;
+                else if (int.TryParse(name, out _)) lock (_lock) _lastUp.TryGetValue(name, out from);
+                else return node.DeepClone();
+                if (from == null) return null;
+                return (dot < 0 ? from : _Field(from, s.Substring(dot + 1)))?.DeepClone();
+            }
+        }
+        return node?.DeepClone();
+    }
+
+    // { "reply": X } | { "error": N } out of a world entry; successive replies advance per request (and case)
+    private static JsonObject _NextEntry(string key, JsonObject entry)
+    {
         if (entry == null) return null;
         var list = entry["replies"] as JsonArray;
         if (list == null || list.Count == 0) return entry;
         int n;
         lock (_lock)
         {
-            _replyCount.TryGetValue(code, out n);
-            _replyCount[code] = n + 1;
+            _replyCount.TryGetValue(key, out n);
+            _replyCount[key] = n + 1;
         }
         return new JsonObject { ["reply"] = list[Math.Min(n, list.Count - 1)]?.DeepClone() };
     }

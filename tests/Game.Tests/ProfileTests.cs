@@ -19,14 +19,14 @@ public class ProfileTests
         GameFixture.Expect(() => GameFixture.Text("GUI_PlayerPanel/txtPlayerLevel") == "15", "the profile shows the level");
         _game.Click("btnMotifyName");
         _game.Click("inputName");
-        UICamera.Submit(Player.Find("inputName"), "NewHero");
+        UICamera.Submit(Player.Find("inputName"), "Zephyr");
         _game.Click("GUI_PlayerMotifyNamePanel/btnOk");
         _game.Click("GUI_PlayerMotifyNameChargePanel/btnOk");
 
         GameFixture.Expect(() => _game.requests.Contains(13102), "the rename is asked");
-        GameFixture.Expect(() => GameFixture.Text("GUI_PlayerPanel/txtPlayerName") == "NewHero", "the new name shows");
+        GameFixture.Expect(() => GameFixture.Text("GUI_PlayerPanel/txtPlayerName") == "Zephyr", "the new name shows");
         _game.Click("GUI_PlayerPanel/btnClose");
-        GameFixture.Expect(() => GameFixture.Text("GUI_TownUIBar/center/txtPlayerName") == "NewHero", "the town shows the new name");
+        GameFixture.Expect(() => GameFixture.Text("GUI_TownUIBar/center/txtPlayerName") == "Zephyr", "the town shows the new name");
     }
 
     [Fact]
