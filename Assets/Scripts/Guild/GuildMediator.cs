@@ -60,6 +60,8 @@ public class GuildMediator : Mediator
             GuildNotes.REFUSAL_GUILD_MEMBER, GuildNotes.TRANSFER_GUILD, GuildNotes.SHOW_GUILD_MANAGER_LIST,
             GuildNotes.SHOW_GUILD_SETTINGS, GuildNotes.UPDATE_GUILD_SETTINGS, GuildNotes.HIDE_GUILD_SETTINGS,
             GuildNotes.SHOW_GUILDMOTIFYNAME_PANEL, GuildNotes.HIDE_GUILDMOTIFYNAME_PANEL,
+            GuildNotes.SHOW_MERCENARY_PANEL, GuildNotes.HIDE_MERCENARY_PANEL, GuildNotes.SHOW_SELECT_MERCENARY_PANEL,
+            GuildNotes.HIDE_SELECT_MERCENARY_PANEL,
         };
     }
 
@@ -105,6 +107,10 @@ public class GuildMediator : Mediator
             case GuildNotes.HIDE_GUILD_SETTINGS: _Recycle(UIUtil.GetPanel<GuildSettingPanel>()); break;
             case GuildNotes.SHOW_GUILDMOTIFYNAME_PANEL: Pool.GetUI(ResConfig.GUI_GuildMotifyNamePanel); break;
             case GuildNotes.HIDE_GUILDMOTIFYNAME_PANEL: _Recycle(UIUtil.GetPanel<GuildMotifyNamePanel>()); break;
+            case GuildNotes.SHOW_MERCENARY_PANEL: Pool.GetUI(ResConfig.GUI_GuildMercenaryPanel); break;
+            case GuildNotes.HIDE_MERCENARY_PANEL: _Recycle(UIUtil.GetPanel<GuildMercenaryPanel>()); break;
+            case GuildNotes.SHOW_SELECT_MERCENARY_PANEL: Pool.GetUI<SelectMercenaryPanel>(ResConfig.GUI_SelectMercenaryPanel).UpdateSelectHeroPanel(); break;
+            case GuildNotes.HIDE_SELECT_MERCENARY_PANEL: _Recycle(UIUtil.GetPanel<SelectMercenaryPanel>()); break;
             case GuildNotes.QUIT_GUILD_SUCCESS:
             case GuildNotes.HIDE_GUILD_MAIN_VIEW:
                 if (_town != null) _town.gameObject.SetActive(true);

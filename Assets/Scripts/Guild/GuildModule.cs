@@ -12,11 +12,18 @@ public class GuildModule : BaseModule
     {
         if (facade.RetrieveProxy(GuildProxy.NAME) == null) facade.RegisterProxy(new GuildProxy());
         facade.RegisterMediator(new GuildMediator());
+        foreach (string note in _mercenaryNotes) facade.RegisterCommand(note, typeof(GuildMercenaryCmd));
         Pool.GetUI(GuildManager.instance.IsHaveGuild ? "GUI_GuildMainView" : "GUI_GuildEnterPanel");
     }
 
+    private static readonly string[] _mercenaryNotes =
+    {
+        GuildNotes.GET_ALL_MERCENARIES, GuildNotes.GET_MERCENARY_DETAIL_INFO, GuildNotes.DISPATCH_MERCENARY, GuildNotes.RECALL_MERCENARY,
+    };
+
     protected override void _Dispose()
     {
+        foreach (string note in _mercenaryNotes) facade.RemoveCommand(note);
         facade.RemoveMediator(GuildMediator.NAME);
     }
 }
