@@ -1,7 +1,8 @@
 // Stand-in for the Unity player: creates the boot object with the game's Engine component, runs frames,
-// and reads one command a line (show, click PATH, type PATH TEXT, wait SECONDS, quit) from stdin or --script FILE.
+// and reads one command a line (show, click PATH, drag PATH TO, type PATH TEXT, wait SECONDS, quit) from stdin or --script FILE.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -77,6 +78,23 @@ public class Player
         return sb.ToString();
     }
 
+    // drag PATH TO: TO is a drop target's path (the drag goes from the object to it) or a move `DX,DY` in pixels.
+    public static void Drag(string path, string to)
+    {
+        GameObject go = Find(path), target = null;
+        string[] xy = to.Split(',');
+        Vector2 delta;
+        if (xy.Length == 2 && float.TryParse(xy[0], NumberStyles.Float, CultureInfo.InvariantCulture, out delta.x)
+            && float.TryParse(xy[1], NumberStyles.Float, CultureInfo.InvariantCulture, out delta.y)) { }
+        else
+        {
+            target = Find(to);
+            Vector3 d = target.transform.position - go.transform.position;
+            delta = new Vector2(d.x, d.y);
+        }
+        if (!UICamera.Drag(go, delta, target)) throw new Exception(path + " takes no touch");
+    }
+
     public static bool Command(string line, TextWriter output, bool realTime)
     {
         string[] words = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
@@ -87,6 +105,7 @@ public class Player
             {
                 case "show": output.Write(Show()); break;
                 case "click": UICamera.Click(Find(words[1])); Wait(0.2f, realTime); break;
+                case "drag": Drag(words[1], words[2]); Wait(1f, realTime); break;
                 case "type": UICamera.Submit(Find(words[1]), words.Length > 2 ? words[2] : ""); Wait(0.2f, realTime); break;
                 case "wait": Wait(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture), realTime); break;
                 case "quit": return false;

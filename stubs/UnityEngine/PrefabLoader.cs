@@ -1,7 +1,8 @@
 // Stand-in for Unity's prefab assets: builds a template GameObject tree from the project's text prefab format.
 // Line format: two spaces of indent per depth, `Name Component Component ... Component.field=value ...`;
 // double quotes group text with spaces (`UILabel.text="Hello world"`); `GameObject.active=false` hides an object;
-// lines starting with # are comments. Null serialized reference fields are wired to the descendant named like the field.
+// lines starting with # are comments. Null serialized reference fields are wired to the descendant named like the field,
+// or to the one `Component.field=@name` names.
 // A component named twice on a line is added twice; an assignment sets the latest such component named before it on the line.
 // A plain serializable value (class, array, list) is JSON with single quotes: `Dynamic_MonoBehaviour.ints=[{'key':'CD','value':100}]`.
 using System;
@@ -114,6 +115,12 @@ namespace UnityEngine
                 foreach (Component c in go._components)
                     if (c.GetType().Name == compName || c.GetType().FullName == compName) { target = c; break; }
             if (target == null) { Debug.LogError(file + ": " + go.name + " has no component " + compName); return; }
+            if (value.StartsWith("@") && target is Component rc)
+            {
+                FieldInfo rf = Array.Find(Cloner.SerializedFields(rc.GetType()), f => f.Name == member);
+                if (rf == null || !WireTo(rc, rf, FindDescendant(go, value.Substring(1)))) Debug.LogError(file + ": cannot wire " + token);
+                return;
+            }
             try
             {
                 if (!SetMember(target, member, value)) Debug.LogError(file + ": " + compName + " has no field " + member);
@@ -168,34 +175,34 @@ namespace UnityEngine
         {
             foreach (FieldInfo f in Cloner.SerializedFields(c.GetType()))
             {
-                Type ft = f.FieldType;
                 object cur = f.GetValue(c);
-                if (IsRef(ft))
-                {
-                    if (cur != null) continue;
-                    GameObject hit = FindDescendant(owner, f.Name);
-                    if (hit != null) f.SetValue(c, RefOf(hit, ft));
-                    continue;
-                }
-                Type et = ft.IsArray ? ft.GetElementType()
-                    : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
-                if (et == null || !IsRef(et) || cur != null && ((ICollection)cur).Count > 0) continue;
-                GameObject holder = FindDescendant(owner, f.Name);
-                if (holder == null) continue;
-                List<Transform> kids = holder._transform._children;
-                if (ft.IsArray)
-                {
-                    Array arr = Array.CreateInstance(et, kids.Count);
-                    for (int i = 0; i < kids.Count; i++) arr.SetValue(RefOf(kids[i]._gameObject, et), i);
-                    f.SetValue(c, arr);
-                }
-                else
-                {
-                    IList list = (IList)Activator.CreateInstance(ft);
-                    foreach (Transform k in kids) list.Add(RefOf(k._gameObject, et));
-                    f.SetValue(c, list);
-                }
+                if (cur == null || cur is ICollection col && col.Count == 0) WireTo(c, f, FindDescendant(owner, f.Name));
             }
+        }
+
+        // A reference field gets hit's component (or hit); a list or array of references gets hit's children in order.
+        static bool WireTo(Component c, FieldInfo f, GameObject hit)
+        {
+            Type ft = f.FieldType;
+            if (hit == null) return false;
+            if (IsRef(ft)) { f.SetValue(c, RefOf(hit, ft)); return true; }
+            Type et = ft.IsArray ? ft.GetElementType()
+                : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
+            if (et == null || !IsRef(et)) return false;
+            List<Transform> kids = hit._transform._children;
+            if (ft.IsArray)
+            {
+                Array arr = Array.CreateInstance(et, kids.Count);
+                for (int i = 0; i < kids.Count; i++) arr.SetValue(RefOf(kids[i]._gameObject, et), i);
+                f.SetValue(c, arr);
+            }
+            else
+            {
+                IList list = (IList)Activator.CreateInstance(ft);
+                foreach (Transform k in kids) list.Add(RefOf(k._gameObject, et));
+                f.SetValue(c, list);
+            }
+            return true;
         }
 
         static GameObject FindDescendant(GameObject owner, string name)

@@ -106,6 +106,8 @@ public class UIButton : UIButtonColor
         }
     }
 
+    internal bool colliderlessEnabled { get { return mColliderlessEnabled; } }
+
     public string normalSprite
     {
         get { if (!mInitDone) OnInit(); return mNormalSprite; }

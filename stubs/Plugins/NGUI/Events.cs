@@ -151,15 +151,15 @@ public class UICamera : MonoBehaviour
         }
     }
 
-    // An object takes touches as NGUI's raycast would: active, not blocked by disableTouch, its collider (if any)
-    // enabled, and not a disabled UIButton.
+    // An object takes touches as NGUI's raycast would: active, not blocked by disableTouch, its collider enabled
+    // (a collider-less UIButton keeps that flag itself). A disabled UIButton component stops only its own onClick.
     public static bool IsTouchable(GameObject go)
     {
         if (go == null || disableTouch || !go.activeInHierarchy) return false;
         Collider col = go.GetComponent<Collider>();
-        if (col != null && !col.enabled) return false;
+        if (col != null) return col.enabled;
         UIButton btn = go.GetComponent<UIButton>();
-        return btn == null || btn.isEnabled;
+        return btn == null || btn.colliderlessEnabled;
     }
 
     // Host entry (player `click PATH`, tests): a full tap on go as NGUI's camera delivers it — select, OnPress(true),
@@ -173,6 +173,27 @@ public class UICamera : MonoBehaviour
         Notify(go, "OnPress", true);
         Notify(go, "OnPress", false);
         Notify(go, "OnClick", null);
+        return true;
+    }
+
+    // Host entry (player `drag PATH TO`, tests): a drag of go by delta (screen pixels) as NGUI's camera delivers it —
+    // OnPress(true), OnDragStart, OnDrag in steps, OnDragOver to target; on release OnDragOut to target, OnDragEnd,
+    // OnPress(false), OnDrop to target with the dragged object. Returns false when go cannot be touched.
+    public static bool Drag(GameObject go, Vector2 delta, GameObject target)
+    {
+        if (!IsTouchable(go)) return false;
+        if (!IsTouchable(target)) target = null;
+        lastHit = new RaycastHit();
+        lastHit.point = go.transform.position;
+        selectedObject = go;
+        Notify(go, "OnPress", true);
+        Notify(go, "OnDragStart", null);
+        for (int i = 0; i < 4; i++) Notify(go, "OnDrag", delta * 0.25f);
+        Notify(target, "OnDragOver", go);
+        Notify(target, "OnDragOut", go);
+        Notify(go, "OnDragEnd", null);
+        Notify(go, "OnPress", false);
+        if (target != go) Notify(target, "OnDrop", go);
         return true;
     }
 

@@ -198,6 +198,26 @@ public class UIScrollView : MonoBehaviour
         return false;
     }
 
+    // A touch on the view (UIDragScrollView): pressing stops the spring; releasing keeps the content within the
+    // panel and tells onDragFinished.
+    public void Press(bool pressed)
+    {
+        if (pressed) { mPressed = true; mDragStarted = false; DisableSpring(); return; }
+        mPressed = false;
+        if (restrictWithinPanel) RestrictWithinBounds(dragEffect == DragEffect.None, canMoveHorizontally, canMoveVertically);
+        if (mDragStarted && onDragFinished != null) onDragFinished();
+    }
+
+    // The touch moved by delta: the content follows it along the directions the view moves in.
+    public void Drag(Vector2 delta)
+    {
+        if (!mPressed) return;
+        mDragStarted = true;
+        Vector3 offset = new Vector3(canMoveHorizontally ? delta.x : 0f, canMoveVertically ? delta.y : 0f, 0f);
+        if (movement == Movement.Custom) offset = new Vector3(delta.x * customMovement.x, delta.y * customMovement.y, 0f);
+        MoveRelative(offset);
+    }
+
     // No scroll bars are drawn.
     public void UpdateScrollbars(bool recalculateBounds) { }
 
@@ -206,6 +226,20 @@ public class UIScrollView : MonoBehaviour
         SpringPanel sp = GetComponent<SpringPanel>();
         if (sp != null) sp.enabled = false;
     }
+}
+
+// Drags the scroll view it belongs to (its own or the nearest above) when its object is touched and dragged.
+public class UIDragScrollView : MonoBehaviour
+{
+    public UIScrollView scrollView;
+
+    void OnPress(bool pressed)
+    {
+        if (scrollView == null) scrollView = NGUITools.FindInParents<UIScrollView>(gameObject);
+        if (scrollView != null && enabled) scrollView.Press(pressed);
+    }
+
+    void OnDrag(Vector2 delta) { if (scrollView != null && enabled) scrollView.Drag(delta); }
 }
 
 public class SpringPanel : MonoBehaviour
