@@ -1,0 +1,63 @@
+using Xunit;
+
+// J17 shop: the general store from the town (a recommended hero sold there → go), its commodities as the server lists
+// them; a purchase goes through the commodity's tip, one the player can't pay is refused before it is sent.
+[Collection("game")]
+public class ShopTests
+{
+    private readonly GameFixture _game;
+
+    public ShopTests(GameFixture game)
+    {
+        _game = game;
+        _game.EnterTown();
+    }
+
+    private void _OpenShop()
+    {
+        _game.Click("recommondHero");
+        _game.Click("btnTitle2");
+        _game.Click("GUI_RecommondPanel/scrollView/Child/template1/goToBtn");
+        GameFixture.Expect(() => GameFixture.Text("GUI_Shop/m_lapShopName") == "General Store", "the general store opens");
+        GameFixture.Expect(() => GameFixture.Text("m_PhalanxBox/template2/commodityName") == "Exp Potion M", "its commodities show");
+    }
+
+    private void _CloseShop()
+    {
+        _game.Click("GUI_Shop/btnClose");
+        _game.Click("btnBack");
+        GameFixture.Expect(() => GameFixture.Active("GUI_Shop") == null && GameFixture.Active("GUI_RecommondPanel") == null, "the town is back");
+    }
+
+    [Fact]
+    public void ACommodityIsBoughtForTheCoinsTheReplySays()
+    {
+        _OpenShop();
+        _game.Click("m_PhalanxBox/template0/TipShowBtn");
+        GameFixture.Expect(() => GameFixture.Text("GUI_ShopCommodityTip/moneyNum") == "2000", "the tip shows the price");
+        _game.Click("GUI_ShopCommodityTip/btnBuy");
+
+        GameFixture.Expect(() => GameFixture.Text("txtPlayerCoin") == "50000", "the coins show what the purchase left");
+        GameFixture.Expect(() => GameFixture.Active("GUI_ShopCommodityTip") == null, "the tip closes");
+        GameFixture.Expect(() => GameFixture.Text("GUI_Shop/m_labCurrencyNum") == "50000", "the shop shows the coins left");
+        GameFixture.Expect(() => GameFixture.Text("m_PhalanxBox/template0/txtSoldOut") == "Sold out", "the commodity is sold out");
+        Assert.Contains(15520, _game.requests);
+        _CloseShop();
+    }
+
+    [Fact]
+    public void APurchaseTooDearIsRefusedBeforeItIsSent()
+    {
+        _OpenShop();
+        _game.Click("m_PhalanxBox/template2/TipShowBtn");
+        GameFixture.Expect(() => GameFixture.Text("GUI_ShopCommodityTip/moneyNum") == "80000", "the tip shows the price");
+        int sent = _game.requests.Count;
+        _game.Click("GUI_ShopCommodityTip/btnBuy");
+
+        GameFixture.Expect(() => GameFixture.Text("GUI_Alert/label") == "Not enough gold. Exchange diamonds for gold?", "the purchase is refused");
+        Assert.DoesNotContain(15520, _game.requests.GetRange(sent, _game.requests.Count - sent));
+        _game.Click("GUI_Alert/btnCancel");
+        _game.Click("GUI_ShopCommodityTip/btnClose");
+        _CloseShop();
+    }
+}
