@@ -1,20 +1,23 @@
 using Xunit;
 
-// J36 guild, from the town's guild button: the guild list, then creating a guild.
+// J36 guild, from the town's guild button: the guild list, then creating a guild (once: the first guild test to run
+// creates it); then, in the guild: a member's card and his appointment, the rename's name rule; J38 a mercenary.
 [Collection("game")]
 public class GuildTests
 {
     private readonly GameFixture _game;
+    private static bool _created;
 
     public GuildTests(GameFixture game)
     {
         _game = game;
         _game.EnterTown();
+        _CreateOnce();
     }
 
-    [Fact]
-    public void APlayerWithoutAGuildSeesTheListAndCreatesOne()
+    private void _CreateOnce()
     {
+        if (_created) return;
         _game.Click("guildBtn");
         GameFixture.Expect(() => GameFixture.Text("GUI_GuildEnterPanel/dragPanel/content/template0/guildName") == "Knights", "the guilds show");
         _game.Click("createGuildBtn");
@@ -23,9 +26,75 @@ public class GuildTests
         _game.Click("GUI_GuildCreatePanel/createGuildBtn");
 
         GameFixture.Expect(() => GameFixture.Text("GUI_GuildMainView/guildName") == "Heroes", "the new guild shows");
-        Assert.Contains(30001, _game.requests);
         if (GameFixture.Active("GUI_Alert/btnOK") != null) _game.Click("GUI_Alert/btnOK");
+        _Close();
+        _created = true;
+    }
+
+    private void _Close()
+    {
         _game.Click("GUI_GuildMainView/closeBtn");
         GameFixture.Expect(() => GameFixture.Active("GUI_GuildMainView") == null && GameFixture.Active("guildBtn") != null, "the town is back");
+    }
+
+    [Fact]
+    public void APlayerWithoutAGuildSeesTheListAndCreatesOne()
+    {
+        Assert.Contains(30001, _game.requests);
+        Assert.True(GuildManager.instance.IsHaveGuild);
+    }
+
+    [Fact]
+    public void TheLeaderOpensAMembersCardAndAppointsHimOfficer()
+    {
+        _game.Click("guildBtn");
+        GameFixture.Expect(() => GameFixture.Text("GUI_GuildMainView/scrollView/members/template1/playerName") == "Brienne", "the members show");
+        _game.Click("members/template1/detailsBtn");
+        GameFixture.Expect(() => GameFixture.Text("GUI_GuildMemberInfo/nameLabel") == "Brienne", "the member's card shows");
+        Assert.Equal("Member", GameFixture.Text("GUI_GuildMemberInfo/officeLabel"));
+        Assert.Equal("Appoint officer", GameFixture.Text("GUI_GuildMemberInfo/manageBtn/manageBtnLabel"));
+        int asked = _game.requests.FindAll(code => code == 30013).Count;
+        _game.Click("GUI_GuildMemberInfo/manageBtn");
+
+        GameFixture.Expect(() => GameFixture.Text("GUI_Hint/txtContent") == "The member is now an officer.", "the appointment is confirmed");
+        Assert.Contains(30016, _game.requests);
+        Assert.True(_game.requests.FindAll(code => code == 30013).Count > asked, "the members are asked again");
+        Assert.Null(GameFixture.Active("GUI_GuildMemberInfo"));
+        _Close();
+    }
+
+    [Fact]
+    public void ARenameNeedsFourToSixLetters()
+    {
+        _game.Click("guildBtn");
+        _game.Click("GUI_GuildMainView/btnContainer/buttonList/guildManagerBtn");
+        _game.Click("GUI_GuildManagerPanel/btnSetting");
+        _game.Click("GUI_GuildSettingPanel/btnChangName");
+        _game.Click("GUI_GuildMotifyNamePanel/btnConfirm");
+        GameFixture.Expect(() => GameFixture.Text("GUI_Notify/txtNotify") == "A guild name has 4 to 6 letters.", "the empty name is refused");
+        Assert.DoesNotContain(30106, _game.requests);
+        _game.Click("GUI_Notify/btnOK");
+        _game.Click("GUI_GuildMotifyNamePanel/btnCanel");
+        _game.Click("GUI_GuildSettingPanel/btnClose");
+        _game.Click("GUI_GuildManagerPanel/btnClose");
+        _Close();
+    }
+
+    [Fact]
+    public void AHeroIsDispatchedAsAMercenary()
+    {
+        _game.Click("guildBtn");
+        _game.Click("GUI_GuildMainView/btnContainer/buttonList/btnMercenary");
+        GameFixture.Expect(() => GameFixture.Text("phxAllMercenaries/template0/txtPlayerName") == "Brienne", "the guild's mercenaries show");
+        _game.Click("btnMyMercenaries");
+        GameFixture.Expect(() => GameFixture.Text("txtMyMercenary") == "Dispatched 0/2", "no hero is dispatched");
+        _game.Click("MyMercenaries/btnDispatch");
+        _game.Click("GUI_SelectMercenaryPanel/phxHeroes/template0");
+        _game.Click("GUI_Alert/btnOK");
+
+        GameFixture.Expect(() => GameFixture.Text("txtMyMercenary") == "Dispatched 1/2", "the hero is dispatched");
+        Assert.Contains(30203, _game.requests);
+        _game.Click("GUI_GuildMercenaryPanel/btnClose");
+        _Close();
     }
 }
