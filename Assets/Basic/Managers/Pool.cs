@@ -139,7 +139,10 @@ namespace Basic.Managers
         public static GameObject GetUI(string name, Transform parent)
         {
             GameObject go = Get(name, parent, GUI_BUNDLE);
-            if (go != null) _AddPanelOfLayout(go);
+            if (go == null) return null;
+            _AddPanelOfLayout(go);
+            Panel panel = go.GetComponent<Panel>();
+            if (panel != null) panel.Reopen();
             return go;
         }
 

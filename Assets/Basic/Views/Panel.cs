@@ -9,8 +9,11 @@ namespace Basic.Views
 {
     // Base of the game's screens. The view's Layout_Panel (Layout_X derives from it) gives the flags isPopup, hasMask,
     // isMaskFixed and canPool; _PreStart may change them. Life of a panel:
-    //   Awake -> _PreStart;  Start (open) -> mask, depth, _Init, _Inited, popup scale-in over popOutTime, _Opened;
+    //   Awake -> _PreStart;  open -> mask, depth, _Init;  Start (or a frame later) -> _Inited, popup scale-in over
+    //   popOutTime, _Opened;
     //   ToClosePanel / Pool.Recycle -> _Dispose (a pooled view is opened again when Pool hands it out).
+    // Pool.GetUI opens the panel before it returns (as Unity runs Awake at instantiation), so the caller finds it
+    // bound, and the rest follows on the next frame, after the caller has set it up; a panel added otherwise opens on Start.
     // allPanels lists the open panels that stack (their depth follows the order they opened), allPanelsWithFixDepth
     // every open panel, those that keep their own depth (_fixDepth: town bars, tutorials) included.
     // justHide marks a panel hidden for a while (SetActive false) that stays open.
@@ -32,6 +35,7 @@ namespace Basic.Views
 
         private bool _awoken;
         private bool _opened;
+        private bool _everOpened;
         private GameObject _mask;
         private GameObject _touchBlocker;
         private Coroutine _opening;
@@ -82,7 +86,7 @@ namespace Basic.Views
         protected virtual void Start()
         {
             if (!_awoken) Awake();
-            if (!_opened) _Open();
+            if (!_everOpened) _Open(true);
         }
 
         protected virtual void OnEnable()
@@ -136,29 +140,39 @@ namespace Basic.Views
             _Dispose();
         }
 
-        // Pool: a kept view is handed out again; it opens on the next frame, after its caller has set it up.
+        // Pool: a view is handed out (new or kept); it opens at once.
         public void Reopen()
         {
-            if (_opened) return;
-            _opening = StartCoroutine(_ReopenNextFrame());
+            if (!_awoken) Awake();
+            if (!_opened) _Open(false);
         }
 
-        private IEnumerator _ReopenNextFrame()
-        {
-            yield return null;
-            _opening = null;
-            if (!_opened) _Open();
-        }
-
-        private void _Open()
+        // now: the rest follows at once; else on the next frame, after the caller of Pool.GetUI has set the panel up
+        private void _Open(bool now)
         {
             _opened = true;
+            _everOpened = true;
             if (!_fixDepth) allPanels.Add(this);
             allPanelsWithFixDepth.Add(this);
             if (hasMask) _CreateMask();
             if (_mask != null) _mask.SetActive(hasMask);
             AdjustPanelDepth();
             _Init();
+            if (now || !gameObject.activeInHierarchy)
+                _Show();
+            else
+                _opening = StartCoroutine(_ShowNextFrame());
+        }
+
+        private IEnumerator _ShowNextFrame()
+        {
+            yield return null;
+            _opening = null;
+            _Show();
+        }
+
+        private void _Show()
+        {
             _Inited();
             if (isPopup && popOutTime > 0f && gameObject.activeInHierarchy)
                 _opening = StartCoroutine(_PopOut());
