@@ -14,7 +14,8 @@
 //                                      of Assembly-CSharp, plain or full name, or int/short/long/byte/bool/string), "by"
 //                                      a field of it (a dotted path; "" = the whole value); the case named by its value
 //                                      answers, else the entry's own reply/replies/error (none: an empty success).
-//                                      A case may hold its own "push" list, sent instead of the request's.
+//                                      A case may hold its own "push" list, sent instead of the request's, and its own
+//                                      "by" and "cases" (chosen by another field).
 //   In a reply or a push, a string "$up.FIELD" (a dotted path; "$up" = the whole value) is replaced by that field of the
 //   request, as the entry's "up" decodes it, so what the player sent comes back where the real server echoes it;
 //   "$CODE.FIELD" by that field of the latest request CODE (one whose entry has an "up"; none yet: null).
@@ -138,14 +139,16 @@ public static class GameServerProgram
         var type = _UpType((string)entry["up"]);
         up = JsonSerializer.SerializeToNode(PackageConverter.PackageToObject(type, request), type, _json);
         lock (_lock) _lastUp[key] = up;
-        var cases = entry["cases"] as JsonObject;
-        if (cases == null || entry["by"] == null) return entry;
-        var value = _Field(up, (string)entry["by"]);
-        string name = value == null ? "" : value.GetValueKind() == JsonValueKind.String ? (string)value : value.ToJsonString();
-        var chosen = cases[name] as JsonObject;
-        if (chosen == null) return entry;
-        key += "/" + name;
-        return chosen;
+        while (entry["cases"] is JsonObject cases && entry["by"] != null)
+        {
+            var value = _Field(up, (string)entry["by"]);
+            string name = value == null ? "" : value.GetValueKind() == JsonValueKind.String ? (string)value : value.ToJsonString();
+            var chosen = cases[name] as JsonObject;
+            if (chosen == null) break;
+            key += "/" + name;
+            entry = chosen;
+        }
+        return entry;
     }
 
     private static Type _UpType(string name)

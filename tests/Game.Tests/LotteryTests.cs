@@ -24,7 +24,7 @@ public class LotteryTests
         _game.Click("item0/objContent/objUpper/btnDetails");
         _game.Click("item0/objContent/objLower/btnBuy01");
 
-        GameFixture.Expect(() => GameFixture.Text("m_labName") == "goods_502_name", "the drawn goods show");
+        GameFixture.Expect(() => GameFixture.Text("m_labName") == "Magic scroll", "the drawn goods show");
         GameFixture.Expect(() => GameFixture.Text("item0/objContent/objLower/txtLotteryInfo01").StartsWith("Free in"), "the next free draw counts down");
         _game.Click("m_btnEnter");
         _game.Click("GUI_LotteryNewPanel/btnClose");
