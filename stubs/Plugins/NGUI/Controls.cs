@@ -130,6 +130,7 @@ public class UIButton : UIButtonColor
     {
         if (current == null && isEnabled)
         {
+            foreach (EventDelegate d in onClick) if (d != null) d.Bind(gameObject);
             current = this;
             try { EventDelegate.Execute(onClick); }
             finally { current = null; }

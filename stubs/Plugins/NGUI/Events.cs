@@ -28,12 +28,17 @@ public class UIEventListener : MonoBehaviour
     }
 }
 
+[System.Serializable]
 public class EventDelegate
 {
     public delegate void Callback();
 
     Callback mCallback;
     public bool oneShot;
+    // Set in a view (Unity's inspector holds the component itself): the type of the component on the sender or above
+    // it, and its method, called with the parameters' defaults.
+    public string mTarget;
+    public string mMethodName;
 
     public EventDelegate() { }
     public EventDelegate(Callback call) { mCallback = call; }
@@ -43,6 +48,21 @@ public class EventDelegate
     public string methodName { get { return mCallback == null ? null : mCallback.Method.Name; } }
 
     public void Set(Callback call) { mCallback = call; }
+
+    // Joins a view's delegate to its component, found from the sender up.
+    public void Bind(GameObject sender)
+    {
+        if (mCallback != null || string.IsNullOrEmpty(mMethodName)) return;
+        for (Transform t = sender.transform; t != null && mCallback == null; t = t.parent)
+            foreach (MonoBehaviour mb in t.GetComponents<MonoBehaviour>())
+            {
+                System.Reflection.MethodInfo m = mb.GetType().Name == mTarget ? mb.GetType().GetMethod(mMethodName) : null;
+                if (m == null) continue;
+                object[] args = System.Array.ConvertAll(m.GetParameters(), p => p.DefaultValue);
+                mCallback = () => m.Invoke(mb, args);
+                break;
+            }
+    }
 
     public bool Execute()
     {
