@@ -118,6 +118,10 @@ namespace UnityEngine
             }
         }
 
+        // enables counted in order (a tap is seen only by behaviours enabled before it), the behaviour in its Update
+        internal static int _enableSeq;
+        internal static MonoBehaviour updating;
+
         internal static object Call(Object target, string name)
         {
             MethodInfo m = Message(target.GetType(), name);
@@ -177,6 +181,7 @@ namespace UnityEngine
             if (mb._enabled && !mb._enabledState && !mb._destroyed && mb._gameObject.activeInHierarchy)
             {
                 mb._enabledState = true;
+                mb._enabledSeq = ++_enableSeq;
                 Call(mb, "OnEnable");
             }
         }
@@ -412,7 +417,12 @@ namespace UnityEngine
                 CallMaybeCoroutine(mb, "Start");
             }
             foreach (MonoBehaviour mb in snapshot)
-                if (!mb._destroyed && mb._started && mb._enabledState) Call(mb, "Update");
+                if (!mb._destroyed && mb._started && mb._enabledState)
+                {
+                    updating = mb;
+                    Call(mb, "Update");
+                }
+            updating = null;
             _phase = 2;
             RunCoroutines(false);
             RunInvokes();

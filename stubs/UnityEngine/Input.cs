@@ -1,14 +1,31 @@
-// Stand-in for UnityEngine.Input: no input device; every query answers the idle default (the player host clicks through NGUI).
+// Stand-in for UnityEngine.Input: no input device; every query answers the idle default (the player host clicks through NGUI),
+// but the mouse position and button release of the host's last tap, which the next frame's Update sees.
 namespace UnityEngine
 {
     public static class Input
     {
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
+        static Vector3 _mousePosition;
+        static int _upFrame = -1, _tapSeq;
+
+        public static Vector3 mousePosition { get { return _mousePosition; } }
         public static bool multiTouchEnabled { get; set; } = true;
 
         public static bool GetMouseButton(int button) { return false; }
         public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetMouseButtonUp(int button) { return false; }
+        public static bool GetMouseButtonUp(int button)
+        {
+            MonoBehaviour mb = EngineLoop.updating;
+            return button == 0 && Time.frameCount == _upFrame && (mb == null || mb._enabledSeq <= _tapSeq);
+        }
+
+        // Host side (player `click PATH`, tests): a tap released at this screen point; as in Unity, where the release and
+        // NGUI's OnClick come in one frame, what the click enables does not see the release.
+        public static void Tap(Vector3 screenPosition)
+        {
+            _mousePosition = screenPosition;
+            _upFrame = Time.frameCount + 1;
+            _tapSeq = EngineLoop._enableSeq;
+        }
         public static bool GetKey(KeyCode key) { return false; }
         public static bool GetKeyDown(KeyCode key) { return false; }
         public static bool GetKeyUp(KeyCode key) { return false; }

@@ -10,6 +10,7 @@ namespace UnityEngine
         internal bool _awoken;
         internal bool _started;
         internal bool _enabledState;
+        internal int _enabledSeq;
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {

@@ -3,7 +3,8 @@
 // double quotes group text with spaces (`UILabel.text="Hello world"`); `GameObject.active=false` hides an object;
 // lines starting with # are comments. Null serialized reference fields are wired to the descendant named like the field.
 // A component named twice on a line is added twice; an assignment sets the latest such component named before it on the line.
-// A plain serializable value (class, array, list) is JSON with single quotes: `Dynamic_MonoBehaviour.ints=[{'key':'CD','value':100}]`.
+// A plain serializable value (class, array, list) is JSON with single quotes: `Dynamic_MonoBehaviour.ints=[{'key':'CD','value':100}]`;
+// in it a reference (GameObject, Component) is the name of an object of the prefab, a Vector2/Vector3 an array [x,y(,z)].
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -63,7 +64,9 @@ namespace UnityEngine
                 }
             }
             if (root == null) return null;
+            _root = root;
             for (int i = 0; i < assigns.Count; i++) Assign(assigns[i].Key, assigns[i].Value, file, assignTargets[i]);
+            _root = null;
             foreach (GameObject go in all)
                 foreach (Component c in go._components)
                     if (c.GetType().Assembly != typeof(GameObject).Assembly) Wire(go, c);
@@ -151,8 +154,46 @@ namespace UnityEngine
             if (t == typeof(Quaternion)) return Quaternion.Euler(F(0), F(1), F(2));
             if (typeof(Object).IsAssignableFrom(t)) return Resources.Load(s, t);
             if (s.StartsWith("[") || s.StartsWith("{"))
-                return System.Text.Json.JsonSerializer.Deserialize(s.Replace('\'', '"'), t, new System.Text.Json.JsonSerializerOptions { IncludeFields = true });
+                return System.Text.Json.JsonSerializer.Deserialize(s.Replace('\'', '"'), t, _jsonOptions);
             throw new FormatException("cannot parse a " + t.Name);
+        }
+
+        [ThreadStatic] static GameObject _root;
+        static readonly System.Text.Json.JsonSerializerOptions _jsonOptions = new System.Text.Json.JsonSerializerOptions
+        {
+            IncludeFields = true,
+            Converters = { new JsonValue<Vector2>(f => new Vector2(f[0], f[1])), new JsonValue<Vector3>(f => new Vector3(f[0], f[1], f.Length > 2 ? f[2] : 0f)), new JsonRef() }
+        };
+
+        class JsonValue<T> : System.Text.Json.Serialization.JsonConverter<T>
+        {
+            readonly Func<float[], T> _make;
+            public JsonValue(Func<float[], T> make) { _make = make; }
+            public override T Read(ref System.Text.Json.Utf8JsonReader reader, Type type, System.Text.Json.JsonSerializerOptions options)
+            {
+                return _make(System.Text.Json.JsonSerializer.Deserialize<float[]>(ref reader));
+            }
+            public override void Write(System.Text.Json.Utf8JsonWriter writer, T value, System.Text.Json.JsonSerializerOptions options) { throw new NotSupportedException(); }
+        }
+
+        class JsonRef : System.Text.Json.Serialization.JsonConverterFactory
+        {
+            public override bool CanConvert(Type t) { return IsRef(t); }
+            public override System.Text.Json.Serialization.JsonConverter CreateConverter(Type t, System.Text.Json.JsonSerializerOptions options)
+            {
+                return (System.Text.Json.Serialization.JsonConverter)Activator.CreateInstance(typeof(JsonName<>).MakeGenericType(t));
+            }
+        }
+
+        class JsonName<T> : System.Text.Json.Serialization.JsonConverter<T> where T : Object
+        {
+            public override T Read(ref System.Text.Json.Utf8JsonReader reader, Type type, System.Text.Json.JsonSerializerOptions options)
+            {
+                string name = reader.GetString();
+                GameObject go = _root == null ? null : _root.name == name ? _root : FindDescendant(_root, name);
+                return go == null ? null : (T)RefOf(go, type);
+            }
+            public override void Write(System.Text.Json.Utf8JsonWriter writer, T value, System.Text.Json.JsonSerializerOptions options) { throw new NotSupportedException(); }
         }
 
         static bool IsRef(Type t) { return t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t); }

@@ -169,6 +169,8 @@ public class UICamera : MonoBehaviour
         if (!IsTouchable(go)) return false;
         lastHit = new RaycastHit();
         lastHit.point = go.transform.position;
+        Camera cam = NGUITools.FindCameraForLayer(go.layer);
+        Input.Tap(cam != null ? cam.WorldToScreenPoint(go.transform.position) : go.transform.position);
         selectedObject = go;
         Notify(go, "OnPress", true);
         Notify(go, "OnPress", false);
