@@ -308,7 +308,7 @@ public class HeroManager : IManager
         return entity != null ? entity.subtype : 0;
     }
 
-    // the six equipments of a hero: their ids per grade from the template, their state from the dynamic data
+    // the six equipments and the skills of a hero: their ids per grade from the template, their state from the dynamic data
     private void _BuildEquips(HeroData hero)
     {
         hero.equips = new EquipData[HeroDynamicData.EQUIP_COUNT];
@@ -319,6 +319,10 @@ public class HeroManager : IManager
                 for (int j = i; j < hero.equipIDs.Count; j += HeroDynamicData.EQUIP_COUNT) hero.equips[i].baseEquipID.Add(hero.equipIDs[j]);
         }
         hero.dynamicData.BuildEquipDynamicData(hero).ForEach(de => hero.equips[de.positionIndex].dynamicData = de);
+        // the four skills, at the positions of the skill table (1 to 4) and the levels of the dynamic data
+        hero.skills = new List<SkillData>();
+        for (int i = 0; i < HeroDynamicData.SKILL_COUNT && GetSkillTpl(hero.tplID, i + 1) != null; i++)
+            hero.skills.Add(new SkillData { dynamicData = new SkillDynamicData { heroID = hero.tplID, position = i + 1, level = hero.dynamicData.skillLvs[i] } });
     }
 
     private string _TeamKey(int type, int sub)
