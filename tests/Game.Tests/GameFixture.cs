@@ -16,6 +16,7 @@ public class GameFixture
     public string townName;
     public string townLevel;
     public int arrivedWith501, arrivedWith502, arrivedWith999;
+    public int arrivalNotices;
     private bool _inTown;
 
     public GameFixture()
@@ -90,6 +91,12 @@ public class GameFixture
         arrivedWith501 = ItemManager.instance.GetGoodsNum(501);
         arrivedWith502 = ItemManager.instance.GetGoodsNum(502);
         arrivedWith999 = ItemManager.instance.GetGoodsNum(999);
+        // the notices shown on arriving: their pages counted, then closed
+        Harness.RunUntil(() => Active("GUI_Notices") != null, 5f);
+        GameObject notices = Active("GUI_Notices/scrollView/imgCenterOnChild/phalanx");
+        arrivalNotices = notices == null ? 0 : notices.GetComponent<Basic.Managers.Phalanx>().items.Count;
+        if (notices != null) Click("GUI_Notices/CancelBtn");
+        Assert.True(Harness.RunUntil(() => Active("GUI_Notices") == null), "the notices do not close");
         _inTown = true;
     }
 }
