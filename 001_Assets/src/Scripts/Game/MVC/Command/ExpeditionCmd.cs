@@ -35,7 +35,7 @@ public class ExpeditionCmd : SimpleCommand {
                 mExpeditionProxy.GetExpeditionReward();
                 break;
             case "RESET_EXPEDITION_DATA":
-                mExpeditionProxy.SendResetExpedition();             
+                mExpeditionProxy.SendResetExpedition(mExpeditionProxy.getExpeditionDataDown.difficulty);             
                 break; 
             case "EXPEDITIONFIGHT":              
                 break;

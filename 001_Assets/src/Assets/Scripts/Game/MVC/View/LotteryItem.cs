@@ -457,7 +457,7 @@ public class LotteryItem : MonoBehaviour
 
                 LotteryHero lotteryHero = go.GetComponent<LotteryHero>();
 
-                _lotteryHeroShow.lotteryHeroShowId = lotteryHero._lottryHeroId;
+                _lotteryHeroShow.lotteryHeroShowId = lotteryHero.lotteryHeroId;
             }
         }
         else {

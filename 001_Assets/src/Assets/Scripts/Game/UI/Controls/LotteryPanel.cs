@@ -159,7 +159,7 @@ public class LotteryPanel : Panel {
 
     public void UpdateLottery()
     {
-        LotteryGoods[] goodsArray = TPLManager.instance.lotteryGoodsTplItems;
+        LotteryGoodsTplItem[] goodsArray = TPLManager.instance.lotteryGoodsTplItems;
         for (int i = 0; i < Mathf.Min(m_LotteryItemList.Count, goodsArray.Length); i++)
         {
             m_LotteryItemList[i].UpdateItemData();

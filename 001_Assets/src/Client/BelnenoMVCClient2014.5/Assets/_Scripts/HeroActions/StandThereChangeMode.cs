@@ -20,7 +20,7 @@ public class StandThereChangeMode : HeroAction
 
     public float  _flySpeed { get { return layout.GetInt("flySpeed" ) * .01f; } }
     public bool mustApplyMaxPreferredCount { get { return layout.GetBool("mustApplyMaxPreferredCount"); } }
-    HeroAnimation nearModeAnimation { get { return layout.GetEnum("nHeroAnimation"); } }
+    HeroAnimation nearModeAnimation { get { return (HeroAnimation)layout.GetEnum("nHeroAnimation"); } }
 
     public override int actionRange
     {

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 public class StandThereEjection : HeroAction {
 
-    private EjectionType _ejectionType { get { return layout.GetEnum("ejectionType"); } }
+    private EjectionType _ejectionType { get { return (EjectionType)layout.GetEnum("ejectionType"); } }
     private int _ejectionRate { get { return layout.GetInt("ejectionRate"); } }
     private float _flySpeed { get { return layout.GetInt("flySpeed")*.01f; } }
     private float _fxDelay { get { return layout.GetInt("fxDelay")*.01f; } }

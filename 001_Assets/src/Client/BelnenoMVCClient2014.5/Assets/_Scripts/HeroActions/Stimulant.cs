@@ -9,10 +9,10 @@ using System.Collections.Generic;
 public class Stimulant : HeroAction
 {
     int gradeNeed           { get { return layout.GetInt("gradeNeed"); } }// ��Ҫ�ȼ�����
-    EffectPos _fxPos        { get { return layout.GetEnum("_fxPos"); } }// �̶�����Ч�Ĺ̶���
+    EffectPos _fxPos        { get { return (EffectPos)layout.GetEnum("_fxPos"); } }// �̶�����Ч�Ĺ̶���
     string _fx              { get { return layout.GetString("_fx"); } }// �̶�����Ч����
-    HeroProperty  effct1    { get { return layout.GetEnum("effct1"); } }//Ч����㲢����
-    HeroProperty effct2     { get { return layout.GetEnum("effct2"); } }//Ч����㲢����
+    HeroProperty  effct1    { get { return (HeroProperty)layout.GetEnum("effct1"); } }//Ч����㲢����
+    HeroProperty effct2     { get { return (HeroProperty)layout.GetEnum("effct2"); } }//Ч����㲢����
     float baseValue1        { get { return layout.GetInt("baseValue1")*.01f; } }//��������1
     float baseValue2        { get { return layout.GetInt("baseValue2") *.01f; } }//��������2
     float detalValue1        { get { return layout.GetInt("detalValue1") * .01f; } }//��������1

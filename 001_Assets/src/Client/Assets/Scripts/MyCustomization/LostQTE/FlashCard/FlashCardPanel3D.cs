@@ -333,7 +333,7 @@ public class FlashCardPanel3D : MonoBehaviour
                         bool hasThis = false;
                         if (goodsEntity.type == Goods_Type.QTE)
                         {
-                            byte qteId = goodsEntity.subtype;
+                            byte qteId = (byte)goodsEntity.subtype;
                             hasThis = System.Array.Exists(QTEManager.Instance.allQteIds, x => x == qteId);
                             hasQte = hasQte && hasThis;
                             if (!hasThis)
