@@ -106,6 +106,8 @@ public class UIButton : UIButtonColor
         }
     }
 
+    internal bool colliderlessEnabled { get { return mColliderlessEnabled; } }
+
     public string normalSprite
     {
         get { if (!mInitDone) OnInit(); return mNormalSprite; }
@@ -128,6 +130,7 @@ public class UIButton : UIButtonColor
     {
         if (current == null && isEnabled)
         {
+            foreach (EventDelegate d in onClick) if (d != null) d.Bind(gameObject);
             current = this;
             try { EventDelegate.Execute(onClick); }
             finally { current = null; }
