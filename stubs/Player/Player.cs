@@ -63,6 +63,8 @@ public class Player
             sb.Append(' ', depth * 2).Append(go.name);
             UILabel label = go.GetComponent<UILabel>();
             if (label != null) sb.Append(" \"").Append(label.text).Append('"');
+            tk2dTextMesh mesh = go.GetComponent<tk2dTextMesh>();
+            if (mesh != null) sb.Append(" \"").Append(mesh.text).Append('"');
             UISprite sprite = go.GetComponent<UISprite>();
             if (sprite != null) sb.Append(" sprite=").Append(sprite.spriteName);
             UIInput input = go.GetComponent<UIInput>();
@@ -76,6 +78,22 @@ public class Player
             sb.Append('\n');
         }
         return sb.ToString();
+    }
+
+    // A tap: on a UI object as NGUI's camera delivers it; on a 3-D object (a collider outside the UI) as a finger does:
+    // a touch where the main camera shows the object, pressed for a frame, then released.
+    public static bool Tap(GameObject go)
+    {
+        Collider col = go.GetComponent<Collider>();
+        if (col == null || NGUITools.FindInParents<UIPanel>(go) != null) return UICamera.Click(go);
+        Camera cam = Camera.main;
+        Vector3 p = cam == null ? Vector3.zero : cam.WorldToScreenPoint(go.transform.position);
+        if (cam == null || p.z <= 0f || p.x < 0f || p.y < 0f || p.x > Screen.width || p.y > Screen.height) return false;
+        EngineHost.Touch(p, true);
+        EngineHost.Step();
+        EngineHost.Touch(p, false);
+        EngineHost.Step();
+        return true;
     }
 
     // drag PATH TO: TO is a drop target's path (the drag goes from the object to it) or a move `DX,DY` in pixels.
@@ -104,7 +122,7 @@ public class Player
             switch (words[0])
             {
                 case "show": output.Write(Show()); break;
-                case "click": UICamera.Click(Find(words[1])); Wait(0.2f, realTime); break;
+                case "click": if (!Tap(Find(words[1]))) throw new Exception(words[1] + " takes no touch"); Wait(0.2f, realTime); break;
                 case "drag": Drag(words[1], words[2]); Wait(1f, realTime); break;
                 case "type": UICamera.Submit(Find(words[1]), words.Length > 2 ? words[2] : ""); Wait(0.2f, realTime); break;
                 case "wait": Wait(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture), realTime); break;

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Camera: projection data and real point conversions (world/viewport/screen); renders nothing.
+// Stand-in for UnityEngine.Camera: projection data and real point conversions (world/viewport/screen, rays); renders nothing.
 namespace UnityEngine
 {
     public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
@@ -84,6 +84,14 @@ namespace UnityEngine
             Rect r = pixelRect;
             Vector3 v = new Vector3(r.width != 0f ? (position.x - r.x) / r.width : 0f, r.height != 0f ? (position.y - r.y) / r.height : 0f, position.z);
             return ViewportToWorldPoint(v);
+        }
+
+        // The ray from the near plane through a screen point.
+        public Ray ScreenPointToRay(Vector3 position)
+        {
+            Vector3 near = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
+            Vector3 far = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane + 1f));
+            return new Ray(near, far - near);
         }
     }
 }

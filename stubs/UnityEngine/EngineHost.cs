@@ -64,6 +64,9 @@ namespace UnityEngine
             PlayerPrefs.DeleteAll();
         }
 
+        // The one touch at a screen point: pressed or released (Input shows it from the next frame on).
+        public static void Touch(Vector3 screenPosition, bool pressed) { Input.Touch(screenPosition, pressed); }
+
         // Root objects of the scene (not prefab templates), in creation order.
         public static IEnumerable<GameObject> roots { get { return EngineLoop.Roots(); } }
     }

@@ -432,6 +432,7 @@ namespace UnityEngine
                 DestroyNow(o);
             }
             _phase = 0;
+            Input.EndFrame();
             Cleanup();
         }
 

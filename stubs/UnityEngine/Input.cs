@@ -1,17 +1,30 @@
-// Stand-in for UnityEngine.Input: no input device; every query answers the idle default (the player host clicks through NGUI).
+// Stand-in for UnityEngine.Input: one mouse/touch that the host (player, tests) presses and releases through
+// EngineHost.Touch; a press or release shows in GetMouseButtonDown/Up for the frame after it. No keyboard.
 namespace UnityEngine
 {
     public static class Input
     {
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
+        static bool _held, _down, _up;
+
+        public static Vector3 mousePosition { get; private set; }
         public static bool multiTouchEnabled { get; set; } = true;
 
-        public static bool GetMouseButton(int button) { return false; }
-        public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetMouseButtonUp(int button) { return false; }
+        public static bool GetMouseButton(int button) { return button == 0 && _held; }
+        public static bool GetMouseButtonDown(int button) { return button == 0 && _down; }
+        public static bool GetMouseButtonUp(int button) { return button == 0 && _up; }
         public static bool GetKey(KeyCode key) { return false; }
         public static bool GetKeyDown(KeyCode key) { return false; }
         public static bool GetKeyUp(KeyCode key) { return false; }
+
+        internal static void Touch(Vector3 position, bool pressed)
+        {
+            mousePosition = position;
+            if (pressed != _held) { if (pressed) _down = true; else _up = true; }
+            _held = pressed;
+        }
+
+        // after a frame: the press or release has been seen
+        internal static void EndFrame() { _down = _up = false; }
     }
 
     public enum KeyCode

@@ -2,7 +2,8 @@
 // Line format: two spaces of indent per depth, `Name Component Component ... Component.field=value ...`;
 // double quotes group text with spaces (`UILabel.text="Hello world"`); `GameObject.active=false` hides an object;
 // lines starting with # are comments. Null serialized reference fields are wired to the descendant named like the field,
-// or to the one `Component.field=@name` names.
+// or to the object of the view that `Component.field=@name` names (the field may be reached through values:
+// `Comp.field.0.field=@name`).
 // A component named twice on a line is added twice; an assignment sets the latest such component named before it on the line.
 // A plain serializable value (class, array, list) is JSON with single quotes: `Dynamic_MonoBehaviour.ints=[{'key':'CD','value':100}]`.
 using System;
@@ -104,6 +105,7 @@ namespace UnityEngine
             int dot = lhs.LastIndexOf('.');
             if (dot <= 0) { Debug.LogError(file + ": bad assignment " + token); return; }
             string compName = lhs.Substring(0, dot), member = lhs.Substring(dot + 1);
+            if (value.StartsWith("@")) { WirePath(go, lhs.Split('.'), value.Substring(1), file); return; }
             object target = null;
             if (compName == "GameObject")
             {
@@ -115,12 +117,6 @@ namespace UnityEngine
                 foreach (Component c in go._components)
                     if (c.GetType().Name == compName || c.GetType().FullName == compName) { target = c; break; }
             if (target == null) { Debug.LogError(file + ": " + go.name + " has no component " + compName); return; }
-            if (value.StartsWith("@") && target is Component rc)
-            {
-                FieldInfo rf = Array.Find(Cloner.SerializedFields(rc.GetType()), f => f.Name == member);
-                if (rf == null || !WireTo(rc, rf, FindDescendant(go, value.Substring(1)))) Debug.LogError(file + ": cannot wire " + token);
-                return;
-            }
             try
             {
                 if (!SetMember(target, member, value)) Debug.LogError(file + ": " + compName + " has no field " + member);
@@ -180,8 +176,28 @@ namespace UnityEngine
             }
         }
 
+        // `Component.field.field.index.field=@name`: a reference field, reached through serializable values and list
+        // indexes (created when missing), wired to the object of the view named name.
+        static void WirePath(GameObject go, string[] path, string name, string file)
+        {
+            Transform root = go._transform;
+            while (root._parent != null) root = root._parent;
+            object owner = go._components.Find(c => c.GetType().Name == path[0]);
+            for (int i = 1; owner != null && i < path.Length; i++)
+            {
+                if (owner is IList list && int.TryParse(path[i], out int index)) { owner = index < list.Count ? list[index] : null; continue; }
+                FieldInfo f = Array.Find(Cloner.SerializedFields(owner.GetType()), x => x.Name == path[i]);
+                if (f == null) break;
+                if (i == path.Length - 1) { if (WireTo(owner, f, FindDescendant(root._gameObject, name))) return; break; }
+                object next = f.GetValue(owner);
+                if (next == null) f.SetValue(owner, next = Activator.CreateInstance(f.FieldType));
+                owner = next;
+            }
+            Debug.LogError(file + ": cannot wire " + string.Join(".", path) + "=@" + name);
+        }
+
         // A reference field gets hit's component (or hit); a list or array of references gets hit's children in order.
-        static bool WireTo(Component c, FieldInfo f, GameObject hit)
+        static bool WireTo(object c, FieldInfo f, GameObject hit)
         {
             Type ft = f.FieldType;
             if (hit == null) return false;
