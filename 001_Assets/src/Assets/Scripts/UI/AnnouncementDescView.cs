@@ -32,7 +32,15 @@ public class AnnouncementDescView : Panel {
         }
         set {
             _entity = value;
-           
+		UISprite[] sprite = GetComponentsInChildren<UISprite>();
+		for(int i=0; i<sprite.Length; i++){
+			
+			if(sprite[i].gameObject.name == "Background" && entity.pic_id == "notic_1" ){
+				
+				sprite[i].spriteName = "Notice_large";
+			}
+
+		}
         }
 
     }
@@ -43,15 +51,6 @@ public class AnnouncementDescView : Panel {
 		Pool.GetComponent<UIEventListener>(back).onClick += onClickreturnBack;
 		Pool.GetComponent<UIEventListener>(goAction).onClick += ClickBtn;
 
-		UISprite[] sprite = GetComponentsInChildren<UISprite>();
-		for(int i=0; i<sprite.Length; i++){
-			
-			if(sprite[i].gameObject.name == "Background" && entity.pic_id == "notic_1" ){
-				
-				sprite[i].spriteName = "Notice_large";
-			}
-
-		}
 
 	}
 
