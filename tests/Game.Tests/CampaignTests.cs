@@ -24,8 +24,7 @@ public class CampaignTests
         _game.Click("GUI_TaskPanel/scrollView/phalanx/" + LotteryTests.Task("First campaign").name + "/btnRead");
         _game.Click("turn2");
         _game.Click("btnFight");
-        _game.Click("firstPhalanx/template0");
-        _game.Click("thirdPhalanx/template0");
+        CopyFightTests.ChooseTeam(_game);
         GameFixture.Expect(() => GameFixture.Text("txtPower") == "2300", "the team's power shows");
         _game.Click("GUI_FormationPanel/btnFight");
 
