@@ -179,10 +179,29 @@ namespace UnityEngine
                 }
                 Type et = ft.IsArray ? ft.GetElementType()
                     : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
-                if (et == null || !IsRef(et) || cur != null && ((ICollection)cur).Count > 0) continue;
+                if (et == null || cur != null && ((ICollection)cur).Count > 0) continue;
+                bool plain = !IsRef(et) && et.IsClass && et.IsSerializable;
+                if (!IsRef(et) && !plain) continue;
                 GameObject holder = FindDescendant(owner, f.Name);
                 if (holder == null) continue;
                 List<Transform> kids = holder._transform._children;
+                if (plain)
+                {
+                    // a list of serializable objects: one a child, their reference fields wired within that child
+                    IList items = ft.IsArray ? Array.CreateInstance(et, kids.Count) : (IList)Activator.CreateInstance(ft);
+                    for (int i = 0; i < kids.Count; i++)
+                    {
+                        object item = Activator.CreateInstance(et);
+                        foreach (FieldInfo g in Cloner.SerializedFields(et))
+                        {
+                            GameObject hit = IsRef(g.FieldType) ? FindDescendant(kids[i]._gameObject, g.Name) : null;
+                            if (hit != null) g.SetValue(item, RefOf(hit, g.FieldType));
+                        }
+                        if (ft.IsArray) items[i] = item; else items.Add(item);
+                    }
+                    f.SetValue(c, items);
+                    continue;
+                }
                 if (ft.IsArray)
                 {
                     Array arr = Array.CreateInstance(et, kids.Count);

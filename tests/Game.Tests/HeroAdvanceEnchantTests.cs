@@ -35,4 +35,33 @@ public class HeroAdvanceEnchantTests
         _game.Click("GUI_HeroPanel/btnClose");
         GameFixture.Expect(() => GameFixture.Active("GUI_HeroPanel") == null, "the heroes close");
     }
+
+    [Fact]
+    public void EnchantingAnEquipmentWithAMaterialRaisesItsEnchantLevel()
+    {
+        if (GameFixture.Active("GUI_TopRightBar/btnTask") == null) _game.Click("btnShowRightTownBar");
+        _game.Click("btnTask");
+        GameFixture.Expect(() => LotteryTests.Task("Enchanter") != null, "the enchanting task shows");
+        _game.Click("GUI_TaskPanel/scrollView/phalanx/" + LotteryTests.Task("Enchanter").name + "/btnRead");
+        _game.Click("GUI_EnchantingPanel/heroPhoto");
+        _game.Click("GUI_SelectHeroPanel/phalanx/template0");
+        GameFixture.Expect(() => GameFixture.Text("GUI_EnchantingPanel/txtHeroName") == "Axe", "the chosen hero shows");
+        _game.Click("equips/equip2/btnParent");
+        GameFixture.Expect(() => GameFixture.Text("txtEquipLevel") == "Not enchanted", "the equipment shows");
+        _game.Click("btnEnchanting");
+        GameFixture.Expect(() => GameFixture.Text("txtNotice") == "No material chosen", "enchanting without material is refused");
+        Assert.DoesNotContain(15537, _game.requests);
+
+        _game.Click("txtBackPackDes");
+        _game.Click("GUI_EnchantingPanel/phalanx/template0");
+        GameFixture.Expect(() => GameFixture.Text("txtCost") == "40000", "the material's cost shows");
+        _game.Click("btnEnchanting");
+        GameFixture.Expect(() => _game.requests.Contains(15537), "the enchanting is sent");
+        GameFixture.Expect(() => GameFixture.Text("txtEquipLevel") == "Enchant level 1", "the new enchant level shows");
+        Assert.Equal(200, HeroManager.instance.GetHeroByPetid(10011).equips[1].dynamicData.enchantExp);
+        Assert.Equal(2, ItemManager.instance.GetGoodsNum(801));
+        _game.Click("GUI_EnchantingPanel/btnClose");
+        _game.Click("CancelBtn");
+        GameFixture.Expect(() => GameFixture.Active("GUI_EnchantingPanel") == null && GameFixture.Active("GUI_TaskPanel") == null, "the enchanting closes");
+    }
 }

@@ -46,10 +46,12 @@ namespace Basic.Managers
             if (imgPhoto != null) imgPhoto.spriteName = icon;
         }
 
-        public void UpdateContent(int level, int star, string frameSprite)
+        // a hero without level: its stars, the frame of its grade and its picture (grade 0: the blank frame)
+        public void UpdateContent(int star, int grade, string icon)
         {
-            if (imgFrame != null) imgFrame.spriteName = frameSprite;
-            _SetLevelAndStars(level, star);
+            UpdateContent(icon);
+            if (imgFrame != null) imgFrame.spriteName = grade > 0 ? "frame_" + grade : string.Empty;
+            _SetLevelAndStars(0, star);
         }
 
         // state: 0 alive, anything else dead (greyed, "dead" mark shown).
