@@ -1,0 +1,60 @@
+using Xunit;
+
+// J19 lottery's diamond draw, J20 super lottery, J21 QTE skills.
+[Collection("game")]
+public class LotteryRestTests
+{
+    private readonly GameFixture _game;
+
+    public LotteryRestTests(GameFixture game)
+    {
+        _game = game;
+        _game.EnterTown();
+    }
+
+    [Fact]
+    public void ADiamondDrawShowsTheDrawnGoodsAndATenDrawBeyondTheDiamondsIsRefused()
+    {
+        if (GameFixture.Active("GUI_TopRightBar/btnTask") == null) _game.Click("btnShowRightTownBar");
+        _game.Click("btnTask");
+        GameFixture.Expect(() => LotteryTests.Task("Lucky chest") != null, "the chest task shows");
+        _game.Click("GUI_TaskPanel/scrollView/phalanx/" + LotteryTests.Task("Lucky chest").name + "/btnRead");
+        _game.Click("item1/objContent/objUpper/btnDetails");
+        _game.Click("item1/objContent/objLower/btnBuy01");
+
+        GameFixture.Expect(() => GameFixture.Text("m_labName") == "Stamina potion", "the drawn goods show");
+        GameFixture.Expect(() => GameFixture.Text("txtPlayerDiamond") == "600", "the diamonds left show");
+        _game.Click("m_btnEnter");
+        int sent = _game.requests.Count;
+        _game.Click("item1/objContent/objLower/btnBuy02");
+        GameFixture.Expect(() => GameFixture.Text("GUI_Alert/label") == "Not enough diamonds. Recharge now?", "the ten-draw is refused");
+        Assert.DoesNotContain(23002, _game.requests.GetRange(sent, _game.requests.Count - sent));
+        _game.Click("GUI_Alert/btnCancel");
+        _game.Click("GUI_LotteryNewPanel/btnClose");
+        _game.Click("CancelBtn");
+        GameFixture.Expect(() => GameFixture.Active("GUI_TaskPanel") == null && GameFixture.Active("GUI_LotteryNewPanel") == null, "the town is back");
+    }
+
+    // the super lottery opens when the server tells its round is going; the test asks the state as the proxy offers
+    [Fact]
+    public void ABetOnHeroesIsPlacedAndTheDrawnResultShows()
+    {
+        (PureMVC.Patterns.Facade.Instance.RetrieveProxy(SuperLotteryProxy.NAME) as SuperLotteryProxy).GetSuperLotteryState();
+        GameFixture.Expect(() => GameFixture.Text("txtAllBounds") == "50000", "the super lottery opens on its bonus");
+        _game.Click("GUI_SuperLotteryPanel/phalanx/template1");
+        _game.Click("GUI_SuperLotteryPanel/phalanx/template2");
+        _game.Click("btnProstrate");
+
+        GameFixture.Expect(() => _game.requests.Contains(37003), "the bet is sent");
+        GameFixture.Expect(() => GameFixture.Active("GUI_SuperLotteryResultPanel") != null, "the round's result shows");
+        Assert.Equal("hero_10013", GameFixture.Active("myBetsPhalanx/bet0/phalanx/icon1/imgIcon").GetComponent<UISprite>().spriteName);
+        Assert.Equal("hero_10012", GameFixture.Active("myBetphalanx/bet0/phalanx/icon0/imgIcon").GetComponent<UISprite>().spriteName);
+        Assert.Equal("30000", GameFixture.Text("txtFirstReward"));
+        Assert.False(GameFixture.Active("btnProstrate").GetComponent<UIButton>().isEnabled);
+        _game.Click("btnGetReward");
+        GameFixture.Expect(() => GameFixture.Text("GUI_Hint/txtContent") == "Your reward has been sent to your mail.", "the reward is taken");
+        _game.Click("GUI_SuperLotteryResultPanel/btnClose");
+        _game.Click("GUI_SuperLotteryPanel/btnClose");
+        GameFixture.Expect(() => GameFixture.Active("GUI_SuperLotteryPanel") == null, "the super lottery closes");
+    }
+}
