@@ -57,4 +57,29 @@ public class LotteryRestTests
         _game.Click("GUI_SuperLotteryPanel/btnClose");
         GameFixture.Expect(() => GameFixture.Active("GUI_SuperLotteryPanel") == null, "the super lottery closes");
     }
+
+    [Fact]
+    public void AQteSkillDraggedToTheCentreIsLockedInForTheFight()
+    {
+        _game.Click("GUI_TownUIBar/goRight/btnFlashCard");
+        _game.Click("GUI_Hollyskill/btnHolly");
+        GameFixture.Expect(() => GameFixture.Text("lostQtePanel/_qteName") == "Thunder Strike", "the holy hall shows the first skill");
+        Harness.RunUntil(() => false, 0.5f);
+        Assert.True(UICamera.Drag(GameFixture.Active("qte1"), new UnityEngine.Vector2(-400, 0), null));
+        GameFixture.Expect(() => GameFixture.Text("lostQtePanel/_qteName") == "Frost Nova", "the dragged skill comes to the centre");
+        Harness.RunUntil(() => false, 0.5f);
+        _game.Click("lostQtePanel/btnRule");
+        GameFixture.Expect(() => GameFixture.Text("lostQtePanel/_qteDesc") == QTEManager.Instance.GetQteTplItem(3).str_gain_rule, "a skill not owned shows how to get it");
+        Assert.DoesNotContain(14001, _game.requests);
+
+        Assert.True(UICamera.Drag(GameFixture.Active("qte3"), new UnityEngine.Vector2(200, 0), null));
+        GameFixture.Expect(() => GameFixture.Text("lostQtePanel/_qteName") == "Flame Wave", "the second skill comes to the centre");
+        Harness.RunUntil(() => false, 0.5f);
+        _game.Click("lostQtePanel/btnRule");
+        GameFixture.Expect(() => _game.requests.Contains(14001), "the skill is locked in");
+        GameFixture.Expect(() => GameFixture.Active("lostQtePanel/txtLocked") != null, "the skill shows locked in");
+        Assert.Equal(2, QTEManager.Instance.usingQteID);
+        _game.Click("GUI_Hollyskill/btnClose");
+        GameFixture.Expect(() => GameFixture.Active("GUI_Hollyskill") == null, "the holy skills close");
+    }
 }

@@ -4,7 +4,7 @@ using Basic.Managers;
 using Basic.Net.Protocol;
 using NetProtocol;
 
-// QTE skills: the owned ones and the one in use (14000), the flash card days and card, the QTE table.
+// QTE skills: the owned ones and the one in use (14000, set by 14001), the flash card days and card, the QTE table.
 public class QTEManager
 {
     private static QTEManager _instance = new QTEManager();
@@ -22,12 +22,14 @@ public class QTEManager
         if (_inited) return;
         _inited = true;
         ProtocolManager.AddListener<PtAction<GetQteSkillData>>(14000, _OnQteSkills);
+        ProtocolManager.AddListener<PtAction<SetQteSkillDown>>(14001, _OnQteSkillSet);
         ProtocolManager.AddListener<PtAction<GetFlashCardDaysDown>>((int)ProtocolCmd.GET_FLASH_CARD_DAYS, _OnFlashCardDays);
     }
 
     public void Clear()
     {
         ProtocolManager.RemoveListener<PtAction<GetQteSkillData>>(14000, _OnQteSkills);
+        ProtocolManager.RemoveListener<PtAction<SetQteSkillDown>>(14001, _OnQteSkillSet);
         ProtocolManager.RemoveListener<PtAction<GetFlashCardDaysDown>>((int)ProtocolCmd.GET_FLASH_CARD_DAYS, _OnFlashCardDays);
         _inited = false;
         allQteIds = new byte[0];
@@ -104,6 +106,14 @@ public class QTEManager
         if (errCode != 0 || down == null) return;
         allQteIds = down.qtes ?? new byte[0];
         usingQteID = down.usingQte;
+    }
+
+    // the QTE skill locked in (the one the fight offers); the holy hall shows it
+    private void _OnQteSkillSet(int errCode, SetQteSkillDown down = null)
+    {
+        if (errCode != 0 || down == null) return;
+        usingQteID = down.usingQteId;
+        PureMVC.Patterns.Facade.Instance.SendNotification(LostQteNotes.UPDATE_LOST_QTE_PANEL);
     }
 
     private void _OnFlashCardDays(int errCode, GetFlashCardDaysDown down = null)
