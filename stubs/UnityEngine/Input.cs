@@ -1,34 +1,47 @@
-// Stand-in for UnityEngine.Input: no input device; every query answers the idle default (the player host clicks through NGUI),
-// but the mouse position and button release of the host's last tap, which the next frame's Update sees.
+// Stand-in for UnityEngine.Input: one mouse/touch that the host (player, tests) presses and releases through
+// EngineHost.Touch; a press or release shows in GetMouseButtonDown/Up for the frame after it. A tap that NGUI's camera
+// delivers (UICamera.Click) leaves its position and release for the next frame's Update. No keyboard.
 namespace UnityEngine
 {
     public static class Input
     {
-        static Vector3 _mousePosition;
+        static bool _held, _down, _up;
         static int _upFrame = -1, _tapSeq;
 
-        public static Vector3 mousePosition { get { return _mousePosition; } }
+        public static Vector3 mousePosition { get; private set; }
         public static bool multiTouchEnabled { get; set; } = true;
 
-        public static bool GetMouseButton(int button) { return false; }
-        public static bool GetMouseButtonDown(int button) { return false; }
+        public static bool GetMouseButton(int button) { return button == 0 && _held; }
+        public static bool GetMouseButtonDown(int button) { return button == 0 && _down; }
         public static bool GetMouseButtonUp(int button)
         {
+            if (button != 0) return false;
+            if (_up) return true;
             MonoBehaviour mb = EngineLoop.updating;
-            return button == 0 && Time.frameCount == _upFrame && (mb == null || mb._enabledSeq <= _tapSeq);
+            return Time.frameCount == _upFrame && (mb == null || mb._enabledSeq <= _tapSeq);
         }
 
         // Host side (player `click PATH`, tests): a tap released at this screen point; as in Unity, where the release and
         // NGUI's OnClick come in one frame, what the click enables does not see the release.
         public static void Tap(Vector3 screenPosition)
         {
-            _mousePosition = screenPosition;
+            mousePosition = screenPosition;
             _upFrame = Time.frameCount + 1;
             _tapSeq = EngineLoop._enableSeq;
         }
         public static bool GetKey(KeyCode key) { return false; }
         public static bool GetKeyDown(KeyCode key) { return false; }
         public static bool GetKeyUp(KeyCode key) { return false; }
+
+        internal static void Touch(Vector3 position, bool pressed)
+        {
+            mousePosition = position;
+            if (pressed != _held) { if (pressed) _down = true; else _up = true; }
+            _held = pressed;
+        }
+
+        // after a frame: the press or release has been seen
+        internal static void EndFrame() { _down = _up = false; }
     }
 
     public enum KeyCode
