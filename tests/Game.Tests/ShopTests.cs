@@ -1,7 +1,8 @@
 using Xunit;
 
 // J17 shop: the general store from the town (a recommended hero sold there → go), its commodities as the server lists
-// them; a purchase goes through the commodity's tip, one the player can't pay is refused before it is sent.
+// them; a purchase goes through the commodity's tip, one the player can't pay is refused before it is sent; coins
+// bought with diamonds from the town's coin bar.
 [Collection("game")]
 public class ShopTests
 {
@@ -59,5 +60,19 @@ public class ShopTests
         _game.Click("GUI_Alert/btnCancel");
         _game.Click("GUI_ShopCommodityTip/btnClose");
         _CloseShop();
+    }
+
+    [Fact]
+    public void DiamondsAreExchangedForCoinsFromTheCoinBar()
+    {
+        _game.Click("btnAddCoin");
+        GameFixture.Expect(() => GameFixture.Text("GUI_ExchangeCoin/txtCoin") == "10000", "the first exchange's coins show");
+        _game.Click("GUI_ExchangeCoin/btnOK");
+
+        GameFixture.Expect(() => GameFixture.Text("txtPlayerCoin") == "62000", "the coins show what the exchange gave");
+        GameFixture.Expect(() => GameFixture.Text("GUI_ExchangeCoin/txtContent") == "Exchanged today: 1/9", "the exchange is counted");
+        GameFixture.Expect(() => GameFixture.Text("phalanxBoxReward/template0/txtCoinNum") == "10000", "the exchange is listed");
+        _game.Click("GUI_ExchangeCoin/btnCancel");
+        GameFixture.Expect(() => GameFixture.Active("GUI_ExchangeCoin") == null, "the town is back");
     }
 }
