@@ -75,4 +75,21 @@ public class ShopTests
         _game.Click("GUI_ExchangeCoin/btnCancel");
         GameFixture.Expect(() => GameFixture.Active("GUI_ExchangeCoin") == null, "the town is back");
     }
+
+    [Fact]
+    public void TheVipPanelWalksTheLevelsAndAGiftOfAReachedLevelIsBoughtOnce()
+    {
+        _game.Click("vip");
+        GameFixture.Expect(() => GameFixture.Text("vipInformation/m_labTitle") == "VIP3 privileges", "the next level's privileges show");
+        _game.Click("vipInformation/m_btnBackward");
+        GameFixture.Expect(() => GameFixture.Text("vipInformation/m_labTitle") == "VIP2 privileges", "the level before shows");
+        _game.Click("vipInformation/m_btnBuyGift");
+        _game.Click("GUI_Alert/btnOK");
+        GameFixture.Expect(() => GameFixture.Text("txtPlayerDiamond") == "580", "the diamonds show what the gift left");
+        _game.Click("vipInformation/m_btnForward");
+        _game.Click("vipInformation/m_btnBackward");
+        GameFixture.Expect(() => GameFixture.Text("vipInformation/m_btnBuyGift/m_labBuyBtnText") == "Bought", "the gift shows bought");
+        _game.Click("GUI_BuyDiamondPanel/m_btnClose");
+        GameFixture.Expect(() => GameFixture.Active("GUI_BuyDiamondPanel") == null, "the town is back");
+    }
 }

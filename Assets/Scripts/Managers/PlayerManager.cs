@@ -58,6 +58,7 @@ public class PlayerManager : IManager
         ProtocolManager.AddListener<PtAction<UpdatePlayerDate_L>>(13018, _OnUpdateLong);
         ProtocolManager.AddListener<PtAction<UpdatePlayerDate_S>>(13019, _OnUpdateString);
         ProtocolManager.AddListener<PtAction<int[]>>(13020, _OnUpdateModules);
+        ProtocolManager.AddListener<PtAction<Get_Vip_Reward_InfosDown>>(13118, _OnVipRewardInfos);
     }
 
     public void Clear()
@@ -66,6 +67,7 @@ public class PlayerManager : IManager
         ProtocolManager.RemoveListener<PtAction<UpdatePlayerDate_L>>(13018, _OnUpdateLong);
         ProtocolManager.RemoveListener<PtAction<UpdatePlayerDate_S>>(13019, _OnUpdateString);
         ProtocolManager.RemoveListener<PtAction<int[]>>(13020, _OnUpdateModules);
+        ProtocolManager.RemoveListener<PtAction<Get_Vip_Reward_InfosDown>>(13118, _OnVipRewardInfos);
         _inited = false;
         player = new PlayerData();
         _playerId = 0;
@@ -161,6 +163,13 @@ public class PlayerManager : IManager
         if (errCode != 0 || down == null) return;
         updateModuleArray = down;
         EventManager.instance.DispatchEvent(this, SHOW_HIDE_MODULE);
+    }
+
+    // the VIP levels whose gift the player has bought
+    private void _OnVipRewardInfos(int errCode, Get_Vip_Reward_InfosDown down = null)
+    {
+        if (errCode != 0 || down == null || down.vipRewardGetInfos == null) return;
+        vipRewardHasGetInfos = Array.ConvertAll(down.vipRewardGetInfos, b => (int)b);
     }
 
     private void _SetField(int key, object value)
