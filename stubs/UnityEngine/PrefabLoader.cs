@@ -245,8 +245,26 @@ namespace UnityEngine
             if (IsRef(ft)) { f.SetValue(c, RefOf(hit, ft)); return true; }
             Type et = ft.IsArray ? ft.GetElementType()
                 : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
-            if (et == null || !IsRef(et)) return false;
+            if (et == null) return false;
             List<Transform> kids = hit._transform._children;
+            if (!IsRef(et))
+            {
+                // a list of serializable objects: one a child, their reference fields wired within that child
+                if (!et.IsClass || !et.IsSerializable) return false;
+                IList items = ft.IsArray ? Array.CreateInstance(et, kids.Count) : (IList)Activator.CreateInstance(ft);
+                for (int i = 0; i < kids.Count; i++)
+                {
+                    object item = Activator.CreateInstance(et);
+                    foreach (FieldInfo g in Cloner.SerializedFields(et))
+                    {
+                        GameObject part = IsRef(g.FieldType) ? FindDescendant(kids[i]._gameObject, g.Name) : null;
+                        if (part != null) g.SetValue(item, RefOf(part, g.FieldType));
+                    }
+                    if (ft.IsArray) items[i] = item; else items.Add(item);
+                }
+                f.SetValue(c, items);
+                return true;
+            }
             if (ft.IsArray)
             {
                 Array arr = Array.CreateInstance(et, kids.Count);
