@@ -1,29 +1,31 @@
-// Stand-in for UnityEngine.Input: one mouse/touch that the host (player, tests) moves: a touch pressed and released
-// (Touch), or the release of a tap on the UI (Tap); the next frame's Update sees the press or release. No keyboard.
+// Stand-in for UnityEngine.Input: one mouse/touch that the host (player, tests) presses and releases through
+// EngineHost.Touch; a press or release shows in GetMouseButtonDown/Up for the frame after it. A tap that NGUI's camera
+// delivers (UICamera.Click) leaves its position and release for the next frame's Update. No keyboard.
 namespace UnityEngine
 {
     public static class Input
     {
-        static Vector3 _mousePosition;
-        static bool _held;
-        static int _downFrame = -1, _upFrame = -1, _tapSeq;
+        static bool _held, _down, _up;
+        static int _upFrame = -1, _tapSeq;
 
-        public static Vector3 mousePosition { get { return _mousePosition; } }
+        public static Vector3 mousePosition { get; private set; }
         public static bool multiTouchEnabled { get; set; } = true;
 
         public static bool GetMouseButton(int button) { return button == 0 && _held; }
-        public static bool GetMouseButtonDown(int button) { return button == 0 && Time.frameCount == _downFrame; }
+        public static bool GetMouseButtonDown(int button) { return button == 0 && _down; }
         public static bool GetMouseButtonUp(int button)
         {
+            if (button != 0) return false;
+            if (_up) return true;
             MonoBehaviour mb = EngineLoop.updating;
-            return button == 0 && Time.frameCount == _upFrame && (mb == null || mb._enabledSeq <= _tapSeq);
+            return Time.frameCount == _upFrame && (mb == null || mb._enabledSeq <= _tapSeq);
         }
 
         // Host side (player `click PATH`, tests): a tap released at this screen point; as in Unity, where the release and
         // NGUI's OnClick come in one frame, what the click enables does not see the release.
         public static void Tap(Vector3 screenPosition)
         {
-            _mousePosition = screenPosition;
+            mousePosition = screenPosition;
             _upFrame = Time.frameCount + 1;
             _tapSeq = EngineLoop._enableSeq;
         }
@@ -31,14 +33,15 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) { return false; }
         public static bool GetKeyUp(KeyCode key) { return false; }
 
-        // Host side (EngineHost.Touch): the touch pressed or released at this screen point.
         internal static void Touch(Vector3 position, bool pressed)
         {
-            if (pressed && !_held) _downFrame = Time.frameCount + 1;
-            if (!pressed && _held) Tap(position);
-            _mousePosition = position;
+            mousePosition = position;
+            if (pressed != _held) { if (pressed) _down = true; else _up = true; }
             _held = pressed;
         }
+
+        // after a frame: the press or release has been seen
+        internal static void EndFrame() { _down = _up = false; }
     }
 
     public enum KeyCode
