@@ -12,10 +12,10 @@ public class GuildTests
     {
         _game = game;
         _game.EnterTown();
-        _CreateOnce();
+        CreateOnce(_game);
     }
 
-    private void _CreateOnce()
+    internal static void CreateOnce(GameFixture _game)
     {
         if (_created) return;
         _game.Click("guildBtn");
@@ -27,11 +27,16 @@ public class GuildTests
 
         GameFixture.Expect(() => GameFixture.Text("GUI_GuildMainView/guildName") == "Heroes", "the new guild shows");
         if (GameFixture.Active("GUI_Alert/btnOK") != null) _game.Click("GUI_Alert/btnOK");
-        _Close();
+        Close(_game);
         _created = true;
     }
 
     private void _Close()
+    {
+        Close(_game);
+    }
+
+    internal static void Close(GameFixture _game)
     {
         _game.Click("GUI_GuildMainView/closeBtn");
         GameFixture.Expect(() => GameFixture.Active("GUI_GuildMainView") == null && GameFixture.Active("guildBtn") != null, "the town is back");

@@ -61,7 +61,9 @@ public class GuildMediator : Mediator
             GuildNotes.SHOW_GUILD_SETTINGS, GuildNotes.UPDATE_GUILD_SETTINGS, GuildNotes.HIDE_GUILD_SETTINGS,
             GuildNotes.SHOW_GUILDMOTIFYNAME_PANEL, GuildNotes.HIDE_GUILDMOTIFYNAME_PANEL,
             GuildNotes.SHOW_MERCENARY_PANEL, GuildNotes.HIDE_MERCENARY_PANEL, GuildNotes.SHOW_SELECT_MERCENARY_PANEL,
-            GuildNotes.HIDE_SELECT_MERCENARY_PANEL,
+            GuildNotes.HIDE_SELECT_MERCENARY_PANEL, GuildNotes.GUILD_ONESELF_INFO, GuildNotes.GUILD_FIGHT_INFO,
+            GuildNotes.GUILD_FIGHT_INFO_DATA, GuildNotes.UPDATE_GUILD_FIGHT_PANEL_PAGES_INDEX, GuildNotes.FIGHT_STATISTICS,
+            GuildNotes.FIGHT_STATISTICS_DATA, DotaNotes.EXTERNAL_EXIT_DOTA,
         };
     }
 
@@ -111,6 +113,19 @@ public class GuildMediator : Mediator
             case GuildNotes.HIDE_MERCENARY_PANEL: _Recycle(UIUtil.GetPanel<GuildMercenaryPanel>()); break;
             case GuildNotes.SHOW_SELECT_MERCENARY_PANEL: Pool.GetUI<SelectMercenaryPanel>(ResConfig.GUI_SelectMercenaryPanel).UpdateSelectHeroPanel(); break;
             case GuildNotes.HIDE_SELECT_MERCENARY_PANEL: _Recycle(UIUtil.GetPanel<SelectMercenaryPanel>()); break;
+            case GuildNotes.GUILD_ONESELF_INFO: _proxy.GuildOneselfInfo(); break;
+            case GuildNotes.GUILD_FIGHT_INFO: _proxy.GuildFightInfo((byte)notification.Body); break;
+            case GuildNotes.GUILD_FIGHT_INFO_DATA: if (_mainView != null) _mainView.UpgradeGuildFight((NetProtocol.Guild_fight_infoDown)notification.Body); break;
+            case GuildNotes.UPDATE_GUILD_FIGHT_PANEL_PAGES_INDEX: if (_mainView != null) _mainView.UpdateGuildFightPanelPagesIndex((int)notification.Body); break;
+            case GuildNotes.FIGHT_STATISTICS: _proxy.FightStatistics(); break;
+            case GuildNotes.FIGHT_STATISTICS_DATA: if (_mainView != null) _mainView.UpdateFightStatisticsContent((NetProtocol.Guild_fight_statistics[])notification.Body); break;
+            case DotaNotes.EXTERNAL_EXIT_DOTA:
+                // a guild fight's end: the fight gives way to the guild panels it hid, asked again
+                if (((MutualDotaData)((object[])notification.Body)[0]).type != DotaType.GuildDota) break;
+                ModuleManager.instance.RemoveAdditionalModule(typeof(DotaModule));
+                _proxy.GuildOneselfInfo();
+                _proxy.GuildFightInfo(0);
+                break;
             case GuildNotes.QUIT_GUILD_SUCCESS:
             case GuildNotes.HIDE_GUILD_MAIN_VIEW:
                 if (_town != null) _town.gameObject.SetActive(true);

@@ -584,7 +584,7 @@ public class FormationPanel : Panel
             for (int i = 0; i < heroCount; i++)
 			{
 				Pool.GetComponent<HeroPhoto>(enemyPhalanx.items[i]).UpdateContent(enemyTeam.heros[i].level, (int)enemyTeam.heros[i].star, enemyTeam.heros[i].color, HeroManager.instance.GetAllHeroByPetid(enemyTeam.heros[i].cfg_id).icon, false, false, 0);
-				UIUtil.GetChildByName<UILabel>(enemyPhalanx.items[i], "txtdead").gameObject.SetActive(enemyTeam.heros[i].hp == 0);
+				UIUtil.GetChildByName<UILabel>(enemyPhalanx.items[i], "txtdead", true).gameObject.SetActive(enemyTeam.heros[i].hp == 0);
 			}
 		}
 	}

@@ -1,0 +1,50 @@
+using UnityEngine;
+using Xunit;
+
+// J37 the guild fight, from the town's guild button (the guild made by the first guild test): the enemies, an
+// attack through the team and the battle to its result, the guild panels back, the statistics.
+[Collection("game")]
+public class GuildFightTests
+{
+    private readonly GameFixture _game;
+
+    public GuildFightTests(GameFixture game)
+    {
+        _game = game;
+        _game.EnterTown();
+        GuildTests.CreateOnce(_game);
+    }
+
+    [Fact]
+    public void AnEnemyIsAttackedAndTheFightEndsInTheStatistics()
+    {
+        _game.Click("guildBtn");
+        _game.Click("GUI_GuildMainView/btnContainer/buttonList/guildFightBtn");
+        string enemy = "GUI_GuildFightPanel/GH/GuildFightPanelPages/Draggable/common/Panel_1/content/";
+        GameFixture.Expect(() => GameFixture.Text(enemy + "playerName") == "Gregor", "the enemies show");
+        Assert.Equal("[00D2FF]2/2[-]", GameFixture.Text("GUI_GuildFightPanel/offensiveTimes"));
+        Assert.Equal("900", GameFixture.Text(enemy + "labelHealth"));
+        _game.Click(enemy + "offeniveBtn");
+
+        Assert.Contains(30031, _game.requests);
+        string hero = "GUI_FormationPanel/uiScrollView/firstPhalanx/template0";
+        GameFixture.Expect(() => GameFixture.Active(hero) != null, "the team shows");
+        Harness.RunUntil(() => false, 0.3f);
+        if (!GameFixture.Active(hero + "/imgChcker").GetComponent<UISprite>().enabled) _game.Click(hero);
+        _game.Click("GUI_FormationPanel/btnFight");
+        GameFixture.Expect(() => _game.requests.Contains(30035), "the attack is asked");
+        GameFixture.Expect(() => GameFixture.Active("GUI_DotaUI") != null, "the fight shows");
+        GameFixture.Expect(() => GameFixture.Active("GUI_CopyReward") != null, "the fight is won", 120f);
+        Assert.Contains(30032, _game.requests);
+        GameFixture.Expect(() => GameFixture.Active("GUI_CopyReward/goParent/starPart/imgVictory") != null, "the victory shows");
+
+        _game.Click("btnExpeditionNext");
+        GameFixture.Expect(() => GameFixture.Active("GUI_DotaUI") == null && GameFixture.Active("GUI_GuildFightPanel") != null, "the guild fight is back", 20f);
+        _game.Click("GUI_GuildFightPanel/fightStatisticsBtn");
+        GameFixture.Expect(() => GameFixture.Text("GUI_GuildFightStatisticPanel/content/template0/result") == "Won", "the statistics show");
+        Assert.Equal("Gregor", GameFixture.Text("GUI_GuildFightStatisticPanel/content/template0/defendName"));
+        _game.Click("GUI_GuildFightStatisticPanel/closeBtn");
+        _game.Click("GUI_GuildFightPanel/btnClose");
+        GuildTests.Close(_game);
+    }
+}
