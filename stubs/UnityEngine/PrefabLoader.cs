@@ -1,9 +1,7 @@
 // Stand-in for Unity's prefab assets: builds a template GameObject tree from the project's text prefab format.
 // Line format: two spaces of indent per depth, `Name Component Component ... Component.field=value ...`;
 // double quotes group text with spaces (`UILabel.text="Hello world"`); `GameObject.active=false` hides an object;
-// lines starting with # are comments. Null serialized reference fields are wired to the descendant named like the field,
-// or to the object of the view that `Component.field=@name` names (the field may be reached through values:
-// `Comp.field.0.field=@name`).
+// lines starting with # are comments. Null serialized reference fields are wired to the descendant named like the field.
 // A component named twice on a line is added twice; an assignment sets the latest such component named before it on the line.
 // A plain serializable value (class, array, list) is JSON with single quotes: `Dynamic_MonoBehaviour.ints=[{'key':'CD','value':100}]`;
 // in it a reference (GameObject, Component) is the name of an object of the prefab, a Vector2/Vector3 an array [x,y(,z)].
@@ -108,7 +106,6 @@ namespace UnityEngine
             int dot = lhs.LastIndexOf('.');
             if (dot <= 0) { Debug.LogError(file + ": bad assignment " + token); return; }
             string compName = lhs.Substring(0, dot), member = lhs.Substring(dot + 1);
-            if (value.StartsWith("@")) { WirePath(go, lhs.Split('.'), value.Substring(1), file); return; }
             object target = null;
             if (compName == "GameObject")
             {
@@ -217,26 +214,6 @@ namespace UnityEngine
             }
         }
 
-        // `Component.field.field.index.field=@name`: a reference field, reached through serializable values and list
-        // indexes (created when missing), wired to the object of the view named name.
-        static void WirePath(GameObject go, string[] path, string name, string file)
-        {
-            Transform root = go._transform;
-            while (root._parent != null) root = root._parent;
-            object owner = go._components.Find(c => c.GetType().Name == path[0]);
-            for (int i = 1; owner != null && i < path.Length; i++)
-            {
-                if (owner is IList list && int.TryParse(path[i], out int index)) { owner = index < list.Count ? list[index] : null; continue; }
-                FieldInfo f = Array.Find(Cloner.SerializedFields(owner.GetType()), x => x.Name == path[i]);
-                if (f == null) break;
-                if (i == path.Length - 1) { if (WireTo(owner, f, FindDescendant(root._gameObject, name))) return; break; }
-                object next = f.GetValue(owner);
-                if (next == null) f.SetValue(owner, next = Activator.CreateInstance(f.FieldType));
-                owner = next;
-            }
-            Debug.LogError(file + ": cannot wire " + string.Join(".", path) + "=@" + name);
-        }
-
         // A reference field gets hit's component (or hit); a list or array of references gets hit's children in order.
         static bool WireTo(object c, FieldInfo f, GameObject hit)
         {
@@ -245,8 +222,26 @@ namespace UnityEngine
             if (IsRef(ft)) { f.SetValue(c, RefOf(hit, ft)); return true; }
             Type et = ft.IsArray ? ft.GetElementType()
                 : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
-            if (et == null || !IsRef(et)) return false;
+            if (et == null) return false;
             List<Transform> kids = hit._transform._children;
+            if (!IsRef(et))
+            {
+                // a list of serializable objects: one a child, their reference fields wired within that child
+                if (!et.IsClass || !et.IsSerializable) return false;
+                IList items = ft.IsArray ? Array.CreateInstance(et, kids.Count) : (IList)Activator.CreateInstance(ft);
+                for (int i = 0; i < kids.Count; i++)
+                {
+                    object item = Activator.CreateInstance(et);
+                    foreach (FieldInfo g in Cloner.SerializedFields(et))
+                    {
+                        GameObject part = IsRef(g.FieldType) ? FindDescendant(kids[i]._gameObject, g.Name) : null;
+                        if (part != null) g.SetValue(item, RefOf(part, g.FieldType));
+                    }
+                    if (ft.IsArray) items[i] = item; else items.Add(item);
+                }
+                f.SetValue(c, items);
+                return true;
+            }
             if (ft.IsArray)
             {
                 Array arr = Array.CreateInstance(et, kids.Count);
