@@ -1,8 +1,8 @@
 using Xunit;
 
-// J17 shop: the general store from the town (a recommended hero sold there → go), its commodities as the server lists
-// them; a purchase goes through the commodity's tip, one the player can't pay is refused before it is sent; coins
-// bought with diamonds from the town's coin bar.
+// J17 shop: the general store from the town's shop building, its commodities as the server lists them; a purchase
+// goes through the commodity's tip, one the player can't pay is refused before it is sent; coins bought with diamonds
+// from the town's coin bar; the VIP levels and their gifts from the VIP badge.
 [Collection("game")]
 public class ShopTests
 {
@@ -16,9 +16,9 @@ public class ShopTests
 
     private void _OpenShop()
     {
-        _game.Click("recommondHero");
-        _game.Click("btnTitle2");
-        _game.Click("GUI_RecommondPanel/scrollView/Child/template1/goToBtn");
+        GameFixture.Expect(() => GameFixture.Active("holl/btnshop") != null, "the shop building is not shown");
+        Harness.RunUntil(() => false, 0.3f);
+        Assert.True(Player.Tap(GameFixture.Active("holl/btnshop")), "the shop building is not on screen");
         GameFixture.Expect(() => GameFixture.Text("GUI_Shop/m_lapShopName") == "General Store", "the general store opens");
         GameFixture.Expect(() => GameFixture.Text("m_PhalanxBox/template2/commodityName") == "Exp Potion M", "its commodities show");
     }
@@ -26,8 +26,7 @@ public class ShopTests
     private void _CloseShop()
     {
         _game.Click("GUI_Shop/btnClose");
-        _game.Click("btnBack");
-        GameFixture.Expect(() => GameFixture.Active("GUI_Shop") == null && GameFixture.Active("GUI_RecommondPanel") == null, "the town is back");
+        GameFixture.Expect(() => GameFixture.Active("GUI_Shop") == null, "the town is back");
     }
 
     [Fact]
