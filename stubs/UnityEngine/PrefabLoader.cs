@@ -2,9 +2,11 @@
 // Line format: two spaces of indent per depth, `Name Component Component ... Component.field=value ...`;
 // double quotes group text with spaces (`UILabel.text="Hello world"`); `GameObject.active=false` hides an object;
 // lines starting with # are comments. Null serialized reference fields are wired to the descendant named like the field,
-// or to the one `Component.field=@name` names.
+// or to the object of the view that `Component.field=@name` names (the field may be reached through values:
+// `Comp.field.0.field=@name`).
 // A component named twice on a line is added twice; an assignment sets the latest such component named before it on the line.
-// A plain serializable value (class, array, list) is JSON with single quotes: `Dynamic_MonoBehaviour.ints=[{'key':'CD','value':100}]`.
+// A plain serializable value (class, array, list) is JSON with single quotes: `Dynamic_MonoBehaviour.ints=[{'key':'CD','value':100}]`;
+// in it a reference (GameObject, Component) is the name of an object of the prefab, a Vector2/Vector3 an array [x,y(,z)].
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -64,7 +66,9 @@ namespace UnityEngine
                 }
             }
             if (root == null) return null;
+            _root = root;
             for (int i = 0; i < assigns.Count; i++) Assign(assigns[i].Key, assigns[i].Value, file, assignTargets[i]);
+            _root = null;
             foreach (GameObject go in all)
                 foreach (Component c in go._components)
                     if (c.GetType().Assembly != typeof(GameObject).Assembly) Wire(go, c);
@@ -104,6 +108,7 @@ namespace UnityEngine
             int dot = lhs.LastIndexOf('.');
             if (dot <= 0) { Debug.LogError(file + ": bad assignment " + token); return; }
             string compName = lhs.Substring(0, dot), member = lhs.Substring(dot + 1);
+            if (value.StartsWith("@")) { WirePath(go, lhs.Split('.'), value.Substring(1), file); return; }
             object target = null;
             if (compName == "GameObject")
             {
@@ -115,12 +120,6 @@ namespace UnityEngine
                 foreach (Component c in go._components)
                     if (c.GetType().Name == compName || c.GetType().FullName == compName) { target = c; break; }
             if (target == null) { Debug.LogError(file + ": " + go.name + " has no component " + compName); return; }
-            if (value.StartsWith("@") && target is Component rc)
-            {
-                FieldInfo rf = Array.Find(Cloner.SerializedFields(rc.GetType()), f => f.Name == member);
-                if (rf == null || !WireTo(rc, rf, FindDescendant(go, value.Substring(1)))) Debug.LogError(file + ": cannot wire " + token);
-                return;
-            }
             try
             {
                 if (!SetMember(target, member, value)) Debug.LogError(file + ": " + compName + " has no field " + member);
@@ -158,8 +157,46 @@ namespace UnityEngine
             if (t == typeof(Quaternion)) return Quaternion.Euler(F(0), F(1), F(2));
             if (typeof(Object).IsAssignableFrom(t)) return Resources.Load(s, t);
             if (s.StartsWith("[") || s.StartsWith("{"))
-                return System.Text.Json.JsonSerializer.Deserialize(s.Replace('\'', '"'), t, new System.Text.Json.JsonSerializerOptions { IncludeFields = true });
+                return System.Text.Json.JsonSerializer.Deserialize(s.Replace('\'', '"'), t, _jsonOptions);
             throw new FormatException("cannot parse a " + t.Name);
+        }
+
+        [ThreadStatic] static GameObject _root;
+        static readonly System.Text.Json.JsonSerializerOptions _jsonOptions = new System.Text.Json.JsonSerializerOptions
+        {
+            IncludeFields = true,
+            Converters = { new JsonValue<Vector2>(f => new Vector2(f[0], f[1])), new JsonValue<Vector3>(f => new Vector3(f[0], f[1], f.Length > 2 ? f[2] : 0f)), new JsonRef() }
+        };
+
+        class JsonValue<T> : System.Text.Json.Serialization.JsonConverter<T>
+        {
+            readonly Func<float[], T> _make;
+            public JsonValue(Func<float[], T> make) { _make = make; }
+            public override T Read(ref System.Text.Json.Utf8JsonReader reader, Type type, System.Text.Json.JsonSerializerOptions options)
+            {
+                return _make(System.Text.Json.JsonSerializer.Deserialize<float[]>(ref reader));
+            }
+            public override void Write(System.Text.Json.Utf8JsonWriter writer, T value, System.Text.Json.JsonSerializerOptions options) { throw new NotSupportedException(); }
+        }
+
+        class JsonRef : System.Text.Json.Serialization.JsonConverterFactory
+        {
+            public override bool CanConvert(Type t) { return IsRef(t); }
+            public override System.Text.Json.Serialization.JsonConverter CreateConverter(Type t, System.Text.Json.JsonSerializerOptions options)
+            {
+                return (System.Text.Json.Serialization.JsonConverter)Activator.CreateInstance(typeof(JsonName<>).MakeGenericType(t));
+            }
+        }
+
+        class JsonName<T> : System.Text.Json.Serialization.JsonConverter<T> where T : Object
+        {
+            public override T Read(ref System.Text.Json.Utf8JsonReader reader, Type type, System.Text.Json.JsonSerializerOptions options)
+            {
+                string name = reader.GetString();
+                GameObject go = _root == null ? null : _root.name == name ? _root : FindDescendant(_root, name);
+                return go == null ? null : (T)RefOf(go, type);
+            }
+            public override void Write(System.Text.Json.Utf8JsonWriter writer, T value, System.Text.Json.JsonSerializerOptions options) { throw new NotSupportedException(); }
         }
 
         static bool IsRef(Type t) { return t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t); }
@@ -180,8 +217,28 @@ namespace UnityEngine
             }
         }
 
+        // `Component.field.field.index.field=@name`: a reference field, reached through serializable values and list
+        // indexes (created when missing), wired to the object of the view named name.
+        static void WirePath(GameObject go, string[] path, string name, string file)
+        {
+            Transform root = go._transform;
+            while (root._parent != null) root = root._parent;
+            object owner = go._components.Find(c => c.GetType().Name == path[0]);
+            for (int i = 1; owner != null && i < path.Length; i++)
+            {
+                if (owner is IList list && int.TryParse(path[i], out int index)) { owner = index < list.Count ? list[index] : null; continue; }
+                FieldInfo f = Array.Find(Cloner.SerializedFields(owner.GetType()), x => x.Name == path[i]);
+                if (f == null) break;
+                if (i == path.Length - 1) { if (WireTo(owner, f, FindDescendant(root._gameObject, name))) return; break; }
+                object next = f.GetValue(owner);
+                if (next == null) f.SetValue(owner, next = Activator.CreateInstance(f.FieldType));
+                owner = next;
+            }
+            Debug.LogError(file + ": cannot wire " + string.Join(".", path) + "=@" + name);
+        }
+
         // A reference field gets hit's component (or hit); a list or array of references gets hit's children in order.
-        static bool WireTo(Component c, FieldInfo f, GameObject hit)
+        static bool WireTo(object c, FieldInfo f, GameObject hit)
         {
             Type ft = f.FieldType;
             if (hit == null) return false;
