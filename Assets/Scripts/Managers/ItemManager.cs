@@ -94,7 +94,7 @@ public class ItemManager : IManager
 
     public ItemGoods GetGoods(int id, int getTime)
     {
-        return goods.Find(g => g.goodsId == id && (getTime == 0 || g.getTime == getTime)) ?? GetGoods(id);
+        return goods.Find(g => g.goodsId == id && g.getTime == getTime) ?? GetGoods(id);
     }
 
     public List<ItemGoods> GetGoodsByType(ItemGoods.GoodsType type)
