@@ -1,7 +1,8 @@
 using Xunit;
 
 // J17 shop: the general store from the town (a recommended hero sold there → go), its commodities as the server lists
-// them; a purchase goes through the commodity's tip, one the player can't pay is refused before it is sent.
+// them; a purchase goes through the commodity's tip, one the player can't pay is refused before it is sent; coins
+// bought with diamonds from the town's coin bar.
 [Collection("game")]
 public class ShopTests
 {
@@ -59,5 +60,36 @@ public class ShopTests
         _game.Click("GUI_Alert/btnCancel");
         _game.Click("GUI_ShopCommodityTip/btnClose");
         _CloseShop();
+    }
+
+    [Fact]
+    public void DiamondsAreExchangedForCoinsFromTheCoinBar()
+    {
+        _game.Click("btnAddCoin");
+        GameFixture.Expect(() => GameFixture.Text("GUI_ExchangeCoin/txtCoin") == "10000", "the first exchange's coins show");
+        _game.Click("GUI_ExchangeCoin/btnOK");
+
+        GameFixture.Expect(() => GameFixture.Text("txtPlayerCoin") == "62000", "the coins show what the exchange gave");
+        GameFixture.Expect(() => GameFixture.Text("GUI_ExchangeCoin/txtContent") == "Exchanged today: 1/9", "the exchange is counted");
+        GameFixture.Expect(() => GameFixture.Text("phalanxBoxReward/template0/txtCoinNum") == "10000", "the exchange is listed");
+        _game.Click("GUI_ExchangeCoin/btnCancel");
+        GameFixture.Expect(() => GameFixture.Active("GUI_ExchangeCoin") == null, "the town is back");
+    }
+
+    [Fact]
+    public void TheVipPanelWalksTheLevelsAndAGiftOfAReachedLevelIsBoughtOnce()
+    {
+        _game.Click("vip");
+        GameFixture.Expect(() => GameFixture.Text("vipInformation/m_labTitle") == "VIP3 privileges", "the next level's privileges show");
+        _game.Click("vipInformation/m_btnBackward");
+        GameFixture.Expect(() => GameFixture.Text("vipInformation/m_labTitle") == "VIP2 privileges", "the level before shows");
+        _game.Click("vipInformation/m_btnBuyGift");
+        _game.Click("GUI_Alert/btnOK");
+        GameFixture.Expect(() => GameFixture.Text("txtPlayerDiamond") == "580", "the diamonds show what the gift left");
+        _game.Click("vipInformation/m_btnForward");
+        _game.Click("vipInformation/m_btnBackward");
+        GameFixture.Expect(() => GameFixture.Text("vipInformation/m_btnBuyGift/m_labBuyBtnText") == "Bought", "the gift shows bought");
+        _game.Click("GUI_BuyDiamondPanel/m_btnClose");
+        GameFixture.Expect(() => GameFixture.Active("GUI_BuyDiamondPanel") == null, "the town is back");
     }
 }

@@ -30,7 +30,7 @@ public class TownTests
         GameFixture.Expect(() => GameFixture.Active("GUI_BattlePanel") == null, "the town is back");
 
         Tap("btnEnchant");
-        GameFixture.Expect(() => GameFixture.Text("GUI_Hint/txtContent") == "Opens at level 16", "enchanting opens at 16, the role is 15");
+        GameFixture.Expect(() => GameFixture.Text("GUI_Hint/txtContent") == "Opens at level 16.", "enchanting opens at 16, the role is 15");
         Assert.Null(GameFixture.Active("GUI_EnchantingPanel"));
     }
 }
