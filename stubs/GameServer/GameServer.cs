@@ -17,7 +17,8 @@
 //                                      A case may hold its own "push" list, sent instead of the request's, and its own
 //                                      "by" and "cases" (chosen by another field).
 //   In a reply or a push, a string "$up.FIELD" (a dotted path; "$up" = the whole value) is replaced by that field of the
-//   request, as the entry's "up" decodes it, so what the player sent comes back where the real server echoes it;
+//   request, as the entry's "up" decodes it (an entry may name "up" with no cases just for that), so what the player
+//   sent comes back where the real server echoes it;
 //   "$CODE.FIELD" by that field of the latest request CODE (one whose entry has an "up"; none yet: null).
 //   A code the world lacks gets an empty success. "push" lists messages sent after the reply to the named request.
 //   The Down type of a code comes from its [Cmd] class in Assembly-CSharp. The server keeps no game rules.
