@@ -15,6 +15,7 @@
 //                                      a field of it (a dotted path; "" = the whole value); the case named by its value
 //                                      answers, else the entry's own reply/replies/error (none: an empty success).
 //                                      A case may hold its own "push" list, sent instead of the request's.
+//                                      "by" may be "$CODE.FIELD" (below): the case is chosen by an earlier request.
 //   In a reply or a push, a string "$up.FIELD" (a dotted path; "$up" = the whole value) is replaced by that field of the
 //   request, as the entry's "up" decodes it, so what the player sent comes back where the real server echoes it;
 //   "$CODE.FIELD" by that field of the latest request CODE (one whose entry has an "up"; none yet: null).
@@ -134,13 +135,17 @@ public static class GameServerProgram
         up = null;
         key = request.code.ToString();
         var entry = _replies[key] as JsonObject;
-        if (entry == null || entry["up"] == null) return entry;
-        var type = _UpType((string)entry["up"]);
-        up = JsonSerializer.SerializeToNode(PackageConverter.PackageToObject(type, request), type, _json);
-        lock (_lock) _lastUp[key] = up;
+        if (entry == null || entry["up"] == null && entry["by"] == null) return entry;
+        if (entry["up"] != null)
+        {
+            var type = _UpType((string)entry["up"]);
+            up = JsonSerializer.SerializeToNode(PackageConverter.PackageToObject(type, request), type, _json);
+            lock (_lock) _lastUp[key] = up;
+        }
         var cases = entry["cases"] as JsonObject;
         if (cases == null || entry["by"] == null) return entry;
-        var value = _Field(up, (string)entry["by"]);
+        var by = (string)entry["by"];
+        var value = by.StartsWith("$") ? _FillNode(JsonValue.Create(by), up) : _Field(up, by);
         string name = value == null ? "" : value.GetValueKind() == JsonValueKind.String ? (string)value : value.ToJsonString();
         var chosen = cases[name] as JsonObject;
         if (chosen == null) return entry;

@@ -1,0 +1,33 @@
+using Xunit;
+
+// J1 log in again: the platform's log-out callback (LoginHelper.ReLogin, as the SDK helpers call it) clears the game
+// and goes back to the start screens; entering a server again leads to the town with the role the server sends.
+[Collection("game")]
+public class ReloginTests
+{
+    private readonly GameFixture _game;
+
+    public ReloginTests(GameFixture game)
+    {
+        _game = game;
+        _game.EnterTown();
+    }
+
+    [Fact]
+    public void LoggingInAgainGoesThroughTheStartToTheTown()
+    {
+        int logins = _game.requests.FindAll(code => code == 10004).Count;
+        LoginHelper.instance.ReLogin();
+        GameFixture.Expect(() => GameFixture.Active("GUI_TownUIBar") == null && !string.IsNullOrEmpty(GameFixture.Text("GUI_Entry/server")), "the start screen shows the server");
+        // the last server is in maintenance (its hint), so the player picks the other one, as at the first login
+        _game.Click("btnEnter");
+        GameFixture.Expect(() => GameFixture.Active("GUI_Hint") != null, "the maintenance hint shows");
+        _game.Click("select");
+        _game.Click("GUI_SelectServer/uiScrollView/ph/template1");
+        GameFixture.Expect(() => GameFixture.Active("GUI_SelectServer") == null, "the server is picked");
+        _game.Click("btnEnter");
+        GameFixture.Expect(() => GameFixture.Active("GUI_TownUIBar") != null, "the town is shown again", 30f);
+        Assert.Equal(logins + 1, _game.requests.FindAll(code => code == 10004).Count);
+        GameFixture.Expect(() => !string.IsNullOrEmpty(GameFixture.Text("GUI_TownUIBar/center/txtPlayerName")), "the player's name shows");
+    }
+}
