@@ -1,0 +1,43 @@
+using UnityEngine;
+using Xunit;
+
+// J24 seven-day activity: a day's reward whose goal is reached (level 15 of 5) is claimed (35003); the server's update
+// (35002) marks it taken and it goes below the rewards still open.
+[Collection("game")]
+public class SevenDayTests
+{
+    private readonly GameFixture _game;
+
+    public SevenDayTests(GameFixture game)
+    {
+        _game = game;
+        _game.EnterTown();
+    }
+
+    private static GameObject Reward(string task)
+    {
+        GameObject list = GameFixture.Active("GUI_SevenDayActivity/scrollView/phalanx");
+        if (list == null) return null;
+        foreach (Transform item in list.transform)
+            if (item.gameObject.activeInHierarchy && GameFixture.Text("GUI_SevenDayActivity/scrollView/phalanx/" + item.name + "/txtTask") == task)
+                return item.gameObject;
+        return null;
+    }
+
+    [Fact]
+    public void AReachedRewardIsClaimedAndShowsTaken()
+    {
+        _game.Click("btnSevenDayActivity");
+        GameFixture.Expect(() => Reward("Reach level 5") != null, "the reward shows");
+        string item = "GUI_SevenDayActivity/scrollView/phalanx/" + Reward("Reach level 5").name;
+        Assert.Equal("Claim", GameFixture.Text(item + "/btnClaim/txtBtnClaim"));
+        _game.Click(item + "/btnClaim");
+
+        GameFixture.Expect(() => _game.requests.Contains(35003), "the claim is sent");
+        GameFixture.Expect(() => Reward("Reach level 5") != null && Reward("Reach level 5").name != "template0"
+            && GameFixture.Active("GUI_SevenDayActivity/scrollView/phalanx/" + Reward("Reach level 5").name + "/img_Mask") != null, "the reward shows taken, below the open ones");
+        Assert.Null(GameFixture.Active("GUI_SevenDayActivity/scrollView/phalanx/" + Reward("Reach level 5").name + "/btnClaim"));
+        _game.Click("GUI_SevenDayActivity/btnClose");
+        GameFixture.Expect(() => GameFixture.Active("GUI_SevenDayActivity") == null, "the town is back");
+    }
+}
