@@ -81,9 +81,11 @@ namespace Basic.Managers
                         break;
                     case GameSocket.EventType.ConnectFailed:
                         Debug.LogWarning("SocketManager: connect failed " + e.message);
+                        SocketWacher.instance.OnError();
                         break;
                     case GameSocket.EventType.Closed:
                         Debug.Log("SocketManager: socket closed (" + e.message + ")");
+                        SocketWacher.instance.OnClosed();
                         break;
                     case GameSocket.EventType.Package:
                         ProtocolManager.instance.Receive(e.package);
@@ -117,6 +119,9 @@ namespace Basic.Managers
         private int _port;
 
         public event Action socketConnected;
+        // the connection lost (not closed by the client) or not made; kept over Clear (the UI's offline notice)
+        public event Action socketClosed;
+        public event Action socketError;
 
         public void Connect(string ip, int port)
         {
@@ -144,6 +149,16 @@ namespace Basic.Managers
         {
             var handler = socketConnected;
             if (handler != null) handler();
+        }
+
+        public void OnClosed()
+        {
+            if (socketClosed != null) socketClosed();
+        }
+
+        public void OnError()
+        {
+            if (socketError != null) socketError();
         }
     }
 

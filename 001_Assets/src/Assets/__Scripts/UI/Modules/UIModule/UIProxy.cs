@@ -17,6 +17,8 @@ public class UIProxy : Proxy
 
     public override void OnRegister()
     {
+        SocketWacher.instance.socketError += _OnSocketError;
+        SocketWacher.instance.socketClosed += _OnSocketClosed;
     }
 
     void _OnSocketError()
@@ -31,5 +33,7 @@ public class UIProxy : Proxy
 
     public override void OnRemove()
     {
+        SocketWacher.instance.socketError -= _OnSocketError;
+        SocketWacher.instance.socketClosed -= _OnSocketClosed;
     }
 }
