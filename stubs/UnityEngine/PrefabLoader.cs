@@ -1,8 +1,7 @@
 // Stand-in for Unity's prefab assets: builds a template GameObject tree from the project's text prefab format.
 // Line format: two spaces of indent per depth, `Name Component Component ... Component.field=value ...`;
 // double quotes group text with spaces (`UILabel.text="Hello world"`); `GameObject.active=false` hides an object;
-// lines starting with # are comments. Null serialized reference fields are wired to the descendant named like the field,
-// or to the one `Component.field=@name` names.
+// lines starting with # are comments. Null serialized reference fields are wired to the descendant named like the field.
 // A component named twice on a line is added twice; an assignment sets the latest such component named before it on the line.
 // A plain serializable value (class, array, list) is JSON with single quotes: `Dynamic_MonoBehaviour.ints=[{'key':'CD','value':100}]`;
 // in it a reference (GameObject, Component) is the name of an object of the prefab, a Vector2/Vector3 an array [x,y(,z)].
@@ -118,12 +117,6 @@ namespace UnityEngine
                 foreach (Component c in go._components)
                     if (c.GetType().Name == compName || c.GetType().FullName == compName) { target = c; break; }
             if (target == null) { Debug.LogError(file + ": " + go.name + " has no component " + compName); return; }
-            if (value.StartsWith("@") && target is Component rc)
-            {
-                FieldInfo rf = Array.Find(Cloner.SerializedFields(rc.GetType()), f => f.Name == member);
-                if (rf == null || !WireTo(rc, rf, FindDescendant(go, value.Substring(1)))) Debug.LogError(file + ": cannot wire " + token);
-                return;
-            }
             try
             {
                 if (!SetMember(target, member, value)) Debug.LogError(file + ": " + compName + " has no field " + member);
@@ -222,15 +215,33 @@ namespace UnityEngine
         }
 
         // A reference field gets hit's component (or hit); a list or array of references gets hit's children in order.
-        static bool WireTo(Component c, FieldInfo f, GameObject hit)
+        static bool WireTo(object c, FieldInfo f, GameObject hit)
         {
             Type ft = f.FieldType;
             if (hit == null) return false;
             if (IsRef(ft)) { f.SetValue(c, RefOf(hit, ft)); return true; }
             Type et = ft.IsArray ? ft.GetElementType()
                 : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
-            if (et == null || !IsRef(et)) return false;
+            if (et == null) return false;
             List<Transform> kids = hit._transform._children;
+            if (!IsRef(et))
+            {
+                // a list of serializable objects: one a child, their reference fields wired within that child
+                if (!et.IsClass || !et.IsSerializable) return false;
+                IList items = ft.IsArray ? Array.CreateInstance(et, kids.Count) : (IList)Activator.CreateInstance(ft);
+                for (int i = 0; i < kids.Count; i++)
+                {
+                    object item = Activator.CreateInstance(et);
+                    foreach (FieldInfo g in Cloner.SerializedFields(et))
+                    {
+                        GameObject part = IsRef(g.FieldType) ? FindDescendant(kids[i]._gameObject, g.Name) : null;
+                        if (part != null) g.SetValue(item, RefOf(part, g.FieldType));
+                    }
+                    if (ft.IsArray) items[i] = item; else items.Add(item);
+                }
+                f.SetValue(c, items);
+                return true;
+            }
             if (ft.IsArray)
             {
                 Array arr = Array.CreateInstance(et, kids.Count);
