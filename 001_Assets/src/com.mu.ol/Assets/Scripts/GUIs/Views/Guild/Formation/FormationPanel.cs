@@ -435,7 +435,7 @@ public class FormationPanel : Panel
         {
             Basic.Managers.ModuleManager.instance.RemoveAdditionalModule(typeof(FormationModule));
         }
-        else if (proxy.type == (int)FormationProxy.Type.Gold || proxy.type == (int)FormationProxy.Type.TeamCopy)
+        else if (proxy.type == (int)FormationProxy.Type.Normal || proxy.type == (int)FormationProxy.Type.Gold || proxy.type == (int)FormationProxy.Type.TeamCopy)
         {
             Facade.Instance.SendNotification("STORE_BATTLE_PANEL_INFO");
         }
