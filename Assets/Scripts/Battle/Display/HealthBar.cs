@@ -1,7 +1,7 @@
 using UnityEngine;
 
 // The bars over a hero in the fight (view GUI_HeroUnitHUD): follows the hero's HUD anchor, shows health and energy,
-// hides when the hero is dead.
+// hides when the hero is dead; stops with the match (its hero destroyed before the view).
 public class HealthBar : MonoBehaviour
 {
     public Hero hero;
@@ -12,7 +12,7 @@ public class HealthBar : MonoBehaviour
     void Update()
     {
         if (followTransform != null) transform.position = followTransform.position;
-        if (hero == null) return;
+        if (hero == null || !hero.isAlive) return;
         if (barHealth != null)
         {
             barHealth.value = hero.maxHealth > 0 ? Mathf.Clamp01((float)hero.health / hero.maxHealth) : 0f;

@@ -431,7 +431,8 @@ public class FormationPanel : Panel
         proxy.SaveAndQuit();
         if (proxy.type == (int)FormationProxy.Type.BastionLeader 
         || proxy.type == (int)FormationProxy.Type.BastionChange
-        || proxy.type == (int)FormationProxy.Type.ChangeBastionLeader)
+        || proxy.type == (int)FormationProxy.Type.ChangeBastionLeader
+        || proxy.type == FormationType.kPVP)
         {
             Basic.Managers.ModuleManager.instance.RemoveAdditionalModule(typeof(FormationModule));
         }

@@ -1,0 +1,80 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+// J10 arena, reached as the town offers it: the task "Arena fighter" goes there.
+[Collection("game")]
+public class PVPTests
+{
+    private readonly GameFixture _game;
+
+    public PVPTests(GameFixture game)
+    {
+        _game = game;
+        _game.EnterTown();
+    }
+
+    private void _OpenArena()
+    {
+        if (GameFixture.Active("GUI_TopRightBar/btnTask") == null) _game.Click("btnShowRightTownBar");
+        _game.Click("btnTask");
+        GameFixture.Expect(() => LotteryTests.Task("Arena fighter") != null, "the arena task shows");
+        _game.Click("GUI_TaskPanel/scrollView/phalanx/" + LotteryTests.Task("Arena fighter").name + "/btnRead");
+        GameFixture.Expect(() => GameFixture.Text("txtMyPVPRank") != "", "the arena shows my rank");
+    }
+
+    private void _CloseArena()
+    {
+        _game.Click("GUI_PVPPanel/btnClose");
+        GameFixture.Expect(() => GameFixture.Active("GUI_PVPPanel") == null, "the arena closes");
+        if (GameFixture.Active("GUI_TaskPanel") != null) _game.Click("CancelBtn");
+        GameFixture.Expect(() => GameFixture.Active("GUI_TaskPanel") == null, "the town is back");
+    }
+
+    [Fact]
+    public void AChallengeIsFoughtToItsResultAndTheRankChangesAsTheServerSays()
+    {
+        _OpenArena();
+        _game.Click("btnPVPFight");
+        _game.Click("firstPhalanx/template0");
+        _game.Click("GUI_FormationPanel/btnFight");
+        _game.Click("btnOK");
+        GameFixture.Expect(() => GameFixture.Active("GUI_FormationPanel") == null && GameFixture.Text("txtMyPower") == "1200", "the team is set");
+
+        _game.Click("phalanx/template0/challengeBtn");
+        _game.Click("GUI_FormationPanel/btnFight");
+        _game.Click("btnOK");
+        GameFixture.Expect(() => _game.requests.Contains(22002), "the fight is asked");
+        GameFixture.Expect(() => GameFixture.Active("GUI_CopyReward/goParent/buttonPart/btnExpeditionNext") != null, "the fight is won", 120f);
+        Assert.Contains(22003, _game.requests);
+        Assert.Equal("30", GameFixture.Text("phalanxItem/template0/txtCount"));
+        _game.Click("btnExpeditionNext");
+
+        GameFixture.Expect(() => GameFixture.Text("GUI_RankPanel/num") == "Your best rank rose 17 places!", "the rank rise shows");
+        Assert.Equal("101", GameFixture.Text("txtMyPVPRank"));
+        _game.Click("GUI_RankPanel/Mask");
+        _CloseArena();
+    }
+
+    [Fact]
+    public void BuyingFightsWithoutEnoughDiamondsIsRefused()
+    {
+        int diamonds = PlayerManager.me.playerDiamond;
+        _OpenArena();
+        if (GameFixture.Active("btnBuyPVPCount") == null) _game.Click("btnChange");
+        _game.Click("btnBuyPVPCount");
+        _game.Click("btnOK");
+        GameFixture.Expect(() => GameFixture.Text("txtPvPRemainTime") == "5/5", "the fights are bought");
+
+        _game.Click("btnChange");
+        _game.Click("btnBuyPVPCount");
+        int asked = _game.requests.FindAll(c => c == 21006).Count;
+        _game.Click("btnOK");
+        GameFixture.Expect(() => GameFixture.Text("GUI_Alert/label") == "Not enough diamonds. Recharge now?", "the purchase is refused");
+        Assert.Equal(asked, _game.requests.FindAll(c => c == 21006).Count);
+        _game.Click("GUI_Alert/btnCancel");
+        _CloseArena();
+        // the world's purchase left 60 diamonds: the others' tests find the player as he came
+        PlayerManager.me.playerDiamond = diamonds;
+    }
+}
