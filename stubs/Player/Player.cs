@@ -1,7 +1,8 @@
 // Stand-in for the Unity player: creates the boot object with the game's Engine component, runs frames,
-// and reads one command a line (show, click PATH, type PATH TEXT, wait SECONDS, quit) from stdin or --script FILE.
+// and reads one command a line (show, click PATH, drag PATH TO, type PATH TEXT, wait SECONDS, quit) from stdin or --script FILE.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -62,6 +63,8 @@ public class Player
             sb.Append(' ', depth * 2).Append(go.name);
             UILabel label = go.GetComponent<UILabel>();
             if (label != null) sb.Append(" \"").Append(label.text).Append('"');
+            tk2dTextMesh mesh = go.GetComponent<tk2dTextMesh>();
+            if (mesh != null) sb.Append(" \"").Append(mesh.text).Append('"');
             UISprite sprite = go.GetComponent<UISprite>();
             if (sprite != null) sb.Append(" sprite=").Append(sprite.spriteName);
             UIInput input = go.GetComponent<UIInput>();
@@ -77,6 +80,39 @@ public class Player
         return sb.ToString();
     }
 
+    // A tap: on a UI object as NGUI's camera delivers it; on a 3-D object (a collider outside the UI) as a finger does:
+    // a touch where the main camera shows the object, pressed for a frame, then released.
+    public static bool Tap(GameObject go)
+    {
+        Collider col = go.GetComponent<Collider>();
+        if (col == null || NGUITools.FindInParents<UIPanel>(go) != null) return UICamera.Click(go);
+        Camera cam = Camera.main;
+        Vector3 p = cam == null ? Vector3.zero : cam.WorldToScreenPoint(go.transform.position);
+        if (cam == null || p.z <= 0f || p.x < 0f || p.y < 0f || p.x > Screen.width || p.y > Screen.height) return false;
+        EngineHost.Touch(p, true);
+        EngineHost.Step();
+        EngineHost.Touch(p, false);
+        EngineHost.Step();
+        return true;
+    }
+
+    // drag PATH TO: TO is a drop target's path (the drag goes from the object to it) or a move `DX,DY` in pixels.
+    public static void Drag(string path, string to)
+    {
+        GameObject go = Find(path), target = null;
+        string[] xy = to.Split(',');
+        Vector2 delta;
+        if (xy.Length == 2 && float.TryParse(xy[0], NumberStyles.Float, CultureInfo.InvariantCulture, out delta.x)
+            && float.TryParse(xy[1], NumberStyles.Float, CultureInfo.InvariantCulture, out delta.y)) { }
+        else
+        {
+            target = Find(to);
+            Vector3 d = target.transform.position - go.transform.position;
+            delta = new Vector2(d.x, d.y);
+        }
+        if (!UICamera.Drag(go, delta, target)) throw new Exception(path + " takes no touch");
+    }
+
     public static bool Command(string line, TextWriter output, bool realTime)
     {
         string[] words = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
@@ -86,7 +122,8 @@ public class Player
             switch (words[0])
             {
                 case "show": output.Write(Show()); break;
-                case "click": UICamera.Click(Find(words[1])); Wait(0.2f, realTime); break;
+                case "click": if (!Tap(Find(words[1]))) throw new Exception(words[1] + " takes no touch"); Wait(0.2f, realTime); break;
+                case "drag": Drag(words[1], words[2]); Wait(1f, realTime); break;
                 case "type": UICamera.Submit(Find(words[1]), words.Length > 2 ? words[2] : ""); Wait(0.2f, realTime); break;
                 case "wait": Wait(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture), realTime); break;
                 case "quit": return false;

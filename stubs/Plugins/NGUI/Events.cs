@@ -28,12 +28,17 @@ public class UIEventListener : MonoBehaviour
     }
 }
 
+[System.Serializable]
 public class EventDelegate
 {
     public delegate void Callback();
 
     Callback mCallback;
     public bool oneShot;
+    // Set in a view (Unity's inspector holds the component itself): the type of the component on the sender or above
+    // it, and its method, called with the parameters' defaults.
+    public string mTarget;
+    public string mMethodName;
 
     public EventDelegate() { }
     public EventDelegate(Callback call) { mCallback = call; }
@@ -43,6 +48,21 @@ public class EventDelegate
     public string methodName { get { return mCallback == null ? null : mCallback.Method.Name; } }
 
     public void Set(Callback call) { mCallback = call; }
+
+    // Joins a view's delegate to its component, found from the sender up.
+    public void Bind(GameObject sender)
+    {
+        if (mCallback != null || string.IsNullOrEmpty(mMethodName)) return;
+        for (Transform t = sender.transform; t != null && mCallback == null; t = t.parent)
+            foreach (MonoBehaviour mb in t.GetComponents<MonoBehaviour>())
+            {
+                System.Reflection.MethodInfo m = mb.GetType().Name == mTarget ? mb.GetType().GetMethod(mMethodName) : null;
+                if (m == null) continue;
+                object[] args = System.Array.ConvertAll(m.GetParameters(), p => p.DefaultValue);
+                mCallback = () => m.Invoke(mb, args);
+                break;
+            }
+    }
 
     public bool Execute()
     {
@@ -151,15 +171,15 @@ public class UICamera : MonoBehaviour
         }
     }
 
-    // An object takes touches as NGUI's raycast would: active, not blocked by disableTouch, its collider (if any)
-    // enabled, and not a disabled UIButton.
+    // An object takes touches as NGUI's raycast would: active, not blocked by disableTouch, its collider enabled
+    // (a collider-less UIButton keeps that flag itself). A disabled UIButton component stops only its own onClick.
     public static bool IsTouchable(GameObject go)
     {
         if (go == null || disableTouch || !go.activeInHierarchy) return false;
         Collider col = go.GetComponent<Collider>();
-        if (col != null && !col.enabled) return false;
+        if (col != null) return col.enabled;
         UIButton btn = go.GetComponent<UIButton>();
-        return btn == null || btn.isEnabled;
+        return btn == null || btn.colliderlessEnabled;
     }
 
     // Host entry (player `click PATH`, tests): a full tap on go as NGUI's camera delivers it — select, OnPress(true),
@@ -169,10 +189,33 @@ public class UICamera : MonoBehaviour
         if (!IsTouchable(go)) return false;
         lastHit = new RaycastHit();
         lastHit.point = go.transform.position;
+        Camera cam = NGUITools.FindCameraForLayer(go.layer);
+        Input.Tap(cam != null ? cam.WorldToScreenPoint(go.transform.position) : go.transform.position);
         selectedObject = go;
         Notify(go, "OnPress", true);
         Notify(go, "OnPress", false);
         Notify(go, "OnClick", null);
+        return true;
+    }
+
+    // Host entry (player `drag PATH TO`, tests): a drag of go by delta (screen pixels) as NGUI's camera delivers it —
+    // OnPress(true), OnDragStart, OnDrag in steps, OnDragOver to target; on release OnDragOut to target, OnDragEnd,
+    // OnPress(false), OnDrop to target with the dragged object. Returns false when go cannot be touched.
+    public static bool Drag(GameObject go, Vector2 delta, GameObject target)
+    {
+        if (!IsTouchable(go)) return false;
+        if (!IsTouchable(target)) target = null;
+        lastHit = new RaycastHit();
+        lastHit.point = go.transform.position;
+        selectedObject = go;
+        Notify(go, "OnPress", true);
+        Notify(go, "OnDragStart", null);
+        for (int i = 0; i < 4; i++) Notify(go, "OnDrag", delta * 0.25f);
+        Notify(target, "OnDragOver", go);
+        Notify(target, "OnDragOut", go);
+        Notify(go, "OnDragEnd", null);
+        Notify(go, "OnPress", false);
+        if (target != go) Notify(target, "OnDrop", go);
         return true;
     }
 
