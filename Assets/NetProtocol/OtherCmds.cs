@@ -14,10 +14,10 @@ namespace NetProtocol
     [Cmd(37000, null, "super lottery open state", false)]
     public class SuperLotteryOpenStateCmd : Command { public SuperLotteryOpenStateCmd() { } }
 
-    [Cmd(39001, null, "treasure plunder list", true)]
+    [Cmd(39001, typeof(MineTreasureData), "treasure: my mines and energy", true)]
     public class TreasurePlunderListCmd : Command { public TreasurePlunderListCmd() { } }
 
-    [Cmd(39003, null, "treasure mine", true)]
+    [Cmd(39003, typeof(PlunderTreasureData), "treasure: find a mine to plunder", true)]
     public class TreasureMineCmd : Command { public TreasureMineCmd() { } }
 
     [Cmd(39007, null, "exchange energy bread", true)]

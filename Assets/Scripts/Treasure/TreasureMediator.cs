@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using Basic.Managers;
+using Basic.Net.Protocol;
 using NetProtocol;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
@@ -19,9 +21,47 @@ public class TreasureMediator : Mediator
     private ExchangeEnergyBread _exchangeEnergyBread;
     private TreasureInviteAlert _inviteAlert;
     private TreasureInvitePanel _invitePanel;
+    private TreasureTypePanel _typePanel;
 
     public TreasureMediator() : base(NAME)
     {
+    }
+
+    public override void OnRegister()
+    {
+        ProtocolManager.AddListener<PtAction<MineTreasureData>>(39001, _OnMineTreasureData);
+        ProtocolManager.AddListener<PtAction<PlunderTreasureData>>(39003, _OnPlunderTreasureData);
+        ProtocolManager.AddListener<PtAction>(39008, _OnTreasureChanged);
+        ProtocolManager.AddListener<PtAction>(39009, _OnTreasureChanged);
+    }
+
+    public override void OnRemove()
+    {
+        ProtocolManager.RemoveListener<PtAction<MineTreasureData>>(39001, _OnMineTreasureData);
+        ProtocolManager.RemoveListener<PtAction<PlunderTreasureData>>(39003, _OnPlunderTreasureData);
+        ProtocolManager.RemoveListener<PtAction>(39008, _OnTreasureChanged);
+        ProtocolManager.RemoveListener<PtAction>(39009, _OnTreasureChanged);
+    }
+
+    private void _OnMineTreasureData(int errCode, MineTreasureData down = null)
+    {
+        if (errCode != 0 || down == null) return;
+        TreasureManager.Instance.meTreasureData = down;
+        if (_treasurePanel != null) _treasurePanel.UpdateTreasurePanel();
+        if (_exchangeEnergyBread != null) _exchangeEnergyBread.UpdatePanel();
+    }
+
+    private void _OnPlunderTreasureData(int errCode, PlunderTreasureData down = null)
+    {
+        EventManager.instance.DispatchEvent(TreasureManager.Instance, TreasureManager.SHOWORHIDERESEARCHEFFECT, false);
+        if (errCode != 0 || down == null) return;
+        TreasureManager.Instance.nowPlunderTreasure = down;
+        if (_treasurePanel != null) _treasurePanel.AddPlunderTreasureData(down);
+    }
+
+    private void _OnTreasureChanged(int errCode)
+    {
+        if (errCode == 0) ProtocolManager.Send(39001, null);
     }
 
     public override IList<string> ListNotificationInterests()
@@ -38,6 +78,8 @@ public class TreasureMediator : Mediator
             TreasureNotes.SHOW_EXCHANGEENERGYBREAD, TreasureNotes.HIDE_EXCHANGEENERGYBREAD,
             TreasureNotes.SHOW_TREASURE_INVITEALERT, TreasureNotes.HIDE_TREASURE_INVITEALERT,
             TreasureNotes.SHOW_TREASURE_INVITEPANEL, TreasureNotes.HIDE_TREASURE_INVITEPANEL,
+            TreasureNotes.SHOW_TREASURETYPEPANEL, TreasureNotes.HIDE_TREASURETYPEPANEL,
+            TreasureNotes.UPDATE_PLUNDER, TreasureNotes.REMOVE_PLUNDER_DATE,
         };
     }
 
@@ -47,6 +89,7 @@ public class TreasureMediator : Mediator
         {
             case TreasureNotes.SHOW_TREASUREPANEL:
                 _treasurePanel = Pool.GetUI<TreasurePanel>("GUI_TreasurePanel");
+                ProtocolManager.Send(39001, null);
                 break;
             case TreasureNotes.HIDE_TREASUREPANEL:
                 _Close(ref _treasurePanel);
@@ -116,6 +159,20 @@ public class TreasureMediator : Mediator
                 break;
             case TreasureNotes.HIDE_TREASURE_INVITEPANEL:
                 _Close(ref _invitePanel);
+                break;
+            case TreasureNotes.SHOW_TREASURETYPEPANEL:
+                _typePanel = Pool.GetUI<TreasureTypePanel>("GUI_TreasureTypePanel");
+                if (_typePanel != null && notification.Body is int) _typePanel.UpdatePanel((int)notification.Body);
+                break;
+            case TreasureNotes.HIDE_TREASURETYPEPANEL:
+                _Close(ref _typePanel);
+                break;
+            case TreasureNotes.UPDATE_PLUNDER:
+                if (_treasurePanel != null) _treasurePanel.UpdatePlunderPanel((bool)notification.Body);
+                break;
+            case TreasureNotes.REMOVE_PLUNDER_DATE:
+                TreasureManager.Instance.nowPlunderTreasure = null;
+                if (_treasurePanel != null) _treasurePanel.AddPlunderTreasureData(null);
                 break;
         }
     }

@@ -147,12 +147,12 @@ public class TreasureItem : MonoBehaviour, IAsynPhalanxItem<TreasureItem.ItemDat
 
         _txtMineMainNum = UIUtil.GetComponentByName<UILabel>(c_UILabels, "txtMineMainNum");
         _txtMineSubNum = UIUtil.GetComponentByName<UILabel>(c_UILabels, "txtMineSubNum");
-        _mineingObj = UIUtil.GetChildByName<Transform>(_mineItem.gameObject, "mineing").gameObject;
-        _mineFinshedObj = UIUtil.GetChildByName<Transform>(_mineItem.gameObject, "mineFinshed").gameObject;
-        _mineRewardObj = UIUtil.GetChildByName<Transform>(_mineItem.gameObject, "mineRewardObj").gameObject;
-        _dispathTeam = UIUtil.GetChildByName<Transform>(_mineItem.gameObject, "dispatchTeam").gameObject;
-        _goldBg = UIUtil.GetChildByName<Transform>(_mineItem.gameObject, "goldbg").gameObject;
-        _expBg = UIUtil.GetChildByName<Transform>(_mineItem.gameObject, "expbg").gameObject;
+        _mineingObj = UIUtil.GetChildByName<Transform>(_mineItem.gameObject, "mineing", true).gameObject;
+        _mineFinshedObj = UIUtil.GetChildByName<Transform>(_mineItem.gameObject, "mineFinshed", true).gameObject;
+        _mineRewardObj = UIUtil.GetChildByName<Transform>(_mineItem.gameObject, "mineRewardObj", true).gameObject;
+        _dispathTeam = UIUtil.GetChildByName<Transform>(_mineItem.gameObject, "dispatchTeam", true).gameObject;
+        _goldBg = UIUtil.GetChildByName<Transform>(_mineItem.gameObject, "goldbg", true).gameObject;
+        _expBg = UIUtil.GetChildByName<Transform>(_mineItem.gameObject, "expbg", true).gameObject;
 
         var c_UISprites = GetComponentsInChildren<UISprite>(true);
         _imgResIcon1 = UIUtil.GetComponentByName<UISprite>(c_UISprites, "imgResIcon1");
@@ -495,11 +495,11 @@ public class TreasureItem : MonoBehaviour, IAsynPhalanxItem<TreasureItem.ItemDat
 
     private void _InitPlunderReference()
     {
-        _plunderObj = UIUtil.GetChildByName<Transform>(_plunderItem.gameObject, "plunderObj").gameObject;
-        _winObj = UIUtil.GetChildByName<Transform>(_plunderItem.gameObject, "winObj").gameObject;
-        _rewardObj = UIUtil.GetChildByName<Transform>(_plunderItem.gameObject, "rewardObj").gameObject;
-        _plunderGoldBg = UIUtil.GetChildByName<Transform>(_plunderItem.gameObject, "plunderGoldBg").gameObject;
-        _plunderExpBg = UIUtil.GetChildByName<Transform>(_plunderItem.gameObject, "plunderExpBg").gameObject;
+        _plunderObj = UIUtil.GetChildByName<Transform>(_plunderItem.gameObject, "plunderObj", true).gameObject;
+        _winObj = UIUtil.GetChildByName<Transform>(_plunderItem.gameObject, "winObj", true).gameObject;
+        _rewardObj = UIUtil.GetChildByName<Transform>(_plunderItem.gameObject, "rewardObj", true).gameObject;
+        _plunderGoldBg = UIUtil.GetChildByName<Transform>(_plunderItem.gameObject, "plunderGoldBg", true).gameObject;
+        _plunderExpBg = UIUtil.GetChildByName<Transform>(_plunderItem.gameObject, "plunderExpBg", true).gameObject;
 
         var c_UIButtons = GetComponentsInChildren<UIButton>(true);
         _btnReFind = UIUtil.GetComponentByName<UIButton>(c_UIButtons, "btnReFind");

@@ -432,7 +432,8 @@ public class FormationPanel : Panel
         if (proxy.type == (int)FormationProxy.Type.BastionLeader 
         || proxy.type == (int)FormationProxy.Type.BastionChange
         || proxy.type == (int)FormationProxy.Type.ChangeBastionLeader
-        || proxy.type == FormationType.kPVP)
+        || proxy.type == FormationType.kPVP
+        || proxy.type == FormationType.Treasure)
         {
             Basic.Managers.ModuleManager.instance.RemoveAdditionalModule(typeof(FormationModule));
         }

@@ -1,0 +1,75 @@
+using UnityEngine;
+using Xunit;
+
+// J39 treasure, from the town's treasure building: a mine team occupies a mine; a mine found to plunder, its defenders,
+// and a plunder without energy bread that offers the bread for diamonds.
+[Collection("game")]
+public class TreasureTests
+{
+    private readonly GameFixture _game;
+
+    public TreasureTests(GameFixture game)
+    {
+        _game = game;
+        _game.EnterTown();
+    }
+
+    private void _OpenTreasure()
+    {
+        GameFixture.Expect(() => GameFixture.Active("holl/btnTreasure") != null, "the treasure building shows");
+        Harness.RunUntil(() => false, 0.3f);
+        Assert.True(Player.Tap(GameFixture.Active("holl/btnTreasure")), "the treasure building is not on screen");
+        GameFixture.Expect(() => GameFixture.Text("GUI_TreasurePanel/txtTitle") == "Copper Hill" || GameFixture.Text("GUI_TreasurePanel/txtTitle") == "Sage Spring", "the mines of the reply show");
+    }
+
+    private void _CloseTreasure()
+    {
+        _game.Click("GUI_TreasurePanel/btnBack");
+        GameFixture.Expect(() => GameFixture.Active("GUI_TreasurePanel") == null, "the town is back");
+    }
+
+    private static int _Pages()
+    {
+        return GameFixture.Active("GUI_TreasurePanel/scrollView/Child").GetComponent<Basic.Managers.AsynPhalanx>().items.Count;
+    }
+
+    [Fact]
+    public void AMineTeamOccupiesTheChosenMine()
+    {
+        _OpenTreasure();
+        _game.Click("btnMine");
+        _game.Click("btnExpMine");
+        Assert.Equal("Sage Spring", GameFixture.Text("GUI_TreasureTypePanel/phalanx/template0/txtName"));
+        _game.Click("GUI_TreasureTypePanel/phalanx/template0/btnOccupy");
+        _game.Click("GUI_TreasureFormationPanel/btnFight");
+        if (GameFixture.Active("GUI_Alert/btnOK") != null) _game.Click("GUI_Alert/btnOK");
+
+        GameFixture.Expect(() => _game.requests.Contains(39008), "the mine team is sent");
+        GameFixture.Expect(() => _Pages() == 3 && GameFixture.Text("GUI_TreasurePanel/txtTitle") == "Sage Spring", "the occupied mine shows");
+        GameFixture.Expect(() => GameFixture.Active("GUI_TreasureFormationPanel") == null, "the mine team closes");
+        _CloseTreasure();
+    }
+
+    [Fact]
+    public void APlunderWithoutEnergyBreadOffersBreadAndThenItsTeam()
+    {
+        _OpenTreasure();
+        _game.Click("btnFind");
+        GameFixture.Expect(() => GameFixture.Text("GUI_TreasurePanel/txtTitle") == "Gold Vein", "the mine found shows");
+        _game.Click("btnDefHero1");
+        Assert.Equal("Vex", GameFixture.Text("GUI_TreasureDefTeamPanel/txtName"));
+        _game.Click("btnPlunder");
+
+        GameFixture.Expect(() => GameFixture.Active("GUI_ExchangeEnergyBread") != null, "a plunder without bread offers bread");
+        Assert.Null(GameFixture.Active("GUI_TreasureFormationPanel"));
+        _game.Click("btn_buy");
+        GameFixture.Expect(() => GameFixture.Text("txtBreadNum") == "6/10" && GameFixture.Text("txt_content") == "Exchanged today: 1/3", "the bread is bought");
+        _game.Click("btn_close");
+
+        _game.Click("btnPlunder");
+        GameFixture.Expect(() => GameFixture.Active("GUI_TreasureFormationPanel") != null, "the plunder team is asked");
+        _game.Click("GUI_TreasureFormationPanel/btnClose");
+        _game.Click("GUI_TreasureDefTeamPanel/btnClose");
+        _CloseTreasure();
+    }
+}
