@@ -229,7 +229,7 @@ namespace UnityEngine
                 if (owner is IList list && int.TryParse(path[i], out int index)) { owner = index < list.Count ? list[index] : null; continue; }
                 FieldInfo f = Array.Find(Cloner.SerializedFields(owner.GetType()), x => x.Name == path[i]);
                 if (f == null) break;
-                if (i == path.Length - 1) { if (WireTo(owner, f, FindDescendant(root._gameObject, name))) return; break; }
+                if (i == path.Length - 1) { if (WireTo(owner, f, root._gameObject.name == name ? root._gameObject : FindDescendant(root._gameObject, name))) return; break; }
                 object next = f.GetValue(owner);
                 if (next == null) f.SetValue(owner, next = Activator.CreateInstance(f.FieldType));
                 owner = next;

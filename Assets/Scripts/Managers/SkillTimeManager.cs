@@ -17,24 +17,27 @@ public class SkillTimeManager : IManager
 
     public SkillPoint skill = new SkillPoint();
     public int BuyTimes;
+    // the points shown (counted down as skills are levelled here), beside the server's count in skill.point
     public int skillPoint
     {
-        get { _Recover(); return skill.point; }
-        set { skill.point = value; }
+        get { _Recover(); return _skillPoint; }
+        set { _skillPoint = value; }
     }
+    private int _skillPoint;
     private float _lastRecover;
 
     private SkillTimeManager() { }
 
     public void Init()
     {
-        skill.point = MAX_POINT;
+        skill.point = _skillPoint = MAX_POINT;
         _lastRecover = Time.realtimeSinceStartup;
     }
 
     public void Clear()
     {
         skill = new SkillPoint();
+        _skillPoint = 0;
         BuyTimes = 0;
     }
 
@@ -53,6 +56,7 @@ public class SkillTimeManager : IManager
         int n = (int)((now - _lastRecover) / RECOVER_SECONDS);
         if (n <= 0) return;
         skill.point = Mathf.Min(MAX_POINT, skill.point + n);
+        _skillPoint = Mathf.Min(MAX_POINT, _skillPoint + n);
         _lastRecover += n * RECOVER_SECONDS;
     }
 }
