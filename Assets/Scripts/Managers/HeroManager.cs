@@ -332,7 +332,8 @@ public class HeroManager : IManager
 
     private void _ResetUnmercenaries()
     {
-        unmercenaries = _templates.FindAll(t => !mercenaries.Exists(h => h.tplID == t.tplID)).ConvertAll(t => GetHeroDataClone(t.tplID));
+        // a hero not owned has no dynamic data (its screens tell it so: soul stones to call it, its detail not opened)
+        unmercenaries = _templates.FindAll(t => !mercenaries.Exists(h => h.tplID == t.tplID)).ConvertAll(t => { var h = GetHeroDataClone(t.tplID); h.dynamicData = null; return h; });
     }
 
     private void _OnUpdateHero(int errCode, Update_heroDown[] down = null)
