@@ -24,6 +24,8 @@ namespace NetProtocol
         public int[] skillLvs;
         public int[] equipGrades;
         public int[] equipEnchs;
+        public int UseSkin;
+        public HeroDynamicData.HeroSkin[] HasSkins;
     }
 
     public class Update_BuyDown
