@@ -46,6 +46,19 @@ public class ShopTests
     }
 
     [Fact]
+    public void ARefreshShowsTheListTheServerGivesNext()
+    {
+        _OpenShop();
+        int lists = _game.requests.FindAll(c => c == 15513).Count;
+        _game.Click("GUI_Shop/RefreshBtn");
+
+        GameFixture.Expect(() => _game.requests.FindAll(c => c == 15513).Count > lists, "the refreshed shop asks for its list again");
+        GameFixture.Expect(() => GameFixture.Text("m_PhalanxBox/template3/goodsNum") == "x2", "the refreshed list shows");
+        Assert.Contains(15521, _game.requests);
+        _CloseShop();
+    }
+
+    [Fact]
     public void APurchaseTooDearIsRefusedBeforeItIsSent()
     {
         _OpenShop();
