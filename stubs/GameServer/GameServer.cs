@@ -19,7 +19,8 @@
 //   In a reply or a push, a string "$up.FIELD" (a dotted path; "$up" = the whole value) is replaced by that field of the
 //   request, as the entry's "up" decodes it (an entry may name "up" with no cases just for that), so what the player
 //   sent comes back where the real server echoes it;
-//   "$CODE.FIELD" by that field of the latest request CODE (one whose entry has an "up"; none yet: null).
+//   "$CODE.FIELD" by that field of the latest request CODE (one whose entry has an "up"; none yet: null, or the text
+//   after a "|": "$30001.guild_name|Heroes").
 //   A code the world lacks gets an empty success. "push" lists messages sent after the reply to the named request.
 //   The Down type of a code comes from its [Cmd] class in Assembly-CSharp. The server keeps no game rules.
 using System;
@@ -207,14 +208,17 @@ public static class GameServerProgram
             var s = (string)v;
             if (s.StartsWith("$"))
             {
+                int bar = s.IndexOf('|');
+                JsonNode fallback = bar < 0 ? null : JsonValue.Create(s.Substring(bar + 1));
+                if (bar >= 0) s = s.Substring(0, bar);
                 int dot = s.IndexOf('.');
                 string name = dot < 0 ? s.Substring(1) : s.Substring(1, dot - 1);
                 JsonNode from = null;
                 if (name == "up") from = up;
                 else if (int.TryParse(name, out _)) lock (_lock) _lastUp.TryGetValue(name, out from);
                 else return node.DeepClone();
-                if (from == null) return null;
-                return (dot < 0 ? from : _Field(from, s.Substring(dot + 1)))?.DeepClone();
+                var value = from == null ? null : dot < 0 ? from : _Field(from, s.Substring(dot + 1));
+                return value == null ? fallback : value.DeepClone();
             }
         }
         return node?.DeepClone();
