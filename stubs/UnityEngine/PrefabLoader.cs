@@ -4,7 +4,8 @@
 // lines starting with # are comments. Null serialized reference fields are wired to the descendant named like the field.
 // A component named twice on a line is added twice; an assignment sets the latest such component named before it on the line.
 // A plain serializable value (class, array, list) is JSON with single quotes: `Dynamic_MonoBehaviour.ints=[{'key':'CD','value':100}]`;
-// in it a reference (GameObject, Component) is the name of an object of the prefab, a Vector2/Vector3 an array [x,y(,z)].
+// in it a reference (GameObject, Component) is the name of an object of the prefab, a Vector2/Vector3 an array [x,y(,z)];
+// so is a reference field's own value in quotes (`Layout_X.parent='GUI_X'`).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -152,6 +153,7 @@ namespace UnityEngine
             if (t == typeof(Vector2)) return new Vector2(F(0), F(1));
             if (t == typeof(Vector4)) return new Vector4(F(0), F(1), F(2), F(3));
             if (t == typeof(Quaternion)) return Quaternion.Euler(F(0), F(1), F(2));
+            if (IsRef(t) && s.StartsWith("'")) return System.Text.Json.JsonSerializer.Deserialize(s.Replace('\'', '"'), t, _jsonOptions);
             if (typeof(Object).IsAssignableFrom(t)) return Resources.Load(s, t);
             if (s.StartsWith("[") || s.StartsWith("{"))
                 return System.Text.Json.JsonSerializer.Deserialize(s.Replace('\'', '"'), t, _jsonOptions);
