@@ -16,9 +16,12 @@
 //                                      answers, else the entry's own reply/replies/error (none: an empty success).
 //                                      A case may hold its own "push" list, sent instead of the request's, and its own
 //                                      "by" and "cases" (chosen by another field).
+//                                      "by" may be "$CODE.FIELD" (below): the case is chosen by an earlier request.
 //   In a reply or a push, a string "$up.FIELD" (a dotted path; "$up" = the whole value) is replaced by that field of the
-//   request, as the entry's "up" decodes it, so what the player sent comes back where the real server echoes it;
-//   "$CODE.FIELD" by that field of the latest request CODE (one whose entry has an "up"; none yet: null).
+//   request, as the entry's "up" decodes it (an entry may name "up" with no cases just for that), so what the player
+//   sent comes back where the real server echoes it;
+//   "$CODE.FIELD" by that field of the latest request CODE (one whose entry has an "up"; none yet: null, or the text
+//   after a "|": "$30001.guild_name|Heroes").
 //   A code the world lacks gets an empty success. "push" lists messages sent after the reply to the named request.
 //   The Down type of a code comes from its [Cmd] class in Assembly-CSharp. The server keeps no game rules.
 using System;
@@ -135,13 +138,17 @@ public static class GameServerProgram
         up = null;
         key = request.code.ToString();
         var entry = _replies[key] as JsonObject;
-        if (entry == null || entry["up"] == null) return entry;
-        var type = _UpType((string)entry["up"]);
-        up = JsonSerializer.SerializeToNode(PackageConverter.PackageToObject(type, request), type, _json);
-        lock (_lock) _lastUp[key] = up;
+        if (entry == null || entry["up"] == null && entry["by"] == null) return entry;
+        if (entry["up"] != null)
+        {
+            var type = _UpType((string)entry["up"]);
+            up = JsonSerializer.SerializeToNode(PackageConverter.PackageToObject(type, request), type, _json);
+            lock (_lock) _lastUp[key] = up;
+        }
         while (entry["cases"] is JsonObject cases && entry["by"] != null)
         {
-            var value = _Field(up, (string)entry["by"]);
+            var by = (string)entry["by"];
+            var value = by.StartsWith("$") ? _FillNode(JsonValue.Create(by), up) : _Field(up, by);
             string name = value == null ? "" : value.GetValueKind() == JsonValueKind.String ? (string)value : value.ToJsonString();
             var chosen = cases[name] as JsonObject;
             if (chosen == null) break;
@@ -206,14 +213,17 @@ public static class GameServerProgram
             var s = (string)v;
             if (s.StartsWith("$"))
             {
+                int bar = s.IndexOf('|');
+                JsonNode fallback = bar < 0 ? null : JsonValue.Create(s.Substring(bar + 1));
+                if (bar >= 0) s = s.Substring(0, bar);
                 int dot = s.IndexOf('.');
                 string name = dot < 0 ? s.Substring(1) : s.Substring(1, dot - 1);
                 JsonNode from = null;
                 if (name == "up") from = up;
                 else if (int.TryParse(name, out _)) lock (_lock) _lastUp.TryGetValue(name, out from);
                 else return node.DeepClone();
-                if (from == null) return null;
-                return (dot < 0 ? from : _Field(from, s.Substring(dot + 1)))?.DeepClone();
+                var value = from == null ? null : dot < 0 ? from : _Field(from, s.Substring(dot + 1));
+                return value == null ? fallback : value.DeepClone();
             }
         }
         return node?.DeepClone();
