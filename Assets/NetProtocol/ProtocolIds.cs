@@ -68,7 +68,7 @@ namespace NetProtocol
     {
         GUILD_FIGHT_TIME_NOTICE = 30036,
         GUILD_UPDATE_OPP_RES = 30039,
-        TEAMBATTLE_OPEN = 30304,
+        TEAMBATTLE_OPEN = 30300,
     }
 
     public enum ProtocolCmd

@@ -63,7 +63,8 @@ public class GuildMediator : Mediator
             GuildNotes.SHOW_MERCENARY_PANEL, GuildNotes.HIDE_MERCENARY_PANEL, GuildNotes.SHOW_SELECT_MERCENARY_PANEL,
             GuildNotes.HIDE_SELECT_MERCENARY_PANEL, GuildNotes.GUILD_ONESELF_INFO, GuildNotes.GUILD_FIGHT_INFO,
             GuildNotes.GUILD_FIGHT_INFO_DATA, GuildNotes.UPDATE_GUILD_FIGHT_PANEL_PAGES_INDEX, GuildNotes.FIGHT_STATISTICS,
-            GuildNotes.FIGHT_STATISTICS_DATA, DotaNotes.EXTERNAL_EXIT_DOTA,
+            GuildNotes.FIGHT_STATISTICS_DATA, DotaNotes.EXTERNAL_EXIT_DOTA, GuildNotes.SHOW_TEAM_BATTLE_ENTRY_PANEL,
+            GuildNotes.UPDATE_TEAM_BATTLE_ENTRY_PANEL, GuildNotes.HIDE_TEAM_BATTLE_ENTRY_PANEL,
         };
     }
 
@@ -119,6 +120,12 @@ public class GuildMediator : Mediator
             case GuildNotes.UPDATE_GUILD_FIGHT_PANEL_PAGES_INDEX: if (_mainView != null) _mainView.UpdateGuildFightPanelPagesIndex((int)notification.Body); break;
             case GuildNotes.FIGHT_STATISTICS: _proxy.FightStatistics(); break;
             case GuildNotes.FIGHT_STATISTICS_DATA: if (_mainView != null) _mainView.UpdateFightStatisticsContent((NetProtocol.Guild_fight_statistics[])notification.Body); break;
+            case GuildNotes.SHOW_TEAM_BATTLE_ENTRY_PANEL: Pool.GetUI<TeamBattleEntryPanel>(ResConfig.GUI_TEAM_BATTLE_ENTRY_PANEL).UpdateContent(); break;
+            case GuildNotes.UPDATE_TEAM_BATTLE_ENTRY_PANEL:
+                TeamBattleEntryPanel entry = UIUtil.GetPanel<TeamBattleEntryPanel>();
+                if (entry != null) entry.UpdateContent();
+                break;
+            case GuildNotes.HIDE_TEAM_BATTLE_ENTRY_PANEL: _Recycle(UIUtil.GetPanel<TeamBattleEntryPanel>()); break;
             case DotaNotes.EXTERNAL_EXIT_DOTA:
                 // a guild fight's end: the fight gives way to the guild panels it hid, asked again
                 if (((MutualDotaData)((object[])notification.Body)[0]).type != DotaType.GuildDota) break;
