@@ -1,7 +1,8 @@
+using UnityEngine;
 using Xunit;
 
 // J8 the guild's team battle, from the town's guild button (the guild made by the first guild test): the team
-// copies, a chapter opened by the leader, entered into the team-copy map, and back.
+// copies, a chapter opened by the leader, entered into the team-copy map, its turn fought to the result, and back.
 [Collection("game")]
 public class TeamBattleTests
 {
@@ -15,7 +16,7 @@ public class TeamBattleTests
     }
 
     [Fact]
-    public void TheLeaderOpensATeamCopyAndEntersIt()
+    public void TheLeaderOpensATeamCopyAndFightsItsTurn()
     {
         _game.Click("guildBtn");
         _game.Click("GUI_GuildMainView/btnContainer/buttonList/btnTeamBattle");
@@ -35,8 +36,26 @@ public class TeamBattleTests
         _game.Click("GUI_TeamBattleEntryAlert/btnEnter");
         GameFixture.Expect(() => GameFixture.Text("GUI_BattlePanel/goTitle/labelTitle") == "Team copy", "the team copy's map shows");
         Assert.Contains(30301, _game.requests);
+        _game.Click("turn1");
+        GameFixture.Expect(() => GameFixture.Text("GUI_BattlePanel/goTeamBattle/txtBattleName") == "The Guild Hall", "the turn shows");
+        _game.Click("GUI_BattlePanel/goTeamBattle/btnFight");
+        foreach (string hero in new[] { "firstPhalanx/template0", "thirdPhalanx/template0" })
+        {
+            GameFixture.Expect(() => GameFixture.Active("GUI_FormationPanel/uiScrollView/" + hero) != null, hero + " is not shown");
+            Harness.RunUntil(() => false, 0.3f);
+            if (!GameFixture.Active("GUI_FormationPanel/uiScrollView/" + hero + "/imgChcker").GetComponent<UISprite>().enabled) _game.Click("GUI_FormationPanel/uiScrollView/" + hero);
+        }
+        _game.Click("GUI_FormationPanel/btnFight");
+        GameFixture.Expect(() => _game.requests.Contains(30305), "the fight is asked");
+        GameFixture.Expect(() => GameFixture.Active("GUI_TeamCopyReward") != null, "the fight ends", 120f);
+        Assert.Contains(30306, _game.requests);
+        Assert.Equal("240", GameFixture.Text("GUI_TeamCopyReward/txtCoin"));
+        Assert.True(int.Parse(GameFixture.Text("GUI_TeamCopyReward/txtDamage")) > 0);
+        _game.Click("GUI_TeamCopyReward/btnNext");
+        GameFixture.Expect(() => GameFixture.Active("GUI_TeamCopyReward") == null && GameFixture.Active("GUI_BattlePanel/btnClose") != null, "the team copy's map is back", 20f);
         _game.Click("GUI_BattlePanel/btnClose");
-        _game.Click("GUI_TeamBattleEntryPanel/btnClose");
+        GameFixture.Expect(() => GameFixture.Active("GUI_BattlePanel") == null && GameFixture.Active("GUI_GuildMainView/closeBtn") != null, "the guild is back");
+        if (GameFixture.Active("GUI_TeamBattleEntryPanel/btnClose") != null) _game.Click("GUI_TeamBattleEntryPanel/btnClose");
         GuildTests.Close(_game);
     }
 }

@@ -10,7 +10,8 @@ public static class FormationType
     public const byte Interact = kPVP;
     // the copy team: FormationProxy lists every hero for it and keeps its mercenary (HeroManager.mercenaryData[1], read by EnterCopyFightCmd)
     public const byte InteractStage = 1;
-    public const byte Online = 10;
+    // the team copy's team (BookProxy passes 14): FormationProxy lists every hero for it
+    public const byte Online = 14;
     public const byte Activity3v3 = 11;
     public const byte Treasure = 12;
     public const byte TreasureFight = 13;
