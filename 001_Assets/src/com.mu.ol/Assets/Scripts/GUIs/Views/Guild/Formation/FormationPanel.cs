@@ -431,11 +431,13 @@ public class FormationPanel : Panel
         proxy.SaveAndQuit();
         if (proxy.type == (int)FormationProxy.Type.BastionLeader 
         || proxy.type == (int)FormationProxy.Type.BastionChange
-        || proxy.type == (int)FormationProxy.Type.ChangeBastionLeader)
+        || proxy.type == (int)FormationProxy.Type.ChangeBastionLeader
+        || proxy.type == FormationType.kPVP
+        || proxy.type == FormationType.Treasure)
         {
             Basic.Managers.ModuleManager.instance.RemoveAdditionalModule(typeof(FormationModule));
         }
-        else if (proxy.type == (int)FormationProxy.Type.Gold || proxy.type == (int)FormationProxy.Type.TeamCopy)
+        else if (proxy.type == (int)FormationProxy.Type.Normal || proxy.type == (int)FormationProxy.Type.Gold || proxy.type == (int)FormationProxy.Type.TeamCopy)
         {
             Facade.Instance.SendNotification("STORE_BATTLE_PANEL_INFO");
         }
