@@ -7,6 +7,8 @@ using UnityEngine;
 // the team that occupies that mine (TreasureManager.isMine, setMineId).
 public class TreasureTypePanel : Panel
 {
+    // the table's speeds are in 1/100000 (TreasureMineTeamPanel's base)
+    private const float SPEED_BASE = 100000f;
     private Phalanx _phalanx;
     private UIButton _btnClose;
     private MineTplItem[] _mines = new MineTplItem[0];
@@ -33,7 +35,7 @@ public class TreasureTypePanel : Panel
         {
             GameObject item = _phalanx.items[i];
             UIUtil.GetChildByName<UILabel>(item, "txtName").text = OTManager.Get(_mines[i].name);
-            UIUtil.GetChildByName<UILabel>(item, "txtSpeed").text = _mines[i].mainResSpeed[0] + OTManager.Get("treasure_speed");
+            UIUtil.GetChildByName<UILabel>(item, "txtSpeed").text = (int)(_mines[i].mainResSpeed[0] / SPEED_BASE) + OTManager.Get("treasure_speed");
             UIUtil.GetChildByName<UILabel>(item, "txtTime").text = OTManager.Get("gui_treasure_lessTime", (_mines[i].lastTime / 3600).ToString(), (_mines[i].lastTime % 3600 / 60).ToString());
             Pool.GetComponent<UIEventListener>(UIUtil.GetChildByName<UIButton>(item, "btnOccupy")).onClick = _OnClickOccupy;
         }
