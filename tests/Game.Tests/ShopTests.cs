@@ -1,8 +1,8 @@
 using Xunit;
 
-// J17 shop: the general store from the town (a recommended hero sold there → go), its commodities as the server lists
-// them; a purchase goes through the commodity's tip, one the player can't pay is refused before it is sent; coins
-// bought with diamonds from the town's coin bar.
+// J17 shop: the general store from the town's shop building, its commodities as the server lists them; a purchase
+// goes through the commodity's tip, one the player can't pay is refused before it is sent; coins bought with diamonds
+// from the town's coin bar; the VIP levels and their gifts from the VIP badge.
 [Collection("game")]
 public class ShopTests
 {
@@ -16,9 +16,9 @@ public class ShopTests
 
     private void _OpenShop()
     {
-        _game.Click("recommondHero");
-        _game.Click("btnTitle2");
-        _game.Click("GUI_RecommondPanel/scrollView/Child/template1/goToBtn");
+        GameFixture.Expect(() => GameFixture.Active("holl/btnshop") != null, "the shop building is not shown");
+        Harness.RunUntil(() => false, 0.3f);
+        Assert.True(Player.Tap(GameFixture.Active("holl/btnshop")), "the shop building is not on screen");
         GameFixture.Expect(() => GameFixture.Text("GUI_Shop/m_lapShopName") == "General Store", "the general store opens");
         GameFixture.Expect(() => GameFixture.Text("m_PhalanxBox/template2/commodityName") == "Exp Potion M", "its commodities show");
     }
@@ -26,8 +26,7 @@ public class ShopTests
     private void _CloseShop()
     {
         _game.Click("GUI_Shop/btnClose");
-        _game.Click("btnBack");
-        GameFixture.Expect(() => GameFixture.Active("GUI_Shop") == null && GameFixture.Active("GUI_RecommondPanel") == null, "the town is back");
+        GameFixture.Expect(() => GameFixture.Active("GUI_Shop") == null, "the town is back");
     }
 
     [Fact]
@@ -43,6 +42,19 @@ public class ShopTests
         GameFixture.Expect(() => GameFixture.Text("GUI_Shop/m_labCurrencyNum") == "50000", "the shop shows the coins left");
         GameFixture.Expect(() => GameFixture.Text("m_PhalanxBox/template0/txtSoldOut") == "Sold out", "the commodity is sold out");
         Assert.Contains(15520, _game.requests);
+        _CloseShop();
+    }
+
+    [Fact]
+    public void ARefreshShowsTheListTheServerGivesNext()
+    {
+        _OpenShop();
+        int lists = _game.requests.FindAll(c => c == 15513).Count;
+        _game.Click("GUI_Shop/RefreshBtn");
+
+        GameFixture.Expect(() => _game.requests.FindAll(c => c == 15513).Count > lists, "the refreshed shop asks for its list again");
+        GameFixture.Expect(() => GameFixture.Text("m_PhalanxBox/template3/goodsNum") == "x2", "the refreshed list shows");
+        Assert.Contains(15521, _game.requests);
         _CloseShop();
     }
 
