@@ -77,4 +77,17 @@ public class PVPTests
         // the world's purchase left 60 diamonds: the others' tests find the player as he came
         PlayerManager.me.playerDiamond = diamonds;
     }
+
+    [Fact]
+    public void TheRankBoardListsThePlayersOfTheReply()
+    {
+        _OpenArena();
+        _game.Click("btnPVPRank");
+        GameFixture.Expect(() => GameFixture.Text("phx1PvP/template3/txtName") == "Cato", "the board lists the players");
+        Assert.Equal("Zed", GameFixture.Text("phx1PvP/template0/txtName"));
+        Assert.Equal("No. 92", GameFixture.Text("phx1PvP/template3/txtRank"));
+        _game.Click("GUI_AllRankPanel/btnClose");
+        GameFixture.Expect(() => GameFixture.Active("GUI_AllRankPanel") == null, "the board closes");
+        _CloseArena();
+    }
 }
