@@ -147,8 +147,12 @@ public class PlayerManager : IManager
     private void _OnUpdateLong(int errCode, UpdatePlayerDate_L down = null)
     {
         if (errCode != 0 || down == null || down.singleDate == null) return;
+        int preLevel = player.playerLevel;
         foreach (var d in down.singleDate) _SetField(d.key, d.value);
         EventManager.instance.DispatchEvent(this, UPDATE_PLAYER);
+        // a reply that raises the level shows the level-up screen (the stamina manager has taken the update first)
+        if (isEnter && player.playerLevel > preLevel)
+            Pool.GetUI<PlayerLevelUpPanel>(ResConfig.PLAYER_LEVELUP_PANEL).UpdatePlayerLevelUpPanel(preLevel, player.playerLevel);
     }
 
     private void _OnUpdateString(int errCode, UpdatePlayerDate_S down = null)
