@@ -16,7 +16,8 @@ namespace Basic.Managers
         public static T GetChildByName<T>(GameObject root, string childName, bool includeInactive = false) where T : class
         {
             if (root == null) return null;
-            Transform found = _Find(root.transform, childName, includeInactive);
+            // a copy not yet shown (a template's clone) is looked into before it is shown
+            Transform found = _Find(root.transform, childName, includeInactive || !root.activeSelf);
             return found == null ? null : _As<T>(found.gameObject);
         }
 
