@@ -49,4 +49,29 @@ public class BoxLotteryTests
         _game.Click("GUI_BackPack/btnClose");
         GameFixture.Expect(() => GameFixture.Active("GUI_BackPack") == null && GameFixture.Active("GUI_GoodsDetailsPanel") == null, "the backpack closes");
     }
+
+    [Fact]
+    public void AHeroExpPotionFromTheBackpackIsFedToTheHeroTapped()
+    {
+        _game.Click("btnBackPack");
+        BackPackItemSlot potion = null;
+        GameFixture.Expect(() => (potion = Array.Find(GameFixture.Active("GUI_BackPack/mainScrollView/phalanx").GetComponentsInChildren<BackPackItemSlot>(),
+            s => s.data != null && s.data.goodsId == 71)) != null, "the potion shows");
+        _game.Click("GUI_BackPack/mainScrollView/phalanx/" + potion.name);
+        GameFixture.Expect(() => GameFixture.Text("nameLabel") == "Small exp potion", "the potion's tip shows");
+        Assert.Equal("Use", GameFixture.Text("useOrDetailsBtnLabel"));
+        _game.Click("useOrDetailsBtn");
+
+        GameFixture.Expect(() => GameFixture.Text("GUI_ChooseHeroPanel/scrollView/heros/template0/name") == "[b8fffe]Axe[-]", "the heroes show");
+        _game.Click("GUI_ChooseHeroPanel/scrollView/heros/template0/bg");
+        GameFixture.Expect(() => GameFixture.Active("GUI_ChooseHeroPanel/scrollView/heros/template0/levelUpEffect") != null, "the potion is fed");
+        int sent = _game.requests.FindAll(c => c == 15550).Count;
+        _game.Click("GUI_ChooseHeroPanel/closeBtn");
+        GameFixture.Expect(() => GameFixture.Active("GUI_ChooseHeroPanel") == null, "the heroes close");
+        GameFixture.Expect(() => _game.requests.FindAll(c => c == 15550).Count == sent + 1, "the potion fed is sent");
+        GameFixture.Expect(() => ItemManager.instance.GetGoodsNum(71) == 4, "the backpack counts the potion used");
+
+        _game.Click("GUI_BackPack/btnClose");
+        GameFixture.Expect(() => GameFixture.Active("GUI_BackPack") == null && GameFixture.Active("GUI_GoodsDetailsPanel") == null, "the backpack closes");
+    }
 }
