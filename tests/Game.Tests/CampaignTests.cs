@@ -18,10 +18,7 @@ public class CampaignTests
     [Fact]
     public void ATurnIsFoughtWithTheChosenTeamAndItsRewardShows()
     {
-        if (GameFixture.Active("GUI_TopRightBar/btnTask") == null) _game.Click("btnShowRightTownBar");
-        _game.Click("btnTask");
-        GameFixture.Expect(() => LotteryTests.Task("First campaign") != null, "the campaign task shows");
-        _game.Click("GUI_TaskPanel/scrollView/phalanx/" + LotteryTests.Task("First campaign").name + "/btnRead");
+        _game.GoByTask("First campaign");
         _game.Click("turn2");
         _game.Click("btnFight");
         CopyFightTests.ChooseTeam(_game);

@@ -17,10 +17,7 @@ public class CopyFightTests
 
     private void _OpenCampaign()
     {
-        if (GameFixture.Active("GUI_TopRightBar/btnTask") == null) _game.Click("btnShowRightTownBar");
-        _game.Click("btnTask");
-        GameFixture.Expect(() => LotteryTests.Task("First campaign") != null, "the campaign task shows");
-        _game.Click("GUI_TaskPanel/scrollView/phalanx/" + LotteryTests.Task("First campaign").name + "/btnRead");
+        _game.GoByTask("First campaign");
     }
 
     private void _BackToTown()

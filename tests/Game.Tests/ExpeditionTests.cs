@@ -17,10 +17,7 @@ public class ExpeditionTests
     [Fact]
     public void AStageIsFoughtItsRewardTakenAndTheExpeditionReset()
     {
-        if (GameFixture.Active("GUI_TopRightBar/btnTask") == null) _game.Click("btnShowRightTownBar");
-        _game.Click("btnTask");
-        GameFixture.Expect(() => LotteryTests.Task("Expedition") != null, "the expedition task shows");
-        _game.Click("GUI_TaskPanel/scrollView/phalanx/" + LotteryTests.Task("Expedition").name + "/btnRead");
+        _game.GoByTask("Expedition");
         GameFixture.Expect(() => GameFixture.Text("GUI_ExpeditionPanel/labelRemained/txtRemainedCount") == "1", "the expedition shows");
         Assert.False(_Enabled("level1"));
 

@@ -68,6 +68,15 @@ public class GameFixture
         Expect(() => Active(path) != null && UICamera.Click(Active(path)), path + " takes no click");
     }
 
+    // the town's tasks (the right bar shown) → the named task's go
+    public void GoByTask(string task)
+    {
+        if (Active("GUI_TopRightBar/btnTask") == null) Click("btnShowRightTownBar");
+        Click("btnTask");
+        Expect(() => LotteryTests.Task(task) != null, "the task " + task + " shows");
+        Click("GUI_TaskPanel/scrollView/phalanx/" + LotteryTests.Task(task).name + "/btnRead");
+    }
+
     // start screen → enter the last server (in maintenance: hint) → pick the other server → enter → role created → town
     public void EnterTown()
     {

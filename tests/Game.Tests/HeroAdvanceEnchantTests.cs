@@ -39,10 +39,7 @@ public class HeroAdvanceEnchantTests
     [Fact]
     public void EnchantingAnEquipmentWithAMaterialRaisesItsEnchantLevel()
     {
-        if (GameFixture.Active("GUI_TopRightBar/btnTask") == null) _game.Click("btnShowRightTownBar");
-        _game.Click("btnTask");
-        GameFixture.Expect(() => LotteryTests.Task("Enchanter") != null, "the enchanting task shows");
-        _game.Click("GUI_TaskPanel/scrollView/phalanx/" + LotteryTests.Task("Enchanter").name + "/btnRead");
+        _game.GoByTask("Enchanter");
         _game.Click("GUI_EnchantingPanel/heroPhoto");
         _game.Click("GUI_SelectHeroPanel/phalanx/template0");
         GameFixture.Expect(() => GameFixture.Text("GUI_EnchantingPanel/txtHeroName") == "Axe", "the chosen hero shows");

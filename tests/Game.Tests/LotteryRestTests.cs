@@ -15,10 +15,7 @@ public class LotteryRestTests
     [Fact]
     public void ADiamondDrawShowsTheDrawnGoodsAndATenDrawBeyondTheDiamondsIsRefused()
     {
-        if (GameFixture.Active("GUI_TopRightBar/btnTask") == null) _game.Click("btnShowRightTownBar");
-        _game.Click("btnTask");
-        GameFixture.Expect(() => LotteryTests.Task("Lucky chest") != null, "the chest task shows");
-        _game.Click("GUI_TaskPanel/scrollView/phalanx/" + LotteryTests.Task("Lucky chest").name + "/btnRead");
+        _game.GoByTask("Lucky chest");
         _game.Click("item1/objContent/objUpper/btnDetails");
         _game.Click("item1/objContent/objLower/btnBuy01");
 

@@ -17,10 +17,7 @@ public class LotteryTests
     [Fact]
     public void ACoinDrawShowsWhatWasDrawnAndCountsDownToTheNextFreeOne()
     {
-        if (GameFixture.Active("GUI_TopRightBar/btnTask") == null) _game.Click("btnShowRightTownBar");
-        _game.Click("btnTask");
-        GameFixture.Expect(() => Task("Lucky chest") != null, "the chest task shows");
-        _game.Click("GUI_TaskPanel/scrollView/phalanx/" + Task("Lucky chest").name + "/btnRead");
+        _game.GoByTask("Lucky chest");
         _game.Click("item0/objContent/objUpper/btnDetails");
         _game.Click("item0/objContent/objLower/btnBuy01");
 

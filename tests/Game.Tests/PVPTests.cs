@@ -16,10 +16,7 @@ public class PVPTests
 
     private void _OpenArena()
     {
-        if (GameFixture.Active("GUI_TopRightBar/btnTask") == null) _game.Click("btnShowRightTownBar");
-        _game.Click("btnTask");
-        GameFixture.Expect(() => LotteryTests.Task("Arena fighter") != null, "the arena task shows");
-        _game.Click("GUI_TaskPanel/scrollView/phalanx/" + LotteryTests.Task("Arena fighter").name + "/btnRead");
+        _game.GoByTask("Arena fighter");
         GameFixture.Expect(() => GameFixture.Text("txtMyPVPRank") != "", "the arena shows my rank");
     }
 

@@ -17,10 +17,7 @@ public class PanelTests
     [Fact]
     public void ATurnsLevelPanelShowsItsBossOnItsFirstOpen()
     {
-        if (GameFixture.Active("GUI_TopRightBar/btnTask") == null) _game.Click("btnShowRightTownBar");
-        _game.Click("btnTask");
-        GameFixture.Expect(() => LotteryTests.Task("First campaign") != null, "the campaign task shows");
-        _game.Click("GUI_TaskPanel/scrollView/phalanx/" + LotteryTests.Task("First campaign").name + "/btnRead");
+        _game.GoByTask("First campaign");
         _game.Click("turn2");
 
         // turn 1-2's boss in the campaign table is Lina (10013)
