@@ -62,9 +62,13 @@ public class BoxLotteryTests
         Assert.Equal("Use", GameFixture.Text("useOrDetailsBtnLabel"));
         _game.Click("useOrDetailsBtn");
 
-        GameFixture.Expect(() => GameFixture.Text("GUI_ChooseHeroPanel/scrollView/heros/template0/name") == "[b8fffe]Axe[-]", "the heroes show");
-        _game.Click("GUI_ChooseHeroPanel/scrollView/heros/template0/bg");
-        GameFixture.Expect(() => GameFixture.Active("GUI_ChooseHeroPanel/scrollView/heros/template0/levelUpEffect") != null, "the potion is fed");
+        // the heroes sort by level: Axe's item is found by its name
+        UILabel axe = null;
+        GameFixture.Expect(() => GameFixture.Active("GUI_ChooseHeroPanel/scrollView/heros") != null && (axe = Array.Find(GameFixture.Active("GUI_ChooseHeroPanel/scrollView/heros").GetComponentsInChildren<UILabel>(),
+            l => l.name == "name" && l.text == "[b8fffe]Axe[-]")) != null, "the heroes show");
+        string hero = "GUI_ChooseHeroPanel/scrollView/heros/" + axe.transform.parent.name;
+        _game.Click(hero + "/bg");
+        GameFixture.Expect(() => GameFixture.Active(hero + "/levelUpEffect") != null, "the potion is fed");
         int sent = _game.requests.FindAll(c => c == 15550).Count;
         _game.Click("GUI_ChooseHeroPanel/closeBtn");
         GameFixture.Expect(() => GameFixture.Active("GUI_ChooseHeroPanel") == null, "the heroes close");

@@ -17,7 +17,7 @@ public class HeroAdvanceEnchantTests
     public void AdvancingAHeroWhoseEquipmentsAreReadyShowsItsNewGrade()
     {
         _game.Click("btnHero");
-        _game.Click("getPhalanx/template0");
+        _game.Click(HeroBackpackTests.HeroItem("getPhalanx", 10011));
         _game.Click("btnAdvance");
         GameFixture.Expect(() => GameFixture.Text("GUI_Hint/txtContent") == "Every equipment must reach the hero's grade to advance.", "an advance without the equipments is refused");
         Assert.DoesNotContain(64010, _game.requests);
@@ -41,7 +41,7 @@ public class HeroAdvanceEnchantTests
     {
         _game.GoByTask("Enchanter");
         _game.Click("GUI_EnchantingPanel/heroPhoto");
-        _game.Click("GUI_SelectHeroPanel/phalanx/template0");
+        _game.Click(HeroBackpackTests.HeroItem("GUI_SelectHeroPanel/phalanx", 10011));
         GameFixture.Expect(() => GameFixture.Text("GUI_EnchantingPanel/txtHeroName") == "Axe", "the chosen hero shows");
         _game.Click("equips/equip2/btnParent");
         GameFixture.Expect(() => GameFixture.Text("txtEquipLevel") == "Not enchanted", "the equipment shows");

@@ -1,3 +1,4 @@
+using UnityEngine;
 using Xunit;
 
 // J12 heroes and J16 backpack, from the town's right bar.
@@ -17,7 +18,7 @@ public class HeroBackpackTests
     public void FeedingAnExpPotionRaisesTheHerosExperience()
     {
         _game.Click("btnHero");
-        _game.Click("getPhalanx/template0");
+        _game.Click(HeroItem("getPhalanx", 10011));
         GameFixture.Expect(() => GameFixture.Text("txtExperience") == "400/1200", "the hero's experience shows");
         _game.Click("btnExperienceUp");
         _game.Click("potion1");
@@ -43,5 +44,16 @@ public class HeroBackpackTests
         Assert.Equal(4, ItemManager.instance.GetGoodsNum(501));
         _game.Click("GUI_BackPack/btnClose");
         GameFixture.Expect(() => GameFixture.Active("GUI_BackPack") == null, "the backpack closes");
+    }
+
+    // the path of a hero list's item that shows the hero (the lists sort their heroes by level)
+    public static string HeroItem(string phalanx, int tplId)
+    {
+        GameFixture.Expect(() => GameFixture.Active(phalanx + "/template0") != null, "the heroes show");
+        foreach (Transform item in GameFixture.Active(phalanx).transform)
+            foreach (MonoBehaviour c in item.GetComponents<MonoBehaviour>())
+                if (item.gameObject.activeSelf && c is Basic.Managers.IAsynPhalanxItem<NetProtocol.HeroData> hero && hero.data != null && hero.data.tplID == tplId)
+                    return phalanx + "/" + item.name;
+        return null;
     }
 }

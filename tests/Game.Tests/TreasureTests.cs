@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 // J39 treasure, from the town's treasure building: a mine team occupies a mine; a mine found to plunder, its defenders,
-// and a plunder without energy bread that offers the bread for diamonds.
+// a plunder without energy bread that offers the bread for diamonds, and the plunder fought to its result.
 [Collection("game")]
 public class TreasureTests
 {
@@ -51,7 +51,7 @@ public class TreasureTests
     }
 
     [Fact]
-    public void APlunderWithoutEnergyBreadOffersBreadAndThenItsTeam()
+    public void APlunderWithoutEnergyBreadOffersBreadAndThenIsFoughtToItsResult()
     {
         _OpenTreasure();
         _game.Click("btnFind");
@@ -68,8 +68,21 @@ public class TreasureTests
 
         _game.Click("btnPlunder");
         GameFixture.Expect(() => GameFixture.Active("GUI_TreasureFormationPanel") != null, "the plunder team is asked");
-        _game.Click("GUI_TreasureFormationPanel/btnClose");
-        _game.Click("GUI_TreasureDefTeamPanel/btnClose");
+        // its heroes are of level 35 and up: Axe (12) is refused, Drow (35) joins
+        _game.Click(HeroBackpackTests.HeroItem("GUI_TreasureFormationPanel/uiScrollView/firstPhalanx", 10011));
+        GameFixture.Expect(() => GameFixture.Text("GUI_Hint/txtContent") == "This hero's level is too low for the mines.", "a hero under level 35 is refused");
+        _game.Click(HeroBackpackTests.HeroItem("GUI_TreasureFormationPanel/uiScrollView/thirdPhalanx", 10012));
+        _game.Click("GUI_TreasureFormationPanel/btnFight");
+        _game.Click("GUI_Alert/btnOK");
+
+        GameFixture.Expect(() => _game.requests.Contains(39005), "the plunder fight is asked");
+        GameFixture.Expect(() => GameFixture.Active("GUI_CopyReward/goParent/starPart/imgVictory") != null, "the plunder is won", 120f);
+        Assert.Contains(39006, _game.requests);
+        _game.Click("btnExpeditionNext");
+        GameFixture.Expect(() => GameFixture.Active("GUI_DotaUI") == null && GameFixture.Text("PlunderItem/winObj/txtMainNum") == "300", "the plundered resources show", 20f);
+        Assert.Equal("20", GameFixture.Text("PlunderItem/winObj/txtSubNum"));
+        _game.Click("PlunderItem/winObj");
+        GameFixture.Expect(() => GameFixture.Active("PlunderItem") == null, "the plunder is taken");
         _CloseTreasure();
     }
 }

@@ -12,7 +12,9 @@ public static class FormationType
     public const byte InteractStage = 1;
     // the team copy's team (BookProxy passes 14): FormationProxy lists every hero for it
     public const byte Online = 14;
-    public const byte Activity3v3 = 11;
+    // the plunder team (TreasureDefTeamPanel passes 13): FormationProxy lists heroes of the treasure level for it and
+    // keeps its mercenary (HeroManager.mercenaryData[13], read by EnterTreasureCmd)
+    public const byte Activity3v3 = TreasureFight;
     public const byte Treasure = 12;
     public const byte TreasureFight = 13;
     public const byte GuildAttack = 15;

@@ -22,6 +22,7 @@ public class TreasureMediator : Mediator
     private TreasureInviteAlert _inviteAlert;
     private TreasureInvitePanel _invitePanel;
     private TreasureTypePanel _typePanel;
+    private bool _minesShown;
 
     public TreasureMediator() : base(NAME)
     {
@@ -46,9 +47,25 @@ public class TreasureMediator : Mediator
     private void _OnMineTreasureData(int errCode, MineTreasureData down = null)
     {
         if (errCode != 0 || down == null) return;
+        MineTreasureData shown = _minesShown ? TreasureManager.Instance.meTreasureData : null;
         TreasureManager.Instance.meTreasureData = down;
-        if (_treasurePanel != null) _treasurePanel.UpdateTreasurePanel();
+        // the panel rebuilds its pages only when the mines change (a plunder's result stays on its page)
+        if (_treasurePanel != null && _SameMines(shown, down))
+        {
+            _treasurePanel.UpdateEnergyBread();
+            _treasurePanel.UpdateResearchCost();
+        }
+        else if (_treasurePanel != null) _treasurePanel.UpdateTreasurePanel();
+        _minesShown = _treasurePanel != null;
         if (_exchangeEnergyBread != null) _exchangeEnergyBread.UpdatePanel();
+    }
+
+    private static bool _SameMines(MineTreasureData a, MineTreasureData b)
+    {
+        if (a == null || a.mineDatas == null || b.mineDatas == null || a.mineDatas.Length != b.mineDatas.Length) return false;
+        for (int i = 0; i < a.mineDatas.Length; i++)
+            if (a.mineDatas[i].id != b.mineDatas[i].id || a.mineDatas[i].teamDatas.Length != b.mineDatas[i].teamDatas.Length) return false;
+        return true;
     }
 
     private void _OnPlunderTreasureData(int errCode, PlunderTreasureData down = null)
@@ -89,6 +106,7 @@ public class TreasureMediator : Mediator
         {
             case TreasureNotes.SHOW_TREASUREPANEL:
                 _treasurePanel = Pool.GetUI<TreasurePanel>("GUI_TreasurePanel");
+                _minesShown = false;
                 ProtocolManager.Send(39001, null);
                 break;
             case TreasureNotes.HIDE_TREASUREPANEL:

@@ -569,8 +569,8 @@ public class TreasureItem : MonoBehaviour, IAsynPhalanxItem<TreasureItem.ItemDat
             for (int i = 0; i < _btnDefHeroArr.Length; ++i)
             {
                 var c_UISprite =
-                    UIUtil.GetChildByName<UISprite>(_btnDefHeroArr[i].gameObject, "imgArrow");
-                var c_UILabel = UIUtil.GetChildByName<UILabel>(_btnDefHeroArr[i].gameObject, "txtWipeOut");
+                    UIUtil.GetChildByName<UISprite>(_btnDefHeroArr[i].gameObject, "imgArrow", true);
+                var c_UILabel = UIUtil.GetChildByName<UILabel>(_btnDefHeroArr[i].gameObject, "txtWipeOut", true);
                 if (i < c_PlunderTreasureData.teamDatas.Length)
                 {
                     _btnDefHeroArr[i].gameObject.SetActive(true);
