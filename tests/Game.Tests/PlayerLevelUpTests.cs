@@ -2,7 +2,8 @@ using System;
 using Basic.Managers;
 using Xunit;
 
-// J34 profile: a reply that raises the team's level (a team exp card used from the backpack) shows the level-up screen.
+// J34 profile: a reply that raises the team's level (a team exp card used from the backpack) shows the level-up screen,
+// then the function the new level opens.
 [Collection("game")]
 public class PlayerLevelUpTests
 {
@@ -37,6 +38,10 @@ public class PlayerLevelUpTests
             Assert.Equal("16", GameFixture.Text("GUI_PlayerLevelUp/txtHeroLimit/nowHeroLimit"));
             _game.Click("GUI_PlayerLevelUp/btnClose");
             GameFixture.Expect(() => GameFixture.Active("GUI_PlayerLevelUp") == null, "the level-up screen closes");
+            // the function the new level opens (the open-limit table's row of level 16)
+            GameFixture.Expect(() => GameFixture.Text("GUI_OpenLimitFunctionPanel/txtDes") == "Enchanting is open: enchant your heroes' equipment.", "the opened function shows");
+            _game.Click("GUI_OpenLimitFunctionPanel/Mask");
+            GameFixture.Expect(() => GameFixture.Active("GUI_OpenLimitFunctionPanel") == null, "the opened function closes");
             _game.Click("GUI_BackPack/btnClose");
             GameFixture.Expect(() => GameFixture.Active("GUI_BackPack") == null && GameFixture.Active("GUI_GoodsDetailsPanel") == null, "the backpack closes");
         }
