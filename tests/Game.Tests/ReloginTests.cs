@@ -29,6 +29,8 @@ public class ReloginTests
         GameFixture.Expect(() => GameFixture.Active("GUI_TownUIBar") != null, "the town is shown again", 30f);
         Assert.Equal(logins + 1, _game.requests.FindAll(code => code == 10004).Count);
         GameFixture.Expect(() => !string.IsNullOrEmpty(GameFixture.Text("GUI_TownUIBar/center/txtPlayerName")), "the player's name shows");
+        // the server's tip (65001, which the world sends as the town is reached) shows as a hint
+        GameFixture.Expect(() => GameFixture.Text("GUI_Hint/txtContent") == "The server restarts for maintenance at 04:00 (UTC).", "the server's tip shows");
         // the notices shown on arriving, closed as at the first login
         if (Harness.RunUntil(() => GameFixture.Active("GUI_Notices") != null, 5f)) _game.Click("GUI_Notices/CancelBtn");
         GameFixture.Expect(() => GameFixture.Active("GUI_Notices") == null, "the notices close");
