@@ -120,7 +120,10 @@ public class GuildMediator : Mediator
             case GuildNotes.UPDATE_GUILD_FIGHT_PANEL_PAGES_INDEX: if (_mainView != null) _mainView.UpdateGuildFightPanelPagesIndex((int)notification.Body); break;
             case GuildNotes.FIGHT_STATISTICS: _proxy.FightStatistics(); break;
             case GuildNotes.FIGHT_STATISTICS_DATA: if (_mainView != null) _mainView.UpdateFightStatisticsContent((NetProtocol.Guild_fight_statistics[])notification.Body); break;
-            case GuildNotes.SHOW_TEAM_BATTLE_ENTRY_PANEL: Pool.GetUI<TeamBattleEntryPanel>(ResConfig.GUI_TEAM_BATTLE_ENTRY_PANEL).UpdateContent(); break;
+            case GuildNotes.SHOW_TEAM_BATTLE_ENTRY_PANEL:
+                // asked again at a team-copy fight's end, while the fight hides the open one: that one is refreshed
+                (UIUtil.GetPanel<TeamBattleEntryPanel>() ?? Pool.GetUI<TeamBattleEntryPanel>(ResConfig.GUI_TEAM_BATTLE_ENTRY_PANEL)).UpdateContent();
+                break;
             case GuildNotes.UPDATE_TEAM_BATTLE_ENTRY_PANEL:
                 TeamBattleEntryPanel entry = UIUtil.GetPanel<TeamBattleEntryPanel>();
                 if (entry != null) entry.UpdateContent();

@@ -1,0 +1,67 @@
+using Xunit;
+
+// J8 the team copy's spoils, from the town's guild button (the guild made by the first guild test): the chapter
+// page's spoils button lists the spoils its turns drop; one applied for (30208) is marked and shows in its queue
+// (30207); applying for another one while the first stands asks first.
+[Collection("game")]
+public class SpoilsTests
+{
+    private readonly GameFixture _game;
+
+    public SpoilsTests(GameFixture game)
+    {
+        _game = game;
+        _game.EnterTown();
+        GuildTests.CreateOnce(_game);
+    }
+
+    [Fact]
+    public void ASpoilAppliedForStandsInItsQueue()
+    {
+        _game.Click("guildBtn");
+        _game.Click("GUI_GuildMainView/btnContainer/buttonList/btnTeamBattle");
+        string chapter = "GUI_TeamBattleEntryPanel/phxTeamBattles/template0/";
+        GameFixture.Expect(() => GameFixture.Text(chapter + "txtProgress") != null, "the team copies show");
+        if (GameFixture.Text(chapter + "txtProgress") == "Not opened")
+        {
+            _game.Click(chapter + "btnEnter");
+            _game.Click("GUI_Alert/btnOK");
+            GameFixture.Expect(() => GameFixture.Text(chapter + "txtProgress") == "0%", "the chapter is opened");
+        }
+        _game.Click(chapter + "btnEnter");
+        _game.Click("GUI_TeamBattleEntryAlert/btnEnter");
+        _game.Click("btnSpoils");
+
+        string spoils = "GUI_SpoilsDistribution/scrollView/phalanx/";
+        GameFixture.Expect(() => GameFixture.Text(spoils + "template1/txtSpoilName") == "Magic scroll", "the spoils show");
+        Assert.Equal("Lina", GameFixture.Text(spoils + "template0/txtSpoilName"));
+        Assert.Equal("1 applied", GameFixture.Text(spoils + "template0/detail1/txtApplyNum"));
+        Assert.Equal("Apply", GameFixture.Text(spoils + "template0/btnApply/txtApply"));
+        _game.Click(spoils + "template0/btnApply");
+        GameFixture.Expect(() => GameFixture.Text(spoils + "template0/btnApply/txtApply") == "Withdraw", "the spoil is applied for");
+        Assert.Contains(30208, _game.requests);
+        Assert.Equal("Your rank: 2", GameFixture.Text(spoils + "template0/detail2/txtPlayerRank"));
+
+        _game.Click(spoils + "template1/btnApply");
+        GameFixture.Expect(() => GameFixture.Text("GUI_Alert/label") == "You applied for Lina (rank 2). Apply for Magic scroll instead?", "the change is asked");
+        _game.Click("GUI_Alert/btnCancel");
+        GameFixture.Expect(() => GameFixture.Active("GUI_Alert") == null, "the question closes");
+        Assert.Equal("Apply", GameFixture.Text(spoils + "template1/btnApply/txtApply"));
+
+        _game.Click(spoils + "template0/btnDetail");
+        string queue = "GUI_SpoilApplicationQueuePanel/";
+        GameFixture.Expect(() => GameFixture.Text(queue + "scrollView/phalanx/template1/txtPlayerName") == "Hero", "the queue shows the application");
+        Assert.Equal("2", GameFixture.Text(queue + "scrollView/phalanx/template1/txtRanking"));
+        Assert.Equal("Brienne", GameFixture.Text(queue + "scrollView/phalanx/template0/txtPlayerName"));
+        Assert.Equal("3 left", GameFixture.Text(queue + "txtSpoilNum"));
+        Assert.Equal("Withdraw", GameFixture.Text(queue + "btnApply/txtApply"));
+
+        _game.Click(queue + "CancelBtn");
+        _game.Click("GUI_SpoilsDistribution/CancelBtn");
+        GameFixture.Expect(() => GameFixture.Active("GUI_SpoilsDistribution") == null, "the spoils close");
+        _game.Click("GUI_BattlePanel/btnClose");
+        GameFixture.Expect(() => GameFixture.Active("GUI_BattlePanel") == null && GameFixture.Active("GUI_GuildMainView/closeBtn") != null, "the guild is back");
+        if (GameFixture.Active("GUI_TeamBattleEntryPanel/btnClose") != null) _game.Click("GUI_TeamBattleEntryPanel/btnClose");
+        GuildTests.Close(_game);
+    }
+}
