@@ -18,7 +18,7 @@ public class SoulStoneSourceTests
     public void TheSoulStonesSourcesShowAndAnOpenTurnLeadsToTheCampaign()
     {
         _game.Click("btnHero");
-        _game.Click("getPhalanx/template0");
+        _game.Click(HeroBackpackTests.HeroItem("getPhalanx", 10011));
         GameFixture.Expect(() => GameFixture.Active("GUI_HeroDetailedInfoPanel") != null, "the hero shows");
         _game.Click("btnGetTheSoulTone");
         GameFixture.Expect(() => GameFixture.Text("GUI_GetSoulStone/txtHeroName") == "Axe", "the sources show");
