@@ -35,6 +35,9 @@ namespace NetProtocol
     [Cmd(39011, null, "treasure defence reward", true)]
     public class TreasureDefRewardCmd : Command { public TreasureDefRewardCmd() { } }
 
+    [Cmd(39012, typeof(DefRecordData), "treasure: defence records (TreasureRecordPanel's list; the id is named nowhere in the files)", true)]
+    public class TreasureDefRecordCmd : Command { public TreasureDefRecordCmd() { } }
+
     [Cmd(39013, null, "treasure invite", true)]
     public class TreasureInviteCmd : Command { public TreasureInviteCmd() { } }
 

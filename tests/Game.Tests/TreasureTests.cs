@@ -2,7 +2,8 @@ using UnityEngine;
 using Xunit;
 
 // J39 treasure, from the town's treasure building: a mine team occupies a mine; a mine found to plunder, its defenders,
-// a plunder without energy bread that offers the bread for diamonds, and the plunder fought to its result.
+// a plunder without energy bread that offers the bread for diamonds, and the plunder fought to its result; the defence
+// records of the reply and a lost defence's reward taken.
 [Collection("game")]
 public class TreasureTests
 {
@@ -83,6 +84,25 @@ public class TreasureTests
         Assert.Equal("20", GameFixture.Text("PlunderItem/winObj/txtSubNum"));
         _game.Click("PlunderItem/winObj");
         GameFixture.Expect(() => GameFixture.Active("PlunderItem") == null, "the plunder is taken");
+        _CloseTreasure();
+    }
+
+    [Fact]
+    public void TheDefenceRecordsListTheReplysRecordsAndALostDefencesRewardIsTaken()
+    {
+        _OpenTreasure();
+        _game.Click("btnRecord");
+        GameFixture.Expect(() => GameFixture.Text("GUI_TreasureRecordPanel/Draggable/Container/template0/txtPlayerName") == "Vex", "the records of the reply show");
+        Assert.Equal("Lost", GameFixture.Text("Container/template0/txtWinOrLose"));
+        Assert.Equal("120", GameFixture.Text("Container/template0/rewardlist/txtMainNum"));
+        Assert.Equal("Won", GameFixture.Text("Container/template1/txtWinOrLose"));
+        Assert.Null(GameFixture.Active("Container/template1/btnReward"));
+        _game.Click("Container/template0/btnReward");
+        _game.Click("GUI_TreasureDefRewardAlert/btnConfirm");
+        GameFixture.Expect(() => GameFixture.Active("Container/template0/btnReward") == null, "the reward is taken");
+        Assert.Contains(39011, _game.requests);
+        _game.Click("GUI_TreasureRecordPanel/btnClose");
+        GameFixture.Expect(() => GameFixture.Active("GUI_TreasureRecordPanel") == null, "the records close");
         _CloseTreasure();
     }
 }

@@ -23,6 +23,7 @@ public class TreasureMediator : Mediator
     private TreasureInvitePanel _invitePanel;
     private TreasureTypePanel _typePanel;
     private bool _minesShown;
+    private long _rewardRecordId;
 
     public TreasureMediator() : base(NAME)
     {
@@ -34,6 +35,8 @@ public class TreasureMediator : Mediator
         ProtocolManager.AddListener<PtAction<PlunderTreasureData>>(39003, _OnPlunderTreasureData);
         ProtocolManager.AddListener<PtAction>(39008, _OnTreasureChanged);
         ProtocolManager.AddListener<PtAction>(39009, _OnTreasureChanged);
+        ProtocolManager.AddListener<PtAction<DefRecordData>>(39012, _OnDefRecordData);
+        ProtocolManager.AddListener<PtAction>(39011, _OnDefRewardTaken);
     }
 
     public override void OnRemove()
@@ -42,6 +45,8 @@ public class TreasureMediator : Mediator
         ProtocolManager.RemoveListener<PtAction<PlunderTreasureData>>(39003, _OnPlunderTreasureData);
         ProtocolManager.RemoveListener<PtAction>(39008, _OnTreasureChanged);
         ProtocolManager.RemoveListener<PtAction>(39009, _OnTreasureChanged);
+        ProtocolManager.RemoveListener<PtAction<DefRecordData>>(39012, _OnDefRecordData);
+        ProtocolManager.RemoveListener<PtAction>(39011, _OnDefRewardTaken);
     }
 
     private void _OnMineTreasureData(int errCode, MineTreasureData down = null)
@@ -79,6 +84,16 @@ public class TreasureMediator : Mediator
     private void _OnTreasureChanged(int errCode)
     {
         if (errCode == 0) ProtocolManager.Send(39001, null);
+    }
+
+    private void _OnDefRecordData(int errCode, DefRecordData down = null)
+    {
+        if (errCode == 0 && down != null && _recordPanel != null) _recordPanel.UpdateTreasureRecordPanel(down);
+    }
+
+    private void _OnDefRewardTaken(int errCode)
+    {
+        if (errCode == 0 && _recordPanel != null) _recordPanel.GetDefRecordReward(_rewardRecordId);
     }
 
     public override IList<string> ListNotificationInterests()
@@ -120,6 +135,7 @@ public class TreasureMediator : Mediator
                 break;
             case TreasureNotes.SHOW_TREASURERECORDPANEL:
                 _recordPanel = Pool.GetUI<TreasureRecordPanel>("GUI_TreasureRecordPanel");
+                ProtocolManager.Send(39012, null);
                 break;
             case TreasureNotes.HIDE_TREASURERECORDPANEL:
                 _Close(ref _recordPanel);
@@ -151,8 +167,8 @@ public class TreasureMediator : Mediator
                 break;
             case TreasureNotes.SHOW_TREASUREDEFREWARD:
                 _defRewardAlert = Pool.GetUI<TreasureDefRewardAlert>("GUI_TreasureDefRewardAlert");
-                if (_defRewardAlert != null && notification.Body is long)
-                    _defRewardAlert.recordId = (long)notification.Body;
+                _rewardRecordId = System.Convert.ToInt64(notification.Body);
+                if (_defRewardAlert != null) _defRewardAlert.recordId = _rewardRecordId;
                 break;
             case TreasureNotes.HIDE_TREASUREDEFREWARD:
                 _Close(ref _defRewardAlert);
