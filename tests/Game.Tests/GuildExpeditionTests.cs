@@ -1,7 +1,10 @@
+using Basic.Managers;
+using UnityEngine;
 using Xunit;
 
-// J7 guild expedition: the task "Prophecy" goes to the guild expedition, which opens from level 20 (GotoCmd's check);
-// the role of level 15 gets the level hint, no chapter data is asked (27000/27006) and no expedition panel opens.
+// J7 guild expedition: it opens from level 20. The task "Prophecy" below that level gets the level hint (GotoCmd's
+// check) and asks no chapter data (27000/27006); at level 20 the task opens it and a prophecy boss is fought to its
+// reward (27002, 27003: the world's reward for that turn).
 [Collection("game")]
 public class GuildExpeditionTests
 {
@@ -28,5 +31,44 @@ public class GuildExpeditionTests
         Assert.DoesNotContain(27006, _game.requests.GetRange(sent, _game.requests.Count - sent));
         _game.Click("CancelBtn");
         GameFixture.Expect(() => GameFixture.Active("GUI_TaskPanel") == null, "the tasks close");
+    }
+
+    [Fact]
+    public void AProphecyBossIsFoughtToItsReward()
+    {
+        // the tests' role is of level 15: raised to 20 for this test, put back after
+        PlayerManager.me.playerLevel = 20;
+        EventManager.instance.DispatchEvent(PlayerManager.instance, PlayerManager.UPDATE_PLAYER);
+        try
+        {
+            _game.GoByTask("Prophecy");
+            _game.Click("GUI_GuildExpedition/DragPanel/phxContent/template1/btnBG");
+            GameFixture.Expect(() => GameFixture.Text("GUI_GuildExpeditionDetailsPanel/txtTitle") == "Road of Stars", "the boss's details show");
+            Assert.Equal("Entries left today: 2", GameFixture.Text("GUI_GuildExpeditionDetailsPanel/leftToday"));
+            _game.Click("btnDifficulty1");
+            GameFixture.Expect(() => GameFixture.Text("GUI_BattleLevelPanel/txtLevelName") == "The Falling Star", "the turn shows");
+            _game.Click("GUI_BattleLevelPanel/btnFight");
+            CopyFightTests.ChooseTeam(_game);
+            _game.Click("GUI_FormationPanel/btnFight");
+            GameFixture.Expect(() => _game.requests.Contains(27002) && GameFixture.Active("GUI_DotaUI") != null, "the fight shows");
+            GameFixture.Expect(() =>
+            {
+                GameObject tip = GameFixture.Active("goNextTip");
+                if (tip != null) UICamera.Click(tip);
+                return GameFixture.Text("GUI_CopyReward/goParent/rewardPart/txtCoin") == "+600";
+            }, "the boss is beaten and the coins show", 120f);
+            Assert.Contains(27003, _game.requests);
+            GameFixture.Expect(() => GameFixture.Text("GUI_CopyReward/goParent/itemPart/phalanxItem/template0/txtCount") == "2", "the scrolls show");
+            Assert.Equal("scroll_exp", GameFixture.Active("GUI_CopyReward/goParent/itemPart/phalanxItem/template0/imgIcon").GetComponent<UISprite>().spriteName);
+            _game.Click("GUI_CopyReward/goParent/buttonPart/btnExpeditionNext");
+            _game.Click("GUI_GuildExpedition/btnClose");
+            _game.Click("GUI_TaskPanel/CancelBtn");
+            GameFixture.Expect(() => GameFixture.Active("GUI_GuildExpedition") == null && GameFixture.Active("GUI_TaskPanel") == null, "the town is back", 20f);
+        }
+        finally
+        {
+            PlayerManager.me.playerLevel = 15;
+            EventManager.instance.DispatchEvent(PlayerManager.instance, PlayerManager.UPDATE_PLAYER);
+        }
     }
 }
