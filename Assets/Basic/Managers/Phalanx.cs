@@ -4,8 +4,8 @@ using UnityEngine;
 namespace Basic.Managers
 {
     // A grid of copies of a template child (the descendant "template", else the first child): Reset(rows, columns,
-    // count) keeps rows x columns items, at most count, laid out row by row, spacing apart (the same step both ways),
-    // template hidden.
+    // count) keeps rows x columns items, at most count (maxItemCount), laid out row by row, spacing apart (the same step
+    // both ways), template hidden.
     public class Phalanx : MonoBehaviour
     {
         public GameObject template;
@@ -17,6 +17,7 @@ namespace Basic.Managers
         public void Reset(int rows, int columns, int count)
         {
             PhalanxLayout.Fill(transform, ref template, items, Mathf.Max(0, Mathf.Min(count, rows * columns)));
+            maxItemCount = items.Count;
             if (columns <= 0) columns = 1;
             for (int i = 0; i < items.Count; i++)
                 items[i].transform.localPosition = new Vector3(i % columns * spacing, -(i / columns) * spacing, 0f);
@@ -48,6 +49,7 @@ namespace Basic.Managers
         public void Reset(int rows, int columns, int count)
         {
             PhalanxLayout.Fill(transform, ref template, items, count);
+            maxItemCount = items.Count;
             _columns = columns <= 0 ? 1 : columns;
             ResetPosition(m_InitPosition, m_Spacing);
         }
