@@ -3,8 +3,8 @@ using UnityEngine;
 using Xunit;
 
 // J7 guild expedition: it opens from level 20. The task "Prophecy" below that level gets the level hint (GotoCmd's
-// check) and asks no chapter data (27000/27006); at level 20 the task opens it and a prophecy boss is fought to its
-// reward (27002, 27003: the world's reward for that turn).
+// check) and asks no chapter data (27000/27006); at level 20 the task opens it, a boss not out today gives its notice
+// and a boss out today is fought to its reward (27002, 27003: the world's reward for that turn).
 [Collection("game")]
 public class GuildExpeditionTests
 {
@@ -33,6 +33,13 @@ public class GuildExpeditionTests
         GameFixture.Expect(() => GameFixture.Active("GUI_TaskPanel") == null, "the tasks close");
     }
 
+    private static string Boss(string name)
+    {
+        foreach (GuildExpeditionItem item in GameFixture.Active("GUI_GuildExpedition/DragPanel/phxContent").GetComponentsInChildren<GuildExpeditionItem>())
+            if (item._name.text == name) return "GUI_GuildExpedition/DragPanel/phxContent/" + item.name + "/btnBG";
+        return "GUI_GuildExpedition/" + name;
+    }
+
     [Fact]
     public void AProphecyBossIsFoughtToItsReward()
     {
@@ -42,7 +49,14 @@ public class GuildExpeditionTests
         try
         {
             _game.GoByTask("Prophecy");
-            _game.Click("GUI_GuildExpedition/DragPanel/phxContent/template1/btnBG");
+            // a boss not out today tells in how many days it is (the world's number is 1, the chapter's 3)
+            GameFixture.Expect(() => BookManager.instance.number == 1 && GameFixture.Active("GUI_GuildExpedition") != null, "the bosses of number 1 show");
+            _game.Click(Boss("Prophecy"));
+            GameFixture.Expect(() => GameFixture.Text("GUI_ActivityNoticePanel/txtOpenDay") == "Opens in 2 days.", "the notice shows");
+            Assert.Equal("scroll_exp", GameFixture.Active("GUI_ActivityNoticePanel/phalanx/template0/pngIcon").GetComponent<UISprite>().spriteName);
+            _game.Click("GUI_ActivityNoticePanel/Mask");
+            GameFixture.Expect(() => GameFixture.Active("GUI_ActivityNoticePanel") == null, "the notice closes");
+            _game.Click(Boss("Road of Stars"));
             GameFixture.Expect(() => GameFixture.Text("GUI_GuildExpeditionDetailsPanel/txtTitle") == "Road of Stars", "the boss's details show");
             Assert.Equal("Entries left today: 2", GameFixture.Text("GUI_GuildExpeditionDetailsPanel/leftToday"));
             _game.Click("btnDifficulty1");
