@@ -92,8 +92,6 @@ public class AllRankContainer3PersionalRank : MonoBehaviour
     {
         if (data != null)
         {
-            _UpdateMyInfo(data);
-
             var first = Array.Find(
                 data.others,
                 (a) =>
@@ -102,6 +100,7 @@ public class AllRankContainer3PersionalRank : MonoBehaviour
                 });
 
             GuildManager.instance.playerRankMaxRobbedRes = first == null ? 0 : first.snatch_res;
+            _UpdateMyInfo(data);
 
             Array.Sort(
                 data.others,

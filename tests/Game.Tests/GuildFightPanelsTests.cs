@@ -1,0 +1,58 @@
+using Xunit;
+
+// J37 the guild fight's other screens, from the town's guild button (the guild made by the first guild test): the
+// rules, the plunder board (21003) and a player's card from it (21015), the enemy guild's card, an enemy's card.
+[Collection("game")]
+public class GuildFightPanelsTests
+{
+    private readonly GameFixture _game;
+
+    public GuildFightPanelsTests(GameFixture game)
+    {
+        _game = game;
+        _game.EnterTown();
+        GuildTests.CreateOnce(_game);
+    }
+
+    [Fact]
+    public void TheRulesTheBoardAndTheCardsOpenFromTheGuildFight()
+    {
+        _game.Click("guildBtn");
+        _game.Click("GUI_GuildMainView/btnContainer/buttonList/guildFightBtn");
+        GameFixture.Expect(() => GameFixture.Active("GUI_GuildFightPanel/ruleBtn") != null, "the guild fight shows");
+        _game.Click("GUI_GuildFightPanel/ruleBtn");
+        GameFixture.Expect(() => GameFixture.Text("GUI_GuildFightRule/txtRule")?.StartsWith("Each member attacks") == true, "the rules show");
+        _game.Click("GUI_GuildFightRule/btnClose");
+        GameFixture.Expect(() => GameFixture.Active("GUI_GuildFightRule") == null, "the rules close");
+
+        _game.Click("GUI_GuildFightPanel/rankBtn");
+        string board = "GUI_AllRankPanel/con3PersonalRank/";
+        GameFixture.Expect(() => GameFixture.Text(board + "phx3PersionalRank/template0/txtName") == "Valka", "the plunder board shows, first first");
+        Assert.Contains(21003, _game.requests);
+        Assert.Equal("Orrin", GameFixture.Text(board + "phx3PersionalRank/template2/txtName"));
+        Assert.Equal("pt_di2", GameFixture.Active(board + "imgMySpBest").GetComponent<UISprite>().spriteName);
+        Assert.Equal(0.25f, GameFixture.Active(board + "mySlider/slider").GetComponent<UISlider>().value, 3);
+        _game.Click(board + "phx3PersionalRank/template0");
+        GameFixture.Expect(() => GameFixture.Text("GUI_GuildRobPlayerInfo/txtName") == "Valka", "the player's card shows");
+        Assert.Equal("1", GameFixture.Text("GUI_GuildRobPlayerInfo/txtLastAccountValue"));
+        Assert.Equal("18", GameFixture.Text("GUI_GuildRobPlayerInfo/team1/template0/content/txtHeroLevel"));
+        Assert.Equal("16", GameFixture.Text("GUI_GuildRobPlayerInfo/team1/template1/content/txtHeroLevel"));
+        Assert.Null(GameFixture.Active("GUI_GuildRobPlayerInfo/team1/template2/content"));
+        _game.Click("GUI_GuildRobPlayerInfo/Mask");
+        _game.Click("GUI_AllRankPanel/btnClose");
+        GameFixture.Expect(() => GameFixture.Active("GUI_GuildRobPlayerInfo") == null && GameFixture.Active("GUI_AllRankPanel") == null, "the board closes");
+
+        _game.Click("GUI_GuildFightPanel/enemyGuildInfoBtn");
+        GameFixture.Expect(() => GameFixture.Text("GUI_EnemyGuildInfo/guildMemberNumLabel") == "1", "the enemy guild's card shows");
+        _game.Click("GUI_EnemyGuildInfo/Mask");
+        string enemy = "GUI_GuildFightPanel/GH/GuildFightPanelPages/Draggable/common/Panel_1/";
+        _game.Click(enemy + "goPanel");
+        GameFixture.Expect(() => GameFixture.Text("GUI_GuildEnemyMemberInfo/name") == "Gregor", "the enemy's card shows");
+        Assert.Equal("12", GameFixture.Text("GUI_GuildEnemyMemberInfo/teams/team1/template0/content/txtHeroLevel"));
+        _game.Click("GUI_GuildEnemyMemberInfo/Mask");
+        GameFixture.Expect(() => GameFixture.Active("GUI_GuildEnemyMemberInfo") == null && GameFixture.Active("GUI_EnemyGuildInfo") == null, "the cards close");
+
+        _game.Click("GUI_GuildFightPanel/btnClose");
+        GuildTests.Close(_game);
+    }
+}
