@@ -64,4 +64,21 @@ public class SpoilsTests
         if (GameFixture.Active("GUI_TeamBattleEntryPanel/btnClose") != null) _game.Click("GUI_TeamBattleEntryPanel/btnClose");
         GuildTests.Close(_game);
     }
+
+    [Fact]
+    public void TheLeaderSeesTheSpoilsLeftByChapter()
+    {
+        _game.Click("guildBtn");
+        _game.Click("GUI_GuildMainView/btnContainer/buttonList/guildManagerBtn");
+        _game.Click("GUI_GuildManagerPanel/btnDistibution");
+        string list = "GUI_ManualAllocationPanel/scrollView/phalanx/";
+        GameFixture.Expect(() => GameFixture.Text(list + "template2/spoilItem/txtSpoilName") == "Magic scroll", "the spoils left show");
+        Assert.Equal("Team copy", GameFixture.Text(list + "template0/chapterName/txtChapterName"));
+        Assert.Equal("Lina", GameFixture.Text(list + "template1/spoilItem/txtSpoilName"));
+        Assert.Equal("3 left", GameFixture.Text(list + "template1/spoilItem/txtSpoilNum"));
+        _game.Click("GUI_ManualAllocationPanel/CancelBtn");
+        GameFixture.Expect(() => GameFixture.Active("GUI_ManualAllocationPanel") == null, "the allocation closes");
+        _game.Click("GUI_GuildManagerPanel/btnClose");
+        GuildTests.Close(_game);
+    }
 }

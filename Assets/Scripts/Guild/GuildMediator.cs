@@ -65,6 +65,7 @@ public class GuildMediator : Mediator
             GuildNotes.GUILD_FIGHT_INFO_DATA, GuildNotes.UPDATE_GUILD_FIGHT_PANEL_PAGES_INDEX, GuildNotes.FIGHT_STATISTICS,
             GuildNotes.FIGHT_STATISTICS_DATA, DotaNotes.EXTERNAL_EXIT_DOTA, GuildNotes.SHOW_TEAM_BATTLE_ENTRY_PANEL,
             GuildNotes.UPDATE_TEAM_BATTLE_ENTRY_PANEL, GuildNotes.HIDE_TEAM_BATTLE_ENTRY_PANEL,
+            GuildNotes.SHOW_MANUAL_ALLOCATION_PANEL, GuildNotes.UPDATE_MANUAL_ALLOCATION_PANEL, GuildNotes.HIDE_MANUAL_ALLOCATION_PANEL,
         };
     }
 
@@ -129,6 +130,12 @@ public class GuildMediator : Mediator
                 if (entry != null) entry.UpdateContent();
                 break;
             case GuildNotes.HIDE_TEAM_BATTLE_ENTRY_PANEL: _Recycle(UIUtil.GetPanel<TeamBattleEntryPanel>()); break;
+            case GuildNotes.SHOW_MANUAL_ALLOCATION_PANEL: Pool.GetUI(ResConfig.GUI_ManualAllocationPanel); break;
+            case GuildNotes.UPDATE_MANUAL_ALLOCATION_PANEL:
+                ManualAllocationPanel allocation = UIUtil.GetPanel<ManualAllocationPanel>();
+                if (allocation != null) allocation.UpdateView(notification.Body as NetProtocol.SpoilsData);
+                break;
+            case GuildNotes.HIDE_MANUAL_ALLOCATION_PANEL: _Recycle(UIUtil.GetPanel<ManualAllocationPanel>()); break;
             case DotaNotes.EXTERNAL_EXIT_DOTA:
                 // a guild fight's end: the fight gives way to the guild panels it hid, asked again
                 if (((MutualDotaData)((object[])notification.Body)[0]).type != DotaType.GuildDota) break;

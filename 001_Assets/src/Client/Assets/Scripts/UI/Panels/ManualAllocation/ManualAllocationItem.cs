@@ -104,7 +104,7 @@ public class ManualAllocationItem : MonoBehaviour, IAsynPhalanxItem<AllocationSp
     private void _UpdateAfferTime()
     {
         int time = TimeManager.instance.systemTime;
-        int minute = time / 60 % 60;
+        int minute = 60 - time / 60 % 60;
         txtAfterTime.text = OTManager.Get("gui_MAP_allocation", minute.ToString());
     }
 }
