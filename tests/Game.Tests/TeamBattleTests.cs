@@ -49,6 +49,9 @@ public class TeamBattleTests
         GameFixture.Expect(() => _game.requests.Contains(30305), "the fight is asked");
         GameFixture.Expect(() => GameFixture.Active("GUI_TeamCopyReward") != null, "the fight ends", 120f);
         Assert.Contains(30306, _game.requests);
+        GameFixture.Expect(() => GameFixture.Active("GUI_FindGuildItemsPanel/phxItems/template0/imgIcon") != null, "the guild's goods found show");
+        Assert.Equal("scroll_exp", GameFixture.Active("GUI_FindGuildItemsPanel/phxItems/template0/imgIcon").GetComponent<UISprite>().spriteName);
+        _game.Click("GUI_FindGuildItemsPanel/Mask");
         Assert.Equal("240", GameFixture.Text("GUI_TeamCopyReward/txtCoin"));
         Assert.True(int.Parse(GameFixture.Text("GUI_TeamCopyReward/txtDamage")) > 0);
         _game.Click("GUI_TeamCopyReward/btnNext");

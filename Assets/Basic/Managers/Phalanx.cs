@@ -34,6 +34,7 @@ namespace Basic.Managers
     }
 
     // Grid whose start and steps are set apart (m_InitPosition, m_Spacing); ResetPosition moves the items again.
+    // maxItemCount is the number of items the last Reset built (its callers walk the items by it).
     public class PhalanxBox : MonoBehaviour
     {
         public GameObject template;
@@ -48,6 +49,7 @@ namespace Basic.Managers
         public void Reset(int rows, int columns, int count)
         {
             PhalanxLayout.Fill(transform, ref template, items, count);
+            maxItemCount = items.Count;
             _columns = columns <= 0 ? 1 : columns;
             ResetPosition(m_InitPosition, m_Spacing);
         }
