@@ -46,5 +46,6 @@ public class GuildFightTests
         _game.Click("GUI_GuildFightStatisticPanel/closeBtn");
         _game.Click("GUI_GuildFightPanel/btnClose");
         GuildTests.Close(_game);
+        Assert.NotNull(GameFixture.Active("SCENE_Game/holl/btnGuild"));
     }
 }

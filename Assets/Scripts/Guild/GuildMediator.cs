@@ -137,8 +137,10 @@ public class GuildMediator : Mediator
                 break;
             case GuildNotes.HIDE_MANUAL_ALLOCATION_PANEL: _Recycle(UIUtil.GetPanel<ManualAllocationPanel>()); break;
             case DotaNotes.EXTERNAL_EXIT_DOTA:
-                // a guild fight's end: the fight gives way to the guild panels it hid, asked again
+                // a guild fight's end: the fight gives way to the guild panels it hid, asked again, and the camera to
+                // the town (as GuildFightRewardPanel's exit does)
                 if (((MutualDotaData)((object[])notification.Body)[0]).type != DotaType.GuildDota) break;
+                CameraControl.instance.Change(CameraData.Type.City);
                 ModuleManager.instance.RemoveAdditionalModule(typeof(DotaModule));
                 _proxy.GuildOneselfInfo();
                 _proxy.GuildFightInfo(0);
