@@ -1,7 +1,8 @@
 using Xunit;
 
 // J37 the guild fight's other screens, from the town's guild button (the guild made by the first guild test): the
-// rules, the plunder board (21003) and a player's card from it (21015), the enemy guild's card, an enemy's card.
+// rules, the plunder board (21003) and a player's card from it (21015), the enemy guild's card, an enemy's card; the
+// defence teams (30100) and two of them swapped (30108).
 [Collection("game")]
 public class GuildFightPanelsTests
 {
@@ -54,5 +55,34 @@ public class GuildFightPanelsTests
 
         _game.Click("GUI_GuildFightPanel/btnClose");
         GuildTests.Close(_game);
+    }
+
+    [Fact]
+    public void TheDefenceTeamsAreSwapped()
+    {
+        _game.Click("guildBtn");
+        _game.Click("GUI_GuildMainView/btnContainer/buttonList/guildFightBtn");
+        _game.Click("GUI_GuildFightPanel/goEditorFightTeam");
+        string teams = "GUI_GuildTeamEditorPanel/asynPhalanx/";
+        GameFixture.Expect(() => _Photo(teams + "template1") == "hero_10012", "the defence teams show");
+        Assert.Equal("hero_10011", _Photo(teams + "template0"));
+        Assert.Equal("Team 1", GameFixture.Text(teams + "template0/teamBg/Label"));
+        _game.Click("GUI_GuildTeamEditorPanel/btnChange");
+        Assert.Equal("Stop swapping", GameFixture.Text("GUI_GuildTeamEditorPanel/btnChange/Label"));
+        _game.Click(teams + "template1/btnChange");
+        _game.Click(teams + "template0/btnChange");
+        GameFixture.Expect(() => _Photo(teams + "template0") == "hero_10012", "the teams are swapped");
+        Assert.Contains(30108, _game.requests);
+        Assert.Equal("hero_10011", _Photo(teams + "template1"));
+        _game.Click("GUI_GuildTeamEditorPanel/btnClose");
+        GameFixture.Expect(() => GameFixture.Active("GUI_GuildTeamEditorPanel") == null, "the defence teams close");
+        _game.Click("GUI_GuildFightPanel/btnClose");
+        GuildTests.Close(_game);
+    }
+
+    private static string _Photo(string team)
+    {
+        UnityEngine.GameObject photo = GameFixture.Active(team + "/Phalanx/template0/imgPhoto");
+        return photo == null ? null : photo.GetComponent<UISprite>().spriteName;
     }
 }

@@ -66,6 +66,8 @@ public class GuildMediator : Mediator
             GuildNotes.FIGHT_STATISTICS_DATA, DotaNotes.EXTERNAL_EXIT_DOTA, GuildNotes.SHOW_TEAM_BATTLE_ENTRY_PANEL,
             GuildNotes.UPDATE_TEAM_BATTLE_ENTRY_PANEL, GuildNotes.HIDE_TEAM_BATTLE_ENTRY_PANEL,
             GuildNotes.SHOW_MANUAL_ALLOCATION_PANEL, GuildNotes.UPDATE_MANUAL_ALLOCATION_PANEL, GuildNotes.HIDE_MANUAL_ALLOCATION_PANEL,
+            GuildNotes.SHOW_EDITOR_GUILD_FIGHT_TEAM, GuildNotes.UPDATE_EDITOR_GUILD_FIGHT_TEAM, GuildNotes.HIDE_EDITOR_GUILD_FIGHT_TEAM,
+            GuildNotes.CHANGE_EDITOR_GUILD_TEAM_STATE,
         };
     }
 
@@ -136,6 +138,18 @@ public class GuildMediator : Mediator
                 if (allocation != null) allocation.UpdateView(notification.Body as NetProtocol.SpoilsData);
                 break;
             case GuildNotes.HIDE_MANUAL_ALLOCATION_PANEL: _Recycle(UIUtil.GetPanel<ManualAllocationPanel>()); break;
+            case GuildNotes.SHOW_EDITOR_GUILD_FIGHT_TEAM:
+                Pool.GetUI<GuildTeamEditorPanel>(ResConfig.GUI_GUILD_TEAM_EDITOR_PANEL).parent = (GuildFightPanel)notification.Body;
+                break;
+            case GuildNotes.UPDATE_EDITOR_GUILD_FIGHT_TEAM:
+                GuildTeamEditorPanel editor = UIUtil.GetPanel<GuildTeamEditorPanel>();
+                if (editor != null) editor.UpdateGuildTeamEditorPanel();
+                break;
+            case GuildNotes.CHANGE_EDITOR_GUILD_TEAM_STATE:
+                GuildTeamEditorPanel changing = UIUtil.GetPanel<GuildTeamEditorPanel>();
+                if (changing != null) changing.UpdateGuildTeamEditorPanelEditor();
+                break;
+            case GuildNotes.HIDE_EDITOR_GUILD_FIGHT_TEAM: _Recycle(UIUtil.GetPanel<GuildTeamEditorPanel>()); break;
             case DotaNotes.EXTERNAL_EXIT_DOTA:
                 // a guild fight's end: the fight gives way to the guild panels it hid, asked again, and the camera to
                 // the town (as GuildFightRewardPanel's exit does)
