@@ -2,7 +2,8 @@ using Xunit;
 
 // J8 the team copy's spoils, from the town's guild button (the guild made by the first guild test): the chapter
 // page's spoils button lists the spoils its turns drop; one applied for (30208) is marked and shows in its queue
-// (30207); applying for another one while the first stands asks first.
+// (30207); applying for another one while the first stands asks first. The leader's list of the spoils left, the
+// records of the spoils given.
 [Collection("game")]
 public class SpoilsTests
 {
@@ -79,6 +80,25 @@ public class SpoilsTests
         _game.Click("GUI_ManualAllocationPanel/CancelBtn");
         GameFixture.Expect(() => GameFixture.Active("GUI_ManualAllocationPanel") == null, "the allocation closes");
         _game.Click("GUI_GuildManagerPanel/btnClose");
+        GuildTests.Close(_game);
+    }
+
+    [Fact]
+    public void TheSpoilsGivenShowWhoGaveThem()
+    {
+        _game.Click("guildBtn");
+        _game.Click("GUI_GuildMainView/btnContainer/buttonList/btnTeamBattle");
+        _game.Click("GUI_TeamBattleEntryPanel/btnRecords");
+        string records = "GUI_DistributionRecordPanel/scrollView/phalanx/";
+        GameFixture.Expect(() => GameFixture.Text(records + "template0/txtPlayerName") == "Brienne", "the records show");
+        Assert.Equal("Given by Hero", GameFixture.Text(records + "template0/txtAllocatorName"));
+        Assert.Null(GameFixture.Active(records + "template0/txtSystem"));
+        GameFixture.Expect(() => GameFixture.Text(records + "template1/txtSystem") == "Given by the system", "the system's gift shows");
+        Assert.Null(GameFixture.Active(records + "template1/txtAllocatorName"));
+        Assert.Equal("2", GameFixture.Text(records + "template1/reward/numLabel"));
+        _game.Click("GUI_DistributionRecordPanel/CancelBtn");
+        _game.Click("GUI_TeamBattleEntryPanel/btnClose");
+        GameFixture.Expect(() => GameFixture.Active("GUI_DistributionRecordPanel") == null && GameFixture.Active("GUI_TeamBattleEntryPanel") == null, "the records close");
         GuildTests.Close(_game);
     }
 }

@@ -67,7 +67,7 @@ public class GuildMediator : Mediator
             GuildNotes.UPDATE_TEAM_BATTLE_ENTRY_PANEL, GuildNotes.HIDE_TEAM_BATTLE_ENTRY_PANEL,
             GuildNotes.SHOW_MANUAL_ALLOCATION_PANEL, GuildNotes.UPDATE_MANUAL_ALLOCATION_PANEL, GuildNotes.HIDE_MANUAL_ALLOCATION_PANEL,
             GuildNotes.SHOW_EDITOR_GUILD_FIGHT_TEAM, GuildNotes.UPDATE_EDITOR_GUILD_FIGHT_TEAM, GuildNotes.HIDE_EDITOR_GUILD_FIGHT_TEAM,
-            GuildNotes.CHANGE_EDITOR_GUILD_TEAM_STATE,
+            GuildNotes.CHANGE_EDITOR_GUILD_TEAM_STATE, GuildNotes.SHOW_DISTRIBUTION_RECORD_PANEL, GuildNotes.HIDE_DISTRIBUTION_RECORD_PANEL,
         };
     }
 
@@ -150,6 +150,10 @@ public class GuildMediator : Mediator
                 if (changing != null) changing.UpdateGuildTeamEditorPanelEditor();
                 break;
             case GuildNotes.HIDE_EDITOR_GUILD_FIGHT_TEAM: _Recycle(UIUtil.GetPanel<GuildTeamEditorPanel>()); break;
+            case GuildNotes.SHOW_DISTRIBUTION_RECORD_PANEL:
+                Pool.GetUI<DistributionRecordPanel>(ResConfig.GUI_DistributionRecordPanel).UpdateContent((NetProtocol.DistributionRecordDataDown[])notification.Body);
+                break;
+            case GuildNotes.HIDE_DISTRIBUTION_RECORD_PANEL: _Recycle(UIUtil.GetPanel<DistributionRecordPanel>()); break;
             case DotaNotes.EXTERNAL_EXIT_DOTA:
                 // a guild fight's end: the fight gives way to the guild panels it hid, asked again, and the camera to
                 // the town (as GuildFightRewardPanel's exit does)
