@@ -35,6 +35,7 @@ namespace Basic.Managers
     }
 
     // Grid whose start and steps are set apart (m_InitPosition, m_Spacing); ResetPosition moves the items again.
+    // maxItemCount is the number of items the last Reset built (its callers walk the items by it).
     public class PhalanxBox : MonoBehaviour
     {
         public GameObject template;
