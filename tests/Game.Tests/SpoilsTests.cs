@@ -3,7 +3,7 @@ using Xunit;
 // J8 the team copy's spoils, from the town's guild button (the guild made by the first guild test): the chapter
 // page's spoils button lists the spoils its turns drop; one applied for (30208) is marked and shows in its queue
 // (30207); applying for another one while the first stands asks first. The leader's list of the spoils left, the
-// records of the spoils given.
+// records of the spoils given. The team battle's rules and a chapter's drops.
 [Collection("game")]
 public class SpoilsTests
 {
@@ -99,6 +99,26 @@ public class SpoilsTests
         _game.Click("GUI_DistributionRecordPanel/CancelBtn");
         _game.Click("GUI_TeamBattleEntryPanel/btnClose");
         GameFixture.Expect(() => GameFixture.Active("GUI_DistributionRecordPanel") == null && GameFixture.Active("GUI_TeamBattleEntryPanel") == null, "the records close");
+        GuildTests.Close(_game);
+    }
+
+    [Fact]
+    public void TheTeamBattleShowsItsRulesAndAChaptersDrops()
+    {
+        _game.Click("guildBtn");
+        _game.Click("GUI_GuildMainView/btnContainer/buttonList/btnTeamBattle");
+        _game.Click("GUI_TeamBattleEntryPanel/btnHelp");
+        GameFixture.Expect(() => GameFixture.Text("GUI_RulePanel/txtRuleTitle") == "Team battle", "the rules show");
+        _game.Click("GUI_RulePanel/btnClose");
+        GameFixture.Expect(() => GameFixture.Active("GUI_RulePanel") == null, "the rules close");
+        _game.Click("GUI_TeamBattleEntryPanel/phxTeamBattles/template0/imgIcon");
+        string drops = "GUI_TeamBattleDropListPanel/goContent/";
+        GameFixture.Expect(() => GameFixture.Text(drops + "txtChapterName") == "Team copy", "the chapter's drops show");
+        Assert.Equal("hero_10013", GameFixture.Active(drops + "phxItems/template0/imgIcon").GetComponent<UISprite>().spriteName);
+        Assert.Equal("scroll_exp", GameFixture.Active(drops + "phxItems/template1/imgIcon").GetComponent<UISprite>().spriteName);
+        _game.Click("GUI_TeamBattleDropListPanel/btnClose");
+        _game.Click("GUI_TeamBattleEntryPanel/btnClose");
+        GameFixture.Expect(() => GameFixture.Active("GUI_TeamBattleDropListPanel") == null && GameFixture.Active("GUI_TeamBattleEntryPanel") == null, "the team battle closes");
         GuildTests.Close(_game);
     }
 }
