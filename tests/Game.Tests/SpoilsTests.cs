@@ -19,18 +19,7 @@ public class SpoilsTests
     [Fact]
     public void ASpoilAppliedForStandsInItsQueue()
     {
-        _game.Click("guildBtn");
-        _game.Click("GUI_GuildMainView/btnContainer/buttonList/btnTeamBattle");
-        string chapter = "GUI_TeamBattleEntryPanel/phxTeamBattles/template0/";
-        GameFixture.Expect(() => GameFixture.Text(chapter + "txtProgress") != null, "the team copies show");
-        if (GameFixture.Text(chapter + "txtProgress") == "Not opened")
-        {
-            _game.Click(chapter + "btnEnter");
-            _game.Click("GUI_Alert/btnOK");
-            GameFixture.Expect(() => GameFixture.Text(chapter + "txtProgress") == "0%", "the chapter is opened");
-        }
-        _game.Click(chapter + "btnEnter");
-        _game.Click("GUI_TeamBattleEntryAlert/btnEnter");
+        EnterTheTeamCopy(_game);
         _game.Click("btnSpoils");
 
         string spoils = "GUI_SpoilsDistribution/scrollView/phalanx/";
@@ -64,6 +53,23 @@ public class SpoilsTests
         GameFixture.Expect(() => GameFixture.Active("GUI_BattlePanel") == null && GameFixture.Active("GUI_GuildMainView/closeBtn") != null, "the guild is back");
         if (GameFixture.Active("GUI_TeamBattleEntryPanel/btnClose") != null) _game.Click("GUI_TeamBattleEntryPanel/btnClose");
         GuildTests.Close(_game);
+    }
+
+    // town → guild → team battle → the first chapter (opened first if it is not) → its map
+    internal static void EnterTheTeamCopy(GameFixture _game)
+    {
+        _game.Click("guildBtn");
+        _game.Click("GUI_GuildMainView/btnContainer/buttonList/btnTeamBattle");
+        string chapter = "GUI_TeamBattleEntryPanel/phxTeamBattles/template0/";
+        GameFixture.Expect(() => GameFixture.Text(chapter + "txtProgress") != null, "the team copies show");
+        if (GameFixture.Text(chapter + "txtProgress") == "Not opened")
+        {
+            _game.Click(chapter + "btnEnter");
+            _game.Click("GUI_Alert/btnOK");
+            GameFixture.Expect(() => GameFixture.Text(chapter + "txtProgress") == "0%", "the chapter is opened");
+        }
+        _game.Click(chapter + "btnEnter");
+        _game.Click("GUI_TeamBattleEntryAlert/btnEnter");
     }
 
     [Fact]
