@@ -52,6 +52,9 @@ public class TeamBattleTests
         GameFixture.Expect(() => GameFixture.Active("GUI_FindGuildItemsPanel/phxItems/template0/imgIcon") != null, "the guild's goods found show");
         Assert.Equal("scroll_exp", GameFixture.Active("GUI_FindGuildItemsPanel/phxItems/template0/imgIcon").GetComponent<UISprite>().spriteName);
         _game.Click("GUI_FindGuildItemsPanel/Mask");
+        GameFixture.Expect(() => GameFixture.Text("GUI_TeamHighest/curDamage") == "Your damage: " + GameFixture.Text("GUI_TeamCopyReward/txtDamage"), "the new record shows");
+        Assert.Equal("Valka", GameFixture.Text("GUI_TeamHighest/plauerName"));
+        _game.Click("GUI_TeamHighest/mask");
         Assert.Equal("240", GameFixture.Text("GUI_TeamCopyReward/txtCoin"));
         Assert.True(int.Parse(GameFixture.Text("GUI_TeamCopyReward/txtDamage")) > 0);
         _game.Click("GUI_TeamCopyReward/btnNext");
