@@ -30,12 +30,7 @@ public class ActivityCopyTests
         CopyFightTests.ChooseTeam(_game);
         _game.Click("GUI_FormationPanel/btnFight");
         GameFixture.Expect(() => _game.requests.Contains(27002) && GameFixture.Active("GUI_DotaUI") != null, "the fight shows");
-        GameFixture.Expect(() =>
-        {
-            GameObject tip = GameFixture.Active("goNextTip");
-            if (tip != null) UICamera.Click(tip);
-            return GameFixture.Active("GUI_CopyReward/goParent/buttonPart/btnAgain") != null;
-        }, "the fight is won", 120f);
+        GameFixture.FightUntil(() => GameFixture.Active("GUI_CopyReward/goParent/buttonPart/btnAgain") != null, "the fight is won");
         Assert.Contains(27003, _game.requests);
         _game.Click("GUI_CopyReward/goParent/buttonPart/btnAgain");
 

@@ -27,13 +27,7 @@ public class CampaignTests
 
         GameFixture.Expect(() => _game.requests.Contains(12902), "the fight is asked");
         GameFixture.Expect(() => GameFixture.Active("GUI_DotaUI") != null, "the fight shows");
-        // between the waves the player taps the "go on" tip
-        GameFixture.Expect(() =>
-        {
-            GameObject tip = GameFixture.Active("goNextTip");
-            if (tip != null) UICamera.Click(tip);
-            return GameFixture.Active("GUI_CopyReward") != null;
-        }, "the fight is won", 120f);
+        GameFixture.FightUntil(() => GameFixture.Active("GUI_CopyReward") != null, "the fight is won");
         Assert.Contains(12903, _game.requests);
         _game.Click("btnNext");
         _game.Click("GUI_BattlePanel/btnClose");

@@ -59,6 +59,17 @@ public class GameFixture
         Assert.True(Harness.RunUntil(condition, seconds), what + " (screen:\n" + Player.Show() + ")");
     }
 
+    // a fight runs until done, the player tapping the "go on" tip between the waves
+    public static void FightUntil(Func<bool> done, string what)
+    {
+        Expect(() =>
+        {
+            GameObject tip = Active("goNextTip");
+            if (tip != null) UICamera.Click(tip);
+            return done();
+        }, what, 120f);
+    }
+
     // clicks when the object is shown and, like a player, a moment later (a panel binds its buttons on its first
     // frame, and a popup takes no touches while it opens)
     public void Click(string path)

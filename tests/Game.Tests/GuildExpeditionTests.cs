@@ -65,12 +65,7 @@ public class GuildExpeditionTests
             CopyFightTests.ChooseTeam(_game);
             _game.Click("GUI_FormationPanel/btnFight");
             GameFixture.Expect(() => _game.requests.Contains(27002) && GameFixture.Active("GUI_DotaUI") != null, "the fight shows");
-            GameFixture.Expect(() =>
-            {
-                GameObject tip = GameFixture.Active("goNextTip");
-                if (tip != null) UICamera.Click(tip);
-                return GameFixture.Text("GUI_CopyReward/goParent/rewardPart/txtCoin") == "+600";
-            }, "the boss is beaten and the coins show", 120f);
+            GameFixture.FightUntil(() => GameFixture.Text("GUI_CopyReward/goParent/rewardPart/txtCoin") == "+600", "the boss is beaten and the coins show");
             Assert.Contains(27003, _game.requests);
             GameFixture.Expect(() => GameFixture.Text("GUI_CopyReward/goParent/itemPart/phalanxItem/template0/txtCount") == "2", "the scrolls show");
             Assert.Equal("scroll_exp", GameFixture.Active("GUI_CopyReward/goParent/itemPart/phalanxItem/template0/imgIcon").GetComponent<UISprite>().spriteName);

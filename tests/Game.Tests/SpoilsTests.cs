@@ -49,10 +49,7 @@ public class SpoilsTests
         _game.Click(queue + "CancelBtn");
         _game.Click("GUI_SpoilsDistribution/CancelBtn");
         GameFixture.Expect(() => GameFixture.Active("GUI_SpoilsDistribution") == null, "the spoils close");
-        _game.Click("GUI_BattlePanel/btnClose");
-        GameFixture.Expect(() => GameFixture.Active("GUI_BattlePanel") == null && GameFixture.Active("GUI_GuildMainView/closeBtn") != null, "the guild is back");
-        if (GameFixture.Active("GUI_TeamBattleEntryPanel/btnClose") != null) _game.Click("GUI_TeamBattleEntryPanel/btnClose");
-        GuildTests.Close(_game);
+        LeaveTheTeamCopy(_game);
     }
 
     // town → guild → team battle → the first chapter (opened first if it is not) → its map
@@ -70,6 +67,15 @@ public class SpoilsTests
         }
         _game.Click(chapter + "btnEnter");
         _game.Click("GUI_TeamBattleEntryAlert/btnEnter");
+    }
+
+    // the team copy's map → the guild → the town
+    internal static void LeaveTheTeamCopy(GameFixture _game)
+    {
+        _game.Click("GUI_BattlePanel/btnClose");
+        GameFixture.Expect(() => GameFixture.Active("GUI_BattlePanel") == null && GameFixture.Active("GUI_GuildMainView/closeBtn") != null, "the guild is back");
+        if (GameFixture.Active("GUI_TeamBattleEntryPanel/btnClose") != null) _game.Click("GUI_TeamBattleEntryPanel/btnClose");
+        GuildTests.Close(_game);
     }
 
     [Fact]

@@ -39,9 +39,6 @@ public class TeamBattleRankingTests
 
         _game.Click("GUI_BattlePanel/btnClose");
         GameFixture.Expect(() => GameFixture.Active("GUI_BattlePanel/goTeamBattle") == null, "the turn closes");
-        _game.Click("GUI_BattlePanel/btnClose");
-        GameFixture.Expect(() => GameFixture.Active("GUI_BattlePanel") == null && GameFixture.Active("GUI_GuildMainView/closeBtn") != null, "the guild is back");
-        if (GameFixture.Active("GUI_TeamBattleEntryPanel/btnClose") != null) _game.Click("GUI_TeamBattleEntryPanel/btnClose");
-        GuildTests.Close(_game);
+        SpoilsTests.LeaveTheTeamCopy(_game);
     }
 }

@@ -59,9 +59,6 @@ public class TeamBattleTests
         Assert.True(int.Parse(GameFixture.Text("GUI_TeamCopyReward/txtDamage")) > 0);
         _game.Click("GUI_TeamCopyReward/btnNext");
         GameFixture.Expect(() => GameFixture.Active("GUI_TeamCopyReward") == null && GameFixture.Active("GUI_BattlePanel/btnClose") != null, "the team copy's map is back", 20f);
-        _game.Click("GUI_BattlePanel/btnClose");
-        GameFixture.Expect(() => GameFixture.Active("GUI_BattlePanel") == null && GameFixture.Active("GUI_GuildMainView/closeBtn") != null, "the guild is back");
-        if (GameFixture.Active("GUI_TeamBattleEntryPanel/btnClose") != null) _game.Click("GUI_TeamBattleEntryPanel/btnClose");
-        GuildTests.Close(_game);
+        SpoilsTests.LeaveTheTeamCopy(_game);
     }
 }
