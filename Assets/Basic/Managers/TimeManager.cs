@@ -21,7 +21,7 @@ namespace Basic.Managers
 
         public int CurTimeZone;
         public int OpenServerTime;
-        // End (unix seconds) of the limited-time hero event; 0 while the server named none.
+        // End (unix seconds) of the limited-time hero event, from the enter-game reply; 0 while the server named none.
         public int limitedTimeHeroEndTime;
 
         public int systemTime

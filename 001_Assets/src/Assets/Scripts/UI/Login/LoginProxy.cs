@@ -84,6 +84,7 @@ public class LoginProxy : Proxy {
             TimeManager.instance.CurTimeZone = down.curTimeZone;
             TimeManager.instance.SetSystemTime(down.curTime);
             TimeManager.instance.OpenServerTime = down.openServerTime;
+            TimeManager.instance.limitedTimeHeroEndTime = down.limitedTimeHeroEndTime;
         }
     }
 

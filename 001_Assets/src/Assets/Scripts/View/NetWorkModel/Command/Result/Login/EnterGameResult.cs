@@ -9,6 +9,8 @@ namespace NetProtocol
         public int curTime;
 
         public int openServerTime;
+
+        public int limitedTimeHeroEndTime;
     }
 
 	public class EnterGameEntity
