@@ -41,9 +41,16 @@ namespace NetProtocol
     [Cmd(39013, null, "treasure invite", true)]
     public class TreasureInviteCmd : Command { public TreasureInviteCmd() { } }
 
+    // The limited-time hero screen: the free draw's wait, the player's points and place, the points a draw of one and
+    // of ten give, the heroes shown.
     public class PlayerMsgOfLimitedTimeDown
     {
         public int freeLeftTime;
+        public int litegral;
+        public int ranking;
+        public int onePoint;
+        public int tenPoint;
+        public int[] heroIds;
     }
 
     [Cmd(40001, typeof(PlayerMsgOfLimitedTimeDown), "limited time hero", true)]

@@ -1,11 +1,17 @@
+using Basic.Managers;
 using NetProtocol;
 using UnityEngine;
 
 // The limited-time hero screen (GUI_LimitedTimeHeroPanel): the ranking rewards, the points rewards (btnGroup; a click
 // shows the goods of that reward), the free draw time; help and ranking open their panels, close hides the screen.
+// The draws of one and of ten (the lottery's LimitedHero goods and the ten of its type) go through the lottery's
+// BUY_LOTTERY_GOODS; a draw beyond the diamonds is refused. The 40001 reply gives the player's points and place, the
+// points of a draw and the heroes shown (last/next); the event's time left is the enter-game reply's end.
 public class LimitedTimeHeroPanel : Panel
 {
     private Layout_LimitedTimeHeroPanel _mLayout;
+    private PlayerMsgOfLimitedTimeDown _msg;
+    private int _heroIndex;
 
     private Layout_LimitedTimeHeroPanel _layout
     {
@@ -22,6 +28,10 @@ public class LimitedTimeHeroPanel : Panel
         Pool.GetComponent<UIEventListener>(_layout.btnHelp).onClick += _OnClickHelp;
         Pool.GetComponent<UIEventListener>(_layout.btnRanking).onClick += _OnClickRanking;
         foreach (UIButton btn in _layout.btnGroup) Pool.GetComponent<UIEventListener>(btn).onClick += _OnClickReward;
+        Pool.GetComponent<UIEventListener>(_layout.btnBuyOne).onClick += _OnClickBuy;
+        Pool.GetComponent<UIEventListener>(_layout.btnBuyTen).onClick += _OnClickBuy;
+        Pool.GetComponent<UIEventListener>(_layout.btnLastHero).onClick += _OnClickLastHero;
+        Pool.GetComponent<UIEventListener>(_layout.btnNextHero).onClick += _OnClickNextHero;
     }
 
     protected override void _Dispose()
@@ -30,6 +40,10 @@ public class LimitedTimeHeroPanel : Panel
         Pool.GetComponent<UIEventListener>(_layout.btnHelp).onClick -= _OnClickHelp;
         Pool.GetComponent<UIEventListener>(_layout.btnRanking).onClick -= _OnClickRanking;
         foreach (UIButton btn in _layout.btnGroup) Pool.GetComponent<UIEventListener>(btn).onClick -= _OnClickReward;
+        Pool.GetComponent<UIEventListener>(_layout.btnBuyOne).onClick -= _OnClickBuy;
+        Pool.GetComponent<UIEventListener>(_layout.btnBuyTen).onClick -= _OnClickBuy;
+        Pool.GetComponent<UIEventListener>(_layout.btnLastHero).onClick -= _OnClickLastHero;
+        Pool.GetComponent<UIEventListener>(_layout.btnNextHero).onClick -= _OnClickNextHero;
     }
 
     public void UpdateView(PlayerMsgOfLimitedTimeDown msg)
@@ -43,10 +57,69 @@ public class LimitedTimeHeroPanel : Panel
             if (i < _layout.litegralValues.Length)
                 _layout.litegralValues[i].text = i < rewards.Length ? rewards[i].litegral.ToString() : string.Empty;
         }
+        LotteryGoodsTplItem one = _Goods(false), ten = _Goods(true);
+        _layout.txtOnePrice.text = one == null ? string.Empty : one.costNum.ToString();
+        _layout.txtTenPrice.text = ten == null ? string.Empty : ten.costNum.ToString();
+        _layout.txtDiamond.text = PlayerManager.me.playerDiamond.ToString();
+        TimeManager time = TimeManager.instance;
+        _layout.activityLeftTime.text = OTManager.Get("gui_LTHP_left", time.ChangeTime(time.CaculateTime(time.limitedTimeHeroEndTime)));
         if (msg == null) return;
+        _msg = msg;
         bool free = msg.freeLeftTime <= 0;
         _layout.txtTimeTips.text = free ? string.Empty : TimeSpan(msg.freeLeftTime);
         if (_layout.redPoint != null) _layout.redPoint.SetActive(free);
+        if (free) _layout.txtOnePrice.text = OTManager.Get("lottery_free");
+        _layout.txtOnePoint.text = OTManager.Get("gui_LTHP_point", msg.onePoint);
+        _layout.txtTenPoint.text = OTManager.Get("gui_LTHP_point", msg.tenPoint);
+        _layout.txtLitegral.text = OTManager.Get("gui_LTHP_points", msg.litegral);
+        _layout.txtRanking.text = OTManager.Get("gui_LTHP_rank", msg.ranking);
+        _ShowHero();
+    }
+
+    // The limited hero's draw of one, or the draw of ten of its type.
+    private static LotteryGoodsTplItem _Goods(bool ten)
+    {
+        LotteryGoodsTplItem one = LotteryGoodsManager.Instance.GetLotteryGoodsById(LotteryId.LimitedHero);
+        if (one == null || !ten) return one;
+        return System.Array.Find(TPLManager.instance.lotteryGoodsTplItems, t => t.type == one.type && t.id != one.id);
+    }
+
+    private void _ShowHero()
+    {
+        int[] ids = _msg == null || _msg.heroIds == null ? new int[0] : _msg.heroIds;
+        if (ids.Length == 0) return;
+        _heroIndex = (_heroIndex % ids.Length + ids.Length) % ids.Length;
+        HeroData hero = HeroManager.instance.GetAllHeroByPetid(ids[_heroIndex]);
+        if (hero == null) return;
+        _layout.txtHeroName.text = hero.name;
+        _layout.txtHeroDes.text = hero.desc;
+        _layout.texture.mainTexture = Resourcer.Get<Texture>("HEROCARD", hero.heroAtlas);
+    }
+
+    private void _OnClickBuy(GameObject go)
+    {
+        bool one = go == _layout.btnBuyOne.gameObject;
+        LotteryGoodsTplItem goods = _Goods(!one);
+        if (goods == null) return;
+        bool free = one && _msg != null && _msg.freeLeftTime <= 0;
+        if (!free && PlayerManager.me.playerDiamond < goods.costNum)
+        {
+            Pool.GetUI<Alert>("GUI_Alert", true).ShowDiamondNotEnough(string.Empty);
+            return;
+        }
+        SendNotification(LotteryNotes.BUY_LOTTERY_GOODS, goods.id);
+    }
+
+    private void _OnClickLastHero(GameObject go)
+    {
+        _heroIndex--;
+        _ShowHero();
+    }
+
+    private void _OnClickNextHero(GameObject go)
+    {
+        _heroIndex++;
+        _ShowHero();
     }
 
     private static string TimeSpan(int seconds)
