@@ -24,8 +24,8 @@ public class ActivityTests
 
         GameFixture.Expect(() => GameFixture.Active("GUI_BuyDiamondPanel") != null, "the shop opens");
         _game.Click("m_btnClose");
-        if (GameFixture.Active("GUI_FirstRecharge/closeBtn") != null) _game.Click("GUI_FirstRecharge/closeBtn");
-        GameFixture.Expect(() => GameFixture.Active("GUI_BuyDiamondPanel") == null && GameFixture.Active("GUI_FirstRecharge") == null, "the town is back");
+        GameFixture.Expect(() => GameFixture.Active("GUI_BuyDiamondPanel") == null && GameFixture.Active("GUI_FirstRecharge") == null
+            && GameFixture.Active("GUI_TownUIBar/btnChat") != null && GameFixture.Active("GUI_TownUIBar/goRight") != null, "the whole town is back");
     }
 
     [Fact]

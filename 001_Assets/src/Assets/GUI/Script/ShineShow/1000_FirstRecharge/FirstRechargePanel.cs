@@ -75,6 +75,7 @@ public class FirstRechargePanel : Panel {
     public void OnClickGoToShopBtn(GameObject go)
     {
         Audio.PlayClickOk();
+        Facade.Instance.SendNotification(TownNotes.POP_TOWNUI_STATE, TownUIBase.State.Bar_DisableMenu);
         Facade.Instance.SendNotification(FirstRechargeNotes.HIDE_FIRSTRECHARGE_PANEL);
         Facade.Instance.SendNotification(ShopNotes.SHOW_DIAMONDSHOP);//显示钻石界面
     }
