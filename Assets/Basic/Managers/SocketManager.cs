@@ -43,9 +43,11 @@ namespace Basic.Managers
             _socket.Close(true);
         }
 
+        // through the offline sender when there is one: it logs in again (10001) on the new connection
         public void Reconnect()
         {
-            SocketWacher.instance.Reconnect();
+            if (ProtocolManager.instance.offlineSender != null) ProtocolManager.instance.offlineSender.Reconnect();
+            else SocketWacher.instance.Reconnect();
         }
 
         public void Send(PackageOut pkg)

@@ -105,6 +105,7 @@ namespace Basic.Net.Sockets
         bool existUnsendPkg { get; }
         void Send(int code, object data);
         void ReSend();
+        void Reconnect();
         void Clear();
     }
 

@@ -129,6 +129,15 @@ public class SimpleSender : IProtocolSender
 		}
 	}
 	
+	// a connection made again (the offline notice's OK) logs in again once it stands, as a lost send's does
+	public void Reconnect()
+	{
+		_isConnecting = true;
+		SocketWacher.instance.socketConnected -= _instance_socketConnected;
+		SocketWacher.instance.socketConnected += _instance_socketConnected;
+		SocketWacher.instance.Reconnect();
+	}
+
 	private PackageOut _BuildPackageOut(int code, object data)
 	{
 		PackageOut pkOut = null;
