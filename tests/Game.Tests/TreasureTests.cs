@@ -98,6 +98,7 @@ public class TreasureTests
         Assert.Equal("Won", GameFixture.Text("Container/template1/txtWinOrLose"));
         Assert.Null(GameFixture.Active("Container/template1/btnReward"));
         _game.Click("Container/template0/btnReward");
+        GameFixture.Expect(() => GameFixture.Text("GUI_TreasureDefRewardAlert/txtBreadNum") == "1", "the reward box shows its energy bread");
         _game.Click("GUI_TreasureDefRewardAlert/btnConfirm");
         GameFixture.Expect(() => GameFixture.Active("Container/template0/btnReward") == null, "the reward is taken");
         Assert.Contains(39011, _game.requests);

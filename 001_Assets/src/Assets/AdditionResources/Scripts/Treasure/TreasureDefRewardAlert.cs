@@ -22,6 +22,7 @@ public class TreasureDefRewardAlert : Panel {
     protected override void _Init() {
         _InitReference();
         _InitListener();
+        _UpdatePanel();
     }
 
     private void _InitReference() {
