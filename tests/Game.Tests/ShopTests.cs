@@ -1,6 +1,6 @@
 using Xunit;
 
-// J17 shop: the general store from the town's shop building, its commodities as the server lists them; a purchase
+// J17 shop: the general store from the town's shop building, its commodities and refresh time as the server gives them; a purchase
 // goes through the commodity's tip, one the player can't pay is refused before it is sent; coins bought with diamonds
 // from the town's coin bar; the VIP levels and their gifts from the VIP badge.
 [Collection("game")]
@@ -49,6 +49,7 @@ public class ShopTests
     public void ARefreshShowsTheListTheServerGivesNext()
     {
         _OpenShop();
+        Assert.Equal("New goods at 21:00", GameFixture.Text("GUI_Shop/m_labUpdateTime"));
         int lists = _game.requests.FindAll(c => c == 15513).Count;
         _game.Click("GUI_Shop/RefreshBtn");
 

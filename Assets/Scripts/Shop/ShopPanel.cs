@@ -93,7 +93,7 @@ public class ShopPanel : Panel
             item.shopType = _shopType;
             item.ItemData = items[i];
         }
-        m_labUpdateTime.text = _list.updateTime.ToString();
+        m_labUpdateTime.text = OTManager.Get("shop_update_time", _list.updateTime);
     }
 
     public void ShowBossSpeaking(ShopBossSpeakManager.SpeakType type)
