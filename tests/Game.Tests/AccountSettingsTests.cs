@@ -1,6 +1,7 @@
 using Xunit;
 
-// J34/J35 rest, from the town's player icon: bind account (the guest's bindings; Facebook answers not logged in),
+// J34/J35 rest, from the town's player icon: bind account (the guest's bindings; Facebook and Google Play answer not
+// logged in; the town's Facebook bind alike),
 // the push reminders (13105, echoed back as the player's flag), a rename without a name refused.
 [Collection("game")]
 public class AccountSettingsTests
@@ -21,13 +22,27 @@ public class AccountSettingsTests
         GameFixture.Expect(() => GameFixture.Text("txtBindStatus") == "Facebook: not bound; Google Play: not bound", "the bindings show");
         Assert.Equal("Bind Facebook", GameFixture.Text("txtBindFacebook"));
         _game.Click("btnBindFacebook");
-        Harness.RunUntil(() => false, 0.5f);
+        GameFixture.Expect(() => GameFixture.Text("GUI_Hint/txtContent") == "Facebook: not logged in.", "Facebook answers not logged in");
+        _game.Click("btnBindGamecenter");
+        GameFixture.Expect(() => GameFixture.Text("GUI_Hint/txtContent") == "Google Play: not logged in.", "Google Play answers alike");
         Assert.Equal(0, AccountManager.instance.fbBinded);
         Assert.Equal("Facebook: not bound; Google Play: not bound", GameFixture.Text("txtBindStatus"));
         _game.Click("GUI_BindAccountPanel/btnClose");
         GameFixture.Expect(() => GameFixture.Active("GUI_BindAccountPanel") == null, "the bindings close");
         _game.Click("GUI_PlayerPanel/btnClose");
         GameFixture.Expect(() => GameFixture.Active("GUI_PlayerPanel") == null, "the profile closes");
+    }
+
+    [Fact]
+    public void TheTownsFacebookBindAnswersNotLoggedIn()
+    {
+        _game.Click("GUI_TownUIBar/btnBindFacebook");
+        GameFixture.Expect(() => GameFixture.Active("GUI_BindFacebook") != null && GameFixture.Active("GUI_Hint") == null, "the bind notice shows");
+        _game.Click("GUI_BindFacebook/btnBind");
+        GameFixture.Expect(() => GameFixture.Text("GUI_Hint/txtContent") == "Facebook: not logged in.", "Facebook answers not logged in");
+        Assert.Equal(0, AccountManager.instance.fbBinded);
+        _game.Click("GUI_BindFacebook/btnClose");
+        GameFixture.Expect(() => GameFixture.Active("GUI_BindFacebook") == null, "the bind notice closes");
     }
 
     [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Facebook.MiniJSON;
+using Basic.Managers;
 
 // The game's Facebook wrapper: login state, friend lists, invitations, sharing and binding. Everything asks the
 // Facebook SDK (FB); while nobody is logged in there, lists stay empty and nothing is shown or bound.
@@ -40,7 +41,7 @@ public class FaceBookHelper
         return FB.IsLoggedIn;
     }
 
-    // the login result goes to SDKHelper's login handlers
+    // the login result goes to SDKHelper's login handlers; not logged in is shown to the player
     public void FaceBookLogin()
     {
         if (FB.IsLoggedIn)
@@ -50,6 +51,7 @@ public class FaceBookHelper
         else
         {
             Debug.Log("[facebook] not logged in");
+            Hint.Show(OTManager.Get("hint_not_logged_in", "Facebook"));
             SDKHelper.instance.LoginFail();
         }
     }

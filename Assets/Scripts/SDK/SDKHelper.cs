@@ -125,8 +125,15 @@ public class SDKHelper : MonoBehaviour
         _onPlatformBindSuccess = onBindSuccess;
     }
 
+    // the platform's own account (Google Play); the plain SDKParent has none to sign in to: it answers as Facebook does
     public void BindAccount()
     {
+        if (_sdkParent.GetType() == typeof(SDKParent))
+        {
+            Debug.Log("[googleplay] bind_account: not logged in");
+            Hint.Show(OTManager.Get("hint_not_logged_in", "Google Play"));
+            return;
+        }
         _sdkParent.BindAccount();
     }
 
