@@ -32,6 +32,9 @@ public class SoulStoneSourceTests
         Assert.Null(GameFixture.Active("GUI_GetSoulStone"));
         Assert.Null(GameFixture.Active("GUI_HeroPanel"));
         _game.Click("GUI_BattlePanel/btnClose");
-        GameFixture.Expect(() => GameFixture.Active("GUI_BattlePanel") == null, "the town is back", 20f);
+        GameFixture.Expect(() => GameFixture.Active("GUI_BattlePanel") == null && GameFixture.Active("GUI_HeroDetailedInfoPanel") != null, "the hero is back", 20f);
+        _game.Click("GUI_HeroDetailedInfoPanel/btnClose");
+        _game.Click("GUI_HeroPanel/btnClose");
+        GameFixture.Expect(() => GameFixture.Active("GUI_HeroPanel") == null, "the town is back");
     }
 }
