@@ -29,6 +29,28 @@ public class LotteryTests
         GameFixture.Expect(() => GameFixture.Active("GUI_TaskPanel") == null, "the tasks close");
     }
 
+    // a hot hero's head held down shows the hero from the goods table; released, it goes
+    [Fact]
+    public void AHotHeroHeldDownShowsTheHero()
+    {
+        _game.GoByTask("Lucky chest");
+        _game.Click("btnOther");
+        GameObject head = GameFixture.Active("GUI_LotteryHeroPanel/Child/hero1");
+        Harness.RunUntil(() => false, 0.3f);
+        UICamera.Notify(head, "OnPress", true);
+
+        GameFixture.Expect(() => GameFixture.Text("GUI_Lottery_Hero_Show/heroName") == "Drow", "the held hero shows");
+        Assert.Equal(ItemManager.instance.GetGoodsEntity(20012).desc1, GameFixture.Text("GUI_Lottery_Hero_Show/heroDesc"));
+        Assert.Equal("hero_10012", GameFixture.Active("GUI_Lottery_Hero_Show/heroIcon").GetComponent<UISprite>().spriteName);
+        Assert.Equal(2, GameFixture.Active("GUI_Lottery_Hero_Show/phxStar").GetComponent<Basic.Managers.Phalanx>().items.Count);
+        UICamera.Notify(head, "OnPress", false);
+        GameFixture.Expect(() => GameFixture.Active("GUI_Lottery_Hero_Show") == null, "the released hero goes");
+        _game.Click("GUI_LotteryHeroPanel/Mask");
+        _game.Click("GUI_LotteryNewPanel/btnClose");
+        _game.Click("CancelBtn");
+        GameFixture.Expect(() => GameFixture.Active("GUI_TaskPanel") == null, "the tasks close");
+    }
+
     public static GameObject Task(string name)
     {
         GameObject list = GameFixture.Active("GUI_TaskPanel/scrollView/phalanx");
