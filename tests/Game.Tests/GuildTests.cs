@@ -98,6 +98,7 @@ public class GuildTests
         _game.Click("GUI_Alert/btnOK");
 
         GameFixture.Expect(() => GameFixture.Text("txtMyMercenary") == "Dispatched 1/2", "the hero is dispatched");
+        Assert.StartsWith("Dispatched for 00:", GameFixture.Text("phxMyMercenaries/template0/txtTime"));
         Assert.Contains(30203, _game.requests);
         _game.Click("GUI_GuildMercenaryPanel/btnClose");
         _Close();
