@@ -1,6 +1,6 @@
 using Xunit;
 
-// J19 lottery's diamond draw, J20 super lottery, J21 QTE skills.
+// J19 lottery's diamond draw, J20 super lottery, J21 flash cards and QTE skills.
 [Collection("game")]
 public class LotteryRestTests
 {
@@ -53,6 +53,19 @@ public class LotteryRestTests
         _game.Click("GUI_SuperLotteryResultPanel/btnClose");
         _game.Click("GUI_SuperLotteryPanel/btnClose");
         GameFixture.Expect(() => GameFixture.Active("GUI_SuperLotteryPanel") == null, "the super lottery closes");
+    }
+
+    // the flash card's detail holds the card's own effect, as its row in the flash card table names it
+    [Fact]
+    public void AFlashCardsDetailShowsItsEffect()
+    {
+        _game.Click("GUI_TownUIBar/goRight/btnFlashCard");
+        GameFixture.Expect(() => GameFixture.Text("GUI_Hollyskill/FlashCard/flashCardPanel/txtFlashCardName") == "Card of Embers", "the day's card shows");
+        _game.Click("GUI_Hollyskill/FlashCard/flashCardPanel/btnShow");
+        GameFixture.Expect(() => GameFixture.Active("GUI_FlashCardDetail/FX_WaErJiLi") != null, "the card's effect shows");
+        _game.Click("GUI_FlashCardDetail/btnCard");
+        _game.Click("GUI_Hollyskill/btnClose");
+        GameFixture.Expect(() => GameFixture.Active("GUI_Hollyskill") == null && GameFixture.Active("GUI_FlashCardDetail") == null, "the flash cards close");
     }
 
     [Fact]
