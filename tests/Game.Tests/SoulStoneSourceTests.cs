@@ -20,6 +20,7 @@ public class SoulStoneSourceTests
         _game.Click("btnHero");
         _game.Click(HeroBackpackTests.HeroItem("getPhalanx", 10011));
         GameFixture.Expect(() => GameFixture.Active("GUI_HeroDetailedInfoPanel") != null, "the hero shows");
+        Assert.Equal("0/50", GameFixture.Text("txtEvolutionPercent"));
         _game.Click("btnGetTheSoulTone");
         GameFixture.Expect(() => GameFixture.Text("GUI_GetSoulStone/txtHeroName") == "Axe", "the sources show");
         Assert.Equal("([FF0000]0[-]/50)", GameFixture.Text("GUI_GetSoulStone/txtSoulStoneNum"));

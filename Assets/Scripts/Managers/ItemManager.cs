@@ -114,7 +114,7 @@ public class ItemManager : IManager
         return dict;
     }
 
-    // soul stones that stand for any hero: chips not bound to a hero
+    // soul stones that stand for any hero: chips not bound to a hero (a hero's own stones name him in their subtype)
     public int GetAllPowerfulSoulStoneNum()
     {
         int num = 0;
