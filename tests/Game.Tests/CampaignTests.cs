@@ -34,4 +34,27 @@ public class CampaignTests
         _game.Click("CancelBtn");
         GameFixture.Expect(() => GameFixture.Active("GUI_BattlePanel") == null && GameFixture.Active("GUI_TaskPanel") == null, "the town is back", 20f);
     }
+
+    // the world's player has no elite turn cleared: the won one shows the stars of its result on the elite tab
+    [Fact]
+    public void AWonEliteTurnShowsItsStars()
+    {
+        _game.GoByTask("First campaign");
+        _game.Click("btnElite");
+        _game.Click("GUI_Battle_Elite_0/btnTurn/turn1");
+        _game.Click("btnFight");
+        CopyFightTests.ChooseTeam(_game);
+        _game.Click("GUI_FormationPanel/btnFight");
+        GameFixture.FightUntil(() => GameFixture.Active("GUI_CopyReward") != null, "the fight is won");
+        GameFixture.Expect(() => GameFixture.Active("starPart/goLight") != null, "the result's stars show");
+        int stars = GameFixture.Active("starPart/imgStars").GetComponentsInChildren<UISprite>().Length;
+        Assert.True(stars > 0);
+        _game.Click("btnNext");
+        GameFixture.Expect(() => GameFixture.Active("GUI_Battle_Elite_0/btnTurn/turn1/stars") != null, "the elite turn shows stars", 20f);
+        Assert.Equal(stars, GameFixture.Active("GUI_Battle_Elite_0/btnTurn/turn1/stars").GetComponentsInChildren<UISprite>().Length);
+        _game.Click("btnNormal");
+        _game.Click("GUI_BattlePanel/btnClose");
+        _game.Click("CancelBtn");
+        GameFixture.Expect(() => GameFixture.Active("GUI_BattlePanel") == null && GameFixture.Active("GUI_TaskPanel") == null, "the town is back", 20f);
+    }
 }

@@ -79,6 +79,9 @@ public class CopyFightTests
         _game.Click("GUI_DotaDataUI/btnClose");
         _game.Click("GUI_CopyFail/btnMenu");
         GameFixture.Expect(() => GameFixture.Active("GUI_DotaUI") == null && GameFixture.Active("GUI_BattlePanel") != null, "the campaign is back", 20f);
+        // the lost result keeps the connection and the turn stays uncleared
+        Assert.Null(GameFixture.Active("GUI_Alert"));
+        Assert.Null(GameFixture.Active("turn3/stars"));
         _BackToTown();
     }
 
