@@ -2,7 +2,8 @@ using UnityEngine;
 using Xunit;
 
 // J9 expedition: the task "Expedition" goes to the expedition; a stage's enemy is fought with a level-20-up team (a
-// guild mercenary), the stage's reward box is taken, and the expedition is reset until no reset is left.
+// guild mercenary), the stage's reward box is taken, and the expedition is reset until no reset is left; the reset
+// stage is fought with the player's own hero.
 [Collection("game")]
 public class ExpeditionTests
 {
@@ -47,6 +48,17 @@ public class ExpeditionTests
         GameFixture.Expect(() => GameFixture.Text("GUI_ExpeditionPanel/labelRemained/txtRemainedCount") == "0" && !_Enabled("level1"), "the expedition is reset");
         _game.Click("GUI_ExpeditionPanel/btnResetExpedition");
         GameFixture.Expect(() => GameFixture.Text("GUI_Hint/txtContent") == "No resets left today.", "no reset is left");
+
+        // the reset stage fought again with the player's own Drow (level 35), no mercenary hired
+        _game.Click("GUI_ExpeditionPanel/uiScroView/btnExpeditionLevel/level0");
+        _game.Click("GUI_ExpeditionOtherTeamPanel/btnFight");
+        _game.Click(HeroBackpackTests.HeroItem("GUI_FormationPanel/uiScrollView/thirdPhalanx", 10012));
+        _game.Click("GUI_FormationPanel/btnFight");
+        GameFixture.Expect(() => GameFixture.Active("GUI_CopyReward") != null, "the fight with Drow is won", 120f);
+        GameFixture.Expect(() => GameFixture.Active("phalanxHero/template0/imgPhoto")?.GetComponent<UISprite>().spriteName == "hero_10012", "Drow fought alone");
+        Assert.Null(GameFixture.Active("phalanxHero/template1"));
+        _game.Click("btnExpeditionNext");
+        GameFixture.Expect(() => GameFixture.Active("GUI_ExpeditionPanel") != null && GameFixture.Active("GUI_CopyReward") == null, "the expedition is back", 20f);
 
         _game.Click("GUI_ExpeditionPanel/btnClose");
         _game.Click("GUI_TaskPanel/CancelBtn");
