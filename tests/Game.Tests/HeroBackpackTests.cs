@@ -37,11 +37,14 @@ public class HeroBackpackTests
         _game.Click("btnBackPack");
         _game.Click("GUI_BackPack/mainScrollView/phalanx/template0");
         _game.Click("btnSell");
+        // two of the three stamina potions of the stack, 10 coins each
+        _game.Click("addNumBtn");
+        GameFixture.Expect(() => GameFixture.Text("sellNumLabel") == "2/3", "two are to be sold");
         _game.Click("btnConfirm");
 
         GameFixture.Expect(() => _game.requests.Contains(15522), "the sale is sent");
-        GameFixture.Expect(() => GameFixture.Text("txtPlayerCoin") == "52010", "the coins show the price");
-        Assert.Equal(4, ItemManager.instance.GetGoodsNum(501));
+        GameFixture.Expect(() => GameFixture.Text("txtPlayerCoin") == "52020", "the coins show the price");
+        Assert.Equal(1, ItemManager.instance.GetGoods(501, 0).num);
         _game.Click("GUI_BackPack/btnClose");
         GameFixture.Expect(() => GameFixture.Active("GUI_BackPack") == null, "the backpack closes");
     }
