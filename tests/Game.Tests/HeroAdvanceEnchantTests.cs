@@ -57,6 +57,7 @@ public class HeroAdvanceEnchantTests
         GameFixture.Expect(() => GameFixture.Text("txtEquipLevel") == "Enchant level 1", "the new enchant level shows");
         Assert.Equal(200, HeroManager.instance.GetHeroByPetid(10011).equips[1].dynamicData.enchantExp);
         Assert.Equal(2, ItemManager.instance.GetGoodsNum(801));
+        GameFixture.Expect(() => PlayerManager.me.playerCoin == 12000, "the enchanting's cost is paid");
         _game.Click("GUI_EnchantingPanel/btnClose");
         _game.Click("CancelBtn");
         GameFixture.Expect(() => GameFixture.Active("GUI_EnchantingPanel") == null && GameFixture.Active("GUI_TaskPanel") == null, "the enchanting closes");

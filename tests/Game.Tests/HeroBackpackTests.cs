@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -31,20 +32,41 @@ public class HeroBackpackTests
         GameFixture.Expect(() => GameFixture.Active("GUI_HeroPanel") == null, "the heroes close");
     }
 
+    // Axe's armor (slot 3) forged from a magic scroll for 100 coins, then worn
+    [Fact]
+    public void AForgedEquipmentIsTheOneAskedForAndIsWornInItsSlot()
+    {
+        _game.Click("btnHero");
+        _game.Click(HeroItem("getPhalanx", 10011));
+        _game.Click("btnEquitMent/equip3");
+        _game.Click("GUI_Forging_1/forgingBtn");
+        GameFixture.Expect(() => ItemManager.instance.GetGoodsNum(1103) == 1, "the armor is forged");
+        GameFixture.Expect(() => GameFixture.Text("txtPlayerCoin") == "51900", "the forge's cost is paid");
+        _game.Click("GUI_Forging_2/forgingBtn");
+        GameFixture.Expect(() => HeroManager.instance.GetHeroByPetid(10011).dynamicData.equipGrades[2] == 1, "the armor is worn");
+        Assert.Equal(0, ItemManager.instance.GetGoodsNum(1103));
+        Assert.Null(GameFixture.Active("EquitTextState/stateText3"));
+        _game.Click("GUI_HeroDetailedInfoPanel/btnClose");
+        _game.Click("GUI_HeroPanel/btnClose");
+        GameFixture.Expect(() => GameFixture.Active("GUI_HeroPanel") == null, "the heroes close");
+    }
+
     [Fact]
     public void SellingAGoodsPaysItsPriceAndLowersItsCount()
     {
         _game.Click("btnBackPack");
         _game.Click("GUI_BackPack/mainScrollView/phalanx/template0");
         _game.Click("btnSell");
-        // two of the three stamina potions of the stack, 10 coins each
+        // two stamina potions of the stack (the world's stacks hold 3 and 2), 10 coins each
+        int time = GameFixture.Active("GUI_SellGoodsPanel").GetComponent<SellGoodsPanel>().getTime;
+        int held = ItemManager.instance.GetGoods(501, time).num;
         _game.Click("addNumBtn");
-        GameFixture.Expect(() => GameFixture.Text("sellNumLabel") == "2/3", "two are to be sold");
+        GameFixture.Expect(() => GameFixture.Text("sellNumLabel") == "2/" + held, "two are to be sold");
         _game.Click("btnConfirm");
 
         GameFixture.Expect(() => _game.requests.Contains(15522), "the sale is sent");
         GameFixture.Expect(() => GameFixture.Text("txtPlayerCoin") == "52020", "the coins show the price");
-        Assert.Equal(1, ItemManager.instance.GetGoods(501, 0).num);
+        Assert.Equal(held - 2, ItemManager.instance.goods.FindAll(g => g.goodsId == 501 && g.getTime == time).Sum(g => g.num));
         _game.Click("GUI_BackPack/btnClose");
         GameFixture.Expect(() => GameFixture.Active("GUI_BackPack") == null, "the backpack closes");
     }
