@@ -76,6 +76,30 @@ public class PVPTests
     }
 
     [Fact]
+    public void EachFightRecordOpensItsOwnReplayWhichIsWatchedToItsEnd()
+    {
+        _OpenArena();
+        _game.Click("btnFightRecord");
+        string[] rivals = { "Aria", "Borin" }, results = { "Victory", "Defeat" };
+        for (int i = 0; i < 2; ++i)
+        {
+            string row = "GUI_PVPFightRecordPanel/phalanx/template" + i + "/";
+            GameFixture.Expect(() => GameFixture.Text(row + "txtPlayerName") == rivals[i], "the records list");
+            _game.Click(row + "btnSelectRecord");
+            GameFixture.Expect(() => GameFixture.Text("trsTeam2/txtPlayerName") == rivals[i], "the record's replay opens");
+            Assert.Equal(results[i], GameFixture.Text("trsTeam1/txtFightResult"));
+            if (i == 0) _game.Click("GUI_FightRecordPanel/btnClose");
+            GameFixture.Expect(() => i == 1 || GameFixture.Active("GUI_FightRecordPanel") == null, "the replay closes");
+        }
+        _game.Click("btnWatch");
+        GameFixture.Expect(() => GameFixture.Active("GUI_FightRecordPanel/btnExit") != null, "the replay is watched to its end", 120f);
+        _game.Click("GUI_FightRecordPanel/btnExit");
+        GameFixture.Expect(() => GameFixture.Active("GUI_FightRecordPanel") == null && GameFixture.Active("GUI_PVPPanel") != null, "the arena is back");
+        if (GameFixture.Active("GUI_PVPFightRecordPanel") != null) _game.Click("GUI_PVPFightRecordPanel/btnClose");
+        _CloseArena();
+    }
+
+    [Fact]
     public void TheRankBoardListsThePlayersOfTheReply()
     {
         _OpenArena();
