@@ -24,6 +24,7 @@ public class GuildFightTests
         GameFixture.Expect(() => GameFixture.Text(enemy + "playerName") == "Gregor", "the enemies show");
         Assert.Equal("[00D2FF]2/2[-]", GameFixture.Text("GUI_GuildFightPanel/offensiveTimes"));
         Assert.Equal("900", GameFixture.Text(enemy + "labelHealth"));
+        Assert.Equal("The round ends in ", GameFixture.Text("GUI_GuildFightPanel/RewardsCountDownTitle"));
         _game.Click(enemy + "offeniveBtn");
 
         Assert.Contains(30031, _game.requests);

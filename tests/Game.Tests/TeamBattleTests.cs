@@ -36,6 +36,7 @@ public class TeamBattleTests
         _game.Click("GUI_TeamBattleEntryAlert/btnEnter");
         GameFixture.Expect(() => GameFixture.Text("GUI_BattlePanel/goTitle/labelTitle") == "Team copy", "the team copy's map shows");
         Assert.Contains(30301, _game.requests);
+        Assert.Equal("2/2", GameFixture.Text("txtTimesCount"));
         _game.Click("turn1");
         GameFixture.Expect(() => GameFixture.Text("GUI_BattlePanel/goTeamBattle/txtBattleName") == "The Guild Hall", "the turn shows");
         _game.Click("GUI_BattlePanel/goTeamBattle/btnFight");
@@ -59,6 +60,7 @@ public class TeamBattleTests
         Assert.True(int.Parse(GameFixture.Text("GUI_TeamCopyReward/txtDamage")) > 0);
         _game.Click("GUI_TeamCopyReward/btnNext");
         GameFixture.Expect(() => GameFixture.Active("GUI_TeamCopyReward") == null && GameFixture.Active("GUI_BattlePanel/btnClose") != null, "the team copy's map is back", 20f);
+        Assert.Equal("1/2", GameFixture.Text("txtTimesCount"));
         SpoilsTests.LeaveTheTeamCopy(_game);
     }
 }

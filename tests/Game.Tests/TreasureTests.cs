@@ -41,6 +41,7 @@ public class TreasureTests
         _game.Click("btnMine");
         _game.Click("btnExpMine");
         Assert.Equal("Sage Spring", GameFixture.Text("GUI_TreasureTypePanel/phalanx/template0/txtName"));
+        Assert.Equal("30/h", GameFixture.Text("GUI_TreasureTypePanel/phalanx/template0/txtSpeed"));
         _game.Click("GUI_TreasureTypePanel/phalanx/template0/btnOccupy");
         _game.Click("GUI_TreasureFormationPanel/btnFight");
         if (GameFixture.Active("GUI_Alert/btnOK") != null) _game.Click("GUI_Alert/btnOK");
@@ -48,6 +49,8 @@ public class TreasureTests
         GameFixture.Expect(() => _game.requests.Contains(39008), "the mine team is sent");
         GameFixture.Expect(() => _Pages() == 3 && GameFixture.Text("GUI_TreasurePanel/txtTitle") == "Sage Spring", "the occupied mine shows");
         GameFixture.Expect(() => GameFixture.Active("GUI_TreasureFormationPanel") == null, "the mine team closes");
+        // the offered base speed and the team's power (1100 at 2.5 %): as TreasureMineTeamPanel computes it
+        Assert.Equal("57/h", GameFixture.Text("GUI_TreasurePanel/scrollView/Child/template0/MineItem/txtSpeed"));
         _CloseTreasure();
     }
 
