@@ -1,6 +1,7 @@
 using Xunit;
 
-// J18 payment: a recharge from the town's diamond button goes to the billing stand-in, which answers unpaid.
+// J18 payment: a recharge from the town's diamond button goes to the billing stand-in, which answers unpaid; the growth
+// fund's invest info.
 [Collection("game")]
 public class PaymentTests
 {
@@ -26,5 +27,18 @@ public class PaymentTests
         _game.Click("m_btnClose");
         GameFixture.Expect(() => GameFixture.Active("GUI_BuyDiamondPanel") == null, "the shop closes");
         Assert.Equal(diamonds, GameFixture.Text("txtPlayerDiamond"));
+    }
+
+    [Fact]
+    public void TheGrowthFundsInvestInfoListsWhoBoughtAFundOrTookItsReward()
+    {
+        _game.Click("btnGrowthFund");
+        _game.Click("GUI_GrowthFundPanel/btnInvestInfo");
+        string news = "GUI_GrowthFundPanel/goInvestInfo/scrollViewInvestInfo/phxInvestInfo/";
+        GameFixture.Expect(() => GameFixture.Text(news + "template0/txtInfo") == "Valka bought the [db10de]Advanced Growth Fund[-].", "the invest info shows");
+        Assert.Equal("Orrin took a level reward of the [5d3c34]Growth Fund[-].", GameFixture.Text(news + "template1/txtInfo"));
+        Assert.Equal("200", GameFixture.Text(news + "template1/phxReward/icon0/txtCount"));
+        _game.Click("GUI_GrowthFundPanel/btnClose");
+        GameFixture.Expect(() => GameFixture.Active("GUI_GrowthFundPanel") == null, "the growth fund closes");
     }
 }
