@@ -40,4 +40,27 @@ public class SevenDayTests
         _game.Click("GUI_SevenDayActivity/btnClose");
         GameFixture.Expect(() => GameFixture.Active("GUI_SevenDayActivity") == null, "the town is back");
     }
+
+    [Fact]
+    public void DayOnesTabsAndDaySevensHeroesListTheirGoals()
+    {
+        _game.Click("btnSevenDayActivity");
+        _game.Click("GUI_SevenDayActivity/btnActivityNList/btnActivity3");
+        GameFixture.Expect(() => Reward("Own 5 heroes") != null, "Day 7's heroes show their goal");
+        Assert.Equal("2 / 5", GameFixture.Text("GUI_SevenDayActivity/scrollView/phalanx/" + Reward("Own 5 heroes").name + "/txtProgress"));
+        _game.Click("GUI_SevenDayActivity/btnDayList/btnDay1");
+        string[] goals = { "Reach level 10", "Win 1 campaign battles", "Own 2 heroes" };
+        for (int i = 0; i < 3; ++i)
+        {
+            _game.Click("GUI_SevenDayActivity/btnActivityNList/btnActivity" + (i + 1));
+            GameFixture.Expect(() => Reward(goals[i]) != null, "Day 1's tab " + (i + 1) + " shows its goal");
+            Assert.Equal("Day 1: " + new[] { "Level up", "Campaign", "Heroes" }[i], GameFixture.Text("GUI_SevenDayActivity/txtAcvityNameList/txtActivity" + (i + 1)));
+            Assert.Equal("Claim", GameFixture.Text("GUI_SevenDayActivity/scrollView/phalanx/" + Reward(goals[i]).name + "/btnClaim/txtBtnClaim"));
+        }
+        // the panel opens again where it was left: back to Day 7's first tab
+        _game.Click("GUI_SevenDayActivity/btnDayList/btnDay7");
+        _game.Click("GUI_SevenDayActivity/btnActivityNList/btnActivity1");
+        _game.Click("GUI_SevenDayActivity/btnClose");
+        GameFixture.Expect(() => GameFixture.Active("GUI_SevenDayActivity") == null, "the town is back");
+    }
 }
