@@ -28,6 +28,23 @@ public class TaskSignInTests
     }
 
     [Fact]
+    public void TheDailyTasksOfferAReachedGoalThatIsClaimedForItself()
+    {
+        if (GameFixture.Active("GUI_TopRightBar/btnActivity") == null) _game.Click("btnShowRightTownBar");
+        _game.Click("btnActivity");
+        GameFixture.Expect(() => GameFixture.Text("GUI_TaskPanel/scrollView/phalanx/template0/achName") == "Daily arrival", "the reached daily task shows");
+        Assert.Equal("Daily tasks", GameFixture.Text("GUI_TaskPanel/titil"));
+        Assert.Equal("Claim", GameFixture.Text("GUI_TaskPanel/scrollView/phalanx/template0/btnRead/labelReadBtn"));
+        _game.Click("GUI_TaskPanel/scrollView/phalanx/template0/btnRead");
+
+        GameFixture.Expect(() => GameFixture.Text("showingMessage") == "Completed: Daily arrival", "the reward shows");
+        _game.Click("GUI_AlertPanel/Mask");
+        GameFixture.Expect(() => GameFixture.Text("GUI_TaskPanel/scrollView/phalanx/template0/achName") == "Daily heroes", "the claimed task leaves the list");
+        _game.Click("CancelBtn");
+        GameFixture.Expect(() => GameFixture.Active("GUI_TaskPanel") == null, "the tasks close");
+    }
+
+    [Fact]
     public void SigningInTodayCountsTheDay()
     {
         _game.Click("btnSignIn");
