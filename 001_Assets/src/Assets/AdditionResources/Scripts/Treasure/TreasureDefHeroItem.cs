@@ -19,7 +19,7 @@ public class TreasureDefHeroItem : MonoBehaviour {
         _txtDead = UIUtil.GetChildByName<UILabel>(gameObject, "txtDead");
         _imgHeroIcon = UIUtil.GetChildByName<UISprite>(gameObject, "imgHeroIcon");
         _imgGrade = UIUtil.GetChildByName<UISprite>(gameObject, "imgGrade");
-        _goBloodParent = UIUtil.GetChildByName<Transform>(gameObject, "BloodParent");
+        _goBloodParent = UIUtil.GetChildByName<Transform>(gameObject, "BloodParent", true);
         _imgBlood = UIUtil.GetChildByName<UISprite>(_goBloodParent.gameObject, "imgBlood");
         _startParent = UIUtil.GetChildByName<Transform>(gameObject, "StarParent");
     }
