@@ -4,5 +4,5 @@ public enum CostType
     Diamond = 2,
 
     COIN = Coin,
-    DIAMOND = Diamond,
+    DIAMOND = 5, // a goods' costType (LotteryGoodsTpl); Diamond is the lottery's type
 }
