@@ -59,4 +59,26 @@ public class LimitedTimeHeroTests
         _game.Click(panel + "btnClose");
         GameFixture.Expect(() => GameFixture.Active("GUI_LimitedTimeHeroPanel") == null, "the panel closes");
     }
+
+    // the result's "draw again" of a diamond draw (goods costType 5) checks the diamonds: 280 left, 540 asked
+    [Fact]
+    public void DrawingTenAgainBeyondTheDiamondsIsRefused()
+    {
+        const string panel = "GUI_LimitedTimeHeroPanel/";
+        _game.Click("GUI_TownUIBar/center/btnLimitedTime");
+        _game.Click(panel + "btnBuyOne");
+        GameFixture.Expect(() => GameFixture.Text(panel + "txtDiamond") == "820", "the diamonds after a draw of one");
+        _game.Click("m_btnEnter");
+        _game.Click(panel + "btnBuyTen");
+        GameFixture.Expect(() => GameFixture.Active("m_objAllButton/m_btnAgain") != null, "the draw of ten shows");
+        Assert.Equal("pt_zuanshi", GameFixture.Active("m_spCostIcon").GetComponent<UISprite>().spriteName);
+        int sent = _game.requests.Count;
+        _game.Click("m_btnAgain");
+        GameFixture.Expect(() => GameFixture.Text("GUI_Alert/label") == "Not enough diamonds. Recharge now?", "drawing again is refused");
+        Assert.DoesNotContain(23002, _game.requests.GetRange(sent, _game.requests.Count - sent));
+        _game.Click("GUI_Alert/btnCancel");
+        _game.Click("m_btnEnter");
+        _game.Click(panel + "btnClose");
+        GameFixture.Expect(() => GameFixture.Active("GUI_LimitedTimeHeroPanel") == null, "the panel closes");
+    }
 }
