@@ -2,8 +2,8 @@ using UnityEngine;
 using Xunit;
 
 // J24 seven-day activity: a day's reward whose goal is reached (level 15 of 5) is claimed (35003); the server's update
-// (35002) marks it taken and it goes below the rewards still open. A goal not reached yet goes where it is done (level:
-// the campaign), and back: the seven-day panel again, then the whole town.
+// (35002) marks it taken and it goes below the rewards still open. A goal not reached yet goes where it is done (campaign
+// battles: the campaign), and back: the seven-day panel again, then the whole town.
 [Collection("game")]
 public class SevenDayTests
 {
@@ -46,13 +46,15 @@ public class SevenDayTests
     public void AGoalsGoLeadsWhereItIsDoneAndBackToTheWholeTown()
     {
         _game.Click("btnSevenDayActivity");
-        GameFixture.Expect(() => Reward("Reach level 10") != null, "the reward shows");
-        string item = "GUI_SevenDayActivity/scrollView/phalanx/" + Reward("Reach level 10").name;
+        _game.Click("GUI_SevenDayActivity/btnActivityNList/btnActivity2");
+        GameFixture.Expect(() => Reward("Win 3 campaign battles") != null, "the reward shows");
+        string item = "GUI_SevenDayActivity/scrollView/phalanx/" + Reward("Win 3 campaign battles").name;
         Assert.Equal("Go", GameFixture.Text(item + "/btnClaim/txtBtnClaim"));
         _game.Click(item + "/btnClaim");
         GameFixture.Expect(() => GameFixture.Active("GUI_BattlePanel") != null && GameFixture.Active("GUI_SevenDayActivity") == null, "the campaign opens");
         _game.Click("GUI_BattlePanel/btnClose");
         GameFixture.Expect(() => GameFixture.Active("GUI_SevenDayActivity") != null, "the seven-day panel is back");
+        _game.Click("GUI_SevenDayActivity/btnActivityNList/btnActivity1");
         _game.Click("GUI_SevenDayActivity/btnClose");
         GameFixture.Expect(() => GameFixture.Active("GUI_SevenDayActivity") == null && GameFixture.Active("GUI_TownUIBar/btnChat") != null
             && GameFixture.Active("GUI_TownUIBar/goRight") != null, "the whole town is back");
