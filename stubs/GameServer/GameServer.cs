@@ -21,7 +21,7 @@
 //   request, as the entry's "up" decodes it (an entry may name "up" with no cases just for that), so what the player
 //   sent comes back where the real server echoes it;
 //   "$CODE.FIELD" by that field of the latest request CODE (one whose entry has an "up"; none yet: null, or the text
-//   after a "|": "$30001.guild_name|Heroes").
+//   after a "|": "$30001.guild_name|Heroes"); "$CODE-N.FIELD" by the one N requests before it.
 //   A code the world lacks gets an empty success. "push" lists messages sent after the reply to the named request.
 //   The Down type of a code comes from its [Cmd] class in Assembly-CSharp. The server keeps no game rules.
 using System;
@@ -41,7 +41,7 @@ public static class GameServerProgram
     private static readonly JsonSerializerOptions _json = new JsonSerializerOptions { IncludeFields = true, PropertyNameCaseInsensitive = true };
     private static readonly Dictionary<int, Type> _downTypes = new Dictionary<int, Type>();
     private static readonly Dictionary<string, int> _replyCount = new Dictionary<string, int>();
-    private static readonly Dictionary<string, JsonNode> _lastUp = new Dictionary<string, JsonNode>();
+    private static readonly Dictionary<string, List<JsonNode>> _ups = new Dictionary<string, List<JsonNode>>();
     private static readonly object _lock = new object();
     private static JsonObject _replies = new JsonObject();
     private static JsonObject _push = new JsonObject();
@@ -143,7 +143,11 @@ public static class GameServerProgram
         {
             var type = _UpType((string)entry["up"]);
             up = JsonSerializer.SerializeToNode(PackageConverter.PackageToObject(type, request), type, _json);
-            lock (_lock) _lastUp[key] = up;
+            lock (_lock)
+            {
+                if (!_ups.ContainsKey(key)) _ups[key] = new List<JsonNode>();
+                _ups[key].Add(up);
+            }
         }
         while (entry["cases"] is JsonObject cases && entry["by"] != null)
         {
@@ -218,9 +222,12 @@ public static class GameServerProgram
                 if (bar >= 0) s = s.Substring(0, bar);
                 int dot = s.IndexOf('.');
                 string name = dot < 0 ? s.Substring(1) : s.Substring(1, dot - 1);
+                int dash = name.IndexOf('-'), back = 0;
+                if (dash > 0 && int.TryParse(name.Substring(dash + 1), out back)) name = name.Substring(0, dash);
                 JsonNode from = null;
+                List<JsonNode> ups;
                 if (name == "up") from = up;
-                else if (int.TryParse(name, out _)) lock (_lock) _lastUp.TryGetValue(name, out from);
+                else if (int.TryParse(name, out _)) lock (_lock) from = _ups.TryGetValue(name, out ups) && back < ups.Count ? ups[ups.Count - 1 - back] : null;
                 else return node.DeepClone();
                 var value = from == null ? null : dot < 0 ? from : _Field(from, s.Substring(dot + 1));
                 return value == null ? fallback : value.DeepClone();
