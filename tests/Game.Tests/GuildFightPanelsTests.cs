@@ -44,7 +44,7 @@ public class GuildFightPanelsTests
         GameFixture.Expect(() => GameFixture.Active("GUI_GuildRobPlayerInfo") == null && GameFixture.Active("GUI_AllRankPanel") == null, "the board closes");
 
         _game.Click("GUI_GuildFightPanel/enemyGuildInfoBtn");
-        GameFixture.Expect(() => GameFixture.Text("GUI_EnemyGuildInfo/guildMemberNumLabel") == "1", "the enemy guild's card shows");
+        GameFixture.Expect(() => GameFixture.Text("GUI_EnemyGuildInfo/guildMemberNumLabel") == "3", "the enemy guild's card shows");
         _game.Click("GUI_EnemyGuildInfo/Mask");
         string enemy = "GUI_GuildFightPanel/GH/GuildFightPanelPages/Draggable/common/Panel_1/";
         _game.Click(enemy + "goPanel");
