@@ -30,6 +30,8 @@ public class GuildFightTests
         Assert.Contains(30031, _game.requests);
         string hero = "GUI_FormationPanel/uiScrollView/firstPhalanx/template0";
         GameFixture.Expect(() => GameFixture.Active(hero) != null, "the team shows");
+        Assert.Equal("hero_10011", GameFixture.Active("GUI_FormationPanel/enemyPhalanx/template0/imgPhoto").GetComponent<UISprite>().spriteName);
+        Assert.Equal("12", GameFixture.Text("GUI_FormationPanel/enemyPhalanx/template0/txtLevel"));
         Harness.RunUntil(() => false, 0.3f);
         if (!GameFixture.Active(hero + "/imgChcker").GetComponent<UISprite>().enabled) _game.Click(hero);
         _game.Click("GUI_FormationPanel/btnFight");

@@ -21,6 +21,7 @@ public class LimitedTimeHeroTests
         const string panel = "GUI_LimitedTimeHeroPanel/";
         _game.Click("GUI_TownUIBar/center/btnLimitedTime");
         GameFixture.Expect(() => GameFixture.Text(panel + "txtTimeTips") == "01:02:05", "the reply's free-draw time");
+        GameFixture.Expect(() => GameFixture.Text(panel + "txtTimeTips") == "01:02:04", "the free-draw time counts down", 30f);
         Assert.Equal("300", GameFixture.Text(panel + "litegralValues/txtLitegral2"));
         Assert.Equal("My rank: 2", GameFixture.Text(panel + "txtRanking"));
         Assert.Equal("Lina", GameFixture.Text(panel + "txtHeroName"));

@@ -12,6 +12,8 @@ public class LimitedTimeHeroPanel : Panel
     private Layout_LimitedTimeHeroPanel _mLayout;
     private PlayerMsgOfLimitedTimeDown _msg;
     private int _heroIndex;
+    private int _msgTime;
+    private float _updateTime;
 
     private Layout_LimitedTimeHeroPanel _layout
     {
@@ -61,19 +63,44 @@ public class LimitedTimeHeroPanel : Panel
         _layout.txtOnePrice.text = one == null ? string.Empty : one.costNum.ToString();
         _layout.txtTenPrice.text = ten == null ? string.Empty : ten.costNum.ToString();
         _layout.txtDiamond.text = PlayerManager.me.playerDiamond.ToString();
-        TimeManager time = TimeManager.instance;
-        _layout.activityLeftTime.text = OTManager.Get("gui_LTHP_left", time.ChangeTime(time.CaculateTime(time.limitedTimeHeroEndTime)));
+        if (msg != null)
+        {
+            _msg = msg;
+            _msgTime = TimeManager.instance.systemTime;
+        }
+        _UpdateTime();
         if (msg == null) return;
-        _msg = msg;
-        bool free = msg.freeLeftTime <= 0;
-        _layout.txtTimeTips.text = free ? string.Empty : TimeSpan(msg.freeLeftTime);
-        if (_layout.redPoint != null) _layout.redPoint.SetActive(free);
-        if (free) _layout.txtOnePrice.text = OTManager.Get("lottery_free");
         _layout.txtOnePoint.text = OTManager.Get("gui_LTHP_point", msg.onePoint);
         _layout.txtTenPoint.text = OTManager.Get("gui_LTHP_point", msg.tenPoint);
         _layout.txtLitegral.text = OTManager.Get("gui_LTHP_points", msg.litegral);
         _layout.txtRanking.text = OTManager.Get("gui_LTHP_rank", msg.ranking);
         _ShowHero();
+    }
+
+    // The free draw's time and the event's time left count down as the lottery's free time does (each half second).
+    void Update()
+    {
+        _updateTime += Time.deltaTime;
+        if (_updateTime < 0.5f) return;
+        _updateTime = 0f;
+        _UpdateTime();
+    }
+
+    private void _UpdateTime()
+    {
+        TimeManager time = TimeManager.instance;
+        _layout.activityLeftTime.text = OTManager.Get("gui_LTHP_left", time.ChangeTime(time.CaculateTime(time.limitedTimeHeroEndTime)));
+        if (_msg == null) return;
+        bool free = _FreeLeftTime() <= 0;
+        _layout.txtTimeTips.text = free ? string.Empty : TimeSpan(_FreeLeftTime());
+        if (_layout.redPoint != null) _layout.redPoint.SetActive(free);
+        if (free) _layout.txtOnePrice.text = OTManager.Get("lottery_free");
+    }
+
+    // The reply's free-draw time less the seconds since the reply came.
+    private int _FreeLeftTime()
+    {
+        return _msg.freeLeftTime - TimeManager.instance.GetTimeInterval(_msgTime);
     }
 
     // The limited hero's draw of one, or the draw of ten of its type.
@@ -101,7 +128,7 @@ public class LimitedTimeHeroPanel : Panel
         bool one = go == _layout.btnBuyOne.gameObject;
         LotteryGoodsTplItem goods = _Goods(!one);
         if (goods == null) return;
-        bool free = one && _msg != null && _msg.freeLeftTime <= 0;
+        bool free = one && _msg != null && _FreeLeftTime() <= 0;
         if (!free && PlayerManager.me.playerDiamond < goods.costNum)
         {
             Pool.GetUI<Alert>("GUI_Alert", true).ShowDiamondNotEnough(string.Empty);
