@@ -51,6 +51,31 @@ public class HeroBackpackTests
         GameFixture.Expect(() => GameFixture.Active("GUI_HeroPanel") == null, "the heroes close");
     }
 
+    // Drow's first skill levelled until the points are used up; "+" once more offers ten points for diamonds (VIP 2 may
+    // buy them): bought, the diamonds pay, the points come back and the skill levels again
+    [Fact]
+    public void SkillPointsUsedUpAreBoughtForDiamondsAndLevelASkill()
+    {
+        _game.Click("btnHero");
+        _game.Click(HeroItem("getPhalanx", 10012));
+        _game.Click("btnSkillUp");
+        GameFixture.Expect(() => GameFixture.Text("GUI_SkillPanel/ableAdd") == "10", "the skill points show");
+        for (int i = 0; i < 10; ++i) _game.Click("GUI_SkillPanel/phalanx/template0/add");
+        GameFixture.Expect(() => GameFixture.Text("GUI_SkillPanel/ableAdd") == "0", "the points are used up");
+        int level = HeroManager.instance.GetHeroByPetid(10012).dynamicData.skillLvs[0];
+        _game.Click("GUI_SkillPanel/phalanx/template0/add");
+        GameFixture.Expect(() => GameFixture.Text("GUI_ExchangeSkillPanel/text") == "Buy 10 skill points for 10 diamonds?", "the points are offered");
+        _game.Click("GUI_ExchangeSkillPanel/btnBuy");
+        GameFixture.Expect(() => _game.requests.Contains(64015) && GameFixture.Text("txtPlayerDiamond") == "870", "the diamonds pay");
+        GameFixture.Expect(() => GameFixture.Text("GUI_SkillPanel/ableAdd") == "10", "the bought points show");
+        _game.Click("GUI_SkillPanel/phalanx/template0/add");
+        GameFixture.Expect(() => GameFixture.Text("GUI_SkillPanel/ableAdd") == "9", "a point is used");
+        Assert.Equal(level + 1, HeroManager.instance.GetHeroByPetid(10012).dynamicData.skillLvs[0]);
+        _game.Click("GUI_HeroDetailedInfoPanel/btnClose");
+        _game.Click("GUI_HeroPanel/btnClose");
+        GameFixture.Expect(() => GameFixture.Active("GUI_HeroPanel") == null && GameFixture.Active("GUI_SkillPanel") == null, "the heroes close");
+    }
+
     [Fact]
     public void SellingAGoodsPaysItsPriceAndLowersItsCount()
     {

@@ -17,27 +17,24 @@ public class SkillTimeManager : IManager
 
     public SkillPoint skill = new SkillPoint();
     public int BuyTimes;
-    // the points shown (counted down as skills are levelled here), beside the server's count in skill.point
+    // the points shown: the server's count (skill.point, which levelling and buying set), with the points recovered since
     public int skillPoint
     {
-        get { _Recover(); return _skillPoint; }
-        set { _skillPoint = value; }
+        get { _Recover(); return skill.point; }
     }
-    private int _skillPoint;
     private float _lastRecover;
 
     private SkillTimeManager() { }
 
     public void Init()
     {
-        skill.point = _skillPoint = MAX_POINT;
+        skill.point = MAX_POINT;
         _lastRecover = Time.realtimeSinceStartup;
     }
 
     public void Clear()
     {
         skill = new SkillPoint();
-        _skillPoint = 0;
         BuyTimes = 0;
     }
 
@@ -56,7 +53,6 @@ public class SkillTimeManager : IManager
         int n = (int)((now - _lastRecover) / RECOVER_SECONDS);
         if (n <= 0) return;
         skill.point = Mathf.Min(MAX_POINT, skill.point + n);
-        _skillPoint = Mathf.Min(MAX_POINT, _skillPoint + n);
         _lastRecover += n * RECOVER_SECONDS;
     }
 }

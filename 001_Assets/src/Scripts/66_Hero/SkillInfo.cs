@@ -284,7 +284,6 @@ public class SkillInfo : MonoBehaviour
 
         if (SkillTimeManager.instance.skill.point != 0)
         {
-            SkillTimeManager.instance.skillPoint--;
             SkillTimeManager.instance.skill.point--;
         }
         UpdateItem(_data, hddata, isGet, skillPos);
