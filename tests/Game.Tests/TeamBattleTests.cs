@@ -39,7 +39,9 @@ public class TeamBattleTests
         Assert.Equal("2/2", GameFixture.Text("txtTimesCount"));
         _game.Click("turn1");
         GameFixture.Expect(() => GameFixture.Text("GUI_BattlePanel/goTeamBattle/txtBattleName") == "The Guild Hall", "the turn shows");
-        Assert.Equal("hero_10012", GameFixture.Active("GUI_BattlePanel/goTeamBattle/phxboxEnemy/template0/imgPhoto").GetComponent<UISprite>().spriteName);
+        UISprite enemy = GameFixture.Active("GUI_BattlePanel/goTeamBattle/phxboxEnemy/template0/imgPhoto").GetComponent<UISprite>();
+        Assert.Equal("hero_10012", enemy.spriteName);
+        Assert.Equal(Color.white, enemy.color);
         Assert.Equal("scroll_exp", GameFixture.Active("GUI_BattlePanel/goTeamBattle/phxboxThings/template1/imgIcon").GetComponent<UISprite>().spriteName);
         _game.Click("GUI_BattlePanel/goTeamBattle/btnFight");
         foreach (string hero in new[] { "firstPhalanx/template0", "thirdPhalanx/template0" })

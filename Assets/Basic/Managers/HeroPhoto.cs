@@ -34,11 +34,12 @@ namespace Basic.Managers
             UpdateContent(d != null ? d.level : 1, d != null ? d.star : hero.baseStar, d != null ? d.grade : 1, hero.icon, isMercenary, d != null && d.isBoss, state);
         }
 
-        public void UpdateContent(HeroDynamicData hero, bool isMercenary = false, int state = 0)
+        // hp: the hp left where a caller knows it (the team copy's enemies, hpProcess of 10000), else 0: not a dead state
+        public void UpdateContent(HeroDynamicData hero, bool isMercenary = false, int hp = 0)
         {
             if (hero == null) return;
             HeroData tpl = HeroManager.instance.GetAllHeroByPetid(hero.tplID);
-            UpdateContent(hero.level, hero.star, hero.grade, tpl != null ? tpl.icon : "", isMercenary, hero.isBoss, state);
+            UpdateContent(hero.level, hero.star, hero.grade, tpl != null ? tpl.icon : "", isMercenary, hero.isBoss, 0);
         }
 
         public void UpdateContent(string icon)
