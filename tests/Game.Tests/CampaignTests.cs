@@ -29,6 +29,7 @@ public class CampaignTests
         GameFixture.Expect(() => GameFixture.Active("GUI_DotaUI") != null, "the fight shows");
         GameFixture.FightUntil(() => GameFixture.Active("GUI_CopyReward") != null, "the fight is won");
         Assert.Contains(12903, _game.requests);
+        GameFixture.Expect(() => GameFixture.Active("itemPart/phalanxItem/template0/imgIcon")?.GetComponent<UISprite>().spriteName == "potion_red", "the drop shows as an item");
         _game.Click("btnNext");
         _game.Click("GUI_BattlePanel/btnClose");
         _game.Click("CancelBtn");

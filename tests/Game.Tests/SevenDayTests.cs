@@ -38,6 +38,10 @@ public class SevenDayTests
         GameFixture.Expect(() => Reward("Reach level 5") != null && Reward("Reach level 5").name != "template0"
             && GameFixture.Active("GUI_SevenDayActivity/scrollView/phalanx/" + Reward("Reach level 5").name + "/img_Mask") != null, "the reward shows taken, below the open ones");
         Assert.Null(GameFixture.Active("GUI_SevenDayActivity/scrollView/phalanx/" + Reward("Reach level 5").name + "/btnClaim"));
+        // the goal's other reward claimed after it: both stay taken
+        _game.Click("GUI_SevenDayActivity/scrollView/phalanx/" + Reward("Reach level 10").name + "/btnClaim");
+        GameFixture.Expect(() => GameFixture.Active("GUI_SevenDayActivity/scrollView/phalanx/" + Reward("Reach level 10").name + "/img_Mask") != null, "level 10 shows taken");
+        Assert.NotNull(GameFixture.Active("GUI_SevenDayActivity/scrollView/phalanx/" + Reward("Reach level 5").name + "/img_Mask"));
         _game.Click("GUI_SevenDayActivity/btnClose");
         GameFixture.Expect(() => GameFixture.Active("GUI_SevenDayActivity") == null, "the town is back");
     }
