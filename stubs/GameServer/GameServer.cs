@@ -21,7 +21,8 @@
 //   request, as the entry's "up" decodes it (an entry may name "up" with no cases just for that), so what the player
 //   sent comes back where the real server echoes it;
 //   "$CODE.FIELD" by that field of the latest request CODE (one whose entry has an "up"; none yet: null, or the text
-//   after a "|": "$30001.guild_name|Heroes"); "$CODE-N.FIELD" by the one N requests before it.
+//   after a "|": "$30001.guild_name|Heroes"); "$CODE-N.FIELD" by the one N requests before it. CODE may name a case path,
+//   "$35003/2000001-1.progress": the requests that chose that case (cases joined by "/").
 //   A code the world lacks gets an empty success. "push" lists messages sent after the reply to the named request.
 //   The Down type of a code comes from its [Cmd] class in Assembly-CSharp. The server keeps no game rules.
 using System;
@@ -157,6 +158,7 @@ public static class GameServerProgram
             var chosen = cases[name] as JsonObject;
             if (chosen == null) break;
             key += "/" + name;
+            if (up != null) lock (_lock) (_ups.TryGetValue(key, out var kept) ? kept : _ups[key] = new List<JsonNode>()).Add(up);
             entry = chosen;
         }
         return entry;
@@ -227,7 +229,7 @@ public static class GameServerProgram
                 JsonNode from = null;
                 List<JsonNode> ups;
                 if (name == "up") from = up;
-                else if (int.TryParse(name, out _)) lock (_lock) from = _ups.TryGetValue(name, out ups) && back < ups.Count ? ups[ups.Count - 1 - back] : null;
+                else if (int.TryParse(name.Split('/')[0], out _)) lock (_lock) from = _ups.TryGetValue(name, out ups) && back < ups.Count ? ups[ups.Count - 1 - back] : null;
                 else return node.DeepClone();
                 var value = from == null ? null : dot < 0 ? from : _Field(from, s.Substring(dot + 1));
                 return value == null ? fallback : value.DeepClone();
