@@ -1,7 +1,8 @@
 using Xunit;
 
 // J36 guild, from the town's guild button: the guild list, then creating a guild (once: the first guild test to run
-// creates it); then, in the guild: a member's card and his appointment, the rename's name rule; J38 a mercenary.
+// creates it); then, in the guild: a member's card and his appointment, the rename's name rule and the new name, the
+// management menu's members and applications, the settings' icon and frames, the dissolution; J38 a mercenary.
 [Collection("game")]
 public class GuildTests
 {
@@ -69,7 +70,7 @@ public class GuildTests
     }
 
     [Fact]
-    public void ARenameNeedsFourToSixLetters()
+    public void ARenameNeedsFourToSixLettersAndTheNewNameShows()
     {
         _game.Click("guildBtn");
         _game.Click("GUI_GuildMainView/btnContainer/buttonList/guildManagerBtn");
@@ -79,10 +80,65 @@ public class GuildTests
         GameFixture.Expect(() => GameFixture.Text("GUI_Notify/txtNotify") == "A guild name has 4 to 6 letters.", "the empty name is refused");
         Assert.DoesNotContain(30106, _game.requests);
         _game.Click("GUI_Notify/btnOK");
-        _game.Click("GUI_GuildMotifyNamePanel/btnCanel");
+        _game.Click("GUI_GuildMotifyNamePanel/inputName");
+        UICamera.Submit(Player.Find("GUI_GuildMotifyNamePanel/inputName"), "Lions");
+        _game.Click("GUI_GuildMotifyNamePanel/btnConfirm");
+        _game.Click("GUI_PlayerMotifyNameChargePanel/btnOk");
+        GameFixture.Expect(() => GameFixture.Text("GUI_GuildMainView/guildName") == "Lions", "the new name shows on the guild");
+        Assert.Equal("Lions", GameFixture.Text("GUI_GuildSettingPanel/txtGuildName"));
         _game.Click("GUI_GuildSettingPanel/btnClose");
         _game.Click("GUI_GuildManagerPanel/btnClose");
         _Close();
+    }
+
+    [Fact]
+    public void TheManagementMenuShowsTheMembersAndTheApplications()
+    {
+        _game.Click("guildBtn");
+        _game.Click("GUI_GuildMainView/btnContainer/buttonList/guildManagerBtn");
+        _game.Click("GUI_GuildManagerPanel/btnMManage");
+        GameFixture.Expect(() => GameFixture.Text("GUI_MemberManage/List/template1/txtName") == "Brienne", "the members show");
+        Assert.Equal("Leader", GameFixture.Text("GUI_MemberManage/List/template0/txtRole"));
+        _game.Click("GUI_MemberManage/btnClose");
+        _game.Click("GUI_GuildManagerPanel/btnApplyList");
+        GameFixture.Expect(() => GameFixture.Text("GUI_GuildMemberListPanel/scrollView/content/template0/playerName") == "Jaime", "the applications show");
+        Assert.Contains(30025, _game.requests);
+        _game.Click("GUI_GuildMemberListPanel/closeBtn");
+        _game.Click("GUI_GuildManagerPanel/btnClose");
+        _Close();
+    }
+
+    [Fact]
+    public void TheSettingsPickAnIconAndListTheGuildsFrames()
+    {
+        _game.Click("guildBtn");
+        _game.Click("GUI_GuildMainView/btnContainer/buttonList/guildManagerBtn");
+        _game.Click("GUI_GuildManagerPanel/btnSetting");
+        _game.Click("GUI_GuildSettingPanel/btnChangIcon");
+        string icon = GameFixture.Active("GUI_GuildMotifyIconPanel/DragContent/Contain/template1").GetComponent<UISprite>().spriteName;
+        _game.Click("GUI_GuildMotifyIconPanel/DragContent/Contain/template1");
+        GameFixture.Expect(() => GameFixture.Active("GUI_GuildMotifyIconPanel") == null, "the icon picker closes");
+        Assert.Equal(icon, GameFixture.Active("GUI_GuildSettingPanel/imgGuildIcon").GetComponent<UISprite>().spriteName);
+        _game.Click("GUI_GuildSettingPanel/btnChangFrame");
+        GameFixture.Expect(() => GameFixture.Text("GUI_GuildMotifyFramePanel/conScroll/conList/template0/txtFrameName") == "Guild bronze frame", "the guild's frames show");
+        Assert.Equal("Guild gold frame", GameFixture.Text("GUI_GuildMotifyFramePanel/conScroll/conList2/template0/txtFrameName"));
+        _game.Click("GUI_GuildMotifyFramePanel/conScroll/conList/template0");
+        GameFixture.Expect(() => GameFixture.Active("GUI_GuildMotifyFramePanel") == null, "the frame picker closes");
+        _game.Click("GUI_GuildSettingPanel/btnClose");
+        _game.Click("GUI_GuildManagerPanel/btnClose");
+        _Close();
+    }
+
+    [Fact]
+    public void DissolvingTheGuildReturnsToTheTownWithoutTheMenu()
+    {
+        _game.Click("guildBtn");
+        _game.Click("GUI_GuildMainView/btnContainer/buttonList/guildManagerBtn");
+        _game.Click("GUI_GuildManagerPanel/btnDissolution");
+        _game.Click("GUI_Alert/btnOK");
+        GameFixture.Expect(() => GameFixture.Active("GUI_GuildMainView") == null && GameFixture.Active("guildBtn") != null, "the town is back");
+        Assert.Contains(30007, _game.requests);
+        Assert.Null(GameFixture.Active("GUI_GuildManagerPanel"));
     }
 
     [Fact]

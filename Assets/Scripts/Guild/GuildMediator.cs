@@ -68,6 +68,9 @@ public class GuildMediator : Mediator
             GuildNotes.SHOW_MANUAL_ALLOCATION_PANEL, GuildNotes.UPDATE_MANUAL_ALLOCATION_PANEL, GuildNotes.HIDE_MANUAL_ALLOCATION_PANEL,
             GuildNotes.SHOW_EDITOR_GUILD_FIGHT_TEAM, GuildNotes.UPDATE_EDITOR_GUILD_FIGHT_TEAM, GuildNotes.HIDE_EDITOR_GUILD_FIGHT_TEAM,
             GuildNotes.CHANGE_EDITOR_GUILD_TEAM_STATE, GuildNotes.SHOW_DISTRIBUTION_RECORD_PANEL, GuildNotes.HIDE_DISTRIBUTION_RECORD_PANEL,
+            GuildNotes.SHOW_MEMBER_MANAGER, GuildNotes.HIDE_MEMBER_MANAGER, GuildNotes.SHOW_APPLY_LIST, GuildNotes.GET_APPLIED_MEMBER,
+            GuildNotes.APPLIED_MEMBER_DATA, GuildNotes.SHOW_GUILD_MOTIFY_ICON, GuildNotes.HIDE_MOTIFY_ICON,
+            GuildNotes.SHOW_GUILD_MOTIFY_FRAME, GuildNotes.HIDE_GUILD_MOTIFY_FRAME,
         };
     }
 
@@ -111,6 +114,20 @@ public class GuildMediator : Mediator
                 if (setting != null) setting.UpdateContent();
                 break;
             case GuildNotes.HIDE_GUILD_SETTINGS: _Recycle(UIUtil.GetPanel<GuildSettingPanel>()); break;
+            case GuildNotes.SHOW_GUILD_MOTIFY_ICON: Pool.GetUI(ResConfig.GUI_GuildMotifyIconPanel); break;
+            case GuildNotes.HIDE_MOTIFY_ICON: _Recycle(UIUtil.GetPanel<GuildMotifyIconPanel>()); break;
+            case GuildNotes.SHOW_GUILD_MOTIFY_FRAME: Pool.GetUI("GUI_GuildMotifyFramePanel"); break;
+            case GuildNotes.HIDE_GUILD_MOTIFY_FRAME:
+                // a frame picked (GuildMotifyFrameItem) shows on the settings
+                _Recycle(UIUtil.GetPanel<GuildMotifyFramePanel>());
+                goto case GuildNotes.UPDATE_GUILD_SETTINGS;
+            case GuildNotes.SHOW_MEMBER_MANAGER: Pool.GetUI(ResConfig.GUI_MemberManage); break;
+            case GuildNotes.HIDE_MEMBER_MANAGER: _Recycle(UIUtil.GetPanel<GuildMemberManagePanel>()); break;
+            case GuildNotes.SHOW_APPLY_LIST: Pool.GetUI<GuildMemberPanel>(ResConfig.GUILD_MEMBER_PANEL).UpdateGuildApplierList(); break;
+            case GuildNotes.GET_APPLIED_MEMBER: _proxy.GetAppliedMember(); break;
+            case GuildNotes.APPLIED_MEMBER_DATA:
+                EventManager.instance.DispatchEvent(GuildManager.instance, GuildManager.GUILD_APPLIED_MEMEBER_DATA, notification.Body);
+                break;
             case GuildNotes.SHOW_GUILDMOTIFYNAME_PANEL: Pool.GetUI(ResConfig.GUI_GuildMotifyNamePanel); break;
             case GuildNotes.HIDE_GUILDMOTIFYNAME_PANEL: _Recycle(UIUtil.GetPanel<GuildMotifyNamePanel>()); break;
             case GuildNotes.SHOW_MERCENARY_PANEL: Pool.GetUI(ResConfig.GUI_GuildMercenaryPanel); break;
@@ -167,6 +184,7 @@ public class GuildMediator : Mediator
             case GuildNotes.HIDE_GUILD_MAIN_VIEW:
                 if (_town != null) _town.gameObject.SetActive(true);
                 if (_mainView != null) Pool.Recycle(_mainView.gameObject);
+                _Recycle(UIUtil.GetPanel<GuildManagerListPanel>());
                 ModuleManager.instance.RemoveAdditionalModule(typeof(GuildModule));
                 break;
         }

@@ -608,6 +608,7 @@ public class GuildMainView : Panel
 
         imgGuildIcon.spriteName = GuildManager.instance.GuildData.icon;
         imgGuildFrame.spriteName = ItemManager.instance.GetGoodsEntity( GuildManager.instance.GuildData.frameId ).icon;
+        guildName.text = GuildManager.instance.GuildData.guild_name;
 
         guildWinNumLabel.text = GuildManager.instance.oneselfData.robPoint.ToString();
         guildPowerLabel.text = GuildManager.instance.GuildData.power.ToString();

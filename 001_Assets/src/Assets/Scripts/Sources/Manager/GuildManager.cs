@@ -439,6 +439,7 @@ using UnityEngine;
 		        Facade.Instance.SendNotification("HIDE_MODIFYING_GUILD_NAME_PANEL");
 		        Facade.Instance.SendNotification("HIDE_GUILDMOTIFYNAME_PANEL");
 		        Facade.Instance.SendNotification("UPDATE_GUILD_SETTINGS");
+		        EventManager.instance.DispatchEvent(_instance, GUILD_DATA);
 		    }
             
 		}
