@@ -1,3 +1,4 @@
+using System;
 using Xunit;
 
 // J16 backpack: a goods whose table row names an event is used from its tip, and what it gives shows in the town.
@@ -17,7 +18,11 @@ public class GoodsUseTests
     public void UsingAStaminaPotionRaisesTheStamina()
     {
         _game.Click("btnBackPack");
-        _game.Click("GUI_BackPack/mainScrollView/phalanx/template0");
+        _game.Click("GUI_BackPack/consumableBtn");
+        BackPackItemSlot potion = null;
+        GameFixture.Expect(() => (potion = Array.Find(GameFixture.Active("GUI_BackPack/mainScrollView/phalanx").GetComponentsInChildren<BackPackItemSlot>(),
+            s => s.data != null && s.data.goodsId == 501)) != null, "the consumables show the stamina potions");
+        _game.Click("GUI_BackPack/mainScrollView/phalanx/" + potion.name);
         GameFixture.Expect(() => GameFixture.Text("nameLabel") == "Stamina potion", "the potion's tip shows");
         Assert.Equal("Use", GameFixture.Text("useOrDetailsBtnLabel"));
         _game.Click("useOrDetailsBtn");
