@@ -9,10 +9,10 @@ namespace NetProtocol
         {
             CRITQUOTIETY = 1,
             BLOCKQUOTIETY = 2,
-            ADD_SKILL_LEVEL = 3,
-            ADD_HITRATE = 4,
-            ADD_DEFENSE = 5,
-            RIDE_TIME = 6,
+            ADD_SKILL_LEVEL = 21,
+            ADD_HITRATE = 22,
+            ADD_DEFENSE = 23,
+            RIDE_TIME = 24,
         }
 
         public int tplID;

@@ -12,9 +12,10 @@ public class HeroManager : IManager
 {
     public const string UPDATE_HERO = "UPDATE_HERO";
 
+    // the property ids the panels give them (EnchantingPanel, HeroDetailedInfoItem: strength 3 … energy_cost_dec 20)
     public enum OtherAddProperty
     {
-        strength, intelligence, agility, maxhealth, attack, magic, defense, anti_magic, phy_crit, magic_crit,
+        strength = 3, intelligence, agility, maxhealth, attack, magic, defense, anti_magic, phy_crit, magic_crit,
         hpspeed, mpspeed, phy_pen, magic_pen, vampire, cure, dodge, energy_cost_dec,
     }
 
@@ -193,7 +194,7 @@ public class HeroManager : IManager
             if (hero.equips != null)
                 foreach (var e in hero.equips)
                     if (e != null && e.dynamicData != null && e.dynamicData.isEnabled) equips += _EquipValue(e, p);
-            dict[(int)p] = new AllProperty { heroPropertyName = p.ToString(), heroProperty = _HeroValue(hero, p) - equips, equipsProperty = equips, skillProperty = 0 };
+            dict[(int)p] = new AllProperty { heroPropertyName = OTManager.Get("Hero_" + p), heroProperty = _HeroValue(hero, p) - equips, equipsProperty = equips, skillProperty = 0 };
         }
         return dict;
     }
