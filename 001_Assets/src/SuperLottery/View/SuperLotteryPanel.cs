@@ -138,7 +138,7 @@ public class SuperLotteryPanel : Panel
     {
         if (proxy.currentSelectHero.Count == 0)
         {
-            Hint.Show("还未选择英雄");
+            Hint.Show(OTManager.Get("super_lottery_no_hero"));
             return;
         }
         proxy.SendMySuperLotteryBets();
