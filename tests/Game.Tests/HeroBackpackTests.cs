@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -51,6 +52,59 @@ public class HeroBackpackTests
         GameFixture.Expect(() => GameFixture.Active("GUI_HeroPanel") == null, "the heroes close");
     }
 
+    // Axe's amulet (slot 6) needs ten stamina potions: the potion tapped shows the campaign turn it drops in (1-2)
+    [Fact]
+    public void AMaterialTheForgeLacksShowsTheTurnsItDropsIn()
+    {
+        _game.Click("btnHero");
+        _game.Click(HeroItem("getPhalanx", 10011));
+        _game.Click("btnEquitMent/equip6");
+        _game.Click("GUI_Forging_1/goForgingSection/materialItemsPhalanx/template1");
+        GameFixture.Expect(() => GameFixture.Text("GUI_Forging_1/forgingEquipmentName") == "Stamina potion", "the material shows");
+        Assert.Equal("1-2 The Bandit Camp", GameFixture.Text("dungepnPhalanx/template0/name"));
+        Assert.Equal("Chapter 1, normal", GameFixture.Text("dungepnPhalanx/template0/desc"));
+        _game.Click("GUI_Forging_1/closeBtn");
+        GameFixture.Expect(() => GameFixture.Text("GUI_Forging_1/forgingEquipmentName") == "Amulet", "the amulet is back");
+        _game.Click("GUI_Forging_1/closeBtn");
+        _game.Click("GUI_HeroDetailedInfoPanel/btnClose");
+        _game.Click("GUI_HeroPanel/btnClose");
+        GameFixture.Expect(() => GameFixture.Active("GUI_HeroPanel") == null && GameFixture.Active("GUI_Forging_1") == null, "the heroes close");
+    }
+
+    // Axe's detail tab: his introduction and his strength growth at his two stars (29 / 10), closed by the tab again
+    [Fact]
+    public void TheDetailTabShowsTheHerosIntroductionAndGrowthAndCloses()
+    {
+        _game.Click("btnHero");
+        _game.Click(HeroItem("getPhalanx", 10011));
+        _game.Click("btnDetaild");
+        GameFixture.Expect(() => GameFixture.Text("GUI_OneHeroDetailPanel/txtHeroIntroduce") == "A warrior whose axe cleaves the foes before him.", "the detail opens");
+        Assert.StartsWith("Strength growth[f16a2e]：[-][d0c6b8]2.9[-]\n", GameFixture.Text("GUI_OneHeroDetailPanel/txtHeroProperty"));
+        _game.Click("btnDetaild");
+        GameFixture.Expect(() => GameFixture.Active("GUI_OneHeroDetailPanel") == null, "the detail closes");
+        _game.Click("GUI_HeroDetailedInfoPanel/btnClose");
+        _game.Click("GUI_HeroPanel/btnClose");
+        GameFixture.Expect(() => GameFixture.Active("GUI_HeroPanel") == null, "the heroes close");
+    }
+
+    // Drow's skin (500 diamonds) bought: the diamonds pay, the skin unlocks, and tapped it is worn
+    [Fact]
+    public void ABoughtSkinUnlocksAndIsWorn()
+    {
+        _game.Click("btnHero");
+        _game.Click(HeroItem("getPhalanx", 10012));
+        _game.Click("changeSkinBtn");
+        _game.Click("GUI_SkinChangePanel/mainView/skinView/LockSkin/buyBtn");
+        GameFixture.Expect(() => _game.requests.Contains(64059) && GameFixture.Text("txtPlayerDiamond") == "380", "the diamonds pay");
+        GameFixture.Expect(() => GameFixture.Text("skinView/unLockSkin/skinState") == "Not worn", "the skin unlocks");
+        _game.Click("skinView");
+        GameFixture.Expect(() => GameFixture.Text("skinView/unLockSkin/skinState") == "Worn", "the skin is worn");
+        Assert.Equal(100121, HeroManager.instance.GetHeroByPetid(10012).dynamicData.UseSkin);
+        _game.Click("GUI_HeroDetailedInfoPanel/btnClose");
+        _game.Click("GUI_HeroPanel/btnClose");
+        GameFixture.Expect(() => GameFixture.Active("GUI_HeroPanel") == null && GameFixture.Active("GUI_SkinChangePanel") == null, "the heroes close");
+    }
+
     // Drow's first skill levelled until the points are used up; "+" once more offers ten points for diamonds (VIP 2 may
     // buy them): bought, the diamonds pay, the points come back and the skill levels again
     [Fact]
@@ -80,7 +134,11 @@ public class HeroBackpackTests
     public void SellingAGoodsPaysItsPriceAndLowersItsCount()
     {
         _game.Click("btnBackPack");
-        _game.Click("GUI_BackPack/mainScrollView/phalanx/template0");
+        _game.Click("GUI_BackPack/consumableBtn");
+        BackPackItemSlot potion = null;
+        GameFixture.Expect(() => (potion = Array.Find(GameFixture.Active("GUI_BackPack/mainScrollView/phalanx").GetComponentsInChildren<BackPackItemSlot>(),
+            s => s.data != null && s.data.goodsId == 501)) != null, "the consumables show the stamina potions");
+        _game.Click("GUI_BackPack/mainScrollView/phalanx/" + potion.name);
         _game.Click("btnSell");
         // two stamina potions of the stack (the world's stacks hold 3 and 2), 10 coins each
         int time = GameFixture.Active("GUI_SellGoodsPanel").GetComponent<SellGoodsPanel>().getTime;

@@ -53,6 +53,7 @@ public class HeroMediator : Mediator {
     private void _OnHeroUpdate(params object[] args) {
         SendNotification(HeroNotes.UPDATE_ALLHERO_DETAIL_PANEL, currentHeroTplID);
 		SendNotification(HeroNotes.UPDATE_ONE_HERO_DETAIL_PANEL, currentHeroTplID);
+		SendNotification(HeroNotes.UPDATE_SKIN_CHANGE_PANEL, currentHeroTplID);
     }
     
     public override IList<string> ListNotificationInterests() {
