@@ -63,6 +63,7 @@ namespace Basic.Managers
         {
             _Load(lang);
             GameConfig.LANGUAGE = lang;
+            JZLocalize.Refresh();
         }
 
         private void _Load(Language lang)

@@ -144,6 +144,7 @@ public class ActivityDetailsPanel : Panel
 		if (_down != null)
 		{
 			txtEnterCount.text = OTManager.Get("activity_left_time_count", (tacticalTurn0.maxTimes - _down.fightcount).ToString());
+			if (_down.remain_time > 0) StartCoroutine(_TimeCount(++_coroutineIndex));
 		}
 		else
 		{
