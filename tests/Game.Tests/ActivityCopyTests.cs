@@ -3,7 +3,8 @@ using UnityEngine;
 using Xunit;
 
 // J6 activity battles: the town's trials building opens the daily copies; a copy's turn is fought to its reward (27002,
-// 27003), then swept once for diamonds (no sweep goods: the hint asks first) and the sweep's rewards show (27005).
+// 27003), then swept once for diamonds (no sweep goods: the hint asks first) and the sweep's rewards show (27005): the
+// goods the turn lists.
 [Collection("game")]
 public class ActivityCopyTests
 {
@@ -26,6 +27,8 @@ public class ActivityCopyTests
         _game.Click(CAVERNS);
         _game.Click("btnLevel0");
         GameFixture.Expect(() => GameFixture.Text("GUI_BattleLevelPanel/txtLevelName") == "Cavern Depths", "the turn shows");
+        GameFixture.Expect(() => GameFixture.Active("GUI_BattleLevelPanel/rewardPhalanx/template0/imgIcon") != null, "the turn lists its reward");
+        string reward = GameFixture.Active("GUI_BattleLevelPanel/rewardPhalanx/template0/imgIcon").GetComponent<UISprite>().spriteName;
         _game.Click("GUI_BattleLevelPanel/btnFight");
         CopyFightTests.ChooseTeam(_game);
         _game.Click("GUI_FormationPanel/btnFight");
@@ -42,6 +45,7 @@ public class ActivityCopyTests
         _game.Click("GUI_Alert/btnOK");
         GameFixture.Expect(() => GameFixture.Text("GUI_CopyWipeReward/uiScrollView/uiCenterOnChild/phalanxWipe/template0/txtCoin") == "800", "the sweep's rewards show");
         Assert.Contains(27005, _game.requests);
+        Assert.Equal(reward, GameFixture.Active("GUI_CopyWipeReward/uiScrollView/uiCenterOnChild/phalanxWipe/template0/phalanxItem/template0/imgIcon").GetComponent<UISprite>().spriteName);
         _game.Click("GUI_CopyWipeReward/btnClose");
         _game.Click("GUI_BattleLevelPanel/btnClose");
         _game.Click("GUI_ActivityDetailsPanel/Mask");

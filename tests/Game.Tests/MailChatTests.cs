@@ -1,6 +1,6 @@
 using Xunit;
 
-// J30 mail and J31 chat, from the town.
+// J30 mail and J31 chat, from the town (a chatter's card, 13109, from his icon).
 [Collection("game")]
 public class MailChatTests
 {
@@ -39,6 +39,23 @@ public class MailChatTests
         GameFixture.Expect(() => _game.requests.Contains(28001), "the message is sent");
         GameFixture.Expect(() => System.Array.Exists(Player.Find("GUI_ChatPanel").GetComponentsInChildren<UILabel>(),
             l => l.text == "Hello everyone" && l.name == "content"), "the message shows");
+        _game.Click("close");
+        Assert.True(Harness.RunUntil(() => GameFixture.Active("GUI_ChatPanel") == null));
+    }
+
+    [Fact]
+    public void AChattersIconOpensHisCardWhoseChatStartsAPrivateChatWithHim()
+    {
+        _game.Click("btnChat");
+        UILabel name = null;
+        GameFixture.Expect(() => (name = System.Array.Find(Player.Find("GUI_ChatPanel").GetComponentsInChildren<UILabel>(),
+            l => l.name == "name" && l.text == "Borin")) != null, "Borin's message shows");
+        _game.Click("GUI_ChatPanel/obgMovePanel/Chat/scroll/ph/" + name.transform.parent.name + "/imgItem");
+        GameFixture.Expect(() => GameFixture.Text("GUI_PrivateChatPlayerInfoPanel/txtPlayerName") == "Borin", "his card opens");
+        Assert.Equal("18", GameFixture.Text("GUI_PrivateChatPlayerInfoPanel/txtLevel"));
+        _game.Click("GUI_PrivateChatPlayerInfoPanel/btnChat");
+        GameFixture.Expect(() => GameFixture.Active("GUI_PrivateChatPlayerInfoPanel") == null && GameFixture.Text("textPrivateChatTarget") == "Borin",
+            "a private chat with him starts");
         _game.Click("close");
         Assert.True(Harness.RunUntil(() => GameFixture.Active("GUI_ChatPanel") == null));
     }

@@ -30,6 +30,7 @@ public class SevenDayTests
     {
         _game.Click("btnSevenDayActivity");
         GameFixture.Expect(() => Reward("Reach level 5") != null, "the reward shows");
+        Assert.StartsWith("6d ", GameFixture.Text("GUI_SevenDayActivity/txtEndTime")); // the world's 604800 s left
         string item = "GUI_SevenDayActivity/scrollView/phalanx/" + Reward("Reach level 5").name;
         Assert.Equal("Claim", GameFixture.Text(item + "/btnClaim/txtBtnClaim"));
         _game.Click(item + "/btnClaim");
