@@ -45,11 +45,13 @@ public class GuildFightPanelsTests
 
         _game.Click("GUI_GuildFightPanel/enemyGuildInfoBtn");
         GameFixture.Expect(() => GameFixture.Text("GUI_EnemyGuildInfo/guildMemberNumLabel") == "3", "the enemy guild's card shows");
+        Assert.Equal("Knights Gregor 12400", GameFixture.Text("GUI_EnemyGuildInfo/guildNameLabel") + " " + GameFixture.Text("GUI_EnemyGuildInfo/guildOwnerNameLabel") + " " + GameFixture.Text("GUI_EnemyGuildInfo/guildPowerLabel"));
         _game.Click("GUI_EnemyGuildInfo/Mask");
         string enemy = "GUI_GuildFightPanel/GH/GuildFightPanelPages/Draggable/common/Panel_1/";
         _game.Click(enemy + "goPanel");
         GameFixture.Expect(() => GameFixture.Text("GUI_GuildEnemyMemberInfo/name") == "Gregor", "the enemy's card shows");
         Assert.Equal("12", GameFixture.Text("GUI_GuildEnemyMemberInfo/teams/team1/template0/content/txtHeroLevel"));
+        Assert.Equal("Knights", GameFixture.Text("GUI_GuildEnemyMemberInfo/guildNameLabel"));
         _game.Click("GUI_GuildEnemyMemberInfo/Mask");
         GameFixture.Expect(() => GameFixture.Active("GUI_GuildEnemyMemberInfo") == null && GameFixture.Active("GUI_EnemyGuildInfo") == null, "the cards close");
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 // J37 the guild fight, from the town's guild button (the guild made by the first guild test): the enemies, an
-// attack through the team and the battle to its result, the guild panels back, the statistics.
+// attack through the team and the battle to its result, the guild panels back, the statistics and a fight's replay (30046).
 [Collection("game")]
 public class GuildFightTests
 {
@@ -46,6 +46,9 @@ public class GuildFightTests
         _game.Click("GUI_GuildFightPanel/fightStatisticsBtn");
         GameFixture.Expect(() => GameFixture.Text("GUI_GuildFightStatisticPanel/content/template0/result") == "Won", "the statistics show");
         Assert.Equal("Gregor", GameFixture.Text("GUI_GuildFightStatisticPanel/content/template0/defendName"));
+        _game.Click("GUI_GuildFightStatisticPanel/content/template0/watchBtn");
+        GameFixture.Expect(() => GameFixture.Text("GUI_FightRecordPanel/phxGroup/template0/trsTeam2/txtPlayerName") == "Gregor", "the fight's replay opens");
+        _game.Click("GUI_FightRecordPanel/btnClose");
         _game.Click("GUI_GuildFightStatisticPanel/closeBtn");
         _game.Click("GUI_GuildFightPanel/btnClose");
         GuildTests.Close(_game);

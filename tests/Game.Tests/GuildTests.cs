@@ -1,7 +1,8 @@
 using Xunit;
 
 // J36 guild, from the town's guild button: the guild list, then creating a guild (once: the first guild test to run
-// creates it); then, in the guild: a member's card and his appointment, the rename's name rule; J38 a mercenary.
+// creates it); then, in the guild: a member's card and his appointment, the rename's name rule, the guild rank boards
+// (21012, 21013) and the guild shop (15513 shop 2, a buy); J38 a mercenary.
 [Collection("game")]
 public class GuildTests
 {
@@ -47,6 +48,27 @@ public class GuildTests
     {
         Assert.Contains(30001, _game.requests);
         Assert.True(GuildManager.instance.IsHaveGuild);
+    }
+
+    [Fact]
+    public void TheGuildRankBoardsAndTheGuildShopOpenFromTheGuild()
+    {
+        _game.Click("guildBtn");
+        _game.Click("GUI_GuildMainView/btnContainer/buttonList/guildRankBtn");
+        GameFixture.Expect(() => GameFixture.Text("GUI_AllRankPanel/con4GuildRank/phx4GuildRank/template0/txtName") == "Knights", "the guild rank board shows, first first");
+        Assert.Equal("Heroes", GameFixture.Text("GUI_AllRankPanel/con4GuildRank/myInfo/txtMyName"));
+        _game.Click("GUI_AllRankPanel/btn5ActiveRank");
+        GameFixture.Expect(() => GameFixture.Text("GUI_AllRankPanel/con5ActiveRank/Container/template0/txtName") == "Mages", "the activity board shows");
+        _game.Click("GUI_AllRankPanel/btnClose");
+
+        _game.Click("GUI_GuildMainView/btnContainer/buttonList/guildShopBtn");
+        GameFixture.Expect(() => GameFixture.Text("m_PhalanxBox/template0/commodityName") == "Enchant Crystal", "the guild shop's goods show");
+        Assert.Equal("Guild Shop", GameFixture.Text("GUI_Shop/m_lapShopName"));
+        _game.Click("m_PhalanxBox/template0/TipShowBtn");
+        _game.Click("GUI_ShopCommodityTip/btnBuy");
+        GameFixture.Expect(() => GameFixture.Text("GUI_Shop/m_labCurrencyNum") == "300", "the goods are bought with guild contribution");
+        _game.Click("GUI_Shop/btnClose");
+        _Close();
     }
 
     [Fact]

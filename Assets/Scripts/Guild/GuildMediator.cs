@@ -63,7 +63,7 @@ public class GuildMediator : Mediator
             GuildNotes.SHOW_MERCENARY_PANEL, GuildNotes.HIDE_MERCENARY_PANEL, GuildNotes.SHOW_SELECT_MERCENARY_PANEL,
             GuildNotes.HIDE_SELECT_MERCENARY_PANEL, GuildNotes.GUILD_ONESELF_INFO, GuildNotes.GUILD_FIGHT_INFO,
             GuildNotes.GUILD_FIGHT_INFO_DATA, GuildNotes.UPDATE_GUILD_FIGHT_PANEL_PAGES_INDEX, GuildNotes.FIGHT_STATISTICS,
-            GuildNotes.FIGHT_STATISTICS_DATA, DotaNotes.EXTERNAL_EXIT_DOTA, GuildNotes.SHOW_TEAM_BATTLE_ENTRY_PANEL,
+            GuildNotes.FIGHT_STATISTICS_DATA, GuildNotes.GET_GUILD_FIGHT_VIDEO, DotaNotes.EXTERNAL_EXIT_DOTA, GuildNotes.SHOW_TEAM_BATTLE_ENTRY_PANEL,
             GuildNotes.UPDATE_TEAM_BATTLE_ENTRY_PANEL, GuildNotes.HIDE_TEAM_BATTLE_ENTRY_PANEL,
             GuildNotes.SHOW_MANUAL_ALLOCATION_PANEL, GuildNotes.UPDATE_MANUAL_ALLOCATION_PANEL, GuildNotes.HIDE_MANUAL_ALLOCATION_PANEL,
             GuildNotes.SHOW_EDITOR_GUILD_FIGHT_TEAM, GuildNotes.UPDATE_EDITOR_GUILD_FIGHT_TEAM, GuildNotes.HIDE_EDITOR_GUILD_FIGHT_TEAM,
@@ -123,6 +123,7 @@ public class GuildMediator : Mediator
             case GuildNotes.UPDATE_GUILD_FIGHT_PANEL_PAGES_INDEX: if (_mainView != null) _mainView.UpdateGuildFightPanelPagesIndex((int)notification.Body); break;
             case GuildNotes.FIGHT_STATISTICS: _proxy.FightStatistics(); break;
             case GuildNotes.FIGHT_STATISTICS_DATA: if (_mainView != null) _mainView.UpdateFightStatisticsContent((NetProtocol.Guild_fight_statistics[])notification.Body); break;
+            case GuildNotes.GET_GUILD_FIGHT_VIDEO: _proxy.GuildFightVideo((long)notification.Body); break;
             case GuildNotes.SHOW_TEAM_BATTLE_ENTRY_PANEL:
                 // asked again at a team-copy fight's end, while the fight hides the open one: that one is refreshed
                 (UIUtil.GetPanel<TeamBattleEntryPanel>() ?? Pool.GetUI<TeamBattleEntryPanel>(ResConfig.GUI_TEAM_BATTLE_ENTRY_PANEL)).UpdateContent();

@@ -305,6 +305,7 @@ public class GuildFightPanel :Panel
     }
 
     NetProtocol.Guild_fight_infoDown _enemyGuildData;
+    string _enemyGuildName;
     string _enemyGuildOwnerName;
     int _enemyGuildMemberNum;
     int _enemyGuildPower;
@@ -716,6 +717,16 @@ public class GuildFightPanel :Panel
             if(data.enemyPlayerInfo != null)
             {
                 _enemyGuildMemberNum = data.enemyPlayerInfo.Length;    
+                _enemyGuildPower = 0;
+                foreach(promoteEnemyPlayerInfo promote in data.enemyPlayerInfo)
+                {
+                    foreach(EnemyPlayerInfo enemy in promote.enemyPlayerInfo)
+                    {
+                        _enemyGuildName = enemy.guildName;
+                        _enemyGuildPower += enemy.power;
+                        if(enemy.office == 1) _enemyGuildOwnerName = enemy.nickname;
+                    }
+                }
             }
             else
             {
@@ -773,7 +784,7 @@ public class GuildFightPanel :Panel
     {
         _PlayClickBtnSound();
         
-        GuildEnemyGuildInfo info = new GuildEnemyGuildInfo{guildPower = _enemyGuildPower, guildOwnerName = _enemyGuildOwnerName, guildMemberNum = _enemyGuildMemberNum};
+        GuildEnemyGuildInfo info = new GuildEnemyGuildInfo{guildName = _enemyGuildName, guildPower = _enemyGuildPower, guildOwnerName = _enemyGuildOwnerName, guildMemberNum = _enemyGuildMemberNum};
         GameObject ug = Pool.GetUI("GUI_EnemyGuildInfo");
         ug.GetComponent<GuildEnemyGuildInfoPanel>().UpdateContent(info);
     }

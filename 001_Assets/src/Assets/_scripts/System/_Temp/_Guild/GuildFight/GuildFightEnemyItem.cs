@@ -273,6 +273,7 @@ public class GuildFightEnemyItem : MonoBehaviour {
   	 */
   public void EnemyItemInfo(GuildManager.GuildFightPromotingType type, EnemyPlayerInfo info) {
     this.promotingType = type;
+    SetEnemyName(info.guildName);
 
     if (_enemyPlayerInfo != null && _enemyPlayerInfo.playerId != info.playerId
       && this.gameObject.activeInHierarchy == true
