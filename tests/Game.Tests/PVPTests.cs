@@ -100,6 +100,20 @@ public class PVPTests
     }
 
     [Fact]
+    public void ARecordIsSharedToTheWorldFromItsChooser()
+    {
+        _OpenArena();
+        _game.Click("btnFightRecord");
+        _game.Click("GUI_PVPFightRecordPanel/phalanx/template1/btnShare");
+        int sent = _game.requests.FindAll(c => c == 28001).Count;
+        _game.Click("GUI_SeletcWorldOrGuildPanel/btnWorld");
+        GameFixture.Expect(() => GameFixture.Text("GUI_Hint/txtContent") == "Fight shared." && GameFixture.Active("GUI_SeletcWorldOrGuildPanel") == null, "the record is shared");
+        Assert.Equal(sent + 1, _game.requests.FindAll(c => c == 28001).Count);
+        _game.Click("GUI_PVPFightRecordPanel/btnClose");
+        _CloseArena();
+    }
+
+    [Fact]
     public void TheRankBoardListsThePlayersOfTheReply()
     {
         _OpenArena();
