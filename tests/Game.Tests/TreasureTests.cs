@@ -91,6 +91,26 @@ public class TreasureTests
     }
 
     [Fact]
+    public void AMinesInvitationGoesToTheGuildMembersChosen()
+    {
+        GuildTests.CreateOnce(_game);
+        _OpenTreasure();
+        _game.Click("GUI_TreasurePanel/scrollView/Child/template0/MineItem/btnInvite1");
+        GameFixture.Expect(() => GameFixture.Text("GUI_TreasureInviteAlert/txtMember") == "All guild members", "the invitation opens");
+        _game.Click("GUI_TreasureInviteAlert/btnChange");
+        GameFixture.Expect(() => GameFixture.Text("DragPanel/Container/template1/txtName") == "Brienne", "the guild's members show");
+        _game.Click("DragPanel/Container/template1/btnToggle");
+        GameFixture.Expect(() => GameFixture.Text("GUI_TreasureInvitePanel/txtInviteNum") == "1", "one member is left chosen");
+        _game.Click("GUI_TreasureInvitePanel/btnComfirm");
+        GameFixture.Expect(() => GameFixture.Text("GUI_TreasureInviteAlert/txtMember") == "Hero", "the invitation names the member chosen");
+        int sent = _game.requests.FindAll(c => c == 28001).Count;
+        _game.Click("GUI_TreasureInviteAlert/btnConfirm");
+        GameFixture.Expect(() => GameFixture.Active("GUI_TreasureInviteAlert") == null, "the invitation is sent");
+        Assert.Equal(sent + 1, _game.requests.FindAll(c => c == 28001).Count);
+        _CloseTreasure();
+    }
+
+    [Fact]
     public void TheDefenceRecordsListTheReplysRecordsAndALostDefencesRewardIsTaken()
     {
         _OpenTreasure();
