@@ -80,8 +80,10 @@ public class TreasureTests
         _game.Click("GUI_Alert/btnOK");
 
         GameFixture.Expect(() => _game.requests.Contains(39005), "the plunder fight is asked");
-        GameFixture.Expect(() => GameFixture.Active("GUI_CopyReward/goParent/starPart/imgVictory") != null, "the plunder is won", 120f);
+        GameFixture.Expect(() => GameFixture.Active("GUI_CopyReward/goParent/buttonPart/btnExpeditionNext") != null, "the plunder is won", 120f);
         Assert.Contains(39006, _game.requests);
+        // the plunder brings resources, no goods: no item slot shows
+        Assert.Null(GameFixture.Active("GUI_CopyReward/goParent/itemPart/phalanxItem/template"));
         _game.Click("btnExpeditionNext");
         GameFixture.Expect(() => GameFixture.Active("GUI_DotaUI") == null && GameFixture.Text("PlunderItem/winObj/txtMainNum") == "300", "the plundered resources show", 20f);
         Assert.Equal("20", GameFixture.Text("PlunderItem/winObj/txtSubNum"));
