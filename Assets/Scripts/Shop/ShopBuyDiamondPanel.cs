@@ -33,7 +33,6 @@ public class ShopBuyDiamondPanel : Panel
         Pool.GetComponent<UIEventListener>(_layout.m_btnClose).onClick += _OnClickClose;
         Pool.GetComponent<UIEventListener>(_layout.m_btnChange).onClick += _OnClickChange;
         ProtocolManager.AddListener<PtAction<ShopCommodityList>>(CODE_COMMODITY_LIST, _OnCommodityList);
-        _layout.m_labChangeBtn.text = OTManager.Get("shop_check_vip_privilege");
         _ShowView(_showInformation);
         SendNotification("REGET_SHOP_COMMODITY_DATA", _shopType);
         UpdatePanel();
@@ -70,6 +69,7 @@ public class ShopBuyDiamondPanel : Panel
         _showInformation = information;
         _layout.m_UIBuy.SetActive(!information);
         _layout.m_UIInformation.SetActive(information);
+        _layout.m_labChangeBtn.text = OTManager.Get(information ? "shop_recharge" : "shop_check_vip_privilege");
         if (_layout.m_objScrollBar != null) _layout.m_objScrollBar.SetActive(!information);
         if (!information)
         {
