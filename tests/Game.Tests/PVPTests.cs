@@ -38,9 +38,10 @@ public class PVPTests
         _game.Click("btnOK");
         GameFixture.Expect(() => GameFixture.Active("GUI_FormationPanel") == null && GameFixture.Text("txtMyPower") == "1200", "the team is set");
 
+        // Aria fields her level-20 hero: Drow (35) joins Axe
         _game.Click("phalanx/template0/challengeBtn");
+        _game.Click(HeroBackpackTests.HeroItem("GUI_FormationPanel/uiScrollView/thirdPhalanx", 10012));
         _game.Click("GUI_FormationPanel/btnFight");
-        _game.Click("btnOK");
         GameFixture.Expect(() => _game.requests.Contains(22002), "the fight is asked");
         GameFixture.Expect(() => GameFixture.Active("GUI_CopyReward/goParent/buttonPart/btnExpeditionNext") != null, "the fight is won", 120f);
         Assert.Contains(22003, _game.requests);
