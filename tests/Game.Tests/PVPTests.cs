@@ -38,9 +38,10 @@ public class PVPTests
         _game.Click("btnOK");
         GameFixture.Expect(() => GameFixture.Active("GUI_FormationPanel") == null && GameFixture.Text("txtMyPower") == "1200", "the team is set");
 
+        // Aria fields her level-20 hero: Drow (35) joins Axe
         _game.Click("phalanx/template0/challengeBtn");
+        _game.Click(HeroBackpackTests.HeroItem("GUI_FormationPanel/uiScrollView/thirdPhalanx", 10012));
         _game.Click("GUI_FormationPanel/btnFight");
-        _game.Click("btnOK");
         GameFixture.Expect(() => _game.requests.Contains(22002), "the fight is asked");
         GameFixture.Expect(() => GameFixture.Active("GUI_CopyReward/goParent/buttonPart/btnExpeditionNext") != null, "the fight is won", 120f);
         Assert.Contains(22003, _game.requests);
@@ -96,6 +97,20 @@ public class PVPTests
         _game.Click("GUI_FightRecordPanel/btnExit");
         GameFixture.Expect(() => GameFixture.Active("GUI_FightRecordPanel") == null && GameFixture.Active("GUI_PVPPanel") != null, "the arena is back");
         if (GameFixture.Active("GUI_PVPFightRecordPanel") != null) _game.Click("GUI_PVPFightRecordPanel/btnClose");
+        _CloseArena();
+    }
+
+    [Fact]
+    public void ARecordIsSharedToTheWorldFromItsChooser()
+    {
+        _OpenArena();
+        _game.Click("btnFightRecord");
+        _game.Click("GUI_PVPFightRecordPanel/phalanx/template1/btnShare");
+        int sent = _game.requests.FindAll(c => c == 28001).Count;
+        _game.Click("GUI_SeletcWorldOrGuildPanel/btnWorld");
+        GameFixture.Expect(() => GameFixture.Text("GUI_Hint/txtContent") == "Fight shared." && GameFixture.Active("GUI_SeletcWorldOrGuildPanel") == null, "the record is shared");
+        Assert.Equal(sent + 1, _game.requests.FindAll(c => c == 28001).Count);
+        _game.Click("GUI_PVPFightRecordPanel/btnClose");
         _CloseArena();
     }
 

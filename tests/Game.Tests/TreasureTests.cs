@@ -80,13 +80,35 @@ public class TreasureTests
         _game.Click("GUI_Alert/btnOK");
 
         GameFixture.Expect(() => _game.requests.Contains(39005), "the plunder fight is asked");
-        GameFixture.Expect(() => GameFixture.Active("GUI_CopyReward/goParent/starPart/imgVictory") != null, "the plunder is won", 120f);
+        GameFixture.Expect(() => GameFixture.Active("GUI_CopyReward/goParent/buttonPart/btnExpeditionNext") != null, "the plunder is won", 120f);
         Assert.Contains(39006, _game.requests);
+        // the plunder brings resources, no goods: no item slot shows
+        Assert.Null(GameFixture.Active("GUI_CopyReward/goParent/itemPart/phalanxItem/template"));
         _game.Click("btnExpeditionNext");
         GameFixture.Expect(() => GameFixture.Active("GUI_DotaUI") == null && GameFixture.Text("PlunderItem/winObj/txtMainNum") == "300", "the plundered resources show", 20f);
         Assert.Equal("20", GameFixture.Text("PlunderItem/winObj/txtSubNum"));
         _game.Click("PlunderItem/winObj");
         GameFixture.Expect(() => GameFixture.Active("PlunderItem") == null, "the plunder is taken");
+        _CloseTreasure();
+    }
+
+    [Fact]
+    public void AMinesInvitationGoesToTheGuildMembersChosen()
+    {
+        GuildTests.CreateOnce(_game);
+        _OpenTreasure();
+        _game.Click("GUI_TreasurePanel/scrollView/Child/template0/MineItem/btnInvite1");
+        GameFixture.Expect(() => GameFixture.Text("GUI_TreasureInviteAlert/txtMember") == "All guild members", "the invitation opens");
+        _game.Click("GUI_TreasureInviteAlert/btnChange");
+        GameFixture.Expect(() => GameFixture.Text("DragPanel/Container/template1/txtName") == "Brienne", "the guild's members show");
+        _game.Click("DragPanel/Container/template1/btnToggle");
+        GameFixture.Expect(() => GameFixture.Text("GUI_TreasureInvitePanel/txtInviteNum") == "1", "one member is left chosen");
+        _game.Click("GUI_TreasureInvitePanel/btnComfirm");
+        GameFixture.Expect(() => GameFixture.Text("GUI_TreasureInviteAlert/txtMember") == "Hero", "the invitation names the member chosen");
+        int sent = _game.requests.FindAll(c => c == 28001).Count;
+        _game.Click("GUI_TreasureInviteAlert/btnConfirm");
+        GameFixture.Expect(() => GameFixture.Active("GUI_TreasureInviteAlert") == null, "the invitation is sent");
+        Assert.Equal(sent + 1, _game.requests.FindAll(c => c == 28001).Count);
         _CloseTreasure();
     }
 
