@@ -34,7 +34,8 @@ namespace Basic.Managers
         }
     }
 
-    // Grid whose start and steps are set apart (m_InitPosition, m_Spacing); ResetPosition moves the items again.
+    // Grid whose start and steps are set apart (m_InitPosition, m_Spacing), of count items at most rows × columns;
+    // ResetPosition moves the items again.
     // maxItemCount is the number of items the last Reset built (its callers walk the items by it).
     public class PhalanxBox : MonoBehaviour
     {
@@ -49,9 +50,9 @@ namespace Basic.Managers
 
         public void Reset(int rows, int columns, int count)
         {
-            PhalanxLayout.Fill(transform, ref template, items, count);
-            maxItemCount = items.Count;
             _columns = columns <= 0 ? 1 : columns;
+            PhalanxLayout.Fill(transform, ref template, items, Mathf.Max(0, Mathf.Min(count, rows * _columns)));
+            maxItemCount = items.Count;
             ResetPosition(m_InitPosition, m_Spacing);
         }
 

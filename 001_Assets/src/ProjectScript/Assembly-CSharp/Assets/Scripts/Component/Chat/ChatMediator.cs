@@ -31,6 +31,7 @@ public class ChatMediator : Mediator
     {
         List<string> module_1 = new List<string>();
         module_1.Add(ChatNotes.SHOW_CHAT_PANEL);
+        module_1.Add(GuildNotes.GOTO_PRIVATE_CHAT);
         module_1.Add(ChatNotes.HIDE_CHAT_PANEL);
         module_1.Add(ChatNotes.UPDATE_NEWS);
         module_1.Add("EXTERNAL_EXIT_DOTA");
@@ -51,6 +52,7 @@ public class ChatMediator : Mediator
 
 		switch (notification.Name)
         {
+            case GuildNotes.GOTO_PRIVATE_CHAT:
             case ChatNotes.SHOW_CHAT_PANEL:
                 {
                         if (_panel == null)
