@@ -1,9 +1,9 @@
 using Xunit;
 
 // J36 guild, from the town's guild button: the guild list, then creating a guild (once: the first guild test to run
-// creates it); then, in the guild: a member's card and his appointment, the rename's name rule and the new name, the
-// management menu's members and applications, the settings' icon and frames, the guild rank boards (21012, 21013) and
-// the guild shop (15513 shop 2, a buy), the dissolution; J38 a mercenary.
+// creates it); then, in the guild: a member's card, his appointment and its private chat, the rename's name rule and
+// the new name, the management menu's members and applications (one admitted), the settings' icon and frames, the
+// guild rank boards (21012, 21013) and the guild shop (15513 shop 2, a buy), the dissolution; J38 a mercenary.
 [Collection("game")]
 public class GuildTests
 {
@@ -88,6 +88,11 @@ public class GuildTests
         Assert.Contains(30016, _game.requests);
         Assert.True(_game.requests.FindAll(code => code == 30013).Count > asked, "the members are asked again");
         Assert.Null(GameFixture.Active("GUI_GuildMemberInfo"));
+        _game.Click("members/template1/detailsBtn");
+        _game.Click("GUI_GuildMemberInfo/btnPrivateChat");
+        GameFixture.Expect(() => GameFixture.Text("textPrivateChatTarget") == "Brienne", "the card's chat starts a private chat with him");
+        _game.Click("close");
+        Assert.True(Harness.RunUntil(() => GameFixture.Active("GUI_ChatPanel") == null));
         _Close();
     }
 
@@ -125,6 +130,10 @@ public class GuildTests
         _game.Click("GUI_GuildManagerPanel/btnApplyList");
         GameFixture.Expect(() => GameFixture.Text("GUI_GuildMemberListPanel/scrollView/content/template0/playerName") == "Jaime", "the applications show");
         Assert.Contains(30025, _game.requests);
+        Assert.Null(GameFixture.Active("GUI_GuildMemberListPanel/scrollView/content/template1"));
+        _game.Click("GUI_GuildMemberListPanel/scrollView/content/template0/determineBtn");
+        GameFixture.Expect(() => GameFixture.Active("GUI_GuildMemberListPanel/scrollView/content/template0") == null, "the admitted application leaves the list");
+        Assert.Equal("Jaime", GameFixture.Text("GUI_GuildMainView/scrollView/members/template2/playerName"));
         _game.Click("GUI_GuildMemberListPanel/closeBtn");
         _game.Click("GUI_GuildManagerPanel/btnClose");
         _Close();
