@@ -58,7 +58,12 @@ public class GuildMemberManagePanel :Panel {
 		_btnClose = UIUtil.GetChildByName<UIButton>(base.gameObject,"btnClose",true);
 		Pool.GetComponent<UIEventListener>(Mask).onClick += _OnMaskExit;
 		Pool.GetComponent<UIEventListener>(_btnClose).onClick += _OnExit;
+		Basic.Managers.EventManager.instance.AddEventListener(GuildManager.instance, "GUILD_UPDATE_MEMBERS", _OnUpdateMembers, false, false);
 
+		UpdateContent();
+	}
+
+	private void _OnUpdateMembers(params object[] args){
 		UpdateContent();
 	}
 
@@ -75,6 +80,7 @@ public class GuildMemberManagePanel :Panel {
 		base._Dispose();
    		Pool.GetComponent<UIEventListener>(Mask).onClick -= _OnMaskExit;
    		Pool.GetComponent<UIEventListener>(_btnClose).onClick -= _OnExit;
+		Basic.Managers.EventManager.instance.RemoveEventListener(GuildManager.instance, "GUILD_UPDATE_MEMBERS", _OnUpdateMembers);
 	}
 	
 	public void UpdateContent(){
