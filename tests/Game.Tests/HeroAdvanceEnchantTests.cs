@@ -1,6 +1,6 @@
 using Xunit;
 
-// J12 hero advance and J15 enchanting, from the town's right bar and the hero detail.
+// J12 hero advance and evolution and J15 enchanting, from the town's right bar and the hero detail.
 [Collection("game")]
 public class HeroAdvanceEnchantTests
 {
@@ -37,6 +37,35 @@ public class HeroAdvanceEnchantTests
     }
 
     [Fact]
+    public void EvolvingAHeroWithItsSoulStonesAndCoinsShowsItsNewStar()
+    {
+        _game.Click("btnHero");
+        _game.Click(HeroBackpackTests.HeroItem("getPhalanx", 10011));
+        _game.Click("btnEvolution");
+        GameFixture.Expect(() => GameFixture.Text("GUI_Hint/txtContent") == "Not enough soul stones.", "an evolution without the soul stones is refused");
+        Assert.DoesNotContain(64011, _game.requests);
+
+        _game.Click("goRightPointer");
+        GameFixture.Expect(() => GameFixture.Text("nameKuang/txtHeroName") == "Drow" && GameFixture.Text("txtEvolutionPercent") == "50/50", "the next hero and her soul stones show");
+        _game.Click("btnEvolution");
+        GameFixture.Expect(() => GameFixture.Text("GUI_Alert/label") == "Evolving costs 300000 coins. Evolve?", "the evolution's cost is asked");
+        _game.Click("GUI_Alert/btnOK");
+        GameFixture.Expect(() => _game.requests.Contains(64011), "the evolution is sent");
+        GameFixture.Expect(() => GameFixture.Active("GUI_EvolutionSuccessPanel") != null, "the evolution succeeds");
+        Assert.Equal(2, GameFixture.Active("perHeroInfo/phxStar").GetComponent<Basic.Managers.Phalanx>().items.Count);
+        Assert.Equal(3, GameFixture.Active("currentHeroInfo/phxStar").GetComponent<Basic.Managers.Phalanx>().items.Count);
+        Assert.Equal("(Strength +17.5)", GameFixture.Text("txtStrengthChange"));
+        Assert.Equal(3, HeroManager.instance.GetHeroByPetid(10012).dynamicData.star);
+        Assert.Equal(0, ItemManager.instance.GetGoodsNum(10012));
+        Assert.Equal(52000, PlayerManager.me.playerCoin);
+        _game.Click("GUI_EvolutionSuccessPanel/btnClose");
+        GameFixture.Expect(() => GameFixture.Active("GUI_EvolutionSuccessPanel") == null, "the success screen closes");
+        _game.Click("GUI_HeroDetailedInfoPanel/btnClose");
+        _game.Click("GUI_HeroPanel/btnClose");
+        GameFixture.Expect(() => GameFixture.Active("GUI_HeroPanel") == null, "the heroes close");
+    }
+
+    [Fact]
     public void EnchantingAnEquipmentWithAMaterialRaisesItsEnchantLevel()
     {
         _game.GoByTask("Enchanter");
@@ -57,7 +86,7 @@ public class HeroAdvanceEnchantTests
         GameFixture.Expect(() => GameFixture.Text("txtEquipLevel") == "Enchant level 1", "the new enchant level shows");
         Assert.Equal(200, HeroManager.instance.GetHeroByPetid(10011).equips[1].dynamicData.enchantExp);
         Assert.Equal(2, ItemManager.instance.GetGoodsNum(801));
-        GameFixture.Expect(() => PlayerManager.me.playerCoin == 12000, "the enchanting's cost is paid");
+        GameFixture.Expect(() => PlayerManager.me.playerCoin == 312000, "the enchanting's cost is paid");
         _game.Click("GUI_EnchantingPanel/btnClose");
         _game.Click("CancelBtn");
         GameFixture.Expect(() => GameFixture.Active("GUI_EnchantingPanel") == null && GameFixture.Active("GUI_TaskPanel") == null, "the enchanting closes");

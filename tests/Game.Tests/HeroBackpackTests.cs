@@ -42,7 +42,7 @@ public class HeroBackpackTests
         _game.Click("btnEquitMent/equip3");
         _game.Click("GUI_Forging_1/forgingBtn");
         GameFixture.Expect(() => ItemManager.instance.GetGoodsNum(1103) == 1, "the armor is forged");
-        GameFixture.Expect(() => GameFixture.Text("txtPlayerCoin") == "51900", "the forge's cost is paid");
+        GameFixture.Expect(() => GameFixture.Text("txtPlayerCoin") == "351900", "the forge's cost is paid");
         _game.Click("GUI_Forging_2/forgingBtn");
         GameFixture.Expect(() => HeroManager.instance.GetHeroByPetid(10011).dynamicData.equipGrades[2] == 1, "the armor is worn");
         Assert.Equal(0, ItemManager.instance.GetGoodsNum(1103));
@@ -148,7 +148,7 @@ public class HeroBackpackTests
         _game.Click("btnConfirm");
 
         GameFixture.Expect(() => _game.requests.Contains(15522), "the sale is sent");
-        GameFixture.Expect(() => GameFixture.Text("txtPlayerCoin") == "52020", "the coins show the price");
+        GameFixture.Expect(() => GameFixture.Text("txtPlayerCoin") == "352020", "the coins show the price");
         Assert.Equal(held - 2, ItemManager.instance.goods.FindAll(g => g.goodsId == 501 && g.getTime == time).Sum(g => g.num));
         _game.Click("GUI_BackPack/btnClose");
         GameFixture.Expect(() => GameFixture.Active("GUI_BackPack") == null, "the backpack closes");

@@ -37,9 +37,9 @@ public class ShopTests
         GameFixture.Expect(() => GameFixture.Text("GUI_ShopCommodityTip/moneyNum") == "2000", "the tip shows the price");
         _game.Click("GUI_ShopCommodityTip/btnBuy");
 
-        GameFixture.Expect(() => GameFixture.Text("txtPlayerCoin") == "50000", "the coins show what the purchase left");
+        GameFixture.Expect(() => GameFixture.Text("txtPlayerCoin") == "350000", "the coins show what the purchase left");
         GameFixture.Expect(() => GameFixture.Active("GUI_ShopCommodityTip") == null, "the tip closes");
-        GameFixture.Expect(() => GameFixture.Text("GUI_Shop/m_labCurrencyNum") == "50000", "the shop shows the coins left");
+        GameFixture.Expect(() => GameFixture.Text("GUI_Shop/m_labCurrencyNum") == "350000", "the shop shows the coins left");
         GameFixture.Expect(() => GameFixture.Text("m_PhalanxBox/template0/txtSoldOut") == "Sold out", "the commodity is sold out");
         Assert.Contains(15520, _game.requests);
         _CloseShop();
@@ -64,7 +64,7 @@ public class ShopTests
     {
         _OpenShop();
         _game.Click("m_PhalanxBox/template2/TipShowBtn");
-        GameFixture.Expect(() => GameFixture.Text("GUI_ShopCommodityTip/moneyNum") == "80000", "the tip shows the price");
+        GameFixture.Expect(() => GameFixture.Text("GUI_ShopCommodityTip/moneyNum") == "500000", "the tip shows the price");
         int sent = _game.requests.Count;
         _game.Click("GUI_ShopCommodityTip/btnBuy");
 
@@ -82,7 +82,7 @@ public class ShopTests
         GameFixture.Expect(() => GameFixture.Text("GUI_ExchangeCoin/txtCoin") == "10000", "the first exchange's coins show");
         _game.Click("GUI_ExchangeCoin/btnOK");
 
-        GameFixture.Expect(() => GameFixture.Text("txtPlayerCoin") == "62000", "the coins show what the exchange gave");
+        GameFixture.Expect(() => GameFixture.Text("txtPlayerCoin") == "362000", "the coins show what the exchange gave");
         GameFixture.Expect(() => GameFixture.Text("GUI_ExchangeCoin/txtContent") == "Exchanged today: 1/9", "the exchange is counted");
         GameFixture.Expect(() => GameFixture.Text("phalanxBoxReward/template0/txtCoinNum") == "10000", "the exchange is listed");
         _game.Click("GUI_ExchangeCoin/btnCancel");
