@@ -2,7 +2,8 @@ using UnityEngine;
 using Xunit;
 
 // J37 the guild fight, from the town's guild button (the guild made by the first guild test): the enemies, an
-// attack through the team and the battle to its result, the guild panels back, the statistics and a fight's replay (30046).
+// attack through two teams and the battle of two rounds (Gregor's two teams), counted down between, to its result, the
+// guild panels back, the statistics and a fight's replay (30046).
 [Collection("game")]
 public class GuildFightTests
 {
@@ -34,11 +35,16 @@ public class GuildFightTests
         Assert.Equal("12", GameFixture.Text("GUI_FormationPanel/enemyPhalanx/template0/txtLevel"));
         Harness.RunUntil(() => false, 0.3f);
         if (!GameFixture.Active(hero + "/imgChcker").GetComponent<UISprite>().enabled) _game.Click(hero);
+        _game.Click("GUI_FormationPanel/goTeamBtnParent/phalanxBtn/template1");
+        string second = "GUI_FormationPanel/uiScrollView/thirdPhalanx/template0";
+        if (!GameFixture.Active(second + "/imgChcker").GetComponent<UISprite>().enabled) _game.Click(second);
         _game.Click("GUI_FormationPanel/btnFight");
         GameFixture.Expect(() => _game.requests.Contains(30035), "the attack is asked");
         GameFixture.Expect(() => GameFixture.Active("GUI_DotaUI") != null, "the fight shows");
-        GameFixture.Expect(() => GameFixture.Active("GUI_CopyReward") != null, "the fight is won", 120f);
-        Assert.Contains(30032, _game.requests);
+        GameFixture.Expect(() => GameFixture.Text("GUI_Hint/Label")?.StartsWith("The next round starts in ") == true, "round 1 ends in the countdown", 120f);
+        Assert.DoesNotContain(30032, _game.requests);
+        GameFixture.Expect(() => _game.requests.Contains(30032), "round 2 plays to the end", 120f);
+        GameFixture.Expect(() => GameFixture.Active("GUI_CopyReward") != null, "the fight is won");
         GameFixture.Expect(() => GameFixture.Active("GUI_CopyReward/goParent/starPart/imgVictory") != null, "the victory shows");
 
         _game.Click("btnExpeditionNext");

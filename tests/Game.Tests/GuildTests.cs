@@ -3,7 +3,8 @@ using Xunit;
 // J36 guild, from the town's guild button: the guild list, then creating a guild (once: the first guild test to run
 // creates it); then, in the guild: a member's card, his appointment and its private chat, the rename's name rule and
 // the new name, the management menu's members and applications (one admitted), the settings' icon and frames, the
-// guild rank boards (21012, 21013) and the guild shop (15513 shop 2, a buy), the dissolution; J38 a mercenary.
+// guild rank boards (21012, 21013; 21002 unread: the top-three tips) and the guild shop (15513 shop 2, a buy), the
+// dissolution; J38 a mercenary.
 [Collection("game")]
 public class GuildTests
 {
@@ -58,6 +59,10 @@ public class GuildTests
         _game.Click("GUI_GuildMainView/btnContainer/buttonList/guildRankBtn");
         GameFixture.Expect(() => GameFixture.Text("GUI_AllRankPanel/con4GuildRank/phx4GuildRank/template0/txtName") == "Knights", "the guild rank board shows, first first");
         Assert.Equal("Heroes", GameFixture.Text("GUI_AllRankPanel/con4GuildRank/myInfo/txtMyName"));
+        _game.Click("GUI_AllRankPanel/btn2GuildMonthScoreRank");
+        GameFixture.Expect(() => GameFixture.Text("GUI_GuildContributeRankTop3TipsPanel/txtRank") == "3rd", "the month's top-three tips show");
+        _game.Click("GUI_GuildContributeRankTop3TipsPanel/Mask");
+        GameFixture.Expect(() => GameFixture.Active("GUI_GuildContributeRankTop3TipsPanel") == null, "the tips close");
         _game.Click("GUI_AllRankPanel/btn5ActiveRank");
         GameFixture.Expect(() => GameFixture.Text("GUI_AllRankPanel/con5ActiveRank/Container/template0/txtName") == "Mages", "the activity board shows");
         _game.Click("GUI_AllRankPanel/btnClose");
