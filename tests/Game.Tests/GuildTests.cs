@@ -4,7 +4,7 @@ using Xunit;
 // creates it); then, in the guild: a member's card, his appointment and its private chat, the rename's name rule and
 // the new name, the management menu's members and applications (one admitted), the settings' icon and frames, the
 // guild rank boards (21012, 21013; 21002 unread: the top-three tips) and the guild shop (15513 shop 2, a buy), the
-// dissolution; J38 a mercenary.
+// dissolution; J38 a mercenary (the description; an early recall refused with its hint).
 [Collection("game")]
 public class GuildTests
 {
@@ -185,6 +185,10 @@ public class GuildTests
         GameFixture.Expect(() => GameFixture.Text("phxAllMercenaries/template0/txtPlayerName") == "Brienne", "the guild's mercenaries show");
         _game.Click("btnMyMercenaries");
         GameFixture.Expect(() => GameFixture.Text("txtMyMercenary") == "Dispatched 0/2", "no hero is dispatched");
+        _game.Click("MyMercenaries/btnDesc");
+        GameFixture.Expect(() => GameFixture.Text("GUI_DescPanel/txtTitle") == "Mercenaries", "the description");
+        _game.Click("GUI_DescPanel/btnConfirm");
+        GameFixture.Expect(() => GameFixture.Active("GUI_DescPanel") == null, "the description closes");
         _game.Click("MyMercenaries/btnDispatch");
         _game.Click("GUI_SelectMercenaryPanel/phxHeroes/template0");
         _game.Click("GUI_Alert/btnOK");
@@ -192,6 +196,10 @@ public class GuildTests
         GameFixture.Expect(() => GameFixture.Text("txtMyMercenary") == "Dispatched 1/2", "the hero is dispatched");
         Assert.StartsWith("Dispatched for 00:", GameFixture.Text("phxMyMercenaries/template0/txtTime"));
         Assert.Contains(30203, _game.requests);
+        int sent = _game.requests.Count;
+        _game.Click("phxMyMercenaries/template0/btnRecall");
+        GameFixture.Expect(() => GameFixture.Text("GUI_Hint/txtContent") == "The hero can be recalled in 30 minutes.", "an early recall is refused");
+        Assert.DoesNotContain(30204, _game.requests.GetRange(sent, _game.requests.Count - sent));
         _game.Click("GUI_GuildMercenaryPanel/btnClose");
         _Close();
     }

@@ -3,7 +3,8 @@ using Xunit;
 // J26 limited-time hero: the enter-game reply names the event's end, so the town shows its button; the button asks
 // 40001 and the panel shows the reply's free-draw time, points, rank and heroes and the rewards' points; a draw of one
 // and of ten go as 23002 and the diamonds and points follow the replies; a draw beyond the diamonds is refused; the
-// ranking lists the players of the 21019 reply; a points reward shows its goods; help shows the rules.
+// ranking lists the players of the 21019 reply; a points reward shows its goods, a goods tapped its tip; help shows
+// the rules.
 [Collection("game")]
 public class LimitedTimeHeroTests
 {
@@ -52,6 +53,10 @@ public class LimitedTimeHeroTests
         GameFixture.Expect(() => GameFixture.Active("GUI_LitegralRankingPanel") == null, "the ranking closes");
         _game.Click(panel + "btnGroup/btnReward2");
         GameFixture.Expect(() => Player.Show().Contains("\"Stamina potion\""), "the second reward's goods");
+        _game.Click("GUI_LitegralRewardPanel/phalanx/template1/reward");
+        GameFixture.Expect(() => GameFixture.Text("GUI_NewActivityRewardsItemInfoPanel/txtItemName") == "Stamina potion", "a goods's tip");
+        _game.Click("GUI_NewActivityRewardsItemInfoPanel/Mask");
+        GameFixture.Expect(() => GameFixture.Active("GUI_NewActivityRewardsItemInfoPanel") == null, "the tip closes");
         _game.Click("GUI_LitegralRewardPanel/spClose");
         _game.Click(panel + "btnHelp");
         GameFixture.Expect(() => (GameFixture.Text("GUI_LimitedTimeHelpPanel/scrollView/txtContent") ?? "").StartsWith("Draw the limited-time hero"), "the rules");

@@ -1,6 +1,6 @@
 using Xunit;
 
-// J30 mail and J31 chat, from the town (a chatter's card, 13109, from his icon).
+// J30 mail (an attachment's tip) and J31 chat, from the town (a chatter's card, 13109, from his icon).
 [Collection("game")]
 public class MailChatTests
 {
@@ -19,6 +19,10 @@ public class MailChatTests
         Assert.True(Harness.RunUntil(() => GameFixture.Text("GUI_MailBox/DragablePanel/phalanx/template0/labelTitle") == "Welcome gift"));
         _game.Click("GUI_MailBox/DragablePanel/phalanx/template0");
         GameFixture.Expect(() => GameFixture.Text("labelContent") == "Welcome, hero! Take these potions for your journey.", "the mail opens");
+        _game.Click("GUI_MailDetails/goAttachments/phalanxBoxGoodsAttachments/template1");
+        GameFixture.Expect(() => GameFixture.Text("GUI_WipeRewardItemInfoPanel/txtItemName") == "Magic scroll", "the attachment's tip");
+        _game.Click("GUI_WipeRewardItemInfoPanel/Mask");
+        GameFixture.Expect(() => GameFixture.Active("GUI_WipeRewardItemInfoPanel") == null, "the tip closes");
         _game.Click("buttonRead");
 
         GameFixture.Expect(() => ItemManager.instance.GetGoodsNum(502) == 3, "the goods are taken");
