@@ -43,6 +43,8 @@ public class TreasureTests
         Assert.Equal("Sage Spring", GameFixture.Text("GUI_TreasureTypePanel/phalanx/template0/txtName"));
         Assert.Equal("30/h", GameFixture.Text("GUI_TreasureTypePanel/phalanx/template0/txtSpeed"));
         _game.Click("GUI_TreasureTypePanel/phalanx/template0/btnOccupy");
+        // Axe guards the gold mine (busy); Drow (35) joins
+        _game.Click(HeroBackpackTests.HeroItem("GUI_TreasureFormationPanel/uiScrollView/thirdPhalanx", 10012));
         _game.Click("GUI_TreasureFormationPanel/btnFight");
         if (GameFixture.Active("GUI_Alert/btnOK") != null) _game.Click("GUI_Alert/btnOK");
 

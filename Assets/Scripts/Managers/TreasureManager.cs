@@ -68,7 +68,6 @@ public class TreasureManager
                 {
                     if (h == null) continue;
                     AllMineHero[h.heroTplId] = mine.id;
-                    mineHerosList.Add(h.heroTplId);
                 }
             }
         }
