@@ -343,7 +343,6 @@ public abstract class HeroAction : MatchBehavior {
         int count = isCastMode ? mHero.Random(1, Mathf.Max(2, maxPreferredCount + 1)) : maxPreferredCount;
         List<Hero> targets = mTargetAI.GetPreferredTargets(count, canPreferredSameHero);
         Debug.LogError("targets count is " + targets.Count);
-        yield return StartCoroutine(DoWrapper(targets));
         if(targets.Count > 0) {
  	        yield return StartCoroutine(DoWrapper(targets));
         }
