@@ -224,7 +224,7 @@ public class TownUIBase : Panel
             Debug.Log("BINDED is: ---------> 3 ");
                 if (!(FaceBookHelper.instance as FaceBookHelper).IsFaceBookLoginSuccess())
                 {
-                    SDKHelper.instance.SetLoginHandler(_AndroidFaceBookBindingLogin, null);
+                    SDKHelper.instance.SetLoginHandler(_AndroidFaceBookBindingLogin, _AndroidFaceBookBindingLoginFail);
                     (FaceBookHelper.instance as FaceBookHelper).FaceBookLogin();
                 }
                 else
@@ -238,12 +238,22 @@ public class TownUIBase : Panel
                     }
                     else
                     {
-                        SDKHelper.instance.SetLoginHandler(_AndroidFaceBookBindingLogin, null);
+                        SDKHelper.instance.SetLoginHandler(_AndroidFaceBookBindingLogin, _AndroidFaceBookBindingLoginFail);
                         (FaceBookHelper.instance as FaceBookHelper).FaceBookLogin();
                     }
                 }
         }
+        else
+        {
+            _isOnClickBindFacebook = false;
         }
+        }
+    }
+
+    private void _AndroidFaceBookBindingLoginFail()
+    {
+        _isOnClickBindFacebook = false;
+        SDKHelper.instance.SetLoginHandler(null, null);
     }
 
     private void _AndroidFaceBookBindingLogin()
