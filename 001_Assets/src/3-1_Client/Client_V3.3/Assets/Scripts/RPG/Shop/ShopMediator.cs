@@ -233,6 +233,11 @@ public class ShopMediator : Mediator
                         Pool.Recycle(_superShopEntryPanel.gameObject);
                         _superShopEntryPanel = null;
                     }
+                    if (_showByJump == true)
+                    {
+                        _showByJump = false;
+                        SendNotification("POP_TOWNUI_STATE", TownUIBase.State.Bar_DisableMenu);
+                    }
                     Pool.Recycle(_UI.gameObject);
                     _UI = null;
                     _ShopShowAllPanel(true);
@@ -255,6 +260,11 @@ public class ShopMediator : Mediator
 					{
 						Pool.Recycle(_superShopEntryPanel.gameObject);
 						_superShopEntryPanel = null;
+					}
+					if (_showByJump == true)
+					{
+						_showByJump = false;
+						SendNotification("POP_TOWNUI_STATE", TownUIBase.State.Bar_DisableMenu);
 					}
 					Pool.Recycle(_UI.gameObject);
 					_UI = null;
