@@ -433,9 +433,9 @@ public class DotaControl : MonoBehaviour
 
 		if (turn != null)
 		{
-			oppHeroes_1 = turn.order0;
-			oppHeroes_2 = turn.order1;
-			oppHeroes_3 = turn.order2;
+			oppHeroes_1 = new List<HeroDynamicData>(turn.order0);
+			oppHeroes_2 = new List<HeroDynamicData>(turn.order1);
+			oppHeroes_3 = new List<HeroDynamicData>(turn.order2);
 
 			Log.Debug("=======turn id========>> " + turn.tplID);
 			return turn.tplID;
@@ -466,9 +466,9 @@ public class DotaControl : MonoBehaviour
 
 		if (turn != null)
 		{
-			oppHeroes_1 = turn.order0;
-			oppHeroes_2 = turn.order1;
-			oppHeroes_3 = turn.order2;
+			oppHeroes_1 = new List<HeroDynamicData>(turn.order0);
+			oppHeroes_2 = new List<HeroDynamicData>(turn.order1);
+			oppHeroes_3 = new List<HeroDynamicData>(turn.order2);
 		}
 		else
 		{
