@@ -35,15 +35,15 @@ class EnergyBreadHintPanel : MonoBehaviour
                 int breadLimit = TPLManager.instance.mineCommonTplItem[0].energyLimit;
                 if (_meMineData.energyBread < breadLimit)
                 {
-                    showTime.SetActive(true);
-                    txtFullBread.gameObject.SetActive(false);
                     int timespace = TPLManager.instance.mineCommonTplItem[0].energyRecovery;
                     int AddTime = (int)TimeManager.instance.GetTimeInterval(_meMineData.startRecoverTime);
-                    _meMineData.energyBread += (AddTime / timespace);
+                    int nowBread = _meMineData.energyBread + (AddTime / timespace);
+                    showTime.SetActive(nowBread < breadLimit);
+                    txtFullBread.gameObject.SetActive(nowBread >= breadLimit);
                     int nextBreadTime =  timespace - (AddTime % timespace);
                     txtNextBreadTime.text = TimeManager.instance.ChangeTimeToString(nextBreadTime); 
 
-                    int breadAdd = breadLimit - _meMineData.energyBread;   
+                    int breadAdd = breadLimit - nowBread;   
                     int allBreadTime = (breadAdd-1) * timespace + nextBreadTime;
                     txtAllRecoverTime.text = TimeManager.instance.ChangeTimeToString(allBreadTime);
                 }
