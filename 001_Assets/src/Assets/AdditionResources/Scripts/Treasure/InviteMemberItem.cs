@@ -29,6 +29,10 @@ public class InviteMemberItem : MonoBehaviour, IAsynPhalanxItem<Get_guild_member
         EventManager.instance.AddEventListener(TreasureManager.Instance, TreasureManager.SELECT_MEMBER_OPERATE, memberOperate);
     }
 
+    void OnDestroy () {
+        EventManager.instance.RemoveEventListener(TreasureManager.Instance, TreasureManager.SELECT_MEMBER_OPERATE, memberOperate);
+    }
+
     private void memberOperate(params object[] args){
         bool opertateFlag = (bool)args [0];
         _toggle.value = opertateFlag;
