@@ -127,12 +127,14 @@ public class TreasureDefTeamPanel : Panel {
 		}
 		else
 		{
+			ProtocolManager.RemoveListener<PtAction<CheckTreasureHeroDown>>(39015,_OnCheckTreasureHeroData);
 			Debug.LogError("fail to get the treasure hero data");
 		}
 		
 	}
 	
 	private void _OnClickBtnPlunder(GameObject go) {
+		ProtocolManager.RemoveListener<PtAction<CheckTreasureHeroDown>>(39015, _OnCheckTreasureHeroData);
 		ProtocolManager.AddListener<PtAction<CheckTreasureHeroDown>>(39015, _OnCheckTreasureHeroData);
 		ProtocolManager.Send (39015, null);
 	}
@@ -151,5 +153,6 @@ public class TreasureDefTeamPanel : Panel {
 		Pool.GetComponent<UIEventListener>(_btnClose).onClick -= _OnClickBtnClose;
 		Pool.GetComponent<UIEventListener>(_btnPlunder).onClick -= _OnClickBtnPlunder;
 		Pool.GetComponent<UIEventListener>(Mask).onClick -= _OnClickBtnClose;
+		ProtocolManager.RemoveListener<PtAction<CheckTreasureHeroDown>>(39015, _OnCheckTreasureHeroData);
 	}
 }
