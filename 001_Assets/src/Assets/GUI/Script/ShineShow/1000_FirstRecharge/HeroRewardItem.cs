@@ -57,6 +57,8 @@ public class HeroRewardItem : MonoBehaviour
     private GoodsEntity _showingGoods;
     public GoodsEntity showingGoods { get { return _showingGoods; } private set { _showingGoods = value; } }
 
+    private float? _starsBaseX;
+
     void Start()
     {
         Pool.GetComponent<UIEventListener>(this).onClick += OnClickItem;
@@ -97,7 +99,9 @@ public class HeroRewardItem : MonoBehaviour
             int count = heroData.baseStar;
             stars.Reset(1, count, count);
             Vector3 pho = stars.transform.localPosition;
-            int midlePosition = (int)stars.transform.localPosition.x;
+            if (!_starsBaseX.HasValue)
+                _starsBaseX = stars.transform.localPosition.x;
+            int midlePosition = (int)_starsBaseX.Value;
             pho.x = midlePosition - (stars.spacing * (count - 1) / 2);
             stars.transform.localPosition = pho;
         }
