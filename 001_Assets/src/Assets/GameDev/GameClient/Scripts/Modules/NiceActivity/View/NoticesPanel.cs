@@ -97,11 +97,12 @@ public class NoticesPanel : Panel {
                 updateNoticesList.Add(temp.Find(it => it.id == 4));
             }
         }
+        updateNoticesList.RemoveAll(it => it == null);
         updateNoticesList.Sort((AnouncementDown a, AnouncementDown b) => a.pic_position.CompareTo(b.pic_position));
         phalanx.Reset(1, updateNoticesList.Count, updateNoticesList.Count);
+        points.Reset(1, updateNoticesList.Count, updateNoticesList.Count);
         points.gameObject.SetActive(updateNoticesList.Count > 1);
         if (points.gameObject.activeSelf) {
-            points.Reset(1, updateNoticesList.Count, updateNoticesList.Count);
             var tempLoaclPoints = points.transform.localPosition;
             tempLoaclPoints.x = points.transform.localPosition.x - points.spacing * (updateNoticesList.Count - 1) / 2f;
             points.transform.localPosition = tempLoaclPoints;
