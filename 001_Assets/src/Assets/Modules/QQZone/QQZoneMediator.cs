@@ -43,6 +43,7 @@ public class QQZoneMediator : Mediator
                 if (_dailyGiftPanel != null)
                 {
                     Pool.Recycle(_dailyGiftPanel.gameObject);
+                    _dailyGiftPanel = null;
                 }
                 break;
             case QQZoneNotes.SHOW_NOBLE_RIGHTS_PANEL:
@@ -56,6 +57,7 @@ public class QQZoneMediator : Mediator
                 if (_nobleRightPanel != null)
                 {
                     Pool.Recycle(_nobleRightPanel.gameObject);
+                    _nobleRightPanel = null;
                 }
                 break;
             case QQZoneNotes.SHOW_NOVICE_GIFT_PANEL:
@@ -69,6 +71,7 @@ public class QQZoneMediator : Mediator
                 if (_NoviceGiftPanel != null)
                 {
                     Pool.Recycle(_NoviceGiftPanel.gameObject);
+                    _NoviceGiftPanel = null;
                 }
                 break;
             default:
