@@ -168,11 +168,11 @@ public class ExpeditionProxy : Proxy
                             GoodsEntity info1 = ItemManager.instance.GetGoodsEntity(d1.itemTplId);
                             GoodsEntity info2 = ItemManager.instance.GetGoodsEntity(d2.itemTplId);
 
-                            if (info1.type == 5)
+                            if (info1.type == 5 && info2.type != 5)
                             {
                                 return 1;
                             }
-                            else if (info2.type == 5)
+                            else if (info2.type == 5 && info1.type != 5)
                             {
                                 return -1;
                             }
@@ -220,11 +220,11 @@ public class ExpeditionProxy : Proxy
                         GoodsEntity info1 = ItemManager.instance.GetGoodsEntity(d1.itemTplId);
                         GoodsEntity info2 = ItemManager.instance.GetGoodsEntity(d2.itemTplId);
 
-                        if (info1.type == 5)
+                        if (info1.type == 5 && info2.type != 5)
                         {
                             return 1;
                         }
-                        else if (info2.type == 5)
+                        else if (info2.type == 5 && info1.type != 5)
                         {
                             return -1;
                         }
