@@ -76,6 +76,10 @@ public class NewsItem : MonoBehaviour, IAsynPhalanxItem<Get_msgDown>
 
     public void DragFinalished()
     {
+        if (collider == null)
+        {
+            collider = GetComponent<BoxCollider>();
+        }
         if (_CheckInScrollView())
         {
             collider.enabled = true;
