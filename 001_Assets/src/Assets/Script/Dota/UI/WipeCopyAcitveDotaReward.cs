@@ -21,6 +21,7 @@ public class WipeCopyAcitveDotaReward : Panel
     private Vector3 _phalanxWipeLocalpositionInit;
 
     private float   _uiScrollViewLocalPosition_Init_Y;
+    private int     _otherBackgroundHeightInit = -1;
     private bool    _initFinish = false;
 
     private Layout_WipeCopyDotaReward _layout
@@ -149,7 +150,8 @@ public class WipeCopyAcitveDotaReward : Panel
         }
         otherContainer.gameObject.SetActive(false);
         phalanxItem.Reset(Mathf.CeilToInt(otherRewards.Count / 5f), MAX_COLUMN_NUM, otherRewards.Count);
-        otherBackgroundSprite.height += (Mathf.CeilToInt(otherRewards.Count / 5f) - 1) * 100;
+        if (_otherBackgroundHeightInit < 0) _otherBackgroundHeightInit = otherBackgroundSprite.height;
+        otherBackgroundSprite.height = _otherBackgroundHeightInit + (Mathf.CeilToInt(otherRewards.Count / 5f) - 1) * 100;
         for (i = 0; i < otherRewards.Count; i++)
         {
             phalanxItem.Get<ImageIcon>(i).UpdateContent(otherRewards[i].item_id, otherRewards[i].count);
