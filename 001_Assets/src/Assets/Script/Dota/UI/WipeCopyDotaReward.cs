@@ -22,6 +22,7 @@ public class WipeCopyDotaReward : Panel
 
     private float   _uiScrollViewLocalPosition_Init_Y;
     private bool    _initFinish = false;
+    private int     _otherBackgroundHeightInit = -1;
 
     private Layout_WipeCopyDotaReward _layout
     {
@@ -149,7 +150,8 @@ public class WipeCopyDotaReward : Panel
         }
         otherContainer.gameObject.SetActive(false);
         phalanxItem.Reset(Mathf.CeilToInt(otherRewards.Count / 5f), MAX_COLUMN_NUM, otherRewards.Count);
-        otherBackgroundSprite.height += (Mathf.CeilToInt(otherRewards.Count / 5f) - 1) * 100;
+        if (_otherBackgroundHeightInit < 0) _otherBackgroundHeightInit = otherBackgroundSprite.height;
+        otherBackgroundSprite.height = _otherBackgroundHeightInit + (Mathf.CeilToInt(otherRewards.Count / 5f) - 1) * 100;
         for (i = 0; i < otherRewards.Count; i++)
         {
             phalanxItem.Get<ImageIcon>(i).UpdateContent(otherRewards[i].item_id, otherRewards[i].count);
