@@ -75,11 +75,16 @@ public class HitStar : MonoBehaviour {
 			if(sprites[i].gameObject.name.StartsWith("star_"))
 				sprites[i].gameObject.SetActive(false);
 			else if(sprites[i].gameObject.name.Equals("imgCursor"))
+			{
+				_imgCursor = sprites[i];
 				sprites[i].gameObject.SetActive(false);
+			}
 			else if(sprites[i].gameObject.name.Equals("imgCombo"))
+			{
+				_imgCombo = sprites[i];
 				sprites[i].gameObject.SetActive(false);
+			}
 		}
-		Destroy(this);
 	}
 
 	private void Start()
