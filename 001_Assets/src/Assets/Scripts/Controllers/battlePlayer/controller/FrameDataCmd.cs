@@ -270,7 +270,7 @@ public class FrameDataCmd : SimpleCommand
                 n.Init(fMFXBirth.heroAction);
             }
             else if (
-                fMFXBirth.args.Length > 0 &&
+                fMFXBirth.args.Length > 1 &&
                 fMFXBirth.args[0] is Hero &&
                 fMFXBirth.args[1] is EffectPos)
             {
