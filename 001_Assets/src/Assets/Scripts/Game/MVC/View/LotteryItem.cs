@@ -461,8 +461,10 @@ public class LotteryItem : MonoBehaviour
             }
         }
         else {
-            if(_lotteryHeroShow != null)
+            if(_lotteryHeroShow != null) {
                 Pool.Recycle(_lotteryHeroShow.gameObject);
+                _lotteryHeroShow = null;
+            }
         }
     }
 
