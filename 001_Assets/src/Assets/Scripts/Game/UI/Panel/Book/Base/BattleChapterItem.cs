@@ -34,6 +34,9 @@ public class BattleChapterItem : MonoBehaviour,IAsynPhalanxItem<BattleChapterIte
             }
             else
             {
+                _data.arrowType = value.arrowType;
+                _data.turnId = value.turnId;
+                _data.parent = value.parent;
                 _OnChapterUpdate();
             }
         }
