@@ -74,7 +74,7 @@ public class RushAndHit : HeroAction {
 
         time += MatchManager.instance.deltaTime;
         if ( !HeroAction.isAnyPausing && !forceQuit ) {
-          mHeroPos.x = mHeroPos.x + ( speed ) * time;
+          mHeroPos.x = Mathf.MoveTowards( mHeroPos.x, _toPosition.x, Mathf.Abs( speed * time ) );
           mHero.matchObject.position = mHeroPos;
         } else {
           mHeroPos.x = mHeroPos.x;
