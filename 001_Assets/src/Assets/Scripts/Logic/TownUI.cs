@@ -548,12 +548,12 @@ public class TownUI : TownUIBase
 			local.x += space;
 			recommondHero.gameObject.transform.localPosition = local;
 		}
-		if (btnSuperLottery.gameObject.activeSelf)
+		if (btnSuperLottery != null && btnSuperLottery.gameObject.activeSelf)
 		{
 			local.x += space;
 			btnSuperLottery.gameObject.transform.localPosition = local;
 		}
-		if (downGift.gameObject.activeSelf)
+		if (downGift != null && downGift.gameObject.activeSelf)
 		{
 			local.x += space;
 			downGift.gameObject.transform.localPosition = local;
