@@ -34,7 +34,7 @@ public class NirvanaWatch : DefendEffect
 
     public override int Change(int deltaHealth, Hero attacker = null, bool isMagic = false)
     {
-        if (deltaHealth < 0 && -deltaHealth > mHero.health)
+        if (deltaHealth < 0 && -deltaHealth >= mHero.health)
         {
             Nirvana component = matchObject.GetComponent<Nirvana>();
             if (component == null)
