@@ -14,7 +14,6 @@ public class FireEffect : HeroEffect
 	protected override void _Start()
 	{
 		AddPersistentFX(fx, mHero, false);
-		StartCoroutine(burnHeros());
 		base._Start();
 		StartCoroutine(burnHeros());
 	}
