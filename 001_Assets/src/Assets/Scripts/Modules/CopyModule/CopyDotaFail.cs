@@ -133,6 +133,10 @@ public class CopyDotaFail : Panel
         {
             module.Fight();
         }
+        else
+        {
+            Facade.Instance.SendNotification("EXTERNAL_EXIT_DOTA", new object[] { proxy.data, false });
+        }
     }
 
     private void UpdatePanel(params object[] args)
