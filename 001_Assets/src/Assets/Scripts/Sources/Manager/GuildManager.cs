@@ -471,7 +471,7 @@ using UnityEngine;
         //更新自己工会
         private void _OnUpdatePlayerGuild(int errCode, Update_player_guildDown down)
         {
-            if (errCode == 0)
+            if (errCode == 0 && _oneselfData != null)
             {
                 _oneselfData.guildId = down.guild_id;
                 _oneselfData.office = down.office;
@@ -510,20 +510,17 @@ using UnityEngine;
 		{
 		    if (error == 0)
 		    {
+		        var oldChairman = chairmanData;
 		        for (int i = 0; i < memberData.Count; i++)
 		        {
-		            if (memberData[i].player_id == chairmanData.player_id)
+		            if (memberData[i].player_id == down.playrId)
 		            {
 		                Log.Debug("更新会长信息");
-		                memberData[i].office=chairmanData.office;
-		                memberData[i].player_id = chairmanData.player_id;
-		                memberData[i].player_name = chairmanData.player_name;
-		                memberData[i].player_lv = chairmanData.player_lv;
-		                memberData[i].player_power = chairmanData.player_power;
-		                memberData[i].player_icon = chairmanData.player_icon;
-		                memberData[i].player_vip = chairmanData.player_vip;
-		                memberData[i].player_frame = chairmanData.player_frame;
-		                memberData[i].guild_active = chairmanData.guild_active;
+		                if (oldChairman != null && oldChairman != memberData[i] && down.office == (byte)GuildMemberOffice.GUILD_OWNER)
+		                {
+		                    oldChairman.office = memberData[i].office;
+		                }
+		                memberData[i].office = down.office;
 		            }
 		        }
 
