@@ -97,6 +97,7 @@ public class SuperShopEntryItem : MonoBehaviour, IAsynPhalanxItem<SuperShopTplIt
 			_imgLampLight = UIUtil.GetChildByName<UISprite>(gameObject, "imgLampLight");
 		}
 
+		Pool.GetComponent<UIEventListener>(_imgNpc).onClick -= _OnClickShop;
 		Pool.GetComponent<UIEventListener>(_imgNpc).onClick += _OnClickShop;
 	}
 	void _UpdateContent(SuperShopTplItem item)
@@ -201,6 +202,7 @@ public class SuperShopEntryItem : MonoBehaviour, IAsynPhalanxItem<SuperShopTplIt
 		_txtShopName.gameObject.SetActive(true);
 		_comDoor.gameObject.SetActive(false);
 		_imgNpc.gameObject.SetActive(true);
+		_imgNpc.enabled = true;
 		_imgLampDark.gameObject.SetActive(false);
 		_imgLampLight.gameObject.SetActive(true);
 	}
