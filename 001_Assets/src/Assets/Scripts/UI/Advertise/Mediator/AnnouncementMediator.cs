@@ -62,10 +62,10 @@ public class AnnouncementMediator : Mediator {
                 break;
 
             case AnnouncementNotes.SHOW_DESCVIEW_PANEL://显示点击后的面板
-                if (_DescView == null) {
+                if (_DescView == null || !_DescView.gameObject.activeInHierarchy) {
                     _DescView = Pool.GetUI<AnnouncementDescView>("GUI_AnnouncementActionDesc", true);
-                     _DescView.entity = body; 
                 }
+                _DescView.entity = body; 
 
                 break;
 
