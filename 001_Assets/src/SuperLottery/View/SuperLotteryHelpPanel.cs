@@ -52,6 +52,7 @@ public class SuperLotteryHelpPanel : Panel
     //规则积分说明
     public void UpdateSuperLotteryHelpPanel()
     {
+        txtHelpContext.Clear();
         txtHelpContext.Add(OTManager.Get("super_lottery_help"));
     }
 }

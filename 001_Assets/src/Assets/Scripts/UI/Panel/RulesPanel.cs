@@ -22,6 +22,7 @@ public class RulesPanel : Panel {
 
     public void UpdateContent(string title, string content) {
     	_txtTitle.text = title;
+    	_txtContent.Clear();
     	_txtContent.Add(content);
     }
 

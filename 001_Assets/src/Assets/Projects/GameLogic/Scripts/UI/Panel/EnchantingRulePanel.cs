@@ -36,6 +36,7 @@ public class EnchantingRulePanel : Panel
 
     public void UpdateEnchantingRulePanel()
     {
+        txtRule.Clear();
         txtRule.Add(OTManager.Get("enchanting_rule"));
     }
 

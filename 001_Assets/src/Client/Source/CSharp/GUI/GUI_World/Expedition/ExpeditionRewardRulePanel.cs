@@ -39,6 +39,7 @@ public class ExpeditionRewardRulePanel : Panel
 
     protected override void _Init()
     {
+        txtRule.Clear();
         txtRule.Add(OTManager.Get("Expedition_expedition_reward_rule"));
         Pool.GetComponent<UIEventListener>(Mask).onClick += _OnMaskClick;
         Pool.GetComponent<UIEventListener>(btnClose).onClick += _OnMaskClick;
