@@ -67,9 +67,14 @@ public class PVPHeroItem : MonoBehaviour
 	}
 
 	private Vector3 _starInitPos;	//标准版星星的中间点
+	private bool _starInitPosSet;
 	void OnEnable()
 	{
-		_starInitPos = goStar.transform.localPosition;
+		if (!_starInitPosSet)
+		{
+			_starInitPos = goStar.transform.localPosition;
+			_starInitPosSet = true;
+		}
 	}
 	public void UpdatePVPHeroItem(NetProtocol.Player_pet_list heroList)
 	{
