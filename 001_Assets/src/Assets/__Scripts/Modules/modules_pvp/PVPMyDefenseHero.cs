@@ -73,8 +73,8 @@ public class PVPMyDefenseHero : MonoBehaviour
 			return;
 		}
 		pngHeroIcon.spriteName = heroList.icon;
-		for (int i = 0; i < heroList.dynamicData.star; ++i) {
-			goStar [i].SetActive (true);
+		for (int i = 0; i < goStar.Count; ++i) {
+			goStar [i].SetActive (i < heroList.dynamicData.star);
 		}
 		txtHeroLevel.text = heroList.dynamicData.level.ToString();
 		pngHeroGrade.spriteName = "bk_yingxiong_" + HeroManager.instance.GetHeroGradeColor (heroList.dynamicData.grade).ToString().PadLeft(2,'0');
