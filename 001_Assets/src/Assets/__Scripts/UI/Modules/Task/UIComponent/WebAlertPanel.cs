@@ -46,6 +46,7 @@ public class WebAlertPanel : Panel
 		_okHandler = okHandler;
 		_cancelHandler = cancelHandler;
 		_maskHandler = maskHandler;
+		_time = 0;
 		
 		_ArrangeItems(itemList);
 	}
