@@ -266,7 +266,9 @@ public class WebChatPanel : MonoBehaviour
 
             if (iInterval < SPEAK_SPACING)
             {
-                ResetSpeak(SPEAK_SPACING - iInterval);
+                _bCanSpeak = false;
+                iCooldownTime = iInterval;
+                Engine.Instance.StartCoroutine(SpeakSpacing());
             }
             else
             {

@@ -172,7 +172,10 @@ public class ChatPanel : Panel
         int iSpeakTime = (int)TimeManager.instance.GetTimeInterval(_proxy.iLastSpeakTime);
         if (iSpeakTime < SPEAK_SPACING)
         {
-            ResetSpeak(SPEAK_SPACING - iSpeakTime);
+            _bCanSpeak = false;
+            _iCooldownTime = iSpeakTime;
+            StopCoroutine("_SpeakSpacing");
+            StartCoroutine("_SpeakSpacing");
         }
         else
         {
