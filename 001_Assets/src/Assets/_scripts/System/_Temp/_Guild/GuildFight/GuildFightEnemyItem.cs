@@ -379,7 +379,7 @@ public class GuildFightEnemyItem : MonoBehaviour {
       : (((float)data.power) / guildProxy.maxEnemyPower[promotingType]);
 
     snapshot.hasResourcesSliderValue = GuildManager.instance.CalculateResourceRate(data);
-    snapshot.hasResources = (int)(data.point * item.resSlider.value);
+    snapshot.hasResources = (int)(data.point * snapshot.hasResourcesSliderValue);
     snapshot.enemyPlayerInfo = data;
     snapshot.iconName = data.icon.ToString();
     snapshot.frameName = ItemManager.instance.GetIconFromId(data.frameId);
@@ -432,7 +432,7 @@ public class GuildFightEnemyItem : MonoBehaviour {
 
       _rSlider.SetValue(resSlider.value
         + Mathf.Max(-0.02f, newSnapshot.hasResourcesSliderValue - resSlider.value), 0);
-      labelRes.text = ((int)(snapshot.hasResources * resSlider.value)).ToString();
+      labelRes.text = ((int)(newSnapshot.enemyPlayerInfo.point * resSlider.value)).ToString();
 
       _pSlider.SetValue(powerSlider.value
         + Mathf.Max(-0.02f, newSnapshot.powerSliderValue - powerSlider.value), 0);
@@ -444,7 +444,7 @@ public class GuildFightEnemyItem : MonoBehaviour {
   public bool IsChangedAnimationOver(GuildManager.GuildFightPromtingEnemySnapshot newSnapshot) {
     return healthFlag.value == newSnapshot.healthSliderValue &&
       resSlider.value == newSnapshot.hasResourcesSliderValue &&
-      powerSlider.value == snapshot.powerSliderValue;
+      powerSlider.value == newSnapshot.powerSliderValue;
   } // IsChangedAnimationOver
 
   public bool IsNeedPlayingChangedAnimation(GuildManager.GuildFightPromtingEnemySnapshot oldSnapshot,
