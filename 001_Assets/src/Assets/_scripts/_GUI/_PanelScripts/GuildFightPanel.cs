@@ -564,7 +564,7 @@ public class GuildFightPanel :Panel
         _imgFrame.spriteName = ItemManager.instance.GetIconFromId(PlayerManager.me.playerIconFrame);
         labelLevel.text = PlayerManager.me.playerLevel.ToString();
 
-        if(GuildManager.instance.oneselfData.atkTimes < 2)
+        if(GuildManager.instance.oneselfData != null && GuildManager.instance.oneselfData.atkTimes < 2)
         {
             goRevert.SetActive(true);
         }
