@@ -106,11 +106,14 @@ public class SocialMediator : Mediator
                 break;
 
             case SocialNotes.HIDE_INVITE_ITEM:
-                if (_invitePanel == null)
+                if (_panel != null)
                 {
-                    _invitePanel = Pool.GetComponent<SocialInvitePanel>(_panel.invitePanel);
+                    if (_invitePanel == null)
+                    {
+                        _invitePanel = Pool.GetComponent<SocialInvitePanel>(_panel.invitePanel);
+                    }
+                    _invitePanel.HideInviteItems((int)notification.Body);
                 }
-                _invitePanel.HideInviteItems((int)notification.Body);
                break;
 
             case SocialNotes.UPDATA_INVITE_REWARD_PANEL:
