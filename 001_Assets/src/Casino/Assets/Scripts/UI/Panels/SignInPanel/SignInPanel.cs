@@ -96,7 +96,7 @@ public class SignInPanel : Panel
 
     void _OnMaskClick(GameObject go)
     {
-        Pool.Recycle(gameObject);
+        Facade.Instance.SendNotification(SignInNote.HIDE_SIGNIN_PANEL);
     }
 
     protected override void _Dispose()
