@@ -283,7 +283,7 @@ public class SimpleAI : ActionAI {
 		}
 		// psp 受攻速影响（攻速没有值）
 		_time += MatchManager.instance.deltaTime * mHero.attackTimeScale;
-		if(_time * 100 < _unlockActionOrders[_currentIndex].CD) {
+		if(_currentIndex < _unlockActionOrders.Count && _time * 100 < _unlockActionOrders[_currentIndex].CD) {
 			return;
 		}
 		
@@ -309,7 +309,7 @@ public class SimpleAI : ActionAI {
 				_preActionIndex = 0;
 				_nextAction = _unlockActionOrders[0];
 			} else {
-				_nextAction = _preAction[_preActionIndex];
+				_nextAction = _unlockpreAction[_preActionIndex];
 			}
 			return;
 		}
@@ -349,6 +349,9 @@ public class SimpleAI : ActionAI {
 		{
 			index = 0;
 			SetActionOrders();
+			if(_unlockActionOrders.Count < 1) {
+				return;
+			}
 		}
 		
 		_isReplace = false;
