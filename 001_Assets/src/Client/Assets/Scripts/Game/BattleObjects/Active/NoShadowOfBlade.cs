@@ -71,7 +71,7 @@ public class NoShadowOfBlade : HeroAction
                             if(!mHero.isFacingRight){
                                 mHero.TurnFace(true);
                             }
-                            mHero.matchObject.position = tTarget.matchObject.position - Vector3.left *_distance;
+                            mHero.matchObject.position = tTarget.matchObject.position + Vector3.left *_distance;
                         }
                         mHero.SetAnimationActive(true);
                         mHero.SetAnimation(AttackAnimation, false);
