@@ -32,7 +32,7 @@ public class NormalArmor : DefendEffect
         List<NormalArmor> armors = new List<NormalArmor>(GetComponents<NormalArmor>());
         foreach (NormalArmor armor in armors)
         {
-            if (armor != this && IsSameWith(armor) && this.armorBar != null)
+            if (armor != this && IsSameWith(armor) && armor.armorBar != null)
             {
                 armor.physicArmor = this.physicArmor;
                 armor.magicArmor = this.magicArmor;
@@ -50,6 +50,7 @@ public class NormalArmor : DefendEffect
                     armor.otherArmor = otherArmor;
                     armor.armorBar._maxArmor += otherArmor;
                 }
+                MyDestroy();
                 return;
             }
             if (armor == this && this.armorBar != null)

@@ -37,7 +37,7 @@ public class FireArmor : DefendEffect
         List<FireArmor> tempArmors = new List<FireArmor>(GetComponents<FireArmor>());
         foreach (FireArmor armor in tempArmors)
         {
-            if (armor != this && IsSameWith(this) && armorBar != null)
+            if (armor != this && IsSameWith(armor) && armor.armorBar != null)
             {
                 armor.physicArmor = this.physicArmor;
                 armor.magicArmor = this.magicArmor;
@@ -50,6 +50,7 @@ public class FireArmor : DefendEffect
                 {
                     armor.armorBar._curPhyArmor += armor.physicArmor;
                 }
+                MatchBehavior.Destroy(this);
                 return;
             }
             else if (armor == this && armorBar != null)
@@ -60,7 +61,7 @@ public class FireArmor : DefendEffect
 
 
 
-        if (armorBar == null)
+        if (mHero.ArmorBar == null)
         {
             armorBar = Pool.GetUI<ArmorBar>("GUI_HeroUnitHUD");
             mHero.ArmorBar = armorBar;
