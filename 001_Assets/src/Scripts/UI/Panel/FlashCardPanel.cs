@@ -213,7 +213,7 @@ public class FlashCardPanel : MonoBehaviour
     public void _UpdateLessThanTargetDays(int cardId)
     {
         //这种状态不需要钻石开卡
-        if (proxy.IsLessThanTargetDays())
+        if (proxy.IsLessThanTargetDays() || (_leftTime > 0 && QTEManager.Instance.HasFashCard()))
         {
             //钻石背景
             objDiamond.SetActive(false);

@@ -100,7 +100,7 @@ public class FlashCardPanel3D : MonoBehaviour
     /// <param name="cardId"></param>
     public void _UpdateLessThanTargetDays(int cardId)
     {
-        if (proxy.IsLessThanTargetDays())
+        if (proxy.IsLessThanTargetDays() || (_leftTime > 0 && QTEManager.Instance.HasFashCard()))
         {
             objDiamond.SetActive(false);
             txtUseForever.gameObject.SetActive(false);
