@@ -85,7 +85,7 @@ public class StandThereBurn : StandThere {
         yield return StartCoroutine(WaitForSuperAction(_changeAnimationDelay));
         StartCoroutine(WaitForSuperAction(_fxDelay, _OnFX, targets));
         StartCoroutine(playSound(sfx));
-        _burn = (int)(mHero.maxHealth * (layout.GetInt("baseBurn") * .01f + layout.GetInt("burnByLv") * level * .01f) * .01f);
+        _burn = Mathf.Max(1, (int)(mHero.maxHealth * (layout.GetInt("baseBurn") * .01f + layout.GetInt("burnByLv") * level * .01f) * .01f));
         if (layout.GetInt("baseBurn") <= 0f && layout.GetInt("burnByLv") <= 0f) Log.Error(mHero.baseData.tplID + " �� StandThereBurn �е� baseBurn �� burnByLv ����ȫС�� 0");
         _times = (mHero.health + _burn - 1) / _burn;
         mHero.SetAnimation(layout.GetEnum("hitAnimation"), true);
