@@ -19,7 +19,7 @@ public class Floating : MonoBehaviour
 	{
 		_oldLocalPos = transform.localPosition;
 		var comps = GetComponents<Floating>();
-		if(Array.Exists(comps, (it)=>it != this))
+		if(Array.IndexOf(comps, this) > 0)
 		{
 			Destroy(this);
 		}
@@ -34,7 +34,7 @@ public class Floating : MonoBehaviour
 	{
 		time = 0;
 		period = UnityEngine.Random.Range(periodRange.x, periodRange.y);
-		targetPos = anchorPos;
+		targetPos = anchorPos + UnityEngine.Random.insideUnitSphere * radius;
 	}
 	
 	// Update is called once per frame
