@@ -131,13 +131,13 @@ public class TreasureItem : MonoBehaviour, IAsynPhalanxItem<TreasureItem.ItemDat
         for (int i = 0; i < btnDispathArr.Length; ++i)
         {
             btnDispathArr[i] = UIUtil.GetComponentByName<UIButton>(c_UIButtons, "btnDispatch" + (i + 1));
-            Pool.GetComponent<UIEventListener>(btnDispathArr[i]).onClick += _OnClickDispatch;
+            Pool.GetComponent<UIEventListener>(btnDispathArr[i]).onClick = _OnClickDispatch;
         }
 
         for (int i = 0; i < btnSeeHeroArr.Length; ++i)
         {
             btnSeeHeroArr[i] = UIUtil.GetComponentByName<UIButton>(c_UIButtons, "btnSeeHero" + (i + 1));
-            Pool.GetComponent<UIEventListener>(btnSeeHeroArr[i]).onClick += _OnClickSeeHero;
+            Pool.GetComponent<UIEventListener>(btnSeeHeroArr[i]).onClick = _OnClickSeeHero;
         }
 
         var c_UILabels = GetComponentsInChildren<UILabel>(true);
@@ -160,11 +160,11 @@ public class TreasureItem : MonoBehaviour, IAsynPhalanxItem<TreasureItem.ItemDat
         _imgMineMainIcon = UIUtil.GetComponentByName<UISprite>(c_UISprites, "imgMineMainIcon");
         _imgMineReward = UIUtil.GetComponentByName<UISprite>(c_UISprites, "imgMineReward");
 
-        Pool.GetComponent<UIEventListener>(_btnHero).onClick += _OnClickBtnHero;
-        Pool.GetComponent<UIEventListener>(_btnHero1).onClick += _OnClickBtnHero;
-        Pool.GetComponent<UIEventListener>(_btnHero2).onClick += _OnClickBtnHero;
-        Pool.GetComponent<UIEventListener>(_btnInvite1).onClick += _OnClickBtnInvite;
-        Pool.GetComponent<UIEventListener>(_btnInvite2).onClick += _OnClickBtnInvite;
+        Pool.GetComponent<UIEventListener>(_btnHero).onClick = _OnClickBtnHero;
+        Pool.GetComponent<UIEventListener>(_btnHero1).onClick = _OnClickBtnHero;
+        Pool.GetComponent<UIEventListener>(_btnHero2).onClick = _OnClickBtnHero;
+        Pool.GetComponent<UIEventListener>(_btnInvite1).onClick = _OnClickBtnInvite;
+        Pool.GetComponent<UIEventListener>(_btnInvite2).onClick = _OnClickBtnInvite;
 
         Pool.GetComponent<UIEventListener>(_mineFinshedObj).onClick = _OnClickGetReward;
 
@@ -174,12 +174,18 @@ public class TreasureItem : MonoBehaviour, IAsynPhalanxItem<TreasureItem.ItemDat
         _dispathTeam.SetActive(false);
         _mineRewardObj.SetActive(false);
 
+        EventManager.instance.RemoveEventListener(TreasureManager.Instance, TreasureManager.GET_MINE_REWARD, GetMineReward);
         EventManager.instance.AddEventListener(TreasureManager.Instance, TreasureManager.GET_MINE_REWARD,
             GetMineReward, false, false);
     }
 
     private void GetMineReward(params object[] args)
     {
+        if (!_claimingReward)
+        {
+            return;
+        }
+        _claimingReward = false;
         _gettingReward = true;
 
         var c_GoodsSpecIDs = (GoodsSpec[]) args;
@@ -268,6 +274,7 @@ public class TreasureItem : MonoBehaviour, IAsynPhalanxItem<TreasureItem.ItemDat
 
     private void _OnClickGetReward(GameObject go)
     {
+        _claimingReward = true;
         ProtocolManager.Send(39013, _data.mineData.id);
     }
 
@@ -506,7 +513,7 @@ public class TreasureItem : MonoBehaviour, IAsynPhalanxItem<TreasureItem.ItemDat
         for (int i = 0; i < _btnDefHeroArr.Length; ++i)
         {
             _btnDefHeroArr[i] = UIUtil.GetComponentByName<UIButton>(c_UIButtons, "btnDefHero" + (i + 1));
-            Pool.GetComponent<UIEventListener>(_btnDefHeroArr[i]).onClick += _OnClickBtnDefHero;
+            Pool.GetComponent<UIEventListener>(_btnDefHeroArr[i]).onClick = _OnClickBtnDefHero;
         }
 
         var c_UILabels = GetComponentsInChildren<UILabel>(true);
@@ -530,6 +537,7 @@ public class TreasureItem : MonoBehaviour, IAsynPhalanxItem<TreasureItem.ItemDat
     }
 
     private bool _gettingReward = false;
+    private bool _claimingReward = false;
 
     private void _OnClickWinObj(GameObject go)
     {
