@@ -8,6 +8,7 @@ public class Fly : TargetEffect
     
     private bool hasRisen;
     private bool isQuitting;
+    private bool isDuplicate;
     private Floating floating;
     
     protected void Start()
@@ -18,8 +19,9 @@ public class Fly : TargetEffect
 
         foreach (Fly fly in exists)
         {
-            if (fly != this)
+            if (fly != this && !fly.isDuplicate)
             {
+                isDuplicate = true;
                 Destroy(this);
                 return;
             }
@@ -33,7 +35,7 @@ public class Fly : TargetEffect
     
     void OnDestroy()
     {
-        if(!Engine.isQuitting)
+        if(!Engine.isQuitting && hasRisen)
         {
             Destroy(floating);
             gameObject.MoveBy(-Vector3.up * flyHeight * 0.01f, 1, 0, EaseType.easeInQuad);
