@@ -24,6 +24,7 @@ public class RepeaterFX : MoveEffect
 		_interval = interval;
 		_times = times;
 		_targetIndex = 0;
+		_index = -1;
 		line.SetPosition(0, Vector3.zero);
 		if(fxPos == EffectPos.Top)line.SetPosition(1, _targets[_targetIndex].TopFXPosition - repeatGO.transform.position);
 		else if(fxPos == EffectPos.Center)line.SetPosition(1, _targets[_targetIndex].FXPosition - repeatGO.transform.position);
