@@ -976,7 +976,7 @@ public class Hero : MatchBehavior
 	{
 		get
 		{
-			int addMaxHealth = (int)((long)_UnFactorValue(_maxHealth) * (long)((RATE_BASE + _PropertyChange(HeroProperty.addMaxHp, 0)) / RATE_BASE));
+			int addMaxHealth = (int)((long)_UnFactorValue(_maxHealth) * (long)(RATE_BASE + _PropertyChange(HeroProperty.addMaxHp, 0)) / RATE_BASE);
 			return Mathf.Max(0, _PropertyChange(HeroProperty.MaxHealth, addMaxHealth));
 		}
 	}
