@@ -120,7 +120,7 @@ public class PhyStrengthHintControl : MonoBehaviour
                     m_bShowTime = true;
                 }
 
-                int AllNeedTime = (maxPhyStrength - nowPhyStrength) * UPDATE_TIME_SPACING - AddTime;
+                int AllNeedTime = (maxPhyStrength - nowPhyStrength) * UPDATE_TIME_SPACING - AddTime % UPDATE_TIME_SPACING;
                 m_labAllStrengthTime.text = ChangeTimeToString(AllNeedTime);
 
                 int nextPhyStrength = UPDATE_TIME_SPACING - AddTime % UPDATE_TIME_SPACING;
