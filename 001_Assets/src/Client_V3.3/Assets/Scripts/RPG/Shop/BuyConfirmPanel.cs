@@ -22,6 +22,7 @@ public class BuyConfirmPanel : Panel
     public void OnClickBuy()
     {
         confirm();
+        cancel = null;
         OnClickClose();
     }
     public void OnClickClose() 
