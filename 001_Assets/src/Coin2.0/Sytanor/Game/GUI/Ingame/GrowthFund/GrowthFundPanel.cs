@@ -19,6 +19,7 @@ public class GrowthFundPanel : Panel
 	private bool _isShowingInvestInfo;
 	private bool _hasNewInfo = false;
 	private bool _hasGetNewInfo = false;
+	private Coroutine _getInvestInfoCoroutine;
 
 	public List<NetProtocol.GetGrowthFundInvestInfoCmdDown> investInfoRobot = new List<GetGrowthFundInvestInfoCmdDown>();
 	public List<string> nameA;
@@ -462,7 +463,11 @@ public class GrowthFundPanel : Panel
 		{
 			_ShowInvestInformation();
 			_UpdateContentPhxInvestInfo(proxy.investInfo.ToArray());
-			StartCoroutine(_GetInvestInfo());
+			if(_getInvestInfoCoroutine != null)
+			{
+				StopCoroutine(_getInvestInfoCoroutine);
+			}
+			_getInvestInfoCoroutine = StartCoroutine(_GetInvestInfo());
 		}else{
 			if(_hasNewInfo)
 			{
