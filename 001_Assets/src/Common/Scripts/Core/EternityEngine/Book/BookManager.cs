@@ -424,9 +424,10 @@ public class BookManager : IManager
     {
         SeriesData series = BookManager.instance.GetSeriesData(chapter.type);
 
-        for (int i = 0; i < series.turn_data.Count; i++)
+        for (int i = 0; i < chapter.turns.Count; i++)
         {
-            if (series.turn_data[i] == null || series.turn_data[i].star <= 0)
+            NetProtocol.Turn_data curTurnData = GetTurnData(chapter.turns[i]);
+            if (curTurnData == null || curTurnData.star <= 0)
             {
                 return i;
             }
@@ -1056,7 +1057,7 @@ public class BookManager : IManager
                 for (int i = 0; i < bookChapter.Count; i++)
                 {
                     count += bookChapter[i].turns.Count;
-                    if (count > seriesElite.turn_data.Count || i == bookChapter.Count - 1)
+                    if (seriesElite == null || count > seriesElite.turn_data.Count || i == bookChapter.Count - 1)
                     {
                         if (bookChapter[i].chapter.levelLimit <= PlayerManager.me.playerLevel && IsRelatedNormalChapterPassed(bookChapter[i]) && IsRelateExileChapterPassed(bookChapter[i]))
                         {
