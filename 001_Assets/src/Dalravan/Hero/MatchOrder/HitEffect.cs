@@ -305,7 +305,7 @@ public class Lock : HitEffect
 		var effect = target.AddEffect<Locked>();
 		effect.fxPos = fxPos;
 		effect.fx = fx;
-		effect.time = baseLifeTime + deltaByLv * mHeroAction.levelIndex / 100;
+		effect.time = (baseLifeTime + deltaByLv * mHeroAction.levelIndex) * 0.01f;
 		effect.actor = mHero;
 	}
 	
