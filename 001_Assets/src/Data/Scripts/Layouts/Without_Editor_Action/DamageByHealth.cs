@@ -6,7 +6,7 @@ public class DamageByHealth : Damage
     public int baseMagnify { get { return layout.GetInt("baseMagnify"); } }
     public int magnifyByLv { get { return layout.GetInt("magnifyByLv"); } }
 
-    private float magnify { get { return (baseModulus + modulusByLv * mHeroAction.levelIndex) / 10000.0f; } }
+    private float magnify { get { return (baseMagnify + magnifyByLv * mHeroAction.levelIndex) / 10000.0f; } }
 
     protected override int _ApplyDamage(Hero attacker, Hero target, int deltaHealth)
     {
