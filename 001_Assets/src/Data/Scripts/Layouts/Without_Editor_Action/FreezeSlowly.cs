@@ -61,12 +61,13 @@ public class FreezeSlowly : HitEffect
             }
         }
 
-        if (target.state != HeroState.Death && !IsImunityArmor(target, ImunityTypeExt.Freeze))
+        if (target.state != HeroState.Death)
         {
             MatchBehavior.Destroy(atkSpdEffect);
             MatchBehavior.Destroy(moveSpdEffect);
             MatchManager.instance.PushFrameData(new FFXDie(fxID));
-            _Frozen(target);
+            if (!IsImunityArmor(target, ImunityTypeExt.Freeze))
+                _Frozen(target);
         }
     }
 
