@@ -52,6 +52,7 @@ public class BindAccountPanel : Panel {
 		Pool.GetComponent<UIEventListener>(_btnBindFacebook.gameObject).onClick = null;
 		Pool.GetComponent<UIEventListener>(_btnBindGamecenter.gameObject).onClick -= _OnClickBtnBindGamecenter;
 		Pool.GetComponent<UIEventListener>(_btnClose.gameObject).onClick -= _OnClickBtnClose;
+		_isBinding = false;
 	}
 	#region BindFacebook
 	private void _OnClickBtnBindFacebook(GameObject go) {
@@ -81,6 +82,8 @@ public class BindAccountPanel : Panel {
 
             SDKHelper.instance.ShowBindFBView();
             
+        } else {
+            _isBinding = false;
         }
 	}
 
