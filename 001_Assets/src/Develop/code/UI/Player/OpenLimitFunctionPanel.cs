@@ -62,5 +62,6 @@ public class OpenLimitFunctionPanel : Panel
     public void UpdateOpenLimitFunctionPanel(string des,string icon)
     {
         txtDes.text = des;
+        imgIcon.spriteName = icon;
     }
 }
