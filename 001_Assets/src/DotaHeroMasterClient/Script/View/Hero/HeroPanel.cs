@@ -345,7 +345,7 @@ public class HeroPanel : Panel
             }
         }
 
-        return getPhalanx.items[candinate];
+        return candinate >= 0 ? getPhalanx.items[candinate] : null;
     }
 
     private bool _GetCanEquip(HeroData data)
