@@ -33,7 +33,7 @@ public class MustCrit : HeroEffect
         List<MustCrit> mcs = this.GetComponents<MustCrit>();
         foreach(MustCrit mc in mcs)
         {
-            if(mc != this && !IsSameWith(mc))
+            if(mc != this && IsSameWith(mc))
             {
                 mc.critTimes += this._critTimes;
                 Destroy(this);
