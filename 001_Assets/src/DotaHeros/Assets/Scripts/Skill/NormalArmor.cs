@@ -116,12 +116,12 @@ public class NormalArmor : DefendEffect
         yield return WaitForSuperAction.Do(this, lifeTime);
         if (this.armorBar != null)
         {
-            if (isMagic && Math.Abs(this.armorBar._curMagicArmor) > 0)
+            if (!isOther && isMagic && Math.Abs(this.armorBar._curMagicArmor) > 0)
             {
                 this.armorBar._curMagicArmor -= this.magicArmor;
                 this.armorBar._curMagicArmor = this.armorBar._curMagicArmor < 0 ? 0 : this.armorBar._curMagicArmor;
             }
-            else if (!isMagic && Math.Abs(this.armorBar._curPhyArmor) > 0)
+            else if (!isOther && !isMagic && Math.Abs(this.armorBar._curPhyArmor) > 0)
             {
                 this.armorBar._curPhyArmor -= this.physicArmor;
                 this.armorBar._curPhyArmor = this.armorBar._curPhyArmor < 0 ? 0 : this.armorBar._curPhyArmor;
@@ -140,8 +140,8 @@ public class NormalArmor : DefendEffect
             if (this.armorBar._curMagicArmor <= 0 && this.armorBar._curPhyArmor <= 0 && this.armorBar._curOtherArmor <= 0)
             {
                 this.armorBar.MyDestroy();
-                MyDestroy();
             }
+            MyDestroy();
         }
     }
 
@@ -309,10 +309,10 @@ public class RateArmor : DefendEffect
         List<RateArmor> armors = new List<RateArmor>(GetComponents<RateArmor>());
         foreach (RateArmor armor in armors)
         {
-            if (armor != this && !IsSameWith(armor))
+            if (armor != this && IsSameWith(armor))
             {
                 Destroy(armor);
-                return;
+                break;
             }
         }
 
