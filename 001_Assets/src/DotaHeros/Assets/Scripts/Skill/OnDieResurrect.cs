@@ -92,7 +92,7 @@ public class OnEmberEffect : OnDieEffect
             }
         });
 
-        canDoEffect = mHero.shadowLists.Count >= 0;
+        canDoEffect = mHero.shadowLists.Count > 0;
         
         if (canDoEffect)
         {
