@@ -63,6 +63,10 @@ public class BackPackItemSlot : ItemSlot , IAsynPhalanxItem<ItemGoods>
 			{
 				Replace(_item);
 			}
+			else
+			{
+				Replace(null);
+			}
 		}
 
 		get { return _item;}
