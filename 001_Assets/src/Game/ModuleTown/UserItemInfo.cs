@@ -26,6 +26,6 @@ public class UserItemInfo : Panel
 	}
 
 	public UILabel otherAccount {//绑定其他账号的提示
-		get { return otherAccount; }
+		get { return _layout.otherAccount; }
 	}
 }
