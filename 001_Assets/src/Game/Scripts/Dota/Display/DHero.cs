@@ -178,6 +178,12 @@ public class DHero : MonoBehaviour
 	{
 		if (hero.state == HeroState.DEAD)
 		{
+			_proxy.onCurrentOrderOver -= _proxy_onCurrentOrderOver;
+			if (_healthBar != null)
+			{
+				Pool.Recycle(_healthBar.gameObject);
+				_healthBar = null;
+			}
 			DisplayManager.instance.RemoveHero(this);
 			Pool.Recycle(this.gameObject);
 		}
