@@ -45,6 +45,8 @@ public class DLiner : DMoveEffect
 		_dfser.die += _DfserDie;
 		_flySpeed = flySpeed;
 		_isTrack = isTrack;
+		_time = 0f;
+		_isDestroying = false;
 		_dfserDHero = DisplayManager.instance.GetHero(_dfser);
 		_homePostion = transform.position;
 		_toPosition = _dfserDHero.center;
@@ -66,6 +68,8 @@ public class DLiner : DMoveEffect
 		_dfser = dfser; 
 		_dfser.die += _DfserDie;
 		_isTrack = false;
+		_time = 0f;
+		_isDestroying = false;
 		_flyTime = Mathf.Max(0.1f, time);
 		_homePostion = transform.position;
 		_toPosition = toPosition;
