@@ -31,17 +31,29 @@ public class DMoveEffect : MonoBehaviour
 	
 	private void _proxy_onCurrentOrderOver()
 	{
+		Unsubscribe();
 		Pool.Recycle(gameObject);
 	}
 	
 	private void _proxy_onQuit()
 	{
+		Unsubscribe();
 		Pool.Recycle(gameObject);
 	}
 	
 	private void _hero_die()
 	{
+		Unsubscribe();
 		Pool.Recycle(gameObject);
+	}
+	
+	private void Unsubscribe()
+	{
+		_hero.die -= _hero_die;
+		HeroAction.beforeAnyPause -= HeroAction_beforeAnyPause;
+		HeroAction.afterAnyPause -= HeroAction_afterAnyPause;
+		_proxy.onCurrentOrderOver -= _proxy_onCurrentOrderOver;
+		_proxy.onQuit -= _proxy_onQuit;
 	}
 	
 	protected virtual void HeroAction_afterAnyPause (Hero attacker, List<Hero> targets, HeroAction action)
