@@ -63,8 +63,8 @@ public class ChatManager : IManager
     /// </summary>
     public void Clear()
     {
-        ProtocolManager.AddListener<PtAction<Get_msg_list>>(28002, _OnGetNews);      //获取全部信息
-        ProtocolManager.AddListener<PtAction<Get_msgDown[]>>(28004, _UpdateNews);    //获取最近信息
+        ProtocolManager.RemoveListener<PtAction<Get_msg_list>>(28002, _OnGetNews);      //获取全部信息
+        ProtocolManager.RemoveListener<PtAction<Get_msgDown[]>>(28004, _UpdateNews);    //获取最近信息
     }
     #endregion
 
@@ -135,7 +135,7 @@ public class ChatManager : IManager
             {
                 for (int i = 0; i < down.Length; i++)
                 {
-                    switch (down[0].type)
+                    switch (down[i].type)
                     {
                         case GUILD_CHAT:
                             if (_newsGuild.Count >= MAX_CHAT_COUNT)
