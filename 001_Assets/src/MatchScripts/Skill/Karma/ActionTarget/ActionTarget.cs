@@ -77,6 +77,8 @@ public class LegalTargetTypeAdjust
             return false;
         if (_legal.heroIDs.Count > 0 && _legal.heroIDs.Contains(target.baseData.tplID) == false)
             return false;
+        if (_legal.excludeIDs.Length > 0 && Array.Exists(_legal.excludeIDs, it => it == target.baseData.tplID) == true)
+            return false;
 
         if (_legal.side != LegalTargetType.Side.BOTH && preferredTarget.realTeamID != target.realTeamID)
             return false;
