@@ -47,13 +47,13 @@ public class NearestCountTarget : ActionTarget
 			        {
 			            distance = tem;
 			            hero = heros[j];
-			            nearRed.Add(hero);
-			            heros.Remove(heros[j]);
 			        }
 			    }
-                if (nearRed.Count - i - 1 >= 0)
+                if (hero != null)
                 { 
-                    collaterals.Add(nearRed[nearRed.Count - i - 1]);
+                    nearRed.Add(hero);
+                    heros.Remove(hero);
+                    collaterals.Add(hero);
                 } 
 			}
 		}
