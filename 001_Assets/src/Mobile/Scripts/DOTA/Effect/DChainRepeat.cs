@@ -60,6 +60,9 @@ public class DChainRepeat : DMoveEffect
         if (_time > _times * _interval)
         {
             _targets = null;
+            _time = 0;
+            _index = 0;
+            _targetIndex = 0;
             Pool.Recycle(this.gameObject);
         }
         else
