@@ -49,9 +49,9 @@ public class Dorvevia_Dorvevia_AndroidSDKHelper : AndriodSDKParent {
 	}
 
 	public override void ShowLoginView() {
-		string id = GameConfig.instance.other.Find (it=> it.key == "appId").value;
-		string key = GameConfig.instance.other.Find (it=> it.key == "appKey").value;
-		string channle = GameConfig.instance.other.Find (it=> it.key == "channelID").value;
+		string id = GameConfig.instance.other.Exists (it=> it.key == "appId") ? GameConfig.instance.other.Find (it=> it.key == "appId").value : null;
+		string key = GameConfig.instance.other.Exists (it=> it.key == "appKey") ? GameConfig.instance.other.Find (it=> it.key == "appKey").value : null;
+		string channle = GameConfig.instance.other.Exists (it=> it.key == "channelID") ? GameConfig.instance.other.Find (it=> it.key == "channelID").value : null;
 
 		if (string.IsNullOrEmpty (id)) {
 			id = "YOUR_APP_ID";
