@@ -65,7 +65,10 @@ public class TeamCopyDotaReward : Panel
             {
                 GoodsEntity ge = ItemManager.instance.GetGoodsEntity(killRewards[i].goodsId);
 
-                if (ge != null && ge.type == 5)
+                if (ge == null)
+                    continue;
+
+                if (ge.type == 5)
                 {
                     coin = killRewards[i].amount;
                     continue;
