@@ -89,7 +89,9 @@ public class FormationProxy : Proxy
 						}
 					}
 				}
-				_currentTeamNum = notNullTeamNum;
+				if (notNullTeamNum > 0) {
+					_currentTeamNum = notNullTeamNum;
+				}
 			}
 			_team = new List<HeroData>(guildTeam[_currentTeamNum]);
 		} else if (_type == FormationType.Activity) {
@@ -382,8 +384,8 @@ public class FormationProxy : Proxy
 						mineId=TreasureManager.Instance.resetMineId,
 						heroArray=TreasureManager.Instance.mineHerosList.ToArray()
 						});
-					TreasureManager.Instance.mineHerosList.Clear();
 					RefreshMineHero();
+					TreasureManager.Instance.mineHerosList.Clear();
 				}
 			}
 		}
