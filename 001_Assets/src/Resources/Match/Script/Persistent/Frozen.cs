@@ -58,7 +58,13 @@ public class Frozen : StateEffect {
         _isAliving = false;
         if (HSV != Vector3.zero)
             mHero.ResetAnimationColor();
-        if (mHero.state != HeroState.Dead) {
+        bool otherFrozen = false;
+        List<Frozen> others = GetComponents<Frozen>();
+        foreach (var f in others) {
+            if (f != this && f.isAlive)
+                otherFrozen = true;
+        }
+        if (mHero.state != HeroState.Dead && !otherFrozen) {
             if (hideObject)
                 mHero.SetAnimationActive(true);
             mHero.state = HeroState.Normal;

@@ -44,7 +44,13 @@ public class InPetrifaction : StateEffect {
 
     protected override void _Destroy() {
         _isAliving = false;
-        if (mHero.state != HeroState.Dead) {
+        bool otherPetrified = false;
+        List<InPetrifaction> others = GetComponents<InPetrifaction>();
+        foreach (var ip in others) {
+            if (ip != this && ip.isAlive)
+                otherPetrified = true;
+        }
+        if (mHero.state != HeroState.Dead && !otherPetrified) {
             mHero.state = HeroState.Normal;
             mHero.ResetAnimationTimeScale();
         }
