@@ -258,7 +258,7 @@ public class LoginPrepareProgressPanel : MonoBehaviour
 
     private void _OnBundleError()
     {
-        VersionBundle[] vbs = Array.FindAll<VersionBundle>(Engine.Instance.versionManager.shouldLoadBundles, it => (it.level > 0 && it.level < PlayerManager.me.playerLevel) || it.id == "MAIN");
+        VersionBundle[] vbs = Array.FindAll<VersionBundle>(Engine.Instance.versionManager.shouldLoadBundles, it => (it.level > 0 && it.level <= PlayerManager.me.playerLevel) || it.id == "MAIN");
         if (vbs.Length > 0)
         {
             Engine.Instance.bundleManger.Loads(new List<VersionBundle>(vbs), new Action(_OnBundleComplete), new Action(_OnBundleError));
