@@ -51,7 +51,7 @@ public class ServerSelectPanel : Panel
 
     private void _OnClickBtnChangeText(GameObject go)
     {
-        if (AccountManager.instance.gameServer.status == 0 || AccountManager.instance.gameServer.status == 4 || AccountManager.instance.gameServer.status == 1)
+        if (AccountManager.instance.gameServer != null && (AccountManager.instance.gameServer.status == 0 || AccountManager.instance.gameServer.status == 4 || AccountManager.instance.gameServer.status == 1))
         {
             proxy.ReflushServerList();
         }
