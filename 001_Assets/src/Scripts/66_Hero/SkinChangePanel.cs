@@ -213,6 +213,7 @@ public class SkinChangePanel : Panel
 		if (heroData.dynamicData.gradeIndex == 11) {
 			equipList2.SetActive(false);
 		}else {
+			equipList2.SetActive(true);
 			grade2.text = OTManager.Get ("grade"+(heroData.dynamicData.grade+1));
 			for(int i = 0; i< equipItemList2.Count; i++)
 			{
