@@ -123,6 +123,11 @@ public class ActivityDetailsPanel : Panel
 		{
 			_down = BookManager.instance.GetActivityData((int)_bookChapter.chapter.activityType);
 		}
+		else
+		{
+			_down = null;
+			_coroutineIndex++;
+		}
 		ActivityTurn tacticalTurn0 = _bookChapter.chapter.turns[0] as ActivityTurn;
 		levelLock = OTManager.Get("activity_level_lock");
 		if (string.IsNullOrEmpty(difficultyStr[0]))
