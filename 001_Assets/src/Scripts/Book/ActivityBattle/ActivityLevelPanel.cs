@@ -126,7 +126,7 @@ public class ActivityLevelPanel : BaseBattleLevelPanel
 		if (_bookTurn.type == DotaType.Activity)
 		{
 			goWipeParent.SetActive(true);
-			int remain = _bookTurn.turn.maxTimes - _down.fightcount;
+			int remain = _bookTurn.turn.maxTimes - (_down != null ? _down.fightcount : 0);
 			if (remain > 0)
 			{
 				goRemainWipeTimesParent.SetActive(true);
@@ -252,7 +252,7 @@ public class ActivityLevelPanel : BaseBattleLevelPanel
 		}
 		else if(_bookTurn.type == DotaType.Activity)
 		{
-			int index = _down.fightcount;
+			int index = _bookTurn.turn.maxTimes - _down.fightcount;
 			PureMVC.Patterns.Facade.Instance.SendNotification("WIPE_ACTIVITY_FIGHT", new object[] { _bookTurn, System.Math.Min(index == 0 ? MAX_WIPE_TIME : index, MAX_WIPE_TIME), 1});
 		}
 	}
