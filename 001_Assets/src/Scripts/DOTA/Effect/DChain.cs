@@ -25,6 +25,8 @@ public class DChain : DMoveEffect
     {
         _targets = targets;
         _interval = interval;
+        _index = 0;
+        _time = 0f;
         _isFromAttackerToTarget = isFromAttackerToTarget;
         _dHeroes = _targets.ConvertAll<DHero>((Hero h) => DisplayManager.instance.GetHero(h));
 
@@ -94,7 +96,7 @@ public class DChain : DMoveEffect
                     {
                         transform.position = _dHeroes[_index].center;
                     }
-                    _lineRenderer.SetPosition(1, _dHeroes[result].center - _dHeroes[_index].center);
+                    _lineRenderer.SetPosition(1, _dHeroes[result].center - transform.position);
                     _index = result;
                 }
             }
