@@ -20,6 +20,8 @@ public class DChainHome : DMoveEffect
     {
         _targets = targets;
         _interval = interval;
+        _time = 0f;
+        _index = 0;
 
         _dHeroes = _targets.ConvertAll<DHero>((Hero h) => DisplayManager.instance.GetHero(h));
         _lastPos = transform.position;
