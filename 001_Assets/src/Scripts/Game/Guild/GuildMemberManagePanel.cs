@@ -102,8 +102,8 @@ public class GuildMemberManagePanel :Panel {
 			Log.Debug("GuildManager.instance.MemberData is Null");
 		}
 
-		_phalanxBox.Reset(GuildManager.instance.MemberData.Count, 1, GuildManager.instance.MemberData.Count);
-		Log.Debug("Member Count: " + GuildManager.instance.MemberData.Count);
+		_phalanxBox.Reset(_tUpdateContentList.Count, 1, _tUpdateContentList.Count);
+		Log.Debug("Member Count: " + _tUpdateContentList.Count);
 		for (int i = 0; i < _phalanxBox.items.Count; i++) {
 			GuildMemberManageItem item = Pool.GetComponent<GuildMemberManageItem>(_phalanxBox.Get(i));
 			Get_guild_memberDown newPlayerData = _tUpdateContentList[i];
