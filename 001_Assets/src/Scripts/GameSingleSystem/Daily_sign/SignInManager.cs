@@ -46,7 +46,9 @@ public class SignInManager {
             }
         }
 
-        _UpdateMark ();
+        if (_dailySignData != null) {
+            _UpdateMark ();
+        }
         EventManager.instance.DispatchEvent(instance, UPDATESIGNINSHOW);
     }
 
