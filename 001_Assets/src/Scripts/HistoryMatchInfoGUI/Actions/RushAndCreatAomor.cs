@@ -151,14 +151,16 @@ public class RushAndCreatAomor : HeroAction {
                     _overRush = true;
                     mHero.SetAnimation(crashAnimation, false);
                 }
-                yield return this.WaitForSuperAction(time, true);
+                yield return this.WaitForSuperAction(MatchManager.instance.deltaTime, true);
             }
         }
         yield return StartCoroutine(this.WaitForSuperAction(restHeroStateDelay, _changeHeroState, targets, true));
     }
 
     private void _changeHeroState(List<Hero> targets) {
-        mHero.state = HeroState.IDLE;
+        if (mHero.state != HeroState.DIE) {
+            mHero.state = HeroState.IDLE;
+        }
         for (int i = 0; i < targets.Count; ++i) {
             if (targets[i] != null) {
                 Hero h = ConfirmTarget(targets[i]);
