@@ -71,7 +71,10 @@ class LostQteProxy : Proxy
 
         if (index > 0 && TPLManager.instance.sevenDaysTplItems[index-1] != null)
         {
-            _allCardsId = TPLManager.instance.sevenDaysTplItems[index-1].flashCardIds;
+            if (!isCalculated)
+            {
+                _allCardsId = (int[])TPLManager.instance.sevenDaysTplItems[index-1].flashCardIds.Clone();
+            }
             if (IsLessThanTargetDays()  && !isCalculated)
             {
                 for (int i = 0; i < _allCardsId.Length; i++)
