@@ -111,7 +111,7 @@ public class EquipData {
 
 	private void _ResetBaseData()
 	{
-		_enchLv = EnchantingManager.instance.GetEnchantingLevel(_dynamicData.enchantExp, tpl.gradeColor);
+		_enchLv = 0;
 		switch (type)
 		{
 			case HeroType.Strength:
@@ -124,6 +124,7 @@ public class EquipData {
 				_CalcAgility();
 				break;
 		}
+		_enchLv = EnchantingManager.instance.GetEnchantingLevel(_dynamicData.enchantExp, tpl.gradeColor);
 		_CalcEnch();
 	}
 
