@@ -7,6 +7,10 @@ public class TeamBattleDropListPanel : Panel
     PhalanxBox _phxItems;
     UILabel _txtChapterName;
     UISprite _imgBG;
+    Vector3 _contentBasePos;
+    Vector3 _closeBasePos;
+    int _bgBaseWidth;
+    bool _basesSaved;
 
     public TeamBattleDropListPanel() { }
 
@@ -27,6 +31,13 @@ public class TeamBattleDropListPanel : Panel
         _phxItems = UIUtil.GetChildByName<PhalanxBox>(gameObject, "phxItems", true);
         _txtChapterName = UIUtil.GetChildByName<UILabel>(gameObject, "txtChapterName", true);
         _imgBG = UIUtil.GetChildByName<UISprite>(gameObject, "imgBG", true);
+        if (!_basesSaved)
+        {
+            _basesSaved = true;
+            _contentBasePos = _goContent.transform.localPosition;
+            _closeBasePos = _btnClose.transform.localPosition;
+            _bgBaseWidth = _imgBG.width;
+        }
     }
 
     void _InitListener()
@@ -62,6 +73,9 @@ public class TeamBattleDropListPanel : Panel
                     Pool.GetComponent<ImageIcon>(_phxItems.items[i]).UpdateContent(config.goodIds[i], 0);
                 }
 
+                _goContent.transform.localPosition = _contentBasePos;
+                _btnClose.transform.localPosition = _closeBasePos;
+                _imgBG.width = _bgBaseWidth;
                 if (_phxItems.maxItemCount > 6)
                 {
                     Vector3 offset = new Vector3(
