@@ -244,7 +244,7 @@ public class PVPPanel : Panel
 			Idlist = herodatalist.ConvertAll(item => item.tplID);
 			for(int i= 0 ;i <j ;i++)
 			{
-				AllPower += HeroManager.instance.GetHeroByPetid(Idlist[i]).power;
+				AllPower += herodatalist[i].power;
 			}
 			txtMyPower.text = AllPower.ToString();
 		}
