@@ -45,7 +45,7 @@ public class StrengthenMaterialSlot : MonoBehaviour
     public void Replace(ItemGoods item, int needNum)
     {
         string finalColor = enoughColor;
-        if (item.num < needNum)
+        if (item != null && item.num < needNum)
         {
             finalColor = lackColor;
         }
