@@ -158,6 +158,7 @@ public class HeroAltasPanel : Panel
         if (fx != null)
         {
             Pool.Recycle(fx);  
+            fx = null;
         }
         if (_herodata.dynamicData != null && _herodata.dynamicData.UseSkin != 0)
         {
