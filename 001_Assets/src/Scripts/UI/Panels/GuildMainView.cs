@@ -692,8 +692,8 @@ public class GuildMainView : Panel
 			Log.Debug("GuildManager.instance.MemberData is Null");
         }
         Facade.Instance.SendNotification("UPDATE_MEMBER_MANAGER");
-        members.Reset(GuildManager.instance.MemberData.Count, 1, GuildManager.instance.MemberData.Count);
-		Log.Debug("Member Count: " + GuildManager.instance.MemberData.Count);
+        members.Reset(_list.Count, 1, _list.Count);
+		Log.Debug("Member Count: " + _list.Count);
         
         for (int i = 0; i < members.items.Count; i++)
         {
