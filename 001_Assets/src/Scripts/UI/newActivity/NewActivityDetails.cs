@@ -129,6 +129,8 @@ public class NewActivityDetails : MonoBehaviour
 		currentActivity = down;
 		Activity entity = NewActivityManager.instance.GetActivityCfg(down.id);
 		currentEntity = entity;
+		if(entity == null)
+			return;
 		activityName.text = entity.activityName;
 		// activityDesc
 		if(string.IsNullOrEmpty(entity.activityDesc))

@@ -54,7 +54,7 @@ public class NewActivityPanel : Panel
 		foreach(NewActivityManager.GoingActivity h in NewActivityManager.instance.activityList)
 		{
 			Activity activity = NewActivityManager.instance.GetActivityCfg(h.id);
-			if(activity.activityType == 1)
+			if(activity != null && activity.activityType == 1)
 			{
 				if(NewActivityManager.instance.IsAnyRewardsCanClaim(h))
 				{
