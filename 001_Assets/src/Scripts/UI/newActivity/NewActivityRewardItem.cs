@@ -7,6 +7,7 @@ public class NewActivityRewardItem : MonoBehaviour
 {
 	private Layout_NewActivityRewardItem _mLayout;
 	private GoodsEntity _showingGoods;
+	private Vector3? _starsInitLocation;
 	
 	private Layout_NewActivityRewardItem _layout{ get{ if(_mLayout == null){ _mLayout = GetComponent<Layout_NewActivityRewardItem>(); } return _mLayout; } }
 
@@ -66,10 +67,15 @@ public class NewActivityRewardItem : MonoBehaviour
 			HeroTplItem heroTplItem = HeroManager.instance.GetHeroTplItem(entity.subtype);
 			stars.gameObject.SetActive(true);
 			stars.Reset(1, heroTplItem.baseStar, heroTplItem.baseStar);
+			if(_starsInitLocation == null)
+			{
+				_starsInitLocation = stars.gameObject.transform.localPosition;
+			}
+			stars.gameObject.transform.localPosition = _starsInitLocation.Value;
 			// 如果是3星放到物品原型的正中间
 			if(heroTplItem.baseStar <= 3)
 			{
-				Vector3 initLocation = stars.gameObject.transform.localPosition;
+				Vector3 initLocation = _starsInitLocation.Value;
 				Vector3 finalLocation = new Vector3(initLocation.x + (3 - heroTplItem.baseStar) * stars.spacing / 2, initLocation.y, initLocation.z);
 				stars.gameObject.transform.localPosition = finalLocation;
 			}
