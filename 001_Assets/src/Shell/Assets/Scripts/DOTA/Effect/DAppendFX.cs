@@ -34,8 +34,6 @@ public class DAppendFX : MonoBehaviour
 
         HeroAction.beforeAnyPause += HeroAction_beforeAnyPause;
         HeroAction.afterAnyPause += HeroAction_afterAnyPause;
-
-        StartCoroutine(_CheckRecycle());
     }
 
     void _proxy_onQuit()
