@@ -33,6 +33,7 @@ public class DBallisticProjectile : DMoveEffect
         _homePosition = homePostion;
         _toPosition = toPosition;
         _distance = Vector3.Distance(_homePosition, _toPosition);
+        _time = 0;
     }
 
     void Update()
