@@ -432,7 +432,7 @@ public class BookMediator : Mediator
         SendNotification(TownNotes.PUSH_TOWNUI_STATE, TownUIBase.State.Bar_DisableMenu);
 
 
-        _shownPanelBeforeShownAgain = Panel.allPanels.FindAll(p => p.gameObject.activeSelf && p != _battlePanel);
+        _shownPanelBeforeShownAgain = Panel.allPanels.FindAll(p => p != null && p.gameObject.activeSelf && p != _battlePanel);
         _shownPanelBeforeShownAgain.ForEach(p => p.justHide = true);
         _shownPanelBeforeShownAgain.ForEach(p => p.gameObject.SetActive(false));
     }
