@@ -166,6 +166,10 @@ public class SuperLotteryProxy : Proxy
 
     private void _OnSuperLotteryStateDown(int errCode, Send_superlottery_stateDown down = null)
     {
+        if (errCode != 0 || down == null)
+        {
+            return;
+        }
         Debug.Log(down.state);
         switch (down.state)
         {
