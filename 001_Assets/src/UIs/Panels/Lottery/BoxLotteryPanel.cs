@@ -335,6 +335,7 @@ public class BoxLotteryPanel : Panel
     protected override void _Dispose()
     {
         StopAllCoroutines();
+        UICamera.disableTouch = false;
 
         Pool.GetComponent<UIEventListener>(_btnClose).onClick -= _OnClickBtnClose;
         Pool.GetComponent<UIEventListener>(_btnUse).onClick -= _OnClickBtnUse;
