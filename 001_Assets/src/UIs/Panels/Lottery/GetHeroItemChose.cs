@@ -383,6 +383,7 @@ public class GetHeroItemChose : MonoBehaviour
         _showExp = (int)_exp;
         _showMaxExp = (int)_maxExp;
 
+        player.LevelUpEvent -= _LevelUpHandle;
         player.LevelUpEvent += _LevelUpHandle;
 
         _ShowExp();
