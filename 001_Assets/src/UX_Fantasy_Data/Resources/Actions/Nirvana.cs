@@ -134,6 +134,8 @@ public class Nirvana : StateEffect {
 
     protected override void _Destroy() {
         Match.afterAnyAttack -= HeroAction_afterAnyAttack;
+        mHero.die -= mHero_die;
+        _dotaProxy.onCurrentOrderOver -= _dotaProxy_onCurrentOrderOver;
         _isAliving = false;
         if (HSV != Vector3.zero) {
             mHero.ResetAnimationColor();
