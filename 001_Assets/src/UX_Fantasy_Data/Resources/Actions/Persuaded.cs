@@ -16,6 +16,7 @@ public class Persuaded : StateEffect {
         var effects = GetComponents<Persuaded>();
         foreach(var item in effects){
             if(item != this && item.actor == actor){
+                item.isActive = false;
                 MatchBehavior.Destroy(item);
             }
         }
@@ -34,5 +35,13 @@ public class Persuaded : StateEffect {
     }
     public override HeroState Change(HeroState state) {
         return state;
+    }
+    protected override void _Destroy() {
+        if (isActive) {
+            isActive = false;
+            mHero.isMeiHuo = false;
+            mHero.TurnFace(true);
+        }
+        base._Destroy();
     }
 }
