@@ -68,6 +68,7 @@ public class SelectMercenaryItem : MonoBehaviour, IAsynPhalanxItem<HeroData>
     public void UpdateSelectHeroItem(HeroData heroData)
     {
         txtBusy.gameObject.SetActive(false);
+        gameObject.GetComponent<BoxCollider>().enabled = true;
         imgPhoto.color = Color.white;
         imgFrame.color = Color.white;
         txtLevel.text = heroData.dynamicData.level.ToString();
