@@ -159,6 +159,9 @@ public class SkillData
 
     private void _ResetBaseData()
     {
+        _strength = _intelligence = _agility = _maxhealth = _attack = _magic = _defense = _anti_magic = 0;
+        _phy_crit = _magic_crit = _hpspeed = _mpspeed = _phy_pen = _magic_pen = 0;
+        _vampire = _cure = _dodge = _energy_cost_dec = _addSkillLevel = 0;
         string[] arr = skill_property_add;
         if (!string.IsNullOrEmpty(arr[0]))
         {
