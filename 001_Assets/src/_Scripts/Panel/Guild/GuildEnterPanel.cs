@@ -127,7 +127,6 @@ public class GuildEnterPanel : Panel
     {
         tipsForFailedSearching.gameObject.SetActive(false);
         _nowPage = 1;
-        Pool.GetComponent<UIEventListener>(closeBtn).onClick += _OnCloseEnterPanel;
         webBtnClose.gameObject.SetActive(false);
         Pool.GetComponent<UIEventListener>(closeBtn).onClick += _OnCloseEnterPanel;
         Pool.GetComponent<UIEventListener>(createGuildBtn).onClick += _OnClickCreatGuild;
