@@ -210,7 +210,8 @@ public class DotaModule : BaseModule
 	
 	override protected void _Dispose()
 	{
-		_dotaProxy.PreRemove();
+		if(_dotaProxy != null)
+			_dotaProxy.PreRemove();
 		_dotaProxy = null;
 
 		facade.RemoveCommand("TREASURE_FIGHT_OVER");
