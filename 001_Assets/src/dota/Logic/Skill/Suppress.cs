@@ -78,7 +78,7 @@ public class Suppress : HeroAction
 					{
 						offset.x *= -1.0f;
 					}
-					_BuildDMoveEffect(fx, mHero.position + offset);
+					_BuildDMoveEffect(fx, target.position + offset);
 				}
 				ApplyEffect(target, magnify);
 				yield return StartCoroutine(WaitForSuperAction(_applyInterval, canForceQuit));
