@@ -37,9 +37,6 @@ public class TeleportInMotion : HeroAction
 		_SuperActionPause(targets);
 		mHero.SetAnimation(mHeroAnimation);
 		yield return StartCoroutine(WaitForSuperAction(_approachDelay));
-		_SuperActionPause(targets);
-		mHero.SetAnimation(mHeroAnimation);
-		yield return StartCoroutine(WaitForSuperAction(_approachDelay));
 		if(!forceQuit)
 		{
 			if(approachFX != null)
