@@ -22,7 +22,7 @@ public class ChainRepeat : MoveEffect {
 
     protected override void _OnUpdate() {
         _time += MatchManager.instance.deltaTime;
-        if (_time > _times * _interval) {
+        if (_index >= _times) {
             MatchBehavior.Destroy(matchObject);
         } else if ((_time - (_index + 1) * _interval) * 2f > _interval) {
             _index++;
