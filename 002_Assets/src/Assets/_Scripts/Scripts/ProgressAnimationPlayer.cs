@@ -43,6 +43,19 @@ public class ProgressAnimationPlayer : MonoBehaviour
 	{
 	}
 	
+	void OnEnable()
+	{
+		if(!_isPlaying)
+		{
+			_Play();
+		}
+	}
+	
+	void OnDisable()
+	{
+		_isPlaying = false;
+	}
+	
 	public void AddAndPlay(float targetValue, bool ifPlay = true)
 	{
 		if(ifPlay)
@@ -140,7 +153,6 @@ public class ProgressAnimationPlayer : MonoBehaviour
 		while(_tasks.Count > 0)
 		{
 			float targetValue = _tasks[0];
-			_tasks.RemoveAt(0);
 			
 			if(_GetValue() >= ProgressAnimationPlayer.MAX_RATE)
 			{
@@ -155,6 +167,7 @@ public class ProgressAnimationPlayer : MonoBehaviour
 				yield return new WaitForSeconds(interval);
 				_SetValue(Math.Min(_GetValue() + step, targetValue));
 			}
+			_tasks.RemoveAt(0);
 		}
 		
 		_isPlaying = false;
