@@ -55,6 +55,7 @@ public class EnchantingTplItem
     {
         if (_maxEnchantingLevel == 0)
         {
+            GetNeedEnchantingExp();
             for (int i = 0; i < _enchantinExp.Length; i++)
             {
                 if (_enchantinExp[i] > 0)
