@@ -89,7 +89,7 @@ public class SkillTplItem
         value[0] = _skill_property_addString[0];
         if(skillLevel != 0)
         {
-            value[1] = (_skill_property_add[1] + skillLevel * _skill_property_add[2]).ToString();
+            value[1] = (_skill_property_add[1] + skillLevel * (_skill_property_add.Length > 2 ? _skill_property_add[2] : 0)).ToString();
         }
         else
         {
