@@ -109,13 +109,13 @@ namespace Basic.Managers
             isRelease = _Bool(root, "isRelease", true);
             USE_RESOURCES = _Bool(root, "useResources", true);
             FRAME_RATE = (int)_Int(root, "frameRate", 30);
-            UISIZE = new Vector2(_Int(root, "uiWidth", 1136), _Int(root, "uiHeight", 640));
-            BATTLE_WIDTH = _Int(root, "battleWidth", 1136);
+            UISIZE = new Vector2(_Float(root, "uiWidth", 1136), _Float(root, "uiHeight", 640));
+            BATTLE_WIDTH = _Float(root, "battleWidth", 1136);
             PAYCALLBACKURL = _String(root, "payCallbackUrl", "");
             PAYCALLBACKURLSANDBOX = _String(root, "payCallbackUrlSandBox", "");
 
-            _instance.touchClickMindis = _Int(root, "touchClickMindis", 40);
-            _instance.touchDragMindis = _Int(root, "touchDragMindis", 40);
+            _instance.touchClickMindis = _Float(root, "touchClickMindis", 40);
+            _instance.touchDragMindis = _Float(root, "touchDragMindis", 40);
             _instance.hasWemeSDK = _Bool(root, "hasWemeSDK", false);
             _instance.hasToturial = _Bool(root, "hasToturial", true);
             _instance.platformData = new PlatformData
@@ -154,6 +154,12 @@ namespace Basic.Managers
         {
             JsonElement v;
             return _Has(root, key, out v) && v.ValueKind == JsonValueKind.Number ? v.GetInt64() : fallback;
+        }
+
+        private static float _Float(JsonElement root, string key, float fallback)
+        {
+            JsonElement v;
+            return _Has(root, key, out v) && v.ValueKind == JsonValueKind.Number ? (float)v.GetDouble() : fallback;
         }
 
         private static bool _Bool(JsonElement root, string key, bool fallback)
