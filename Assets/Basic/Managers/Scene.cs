@@ -17,8 +17,8 @@ namespace Basic.Managers
         protected virtual void Awake()
         {
             Instance = this;
-            if (uiCamera2D == null) uiCamera2D = _Child("uiCamera2D").GetComponent<Camera>() ?? _Child("uiCamera2D").gameObject.AddComponent<Camera>();
-            if (uiCamera3D == null) uiCamera3D = _Child("uiCamera3D").GetComponent<Camera>() ?? _Child("uiCamera3D").gameObject.AddComponent<Camera>();
+            if (uiCamera2D == null) { uiCamera2D = _Child("uiCamera2D").GetComponent<Camera>(); if (uiCamera2D == null) uiCamera2D = _Child("uiCamera2D").gameObject.AddComponent<Camera>(); }
+            if (uiCamera3D == null) { uiCamera3D = _Child("uiCamera3D").GetComponent<Camera>(); if (uiCamera3D == null) uiCamera3D = _Child("uiCamera3D").gameObject.AddComponent<Camera>(); }
             if (uiLayer2D == null) uiLayer2D = _Child("uiLayer2D");
             if (uiLayer3D == null) uiLayer3D = _Child("uiLayer3D");
         }
