@@ -39,6 +39,8 @@ namespace Basic.Views
         private GameObject _mask;
         private GameObject _touchBlocker;
         private Coroutine _opening;
+        private bool _popping;
+        private bool _showPending;
 
         protected virtual bool _fixDepth
         {
@@ -91,6 +93,8 @@ namespace Basic.Views
 
         protected virtual void OnEnable()
         {
+            if (_opened && _popping) _opening = StartCoroutine(_PopOut());
+            else if (_opened && _showPending) _opening = StartCoroutine(_ShowNextFrame());
         }
 
         protected virtual void OnDisable()
@@ -136,6 +140,8 @@ namespace Basic.Views
             allPanelsWithFixDepth.Remove(this);
             if (_opening != null) StopCoroutine(_opening);
             _opening = null;
+            _popping = false;
+            _showPending = false;
             EnableTouch();
             _Dispose();
         }
@@ -161,13 +167,17 @@ namespace Basic.Views
             if (now || !gameObject.activeInHierarchy)
                 _Show();
             else
+            {
+                _showPending = true;
                 _opening = StartCoroutine(_ShowNextFrame());
+            }
         }
 
         private IEnumerator _ShowNextFrame()
         {
             yield return null;
             _opening = null;
+            _showPending = false;
             _Show();
         }
 
@@ -175,7 +185,10 @@ namespace Basic.Views
         {
             _Inited();
             if (isPopup && popOutTime > 0f && gameObject.activeInHierarchy)
+            {
+                _popping = true;
                 _opening = StartCoroutine(_PopOut());
+            }
             else
                 _Opened();
         }
@@ -193,6 +206,7 @@ namespace Basic.Views
             }
             transform.localScale = scale;
             _opening = null;
+            _popping = false;
             _Opened();
         }
 
