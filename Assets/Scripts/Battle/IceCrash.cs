@@ -38,7 +38,7 @@ public class IceCrash : HeroAction
             _passedTime += 0.1f;
             if (_passedTime * 100 >= maxJuqiTime) { _canExcute = true; }
         }
-        if (mHero.state == HeroState.DIE) { yield break; }
+        if (mHero.state == HeroState.DIE || forceQuit) { yield break; }
         int magnify = maxJuqiTime > 0 ? 100 + (int)(Mathf.Clamp(_passedTime * 100, 0, maxJuqiTime) * 100 / maxJuqiTime) : 100;
         StartCoroutine(WaitForSuperAction(_hitDelay, delegate(List<Hero> hs) { StartCoroutine(_Hit(hs, magnify)); }, targets, false));
         yield return StartCoroutine(WaitForSuperAction(mHero.SetAnimation(mHeroAnimation, false), false));
