@@ -23,6 +23,7 @@ public class SkillTimeManager : IManager
         get { _Recover(); return skill.point; }
     }
     private float _lastRecover;
+    private bool _full;
 
     private SkillTimeManager() { }
 
@@ -49,10 +50,11 @@ public class SkillTimeManager : IManager
     private void _Recover()
     {
         float now = Time.realtimeSinceStartup;
-        if (skill.point >= MAX_POINT) { _lastRecover = now; return; }
+        if (skill.point >= MAX_POINT || _full) { _lastRecover = now; _full = skill.point >= MAX_POINT; return; }
         int n = (int)((now - _lastRecover) / RECOVER_SECONDS);
         if (n <= 0) return;
         skill.point = Mathf.Min(MAX_POINT, skill.point + n);
         _lastRecover += n * RECOVER_SECONDS;
+        _full = skill.point >= MAX_POINT;
     }
 }
