@@ -40,6 +40,7 @@ public class PlayerLevelUpTests
             GameFixture.Expect(() => GameFixture.Active("GUI_PlayerLevelUp") == null, "the level-up screen closes");
             // the function the new level opens (the open-limit table's row of level 16)
             GameFixture.Expect(() => GameFixture.Text("GUI_OpenLimitFunctionPanel/txtDes") == "Enchanting is open: enchant your heroes' equipment.", "the opened function shows");
+            Assert.Equal("enchanting", GameFixture.Active("GUI_OpenLimitFunctionPanel/imgIcon").GetComponent<UISprite>().spriteName); // the row's icon
             _game.Click("GUI_OpenLimitFunctionPanel/Mask");
             GameFixture.Expect(() => GameFixture.Active("GUI_OpenLimitFunctionPanel") == null, "the opened function closes");
             _game.Click("GUI_BackPack/btnClose");
