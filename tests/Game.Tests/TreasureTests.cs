@@ -1,9 +1,9 @@
 using UnityEngine;
 using Xunit;
 
-// J39 treasure, from the town's treasure building: a mine team occupies a mine; a mine found to plunder, its defenders,
-// a plunder without energy bread that offers the bread for diamonds, and the plunder fought to its result; the defence
-// records of the reply and a lost defence's reward taken.
+// J39 treasure, from the town's treasure building: a mine team occupies a mine; a mine found to plunder, its defenders
+// (a plunder tapped and at once closed opens nothing), a plunder without energy bread that offers the bread for diamonds,
+// and the plunder fought to its result; the defence records of the reply and a lost defence's reward taken.
 [Collection("game")]
 public class TreasureTests
 {
@@ -64,6 +64,11 @@ public class TreasureTests
         GameFixture.Expect(() => GameFixture.Text("GUI_TreasurePanel/txtTitle") == "Gold Vein", "the mine found shows");
         _game.Click("btnDefHero1");
         Assert.Equal("Vex", GameFixture.Text("GUI_TreasureDefTeamPanel/txtName"));
+        // plunder tapped and the team closed before the answer: the answer opens nothing
+        _game.Click("btnPlunder");
+        Assert.True(UICamera.Click(GameFixture.Active("GUI_TreasureDefTeamPanel/btnClose")), "the team takes no close");
+        Assert.False(Harness.RunUntil(() => GameFixture.Active("GUI_ExchangeEnergyBread") != null, 2f), "the closed team's plunder goes on");
+        _game.Click("btnDefHero1");
         _game.Click("btnPlunder");
 
         GameFixture.Expect(() => GameFixture.Active("GUI_ExchangeEnergyBread") != null, "a plunder without bread offers bread");
