@@ -1,9 +1,10 @@
 using UnityEngine;
 using Xunit;
 
-// J39 treasure, from the town's treasure building: a mine team occupies a mine; a mine found to plunder, its defenders
-// (a plunder tapped and at once closed opens nothing), a plunder without energy bread that offers the bread for diamonds,
-// and the plunder fought to its result; the defence records of the reply and a lost defence's reward taken.
+// J39 treasure, from the town's treasure building: a mine team occupies a mine; a mine's team set again (reset) and
+// confirmed stays on the mine; a mine found to plunder, its defenders (a plunder tapped and at once closed opens nothing),
+// a plunder without energy bread that offers the bread for diamonds, and the plunder fought to its result; the defence
+// records of the reply and a lost defence's reward taken.
 [Collection("game")]
 public class TreasureTests
 {
@@ -54,6 +55,36 @@ public class TreasureTests
         // the offered base speed and the team's power (1100 at 2.5 %): as TreasureMineTeamPanel computes it
         Assert.Equal("57/h", GameFixture.Text("GUI_TreasurePanel/scrollView/Child/template0/MineItem/txtSpeed"));
         _CloseTreasure();
+    }
+
+    [Fact]
+    public void AMinesTeamConfirmedAgainStaysOnTheMine()
+    {
+        _OpenTreasure();
+        string mine = "GUI_TreasurePanel/scrollView/Child/template0/MineItem/";
+        _game.Click(mine + "btnHero");
+        GameFixture.Expect(() => _TeamHero() != null, "the mine's team shows");
+        string hero = _TeamHero();
+        _game.Click("GUI_TreasureMineTeamPanel/btnReset");
+        GameFixture.Expect(() => GameFixture.Active("GUI_TreasureFormationPanel") != null, "the mine's team is asked again");
+        int sent = _game.requests.FindAll(c => c == 39009).Count;
+        _game.Click("GUI_TreasureFormationPanel/btnFight");
+        _game.Click("GUI_Alert/btnOK");
+
+        GameFixture.Expect(() => _game.requests.FindAll(c => c == 39009).Count == sent + 1, "the mine's team is sent");
+        GameFixture.Expect(() => GameFixture.Active("GUI_TreasureMineTeamPanel") == null && GameFixture.Active("GUI_TreasureFormationPanel") == null, "the team closes");
+        _game.Click(mine + "btnHero");
+        GameFixture.Expect(() => GameFixture.Active("GUI_TreasureMineTeamPanel") != null, "the mine's team shows again");
+        Assert.Equal(hero, _TeamHero());
+        _game.Click("GUI_TreasureMineTeamPanel/btnClose");
+        GameFixture.Expect(() => GameFixture.Active("GUI_TreasureMineTeamPanel") == null, "the team closes");
+        _CloseTreasure();
+    }
+
+    private static string _TeamHero()
+    {
+        GameObject photo = GameFixture.Active("GUI_TreasureMineTeamPanel/Contain/template0/imgHeroIcon");
+        return photo == null ? null : photo.GetComponent<UISprite>().spriteName;
     }
 
     [Fact]
