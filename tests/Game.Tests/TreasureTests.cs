@@ -1,10 +1,10 @@
 using UnityEngine;
 using Xunit;
 
-// J39 treasure, from the town's treasure building: a mine team occupies a mine; a mine's team set again (reset) and
-// confirmed stays on the mine; a mine found to plunder, its defenders (a plunder tapped and at once closed opens nothing),
-// a plunder without energy bread that offers the bread for diamonds, and the plunder fought to its result; the defence
-// records of the reply and a lost defence's reward taken.
+// J39 treasure, from the town's treasure building: a mine team occupies a mine (the pages set again, one tap on the
+// mine's invite answers once); a mine's team set again (reset) and confirmed stays on the mine; a mine found to plunder,
+// its defenders (a plunder tapped and at once closed opens nothing), a plunder without energy bread that offers the bread
+// for diamonds, and the plunder fought to its result; the defence records of the reply and a lost defence's reward taken.
 [Collection("game")]
 public class TreasureTests
 {
@@ -54,6 +54,11 @@ public class TreasureTests
         GameFixture.Expect(() => GameFixture.Active("GUI_TreasureFormationPanel") == null, "the mine team closes");
         // the offered base speed and the team's power (1100 at 2.5 %): as TreasureMineTeamPanel computes it
         Assert.Equal("57/h", GameFixture.Text("GUI_TreasurePanel/scrollView/Child/template0/MineItem/txtSpeed"));
+        // the mine pages were set again: one tap on invite answers once (no guild: one hint; in a guild: the invitation)
+        _game.Click("GUI_TreasurePanel/scrollView/Child/template0/MineItem/btnInvite1");
+        GameFixture.Expect(() => GameFixture.Active("GUI_TreasureInviteAlert") != null || GameFixture.Text("GUI_Hint/txtContent") == "Join a guild to invite its members.", "one tap on invite answers once");
+        if (GameFixture.Active("GUI_TreasureInviteAlert") != null) _game.Click("GUI_TreasureInviteAlert/btnCancel");
+        GameFixture.Expect(() => GameFixture.Active("GUI_TreasureInviteAlert") == null && GameFixture.Active("GUI_Hint") == null, "the answer goes");
         _CloseTreasure();
     }
 
