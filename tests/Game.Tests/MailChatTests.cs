@@ -43,8 +43,11 @@ public class MailChatTests
         GameFixture.Expect(() => _game.requests.Contains(28001), "the message is sent");
         GameFixture.Expect(() => System.Array.Exists(Player.Find("GUI_ChatPanel").GetComponentsInChildren<UILabel>(),
             l => l.text == "Hello everyone" && l.name == "content"), "the message shows");
+        // the same push brings an older guild message of Brienne's: it is not filed under the world channel
+        string[] world = System.Array.ConvertAll(Player.Find("GUI_ChatPanel").GetComponentsInChildren<UILabel>(), l => l.text);
         _game.Click("close");
         Assert.True(Harness.RunUntil(() => GameFixture.Active("GUI_ChatPanel") == null));
+        Assert.DoesNotContain("Guild copy at nine, bring potions.", world);
     }
 
     [Fact]
