@@ -38,7 +38,16 @@ public class PaymentTests
         GameFixture.Expect(() => GameFixture.Text(news + "template0/txtInfo") == "Valka bought the [db10de]Advanced Growth Fund[-].", "the invest info shows");
         Assert.Equal("Orrin took a level reward of the [5d3c34]Growth Fund[-].", GameFixture.Text(news + "template1/txtInfo"));
         Assert.Equal("200", GameFixture.Text(news + "template1/phxReward/icon0/txtCount"));
+        // the tabs switched back within 10 s: the info is asked for again every 20 s, once
+        _game.Click("GUI_GrowthFundPanel/btnLevelInvest");
+        _game.Click("GUI_GrowthFundPanel/btnInvestInfo");
+        GameFixture.Expect(() => GameFixture.Active(news + "template0") != null, "the invest info shows again");
+        int asked = _game.requests.FindAll(code => code == 41003).Count;
+        GameFixture.Expect(() => _game.requests.FindAll(code => code == 41003).Count > asked, "the info is asked for again", 25f);
+        Harness.RunUntil(() => false, 4f);
+        int askedAgain = _game.requests.FindAll(code => code == 41003).Count - asked;
         _game.Click("GUI_GrowthFundPanel/btnClose");
         GameFixture.Expect(() => GameFixture.Active("GUI_GrowthFundPanel") == null, "the growth fund closes");
+        Assert.Equal(1, askedAgain);
     }
 }
