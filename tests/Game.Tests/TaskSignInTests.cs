@@ -56,5 +56,15 @@ public class TaskSignInTests
         _game.Click("GUI_GetSignInRewardPanel/Mask");
         _game.Click("GUI_SignInPanel/btnClose");
         GameFixture.Expect(() => GameFixture.Active("GUI_SignInPanel") == null, "the sign-in closes");
+        // opened again with the right bar out, which it hides, and closed by its mask: the bar shows again
+        bool barOut = GameFixture.Active("GUI_TopRightBar") != null;
+        if (!barOut) _game.Click("btnShowRightTownBar");
+        _game.Click("btnSignIn");
+        GameFixture.Expect(() => GameFixture.Active("GUI_SignInPanel") != null && GameFixture.Active("GUI_TopRightBar") == null, "the sign-in hides the right bar");
+        _game.Click("GUI_SignInPanel/Mask");
+        GameFixture.Expect(() => GameFixture.Active("GUI_SignInPanel") == null, "the sign-in closes by its mask");
+        GameFixture.Expect(() => GameFixture.Active("GUI_TopRightBar/tweenTask/btnTask") != null, "the right bar shows again");
+        if (!barOut) _game.Click("GUI_TopRightBar/tweenBg/btnUp");
+        GameFixture.Expect(() => barOut == (GameFixture.Active("GUI_TopRightBar") != null), "the right bar is as it was");
     }
 }
