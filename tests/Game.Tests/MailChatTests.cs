@@ -48,6 +48,16 @@ public class MailChatTests
         _game.Click("close");
         Assert.True(Harness.RunUntil(() => GameFixture.Active("GUI_ChatPanel") == null));
         Assert.DoesNotContain("Guild copy at nine, bring potions.", world);
+        // reopened at once, the chat keeps the rest of its ten seconds' pause: a second message is refused
+        _game.Click("btnChat");
+        Harness.RunUntil(() => false, 3f);
+        int sent = _game.requests.FindAll(code => code == 28001).Count;
+        UICamera.Submit(Player.Find("uiInput"), "Anyone there?");
+        _game.Click("send");
+        GameFixture.Expect(() => GameFixture.Text("GUI_Hint/txtContent") == "You are speaking too fast.", "the pause's hint shows");
+        Assert.Equal(sent, _game.requests.FindAll(code => code == 28001).Count);
+        _game.Click("close");
+        Assert.True(Harness.RunUntil(() => GameFixture.Active("GUI_ChatPanel") == null));
     }
 
     [Fact]
