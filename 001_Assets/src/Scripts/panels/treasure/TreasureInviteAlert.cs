@@ -1,29 +1,32 @@
 using UnityEngine;
-using System.Collections.Generic;
 using Basic;
-using NetProtocol;
+using System.Collections.Generic;
 using Basic.Managers;
+using NetProtocol;
 using PureMVC.Patterns;
 
-public class TreasureInvitePanel : Panel
+/// <summary>
+/// 点击召集好友弹出框
+/// </summary>
+public class TreasureInviteAlert : Panel
 {
-    //已经被邀请的成员数量
-    private UILabel   _txtInviteNum;
-    //全选
-    private UIButton  _btnAll;
-    //清空
-    private UIButton  _btnClear;
-    //确定
-    private UIButton  _btnComfirm;
-    //关闭
-    private UIButton  _btnClose;
-    private AsynPhalanx _phalax;
+    //矿石名字
+    private UILabel   _txtTreaseName;
+    //成员入队的名单
+    private UILabel   _txtMember;               
+    private UIButton  _btnCancel;
+    private UIButton  _btnConfirm;
+    private UIButton  _btnChange;
+    private UIInput _input;
+    //选择矿石的信息
+    private MineTplItem _mineTplItem;
 
-    //选择的人数
-    private int _selectNumber;
+    //当前矿点数据
+    private MineData _mineData;
 
-    public TreasureInvitePanel()
+    public TreasureInviteAlert()
     {
+
     }
 
     protected override void _PreStart()
@@ -36,124 +39,111 @@ public class TreasureInvitePanel : Panel
     {
         _InitReference();
         _InitListener();
+
+        TreasureManager.Instance.inviteMemberList.Clear();
+
+        //召集好友宝藏战斗
+        ProtocolManager.instance.SendMessage(30013, new Get_guild_memberUp() { guild_id = GuildManager.instance.oneselfData.guildId });
+        
     }
 
     private void _InitReference()
     {
-        _txtInviteNum = UIUtil.GetChildByName<UILabel>(gameObject, "txtInviteNum");
-        _btnAll = UIUtil.GetChildByName<UIButton>(gameObject, "btnAll");
-        _btnClear = UIUtil.GetChildByName<UIButton>(gameObject, "btnClear");
-        _btnComfirm = UIUtil.GetChildByName<UIButton>(gameObject, "btnComfirm");
-        _btnClose = UIUtil.GetChildByName<UIButton>(gameObject, "btnClose");
-        _phalax = gameObject.transform.FindChild("DragPanel").FindChild("Container").GetComponent<AsynPhalanx>();
+        _txtTreaseName = UIUtil.GetChildByName<UILabel>(gameObject, "txtTreaseName");      
+        _txtMember = UIUtil.GetChildByName<UILabel>(gameObject, "txtMember");
+        _btnCancel = UIUtil.GetChildByName<UIButton>(gameObject, "btnCancel");
+        _btnConfirm = UIUtil.GetChildByName<UIButton>(gameObject, "btnConfirm");
+        _btnChange = UIUtil.GetChildByName<UIButton>(gameObject, "btnChange");
+        _input = UIUtil.GetChildByName<UIInput>(gameObject, "Input");
+		_txtMember.text = OTManager.Get ("gui_treasure_allGuild");
     }
 
     private void _InitListener()
     {
-        Pool.GetComponent<UIEventListener>(_btnAll).onClick += new UIEventListener.VoidDelegate(_OnClickBtnAll);
-        Pool.GetComponent<UIEventListener>(_btnClear).onClick += new UIEventListener.VoidDelegate(_OnClickBtnClear);
-        Pool.GetComponent<UIEventListener>(_btnComfirm).onClick += new UIEventListener.VoidDelegate(_OnClickBtnComfirm);
-        Pool.GetComponent<UIEventListener>(_btnClose).onClick += new UIEventListener.VoidDelegate(_OnClickBtnClose);
-        Pool.GetComponent<UIEventListener>(Mask).onClick += _OnClickBtnClose;
+        Pool.GetComponent<UIEventListener>(_btnCancel).onClick += new UIEventListener.VoidDelegate(_OnClickBtnCancel);
+        Pool.GetComponent<UIEventListener>(_btnConfirm).onClick += new UIEventListener.VoidDelegate(_OnClickBtnConfirm);
+        Pool.GetComponent<UIEventListener>(_btnChange).onClick += new UIEventListener.VoidDelegate(_OnClickBtnChange);
+        Pool.GetComponent<UIEventListener>(Mask).onClick = _OnClickBtnCancel;
 
-        EventManager.instance.AddEventListener(GuildManager.instance, "GUILD_UPDATE_MEMBERS", OnUpdateMember);
-        EventManager.instance.AddEventListener(TreasureManager.Instance, TreasureManager.SELECT_OR_NOT, SelectOrNotMember);
+        EventManager.instance.AddEventListener(TreasureManager.Instance, TreasureManager.CONFIRM_SELECT, _ComfirmSelect);
     }
 
-    private void SelectOrNotMember(params object[] args)
+    private void _ComfirmSelect(params object[] args)
     {
-        bool select = (bool) args[0];
-        if (select)
+        List<long> playerIds = TreasureManager.Instance.inviteMemberList;
+        if (playerIds.Count < GuildManager.instance.MemberData.Count)
         {
-            _selectNumber++;
+            string names = string.Empty;
+            for (int i = 0; i < 2; i++)
+            {
+                if (i < playerIds.Count)
+                {
+                    names += GuildManager.instance.MemberInfo(playerIds[i]).player_name;
+                }
+            }
+
+            if (playerIds.Count > 1)
+            {
+                names += "...";
+            }
+            _txtMember.text = names;
+        }
+        else
+        {
+            _txtMember.text = OTManager.Get ("gui_treasure_allGuild");
+        }
+    }
+    public void UpdatePanel(MineData mineData)
+    {
+        _mineTplItem = TPLManager.instance.GetMineById(mineData.cfgId);
+        _mineData = mineData;
+        _txtTreaseName.text = OTManager.Get(_mineTplItem.name);
+    }
+
+    private void _OnClickBtnCancel(GameObject go)
+    {
+        Audio.PlayClickOk();
+        Facade.Instance.SendNotification("HIDE_TREASURE_INVITEALERT");
+    }
+
+    private void _OnClickBtnConfirm(GameObject go)
+    {
+        List<long> playerIds = TreasureManager.Instance.inviteMemberList;
+        ChatProxy chatProxy = Facade.Instance.RetrieveProxy(ChatProxy.NAME) as ChatProxy;
+        string content = _input.value;
+        if (string.IsNullOrEmpty(content))
+        {
+            content = OTManager.Get(_mineTplItem.name);
         }else
         {
-            _selectNumber--;
+            content = OTManager.Get(_mineTplItem.name) + "  " + content;
         }
 
-        _txtInviteNum.text = _selectNumber.ToString();
-    }
-
-    private void OnUpdateMember(params object[] args)
-    {
-        bool isEmpty = TreasureManager.Instance.inviteMemberList.Count <= 0;
-
-        List<Get_guild_memberDown> allMemberData = GuildManager.instance.MemberData;
-
-        if (isEmpty && allMemberData != null &&
-            allMemberData.Count > 0)
+        if (playerIds.Count == 0 && GuildManager.instance.MemberData != null &&
+            GuildManager.instance.MemberData.Count > 0)
         {
             foreach (var memberData in GuildManager.instance.MemberData)
             {
-                TreasureManager.Instance.inviteMemberList.Add(memberData.player_id);
+                playerIds.Add(memberData.player_id);
             }
         }
-
-        _selectNumber = TreasureManager.Instance.inviteMemberList.Count;
-        _txtInviteNum.text = _selectNumber.ToString();
-        _phalax.Build<InviteMemberItem, Get_guild_memberDown>(allMemberData.Count, 1, allMemberData.ToArray());
+        
+        ProtocolManager.instance.SendMessage(28001, new Send_msg_updateUp() { type = 4, subtype =3,  content = content, name = PlayerManager.me.playerName, level = PlayerManager.me.playerLevel, icon = PlayerManager.me.playerIcon, fightId = _mineData.id, playerList = playerIds.ToArray()});
+        Facade.Instance.SendNotification("HIDE_TREASURE_INVITEALERT");
     }
 
-    private void _OnClickBtnAll(GameObject go)
+    private void _OnClickBtnChange(GameObject go)
     {
-        _selectNumber = GuildManager.instance.MemberData.Count;
-        _txtInviteNum.text = _selectNumber.ToString();
-        EventManager.instance.DispatchEvent(TreasureManager.Instance, TreasureManager.SELECT_MEMBER_OPERATE, true);
-    }
-
-    private void _OnClickBtnClear(GameObject go)
-    {
-        _selectNumber = 0;
-        _txtInviteNum.text = _selectNumber.ToString();
-        EventManager.instance.DispatchEvent(TreasureManager.Instance, TreasureManager.SELECT_MEMBER_OPERATE, false);
-    }
-
-    private void _OnClickBtnComfirm(GameObject go)
-    {
-        if (_selectNumber <= 0)
-        {
-            Hint.Show(OTManager.Get("gui_treasure_selectobj"));
-            return;
-        }
-
-        for (int i = 0; i < _phalax.items.Count; i++)
-        {
-            var item = _phalax.items[i];
-            var inviteItem = item.GetComponent<InviteMemberItem>();
-            if (inviteItem.IsSelect())
-            {
-                if (TreasureManager.Instance.inviteMemberList.Contains(inviteItem.data.player_id) == false)
-                {
-                    TreasureManager.Instance.inviteMemberList.Add(inviteItem.data.player_id);
-                }
-            }else
-            {
-                if (TreasureManager.Instance.inviteMemberList.Contains(inviteItem.data.player_id))
-                {
-                    TreasureManager.Instance.inviteMemberList.Remove(inviteItem.data.player_id);
-                }
-            }
-        }
-
-        EventManager.instance.DispatchEvent(TreasureManager.Instance, TreasureManager.CONFIRM_SELECT);
-        Facade.Instance.SendNotification("HIDE_TREASURE_INVITEPANEL");
-    }
-
-    private void _OnClickBtnClose(GameObject go)
-    {
-        Audio.PlayClickOk();
-        Facade.Instance.SendNotification("HIDE_TREASURE_INVITEPANEL");
+        Facade.Instance.SendNotification("SHOW_TREASURE_INVITEPANEL");
+        ProtocolManager.instance.SendMessage(30013, new Get_guild_memberUp() { guild_id = GuildManager.instance.oneselfData.guildId });
     }
 
     protected override void _Dispose()
     {
-        Pool.GetComponent<UIEventListener>(_btnAll).onClick -= new UIEventListener.VoidDelegate(_OnClickBtnAll);
-        Pool.GetComponent<UIEventListener>(_btnClear).onClick -= new UIEventListener.VoidDelegate(_OnClickBtnClear);
-        Pool.GetComponent<UIEventListener>(_btnComfirm).onClick -= new UIEventListener.VoidDelegate(_OnClickBtnComfirm);
-        Pool.GetComponent<UIEventListener>(_btnClose).onClick -= new UIEventListener.VoidDelegate(_OnClickBtnClose);
-        Pool.GetComponent<UIEventListener>(Mask).onClick -= _OnClickBtnClose;
-
-        EventManager.instance.RemoveEventListener(GuildManager.instance, "GUILD_UPDATE_MEMBERS", OnUpdateMember);
-        EventManager.instance.RemoveEventListener(TreasureManager.Instance, TreasureManager.SELECT_OR_NOT, SelectOrNotMember);
+        Pool.GetComponent<UIEventListener>(_btnCancel).onClick -= new UIEventListener.VoidDelegate(_OnClickBtnCancel);
+        Pool.GetComponent<UIEventListener>(_btnConfirm).onClick -= new UIEventListener.VoidDelegate(_OnClickBtnConfirm);
+        Pool.GetComponent<UIEventListener>(_btnChange).onClick -= new UIEventListener.VoidDelegate(_OnClickBtnChange);
+        Pool.GetComponent<UIEventListener>(Mask).onClick -= _OnClickBtnCancel;
+        EventManager.instance.RemoveEventListener(TreasureManager.Instance, TreasureManager.CONFIRM_SELECT, _ComfirmSelect);
     }
 }
