@@ -1,6 +1,6 @@
 using Xunit;
 
-// J34/J35 rest, from the town's player icon: bind account (the guest's bindings; Facebook and Google Play answer not
+// The rest of the profile and settings, from the town's player icon: bind account (the guest's bindings; Facebook and Google Play answer not
 // logged in; the town's Facebook bind alike),
 // the push reminders (13105, echoed back as the player's flag), a rename without a name refused.
 [Collection("game")]

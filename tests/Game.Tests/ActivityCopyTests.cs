@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// J6 activity battles: the town's trials building opens the daily copies; a copy's turn is fought to its reward (27002,
+// Activity battles: the town's trials building opens the daily copies; a copy's turn is fought to its reward (27002,
 // 27003), then swept once for diamonds (no sweep goods: the hint asks first) and the sweep's rewards show (27005): the
 // goods the turn lists.
 [Collection("game")]

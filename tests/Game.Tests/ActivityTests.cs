@@ -1,6 +1,6 @@
 using Xunit;
 
-// J25 special activities and first recharge, J13 recommended heroes: the town's activity buttons.
+// Special activities and first recharge, recommended heroes: the town's activity buttons.
 [Collection("game")]
 public class ActivityTests
 {

@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-// J16 backpack: a box used from its tip opens its wheel; opening one spins to the prize the world answers, opening
+// Backpack: a box used from its tip opens its wheel; opening one spins to the prize the world answers, opening
 // several (the count chosen) adds their prizes.
 [Collection("game")]
 public class BoxLotteryTests

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// J4 campaign, J11 formation and J5 battle: the task "First campaign" goes to the campaign; a turn's fight takes a team
+// Campaign, formation and battle: the task "First campaign" goes to the campaign; a turn's fight takes a team
 // from the formation, the fight runs to its end and the result goes back to the town.
 [Collection("game")]
 public class CampaignTests

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// J4 campaign and J5 battle: a cleared turn swept until the day's free sweeps run out; a fight lost against a stronger
+// Campaign and battle: a cleared turn swept until the day's free sweeps run out; a fight lost against a stronger
 // turn, its statistics, and the way back to the campaign and the town.
 [Collection("game")]
 public class CopyFightTests

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J9 expedition: the task "Expedition" goes to the expedition; a stage's enemy is fought with a level-20-up team (a
+// Expedition: the task "Expedition" goes to the expedition; a stage's enemy is fought with a level-20-up team (a
 // guild mercenary), the stage's reward box is taken, and the expedition is reset until no reset is left; the reset
 // stage is fought with the player's own hero.
 [Collection("game")]

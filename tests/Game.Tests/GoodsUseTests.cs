@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-// J16 backpack: a goods whose table row names an event is used from its tip, and what it gives shows in the town.
+// Backpack: a goods whose table row names an event is used from its tip, and what it gives shows in the town.
 [Collection("game")]
 public class GoodsUseTests
 {

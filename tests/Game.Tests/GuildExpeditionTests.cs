@@ -2,7 +2,7 @@ using Basic.Managers;
 using UnityEngine;
 using Xunit;
 
-// J7 guild expedition: it opens from level 20. The task "Prophecy" below that level gets the level hint (GotoCmd's
+// Guild expedition: it opens from level 20. The task "Prophecy" below that level gets the level hint (GotoCmd's
 // check) and asks no chapter data (27000/27006); at level 20 the task opens it, a boss not out today gives its notice
 // and a boss out today is fought to its reward (27002, 27003: the world's reward for that turn).
 [Collection("game")]

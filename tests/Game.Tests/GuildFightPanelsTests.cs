@@ -1,6 +1,6 @@
 using Xunit;
 
-// J37 the guild fight's other screens, from the town's guild button (the guild made by the first guild test): the
+// The guild fight's other screens, from the town's guild button (the guild made by the first guild test): the
 // rules, the plunder board (21003) and a player's card from it (21015), the enemy guild's card, an enemy's card; the
 // defence teams (30100) and two of them swapped (30108).
 [Collection("game")]

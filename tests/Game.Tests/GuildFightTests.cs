@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J37 the guild fight, from the town's guild button (the guild made by the first guild test): the enemies, an
+// The guild fight, from the town's guild button (the guild made by the first guild test): the enemies, an
 // attack through two teams and the battle of two rounds (Gregor's two teams), counted down between, to its result, the
 // guild panels back, the statistics and a fight's replay (30046).
 [Collection("game")]

@@ -1,10 +1,10 @@
 using Xunit;
 
-// J36 guild, from the town's guild button: the guild list, then creating a guild (once: the first guild test to run
+// Guild, from the town's guild button: the guild list, then creating a guild (once: the first guild test to run
 // creates it); then, in the guild: a member's card, his appointment and its private chat, the rename's name rule and
 // the new name, the management menu's members and applications (one admitted), the settings' icon and frames, the
 // guild rank boards (21012, 21013; 21002 unread: the top-three tips) and the guild shop (15513 shop 2, a buy), the
-// dissolution; J38 a mercenary (the description; an early recall refused with its hint).
+// dissolution; a mercenary (the description; an early recall refused with its hint).
 [Collection("game")]
 public class GuildTests
 {

@@ -1,6 +1,6 @@
 using Xunit;
 
-// J12 hero advance and evolution and J15 enchanting, from the town's right bar and the hero detail.
+// Hero advance and evolution and enchanting, from the town's right bar and the hero detail.
 [Collection("game")]
 public class HeroAdvanceEnchantTests
 {

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J12 heroes and J16 backpack, from the town's right bar.
+// Heroes and backpack, from the town's right bar.
 [Collection("game")]
 public class HeroBackpackTests
 {

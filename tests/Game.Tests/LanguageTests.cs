@@ -1,6 +1,6 @@
 using Xunit;
 
-// J35 settings: the language switch, from the town's player icon; each language the table lists has its texts.
+// Settings: the language switch, from the town's player icon; each language the table lists has its texts.
 [Collection("game")]
 public class LanguageTests
 {

@@ -1,6 +1,6 @@
 using Xunit;
 
-// J26 limited-time hero: the enter-game reply names the event's end, so the town shows its button; the button asks
+// Limited-time hero: the enter-game reply names the event's end, so the town shows its button; the button asks
 // 40001 and the panel shows the reply's free-draw time, points, rank and heroes and the rewards' points; a draw of one
 // and of ten go as 23002 and the diamonds and points follow the replies; a draw beyond the diamonds is refused; the
 // ranking lists the players of the 21019 reply; a points reward shows its goods, a goods tapped its tip; help shows

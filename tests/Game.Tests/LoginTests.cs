@@ -1,7 +1,7 @@
 using Basic.Managers;
 using Xunit;
 
-// J1 log in (pick a server, create a role, enter) and J2 the town, from the program's start.
+// Log in (pick a server, create a role, enter) and the town, from the program's start.
 [Collection("game")]
 public class LoginTests
 {

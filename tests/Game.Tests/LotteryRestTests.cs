@@ -1,6 +1,6 @@
 using Xunit;
 
-// J19 lottery's diamond draw, J20 super lottery, J21 flash cards and QTE skills.
+// Lottery's diamond draw, super lottery, flash cards and QTE skills.
 [Collection("game")]
 public class LotteryRestTests
 {

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// J19 lottery, reached as the town offers it: the task "Lucky chest" goes there.
+// Lottery, reached as the town offers it: the task "Lucky chest" goes there.
 [Collection("game")]
 public class LotteryTests
 {

@@ -1,6 +1,6 @@
 using Xunit;
 
-// J30 mail (an attachment's tip) and J31 chat, from the town (a chatter's card, 13109, from his icon).
+// Mail (an attachment's tip) and chat, from the town (a chatter's card, 13109, from his icon).
 [Collection("game")]
 public class MailChatTests
 {

@@ -1,7 +1,7 @@
 using Basic.Managers;
 using Xunit;
 
-// J28 in-game notices and J29 horn: the notices of the server's reply show on entering the town (recorded and closed
+// In-game notices and horn: the notices of the server's reply show on entering the town (recorded and closed
 // on arrival; the world's reply to any later login holds one notice); a system broadcast the server pushes (the world
 // sends one with each ping) scrolls in the town's horn.
 [Collection("game")]

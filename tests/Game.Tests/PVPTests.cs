@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// J10 arena, reached as the town offers it: the task "Arena fighter" goes there.
+// Arena, reached as the town offers it: the task "Arena fighter" goes there.
 [Collection("game")]
 public class PVPTests
 {

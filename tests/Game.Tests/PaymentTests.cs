@@ -1,6 +1,6 @@
 using Xunit;
 
-// J18 payment: a recharge from the town's diamond button goes to the billing stand-in, which answers unpaid; the growth
+// Payment: a recharge from the town's diamond button goes to the billing stand-in, which answers unpaid; the growth
 // fund's invest info.
 [Collection("game")]
 public class PaymentTests

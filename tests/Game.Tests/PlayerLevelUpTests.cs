@@ -2,7 +2,7 @@ using System;
 using Basic.Managers;
 using Xunit;
 
-// J34 profile: a reply that raises the team's level (a team exp card used from the backpack) shows the level-up screen,
+// Profile: a reply that raises the team's level (a team exp card used from the backpack) shows the level-up screen,
 // then the function the new level opens.
 [Collection("game")]
 public class PlayerLevelUpTests

@@ -1,6 +1,6 @@
 using Xunit;
 
-// J34 player profile and J35 settings, from the town's player icon.
+// Player profile and settings, from the town's player icon.
 [Collection("game")]
 public class ProfileTests
 {

@@ -1,6 +1,6 @@
 using Xunit;
 
-// J1 log in again: the platform's log-out callback (LoginHelper.ReLogin, as the SDK helpers call it) clears the game
+// Log in again: the platform's log-out callback (LoginHelper.ReLogin, as the SDK helpers call it) clears the game
 // and goes back to the start screens; entering a server again leads to the town with the role the server sends.
 [Collection("game")]
 public class ReloginTests

@@ -1,6 +1,6 @@
 using Xunit;
 
-// J35 settings: a gift code typed in the settings' gift box is sent (13106); the server's refusal of a wrong code
+// Settings: a gift code typed in the settings' gift box is sent (13106); the server's refusal of a wrong code
 // shows its hint and leaves the box open, a good code closes it with the success hint and the gift reaches the bag.
 [Collection("game")]
 public class SettingsRestTests

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J24 seven-day activity: a day's reward whose goal is reached (level 15 of 5) is claimed (35003); the server's update
+// Seven-day activity: a day's reward whose goal is reached (level 15 of 5) is claimed (35003); the server's update
 // (35002) marks it taken and it goes below the rewards still open. A goal not reached yet goes where it is done (campaign
 // battles: the campaign), and back: the seven-day panel again, then the whole town.
 [Collection("game")]

@@ -1,6 +1,6 @@
 using Xunit;
 
-// J17 shop: the general store from the town's shop building, its commodities and refresh time as the server gives them; a purchase
+// Shop: the general store from the town's shop building, its commodities and refresh time as the server gives them; a purchase
 // goes through the commodity's tip, one the player can't pay is refused before it is sent; coins bought with diamonds
 // from the town's coin bar; the VIP levels and their gifts from the VIP badge.
 [Collection("game")]

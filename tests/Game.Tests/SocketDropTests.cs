@@ -1,7 +1,7 @@
 using Basic.Managers;
 using Xunit;
 
-// J1 offline: when the connection drops (closed, not by the game), the offline notice shows; closing it connects again
+// Offline: when the connection drops (closed, not by the game), the offline notice shows; closing it connects again
 // and logs in again on the new connection (10001, answered; then the player's data asked again, 13001 among them).
 // (The offline notice is the UI module's, which logging in again (LoginHelper.ReLogin) removes with the other modules.)
 [Collection("game")]

@@ -1,6 +1,6 @@
 using Xunit;
 
-// J16/J12 the goods' sources: a hero's soul stones, from the hero's detail (GetSoulStonePanel): the campaign turns that
+// The goods' sources: a hero's soul stones, from the hero's detail (GetSoulStonePanel): the campaign turns that
 // drop them, a turn not open refused with its hint, an open one taken to the campaign.
 [Collection("game")]
 public class SoulStoneSourceTests

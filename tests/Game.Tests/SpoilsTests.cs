@@ -1,6 +1,6 @@
 using Xunit;
 
-// J8 the team copy's spoils, from the town's guild button (the guild made by the first guild test): the chapter
+// The team copy's spoils, from the town's guild button (the guild made by the first guild test): the chapter
 // page's spoils button lists the spoils its turns drop; one applied for (30208) is marked and shows in its queue
 // (30207); applying for another one while the first stands asks first. The leader's list of the spoils left, the
 // records of the spoils given. The team battle's rules and a chapter's drops.

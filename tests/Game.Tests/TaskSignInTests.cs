@@ -1,6 +1,6 @@
 using Xunit;
 
-// J23 tasks and J22 daily sign-in, from the town.
+// Tasks and daily sign-in, from the town.
 [Collection("game")]
 public class TaskSignInTests
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J8 the team copy's rankings, from the town's guild button: the guild members' damage ranking of the chapter (21016,
+// The team copy's rankings, from the town's guild button: the guild members' damage ranking of the chapter (21016,
 // the chapter page's btnRanking) and the server-wide records of it (21017, a turn's btnRanking).
 [Collection("game")]
 public class TeamBattleRankingTests

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J8 the guild's team battle, from the town's guild button (the guild made by the first guild test): the team
+// The guild's team battle, from the town's guild button (the guild made by the first guild test): the team
 // copies, a chapter opened by the leader, entered into the team-copy map, its turn fought to the result, and back.
 [Collection("game")]
 public class TeamBattleTests

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J39 treasure, from the town's treasure building: a mine team occupies a mine (the pages set again, one tap on the
+// Treasure, from the town's treasure building: a mine team occupies a mine (the pages set again, one tap on the
 // mine's invite answers once); a mine's team set again (reset) and confirmed stays on the mine; a mine found to plunder,
 // its defenders (a plunder tapped and at once closed opens nothing), a plunder without energy bread that offers the bread
 // for diamonds, and the plunder fought to its result; the defence records of the reply and a lost defence's reward taken.

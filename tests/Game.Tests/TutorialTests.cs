@@ -4,7 +4,7 @@ using Basic.Managers;
 using PureMVC.Patterns;
 using Xunit;
 
-// J3 tutorial: the guide module as the login adds it, with a new role's progress (nothing passed; the tests' role has
+// Tutorial: the guide module as the login adds it, with a new role's progress (nothing passed; the tests' role has
 // passed all, so its 33001 answer, which only fills an empty progress, is left), shows the first step of the guided
 // fight; a tap goes on to the next step and the step's progress goes to the server (33002).
 [Collection("game")]
