@@ -1,5 +1,5 @@
 // Where a hero effect is placed: at the hero's top, center or feet, and whether it follows the hero (…InHero); the
-// other names are the callers' spellings. Same members as the (mended) enum in the stale first-commit FXFliper.cs, which
+// other names are the callers' spellings. Same members as the enum in the stale first-commit FXFliper.cs, which
 // has to stay out for good (its FXFliper class needs the old MoveEffect API): this is the copy the build uses.
 public enum EffectPos
 {
