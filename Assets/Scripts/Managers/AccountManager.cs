@@ -40,7 +40,7 @@ public class AccountManager : IManager
     // the server chosen now, else the one chosen last time
     public short gameServerNo
     {
-        get { return _gameServer != null ? (short)_gameServer.serverNo : (short)PlayerPrefs.GetInt(SERVER_KEY, 0); }
+        get { return _gameServer != null ? _gameServer.serverNo : (short)PlayerPrefs.GetInt(SERVER_KEY, 0); }
     }
 
     public string UDID

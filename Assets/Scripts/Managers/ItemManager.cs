@@ -251,9 +251,9 @@ public class ItemManager : IManager
         switch (type)
         {
             case ItemGoods.GoodsExpireType.EXPIRE_TYPE_FIX_DATE: return value;
-            case ItemGoods.GoodsExpireType.EXPIRE_TYPE_FROM_CREATING: return (long)getTime + (long)value * DAY;
-            case ItemGoods.GoodsExpireType.EXPIRE_TYPE_FROM_OPEN_DAY_OR_DUPLICATED: return (long)TimeManager.instance.OpenServerTime + (long)value * DAY;
-            case ItemGoods.GoodsExpireType.EXPIRE_TYPE_NTH_REFRESH_POINT: return (long)getTime + (long)Math.Max(1, value) * DAY;
+            case ItemGoods.GoodsExpireType.EXPIRE_TYPE_FROM_CREATING: return getTime + (long)value * DAY;
+            case ItemGoods.GoodsExpireType.EXPIRE_TYPE_FROM_OPEN_DAY_OR_DUPLICATED: return TimeManager.instance.OpenServerTime + (long)value * DAY;
+            case ItemGoods.GoodsExpireType.EXPIRE_TYPE_NTH_REFRESH_POINT: return getTime + (long)Math.Max(1, value) * DAY;
             default: return long.MaxValue;
         }
     }
