@@ -21,15 +21,15 @@ public class QTEManager
     {
         if (_inited) return;
         _inited = true;
-        ProtocolManager.AddListener<PtAction<GetQteSkillData>>(14000, _OnQteSkills);
-        ProtocolManager.AddListener<PtAction<SetQteSkillDown>>(14001, _OnQteSkillSet);
+        ProtocolManager.AddListener<PtAction<GetQteSkillData>>((int)Protocols.GET_QTE_SKILL, _OnQteSkills);
+        ProtocolManager.AddListener<PtAction<SetQteSkillDown>>((int)Protocols.SET_QTE_SKILL, _OnQteSkillSet);
         ProtocolManager.AddListener<PtAction<GetFlashCardDaysDown>>((int)ProtocolCmd.GET_FLASH_CARD_DAYS, _OnFlashCardDays);
     }
 
     public void Clear()
     {
-        ProtocolManager.RemoveListener<PtAction<GetQteSkillData>>(14000, _OnQteSkills);
-        ProtocolManager.RemoveListener<PtAction<SetQteSkillDown>>(14001, _OnQteSkillSet);
+        ProtocolManager.RemoveListener<PtAction<GetQteSkillData>>((int)Protocols.GET_QTE_SKILL, _OnQteSkills);
+        ProtocolManager.RemoveListener<PtAction<SetQteSkillDown>>((int)Protocols.SET_QTE_SKILL, _OnQteSkillSet);
         ProtocolManager.RemoveListener<PtAction<GetFlashCardDaysDown>>((int)ProtocolCmd.GET_FLASH_CARD_DAYS, _OnFlashCardDays);
         _inited = false;
         allQteIds = new byte[0];

@@ -34,12 +34,12 @@ public class TaskManager : IManager
         _inited = true;
         lastLoginWay = (LoginWay)PlayerPrefs.GetInt(LOGIN_WAY_KEY, GameConfig.LOGINWAY);
         PlayerPrefs.SetInt(LOGIN_WAY_KEY, GameConfig.LOGINWAY);
-        ProtocolManager.AddListener<PtAction<Update_achievementDown[]>>(31001, _OnUpdateTasks);
+        ProtocolManager.AddListener<PtAction<Update_achievementDown[]>>((int)ProtocolCmd.UPDATE_ACHIEVEMENT, _OnUpdateTasks);
     }
 
     public void Clear()
     {
-        ProtocolManager.RemoveListener<PtAction<Update_achievementDown[]>>(31001, _OnUpdateTasks);
+        ProtocolManager.RemoveListener<PtAction<Update_achievementDown[]>>((int)ProtocolCmd.UPDATE_ACHIEVEMENT, _OnUpdateTasks);
         _inited = false;
         _tasks.Clear();
         updateTask.Clear();

@@ -33,8 +33,8 @@ public class TreasureMediator : Mediator
     {
         ProtocolManager.AddListener<PtAction<MineTreasureData>>(39001, _OnMineTreasureData);
         ProtocolManager.AddListener<PtAction<PlunderTreasureData>>(39003, _OnPlunderTreasureData);
-        ProtocolManager.AddListener<PtAction>(39008, _OnTreasureChanged);
-        ProtocolManager.AddListener<PtAction>(39009, _OnTreasureChanged);
+        ProtocolManager.AddListener<PtAction>(NetCmd.CS_MINETEAM, _OnTreasureChanged);
+        ProtocolManager.AddListener<PtAction>(NetCmd.CS_RESETMINETEAM, _OnTreasureChanged);
         ProtocolManager.AddListener<PtAction<DefRecordData>>(39012, _OnDefRecordData);
         ProtocolManager.AddListener<PtAction>(39011, _OnDefRewardTaken);
     }
@@ -43,8 +43,8 @@ public class TreasureMediator : Mediator
     {
         ProtocolManager.RemoveListener<PtAction<MineTreasureData>>(39001, _OnMineTreasureData);
         ProtocolManager.RemoveListener<PtAction<PlunderTreasureData>>(39003, _OnPlunderTreasureData);
-        ProtocolManager.RemoveListener<PtAction>(39008, _OnTreasureChanged);
-        ProtocolManager.RemoveListener<PtAction>(39009, _OnTreasureChanged);
+        ProtocolManager.RemoveListener<PtAction>(NetCmd.CS_MINETEAM, _OnTreasureChanged);
+        ProtocolManager.RemoveListener<PtAction>(NetCmd.CS_RESETMINETEAM, _OnTreasureChanged);
         ProtocolManager.RemoveListener<PtAction<DefRecordData>>(39012, _OnDefRecordData);
         ProtocolManager.RemoveListener<PtAction>(39011, _OnDefRewardTaken);
     }
