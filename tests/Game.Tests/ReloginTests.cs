@@ -1,7 +1,9 @@
+using Basic.Managers;
 using Xunit;
 
 // Log in again: the platform's log-out callback (LoginHelper.ReLogin, as the SDK helpers call it) clears the game
-// and goes back to the start screens; entering a server again leads to the town with the role the server sends.
+// and goes back to the start screens; entering a server again leads to the town with the role the server sends, and
+// to the notices of the world's reply to a later login (one notice).
 [Collection("game")]
 public class ReloginTests
 {
@@ -31,8 +33,13 @@ public class ReloginTests
         GameFixture.Expect(() => !string.IsNullOrEmpty(GameFixture.Text("GUI_TownUIBar/center/txtPlayerName")), "the player's name shows");
         // the server's tip (65001, which the world sends as the town is reached) shows as a hint
         GameFixture.Expect(() => GameFixture.Text("GUI_Hint/txtContent") == "The server restarts for maintenance at 04:00 (UTC).", "the server's tip shows");
-        // the notices shown on arriving, closed as at the first login
-        if (Harness.RunUntil(() => GameFixture.Active("GUI_Notices") != null, 5f)) _game.Click("GUI_Notices/CancelBtn");
+        // the world's reply to a later login holds a single notice: one page, its dot row built (one dot) and hidden
+        GameFixture.Expect(() => GameFixture.Active("GUI_Notices") != null, "the notices show");
+        Assert.Single(GameFixture.Active("GUI_Notices/scrollView/imgCenterOnChild/phalanx").GetComponent<Phalanx>().items);
+        Phalanx points = GameFixture.Active("GUI_Notices").transform.Find("points").GetComponent<Phalanx>();
+        Assert.False(points.gameObject.activeSelf);
+        Assert.Single(points.items);
+        _game.Click("GUI_Notices/CancelBtn");
         GameFixture.Expect(() => GameFixture.Active("GUI_Notices") == null, "the notices close");
     }
 }
