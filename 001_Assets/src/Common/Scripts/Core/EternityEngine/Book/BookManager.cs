@@ -542,11 +542,16 @@ public class BookManager : IManager
         if (errCode == 0)
         {
             ActivityData a = _activity.Find((ActivityData item) => { return item.type_id == down.type_id; });
-            NetProtocol.ActiveTurn at = a.activeTurn.Find((t) => { return t.copyid == down.remain_time; });
-            if (at == null)
+            foreach (NetProtocol.ActiveTurn turn in down.activeTurn)
             {
-                at = new NetProtocol.ActiveTurn();
-                a.activeTurn.Add(at);
+                NetProtocol.ActiveTurn at = a.activeTurn.Find((t) => { return t.copyid == turn.copyid; });
+                if (at == null)
+                {
+                    at = new NetProtocol.ActiveTurn();
+                    a.activeTurn.Add(at);
+                }
+                at.copyid = turn.copyid;
+                at.star = turn.star;
             }
             a.type_id = down.type_id;
             a.fightcount = down.fightcount;
