@@ -28,7 +28,7 @@ public class TaskGotoPve : SimpleCommand
 		switch ((Type)datas[0])
 		{
             case Type.Turn:
-                proxy.GotoChapterFirstTurn(notification.Body as BookChapter);
+                proxy.GotoChapterFirstTurn(proxy.currentChapter);
 				break;
 			case Type.Common:
                 proxy.GotoCopy(DotaType.Normal, false);
