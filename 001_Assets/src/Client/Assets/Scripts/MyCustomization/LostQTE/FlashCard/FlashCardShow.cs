@@ -90,7 +90,7 @@ public class FlashCardShow : MonoBehaviour
     /// </summary>
     public void UpdateFlashCard()
     {
-        int flashCardNum = 1;
+        int flashCardNum = QTEManager.Instance.getFlashCardDaysDown.day;
         flashCardNum = flashCardNum < 6 ? flashCardNum : flashCardNum - 5;
         if (flashCardNum > 0)
         {
