@@ -16,6 +16,7 @@ public class SuperShopEntryItem : MonoBehaviour, IAsynPhalanxItem<SuperShopTplIt
 	UILabel _txtNote;
 
 	ShopCommodity.ShopType _shopType;
+	GameObject _shopPrefab;
 	NetProtocol.InterstellarLotteryDown _intersellarLotteryDownData;
 
 	int _StartTimeCountNum;
@@ -102,17 +103,22 @@ public class SuperShopEntryItem : MonoBehaviour, IAsynPhalanxItem<SuperShopTplIt
 	}
 	void _UpdateContent(SuperShopTplItem item)
 	{ 
+		if(_shopPrefab != null)
+		{
+			Pool.Recycle(_shopPrefab);
+			_shopPrefab = null;
+		}
 		_shopType = (ShopCommodity.ShopType)item.shopType;
 		switch(_shopType)
 		{
 		    case ShopCommodity.ShopType.SHOPTYPE_HELL:
-			Pool.Get("PrefabBlackShop", gameObject.transform);
+			_shopPrefab = Pool.Get("PrefabBlackShop", gameObject.transform);
 			break;
 		    case ShopCommodity.ShopType.SHOPTYPE_MYSTERY:
-			Pool.Get("PrefabMysteryShop", gameObject.transform);
+			_shopPrefab = Pool.Get("PrefabMysteryShop", gameObject.transform);
 			break;
 		    case ShopCommodity.ShopType.SHOPTYPE_UFO:
-			Pool.Get("PrefabUFOShop", gameObject.transform);
+			_shopPrefab = Pool.Get("PrefabUFOShop", gameObject.transform);
 			break; 
 		    default:
 			return;
