@@ -192,7 +192,7 @@ public class HeroAltasPanel : Panel
         }
         for (int i = 0; i < pngStar.Count; i++)
         {
-            if (i < _herodata.dynamicData.star)
+            if (i < (_herodata.dynamicData != null ? _herodata.dynamicData.star : _herodata.baseStar))
             {
                 pngStar[i].gameObject.SetActive(true);
             }
@@ -201,8 +201,9 @@ public class HeroAltasPanel : Panel
                 pngStar[i].gameObject.SetActive(false);
             }
         }
-        pngGrade.spriteName = _GradeFrame(_herodata.dynamicData.grade);
-        _bg02.color = _GradeColor(_herodata.dynamicData.grade);
+        int grade = _herodata.dynamicData != null ? _herodata.dynamicData.grade : 1;
+        pngGrade.spriteName = _GradeFrame(grade);
+        _bg02.color = _GradeColor(grade);
         Resources.UnloadUnusedAssets();
     }
 
