@@ -163,7 +163,6 @@ public class Suppress : HeroAction
 		);
 		
 		StartCoroutine(WaitForSuperAction(upTime, _ApplyEffect, target, false));
-		MatchBehavior.Destroy(cannotAction);
 	}
 	
 	private void _ApplyEffect(Hero target)
