@@ -77,7 +77,7 @@ namespace Helper
                 {
                     if (_versionValue < 1)
                     {
-                        _versionValue = int.Parse(version.Replace(".", string.Empty));
+                        foreach (string part in version.Split('.')) _versionValue = _versionValue * 1000 + int.Parse(part);
                     }
 
                     return _versionValue;
