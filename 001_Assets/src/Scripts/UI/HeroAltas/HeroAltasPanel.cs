@@ -190,9 +190,10 @@ public class HeroAltasPanel : Panel
         {
             imgSkillList[i].spriteName = _herodata.skills[i].icon;
         }
+        int star = _herodata.dynamicData != null ? _herodata.dynamicData.star : _herodata.baseStar;
         for (int i = 0; i < pngStar.Count; i++)
         {
-            if (i < (_herodata.dynamicData != null ? _herodata.dynamicData.star : _herodata.baseStar))
+            if (i < star)
             {
                 pngStar[i].gameObject.SetActive(true);
             }
